@@ -1,0 +1,132 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+/// <summary>
+/// This system was made to abstracted the touch input with the arrow key on keyboard
+/// so the code associate with the input event doesn't have to know all of the input system
+/// </summary>
+
+public class InputManagerAbstractionLayer : MonoBehaviour 
+{
+  public System.Action OnUserBallControllerReadInput = () => { return; };
+
+	private class InputInformation
+	{
+		public InputStatus Status;
+		public float Power;
+	}
+	
+	private enum InputStatus
+	{
+		Added,
+		Ongoing,
+		Ending
+	}
+	
+	private Dictionary<string,InputInformation> currentFrameInputInformation = new Dictionary<string, InputInformation>();
+  private static InputManagerAbstractionLayer instance = null;
+  public static InputManagerAbstractionLayer Instance
+  {
+    get
+    {
+      if(instance == null)
+      {
+        instance = new GameObject() { name = "InputManagerAbstractionLayer" }.AddComponent<InputManagerAbstractionLayer>();
+        instance.InputsEnabled = true;
+      }
+        
+      return instance;
+    }
+  }
+
+  public void AddInput(string eventInput, float power = 1f)
+  {
+    if (currentFrameInputInformation.ContainsKey(eventInput))
+    {
+      InputInformation information = currentFrameInputInformation[eventInput];
+      information.Power = power;
+      information.Status = InputStatus.Ongoing;
+    }
+    else
+    {
+      currentFrameInputInformation.Add(eventInput,(new InputInformation(){Power = power})); 
+    }
+
+  }
+	
+	public void Update () 
+	{
+		List<string> inputToRemove = new List<string>();
+		foreach (KeyValuePair<string,InputInformation> kvp in currentFrameInputInformation)
+		{
+			if (kvp.Value.Status == InputStatus.Ending)
+			{
+				inputToRemove.Add(kvp.Key);
+			}
+			else
+			{
+				kvp.Value.Status = InputStatus.Ending;
+			}
+		}
+		
+		foreach (string key in inputToRemove)  
+		{
+			currentFrameInputInformation.Remove(key);
+		}
+	}
+	
+	public bool GetButton(string eventName, bool bypassForDebugMenu = false)
+	{
+		return currentFrameInputInformation.ContainsKey(eventName);
+	}
+	
+	public bool GetButtonDown(string eventName, bool bypassForDebugMenu = false)
+	{
+		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Added;
+	}
+
+	public bool GetButtonUp(string eventName, bool bypassForDebugMenu = false)
+	{
+		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Ending;
+	}
+
+	public float GetAxis(string axisName, bool bypassForDebugMenu = false)
+	{
+		if (currentFrameInputInformation.ContainsKey(axisName))
+		{
+			return currentFrameInputInformation[axisName].Power;
+		}
+		
+		return 0f;
+	}
+  
+  public bool anyKey
+  {
+    get
+    {
+      return Input.anyKey || Input.touches.Length > 0;
+    }
+  }
+
+  public Vector3 acceleration
+  {
+    get
+    { 
+      return Input.acceleration;
+    }
+  }
+
+  public string printInput()
+  {
+    string debugString = string.Empty;
+    foreach (KeyValuePair<string, InputInformation> kvp in currentFrameInputInformation)
+    {
+      debugString += string.Format("\n Key :{0} Power :{1} Status :{2}",kvp.Key,kvp.Value.Power,kvp.Value.Status);
+    }
+
+    return debugString;
+  }
+
+  public bool InputsEnabled { get; set; }
+}

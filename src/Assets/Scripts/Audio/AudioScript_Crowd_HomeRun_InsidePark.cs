@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace Game
+{
+	public class AudioScript_Crowd_HomeRun_InsidePark : MonoBehaviour
+	{
+		[SerializeField]
+		string audioIDPositive;
+		[SerializeField]
+		string audioIDNegative;
+
+		[SerializeField]
+		string audioIDPositive2 = "sfx_crowd_empty";
+		[SerializeField]
+		string audioIDNegative2 = "sfx_crowd_empty";
+
+		[SerializeField]
+		string audioIDPositive3 = "sfx_crowd_empty";
+		[SerializeField]
+		string audioIDNegative3 = "sfx_crowd_empty";
+
+		[SerializeField]
+		string audioIDPositive4 = "sfx_crowd_empty";
+		[SerializeField]
+		string audioIDNegative4 = "sfx_crowd_empty";
+
+		public void Play( bool _isPositiveReaction )
+		{
+			ManagerSingleton<AudioScripts>.Instance.PlayCrowdScript( _isPositiveReaction, audioIDPositive, audioIDNegative, "AudioScript_Crowd_HomeRun_InsidePark" );
+		}
+	}
+}

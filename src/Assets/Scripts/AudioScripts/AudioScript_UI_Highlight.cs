@@ -1,0 +1,39 @@
+namespace Game
+{
+    using UnityEngine;
+
+    public class AudioScript_UI_Highlight : MonoBehaviour 
+	{
+        [SerializeField]
+        string audioID;
+
+        public void Play( UISound.SoundEvent value )
+        {
+            switch (value)
+            {
+                case UISound.SoundEvent.eGeneric:
+                    ManagerSingleton<AudioScripts>.Instance.PlayAudioScript(audioID, "AudioScript_UI_Highlight");
+                    break;
+            }
+        }
+        public void Stop(UISound.SoundEvent value)
+        {
+            switch (value)
+            {
+                case UISound.SoundEvent.eGeneric:
+                    ManagerSingleton<AudioScripts>.Instance.StopAudioScript(audioID, "AudioScript_UI_Highlight");
+                    break;
+            }
+        }
+
+        public bool IsPlaying(UISound.SoundEvent value)
+        {
+            switch (value)
+            {
+                case UISound.SoundEvent.eGeneric:
+                    return AudioController.IsPlaying(audioID);
+            }
+            return false;
+        }
+	}
+}

@@ -1,0 +1,12 @@
+namespace Game
+{
+	public class AiFielderDispatcherController : FielderDispatcherController
+	{
+		public AiFielderDispatcherController(FielderDispatcher fielderDispatcher):
+		base(fielderDispatcher)
+		{}
+
+		public override void Execute(float deltaTime)
+		{}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Game
+{
+    public class RunnerStateWaitForCatch : RunnerState
+    {
+        public override bool In()
+        {
+            Runner.SetIdleBlendValue(Runner.GetIdleAnimBlendValue(Character.IdleType.ReadyToRun));
+            Runner.PlayAnim(Character.AnimType.Idle, true, 0f, 0f);
+            Runner.IsLookingAtBall = true;
+            return true;
+        }
+
+        public override bool Execute()
+        {
+            if (GetSM().ExecuteTransitions(RunnerStateMachine.eTransitionGroup.RegularTransitions))
+            {
+                return true;
+            }
+            return base.Execute();
+        }
+
+        public override void Out()
+        {
+            Runner.IsLookingAtBall = false;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Game
+{
+	public class AiRunnerDispatcherController : RunnerDispatcherController
+	{
+		public AiRunnerDispatcherController(RunnerDispatcher runnerDispatcher)
+			: base(runnerDispatcher)
+		{
+		}
+
+		public override void Execute(float deltaTime)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Game
+{
+	public class NetworkRunnerDispatcherController : RunnerDispatcherController
+	{
+		public NetworkRunnerDispatcherController(RunnerDispatcher runnerDispatcher)
+			: base(runnerDispatcher)
+		{
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using GFAsyncLib;
+using GFContextLib;
+
+namespace Game
+{
+    public class GameContextSystem : GFContextSystem
+    {
+        /// Context managers uids
+        public enum ContextMgrUid : uint {
+            eGameFlowContextMgr = 0,
+            eSessionContextMgr,
+            ePopupContextMgr,
+            eTRCContextMgr,
+            eIdleContextMgr,
+            ePauseMenuContextMgr,
+            eSaveGameContextMgr,
+            eDebugMenuContextMgr,
+        }
+
+        public GameContextSystem (Session session)
+        {
+            // Create instances of context managers
+            GameFlowContextMgr = new GameFlowContextMgr(AsyncTaskMgr);
+            SessionContextMgr = new SessionContextMgr(AsyncTaskMgr, session);
+            IdleContextMgr = new IdleContextMgr(AsyncTaskMgr);
+            PauseMenuFlowContextMgr = new PauseMenuFlowContextMgr(AsyncTaskMgr);
+            PopupFlowContextMgr = new PopupFlowContextMgr(AsyncTaskMgr);
+            TrcFlowContextMgr = new TrcFlowContextMgr(AsyncTaskMgr);
+            PauseMenuFlowContextMgr.AddFocusPriority(GameFlowContextMgr);
+            PopupFlowContextMgr.AddFocusPriority(PauseMenuFlowContextMgr);
+            TrcFlowContextMgr.AddFocusPriority(PopupFlowContextMgr);
+            TrcFlowContextMgr.AddFocusPriority(IdleContextMgr);
+            SaveGameContextMgr = new SaveGameContextMgr(AsyncTaskMgr);
+            SaveGameContextMgr.AddFocusPriority(GameFlowContextMgr);
+
+
+            // Add context managers
+            AddContextMgr((uint)ContextMgrUid.eGameFlowContextMgr,
+                          GameFlowContextMgr);
+            AddContextMgr((uint)ContextMgrUid.eSessionContextMgr,
+                          SessionContextMgr);
+            AddContextMgr((uint)ContextMgrUid.eIdleContextMgr,
+                          IdleContextMgr);
+            AddContextMgr((uint)ContextMgrUid.ePauseMenuContextMgr,
+                          PauseMenuFlowContextMgr);
+            AddContextMgr((uint)ContextMgrUid.eSaveGameContextMgr, 
+                          SaveGameContextMgr);
+            AddContextMgr((uint)ContextMgrUid.ePopupContextMgr,
+                          PopupFlowContextMgr);
+            AddContextMgr((uint)ContextMgrUid.eTRCContextMgr,
+                          TrcFlowContextMgr);
+
+            // Set entry point
+            SetEntryPoint<GameFlowContextMgr>(1u);
+            
+            GameFlowContextMgr.PreloadContexts();
+        }
+
+        // Context managers
+        public GameFlowContextMgr GameFlowContextMgr { get; private set; }
+        public SessionContextMgr SessionContextMgr { get; private set; }
+        public IdleContextMgr IdleContextMgr { get; private set; }
+        public PauseMenuFlowContextMgr PauseMenuFlowContextMgr { get; private set; }
+        public SaveGameContextMgr SaveGameContextMgr { get; private set; }
+        public PopupFlowContextMgr PopupFlowContextMgr { get; private set; }
+        public TrcFlowContextMgr TrcFlowContextMgr { get; private set; }
+    }
+}

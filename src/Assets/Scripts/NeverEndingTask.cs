@@ -1,0 +1,12 @@
+using GameFramework;
+
+namespace Game
+{
+    public class NeverEndingTask : Task
+    {
+        protected override Status DoExecute(float deltaTime)
+        {
+            return Status.Running;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using GameFramework;
+using GFAsyncLib;
+using GFContextLib;
+using GameFramework.TextDB;
+
+using System;
+
+using eMenuButton = UIScreenView.eButtonID;
+
+namespace Game
+{
+	public class ControlsContext : MenuContext
+	{
+		protected ControlsComponent _controlsComponent;
+		
+		public ControlsContext( GFAsyncTaskMgr aAsyncTaskMgr, String uiLayerName, UIScreenID uiScreenId ) : base( aAsyncTaskMgr, uiLayerName, uiScreenId )
+		{
+			_controlsComponent = new ControlsComponent();
+			AddContextComponent( _controlsComponent );
+			
+			AddContextComponentDependency( GFContextAction.eEnter, MenuComponent, _controlsComponent );
+			AddContextComponentDependency( GFContextAction.eLeave, _controlsComponent, MenuComponent );
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+namespace GameFramework.Bundle
+{
+    public interface IAssetBundleProvider
+    {
+        AssetBundle AssetBundle
+        {
+            get;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace GameFramework.Bundle
+{
+    public interface IFileLoaderResultProvider
+    {
+        FileLoaderResult FileLoaderResult
+        {
+            get;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GameFramework
+{
+	public interface ICullable
+	{
+		bool Culled
+		{
+			get;
+			set;
+		}
+	}
+}

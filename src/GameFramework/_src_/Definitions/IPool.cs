@@ -1,0 +1,9 @@
+namespace GameFramework
+{
+	public interface IPool<T>
+	{
+		T Borrow();
+		
+		void Return(T instance);
+	}
+}

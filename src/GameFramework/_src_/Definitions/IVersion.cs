@@ -1,0 +1,13 @@
+using System.IO;
+
+namespace GameFramework
+{
+	public interface IVersion
+	{
+		void SetFrom(Stream stream);
+		
+		void Serialize(Stream stream);
+		
+		bool IsCompatible(IVersion version);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using GameFramework.debug;
+using Game;
+
+namespace Game.Networking
+{
+    public class Client : Connection
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using Game;
+using UnityEngine;
+
+public class InGameGyroscope : MonoBehaviour
+{
+  public InputUtils.eInput InputXToFake;
+
+  public InputUtils.eInput InputYToFake;
+
+  public float YAxisMinValue;
+
+  public bool XAxisOnly = true;
+
+  public float XAxisSensibilityFactor = 2f;
+
+  public float YAxisSensibilityFactor = 2f;
+
+  public float YAxisMaxValue = -0.6f;
+
+  private void Update()
+  {
+    float num = InputManagerAbstractionLayer.Instance.acceleration.x * this.XAxisSensibilityFactor;
+    float num2 = this.YAxisMinValue + (this.YAxisMaxValue - this.YAxisMinValue) / 2f;
+    float num3 = -InputManagerAbstractionLayer.Instance.acceleration.z * this.YAxisSensibilityFactor / ((this.YAxisMaxValue - this.YAxisMinValue) / 2f);
+    num3 -= num2;
+    num3 = Mathf.Clamp(num3, -1f, 1f);
+    InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), num);
+    if (!this.XAxisOnly)
+    {
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num3);
+    }
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+using Game;
+using UnityEngine;
+
+public class MobileInputListener : MonoBehaviour
+{
+	public Action InputSent = delegate {};
+	
+}

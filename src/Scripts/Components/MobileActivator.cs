@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MobileActivator : MonoBehaviour
+{
+  public bool ActivateOnMobile;
+
+  public void Awake()
+  {
+    base.gameObject.SetActive(this.ActivateOnMobile);
+  }
+}

@@ -1,0 +1,5 @@
+public enum ReleaseBundleResult
+{
+  Succeeded,
+  Failed
+}

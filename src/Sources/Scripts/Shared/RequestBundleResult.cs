@@ -1,0 +1,6 @@
+public enum RequestBundleResult
+{
+  Succeeded,
+  Cancelled,
+  Failed,
+}

@@ -1,0 +1,16 @@
+public enum eOffensePosition
+{
+  None = -1,
+
+  PitcherOrDH,
+  Catcher,
+  FirstBase,
+  SecondBase,
+  ThirdBase,
+  Shortstop,
+  LeftField,
+  CenterField,
+  RightField,
+
+  Count
+}

@@ -1,0 +1,8 @@
+namespace Game
+{
+	public struct AtBatCount
+	{
+		public uint Strikes;
+		public uint Balls;
+	}
+}

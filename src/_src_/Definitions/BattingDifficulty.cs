@@ -1,0 +1,12 @@
+namespace Game
+{
+	public enum BattingDifficulty
+	{
+		Easy,
+		Medium,
+		Hard,
+        AiEasy,
+        AiMedium,
+        AiHard,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum BattingState
+    {
+        Idle,
+        Bunting,
+        Swinging
+    }
+}

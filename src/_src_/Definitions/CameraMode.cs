@@ -1,0 +1,12 @@
+namespace Game
+{
+	public enum CameraMode
+	{
+        None = -1,
+		Fielding,
+		Bat,
+		Scoreboard,
+        Cutscene,
+		Count,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum HitDirection
+    {
+ 	Left,
+	Middle,
+	Right
+    }
+}

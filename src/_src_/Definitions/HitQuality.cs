@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum HitQuality
+    {
+        Bad = 0,
+        Okay,
+        Good,
+        Count,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game
+{	
+	public delegate void OnInitialized(IAsyncInitialization caller);		
+	public interface IAsyncInitialization
+	{
+		event OnInitialized Initialized;
+	}
+}

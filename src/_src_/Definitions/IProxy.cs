@@ -1,0 +1,9 @@
+using System;
+
+namespace Game
+{
+	public interface IProxy : IDisposable
+	{
+		UnityEngine.Object Object { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Game
+{	
+	public enum InningSide
+	{		
+		None = -1,
+		Top,
+		Bottom,
+		Count,		
+	}
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum OptionsType
+    {
+        MainMenuOptions,
+        PauseMenuOptions,
+        Count
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum PitchSpeedType
+    {
+        None = -1,
+        Slow,
+        Medium,
+        Fast,
+        Count
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum PlayResult
+    {
+        Strike,
+        Foul,
+        Ball,
+        BallInPlay,
+        HitByPitch
+    }
+}

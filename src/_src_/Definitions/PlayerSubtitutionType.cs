@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum PlayerSubtitutionType
+    {
+        Pitcher,
+        Batter,
+        DoublePitcher
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game
+{		
+	public enum TeamSide
+	{
+		None = -1,
+		Home,
+		Away,
+		Count,		
+	}
+}

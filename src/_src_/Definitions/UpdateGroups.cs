@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum UpdateGroups : int
+    {
+        Cover,
+        Ai,
+        Camera,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum eAiDifficulty
+    {
+        Easy = 0,
+        Medium,
+        Hard
+    }
+}

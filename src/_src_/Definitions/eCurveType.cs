@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum eCurveType
+    {
+        None = 0,
+        ThrowingSide,
+        GloveSideLight,
+        GloveSideHeavy,
+    }
+}

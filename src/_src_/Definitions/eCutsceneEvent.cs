@@ -1,0 +1,8 @@
+namespace Game
+{
+    public enum eCutsceneEvent
+    {
+        None = 0,
+        HomeRun,
+    }
+}

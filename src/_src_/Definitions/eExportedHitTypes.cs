@@ -1,0 +1,13 @@
+namespace Game
+{
+    public enum eExportedHitTypes
+    {
+        SlowGroundBall = 0,
+        FastGroundBall,
+        LineDrive,
+        FlyBall,
+        Popup,
+
+        Count,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum eFielderControlType
+    {
+        Manual,
+        Assisted,
+        Automatic,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Game
+{
+    public enum eHairColor
+    {
+        Blonde = 0,
+        Red,
+        Brown,
+        Black,
+        Count
+
+    }
+}

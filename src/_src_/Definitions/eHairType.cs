@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum eHairType
+    {
+        Normal = 0,
+        Bald,
+        Count
+
+    }
+}

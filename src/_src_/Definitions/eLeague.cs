@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum eLeague
+    {
+        None = -1,
+        American = 0,
+        National = 1,
+
+        Count
+    }
+}

@@ -1,0 +1,14 @@
+namespace Game
+{
+    public enum eOffenseEvent
+    {
+        None = 0,
+        Walk,
+        Single,
+        Double,
+        Triple,
+        HomeRun,
+        GroundRuleDouble,
+        HitByPitch,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Game
+{
+    public enum ePostseasonLevel
+    {
+        WildCardSeries = 0,
+        DivisionSeries,
+        ChampionshipSeries,
+        WorldSeries,
+
+        Count
+    }
+}

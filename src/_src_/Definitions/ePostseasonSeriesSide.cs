@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum ePostseasonSeriesSide
+    {
+        None = 0,
+
+        HomeFieldAdvantageTeam,
+        OtherTeam,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum eRosterType
+    {
+        Original = 0,
+        Current 
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum eScrollListEvents
+    {
+        ItemFocused = 0,
+        ItemSelected,
+        ScrollingNext,
+        ScrollingPrev,
+        ItemUnfocused
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum eSeasonType
+    {
+        Full,
+        Half,
+        Short,
+
+        Count,
+    }
+}

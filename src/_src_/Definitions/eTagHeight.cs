@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum eTagHeight
+    {
+        None = -1,
+        Low,
+        Medium,
+        Count
+    }
+}

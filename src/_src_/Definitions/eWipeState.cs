@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum eWipeState
+    {
+        Empty = 0,
+        Intro,
+        Outro
+    }
+}
