@@ -51,6 +51,8 @@ namespace Game
 
         #region ITrajectory implementation
 
+        public void DebugDraw( uint resolution ) { DebugDraw( 0.0f, 0.0f, resolution ); }
+
         public void DebugDraw( float startTime, float endTime, uint resolution )
         {
         }

@@ -237,7 +237,7 @@ namespace GFContextLib
             }
         }
 
-        public ContextTransition RequestContextTransition( uint aContextUid, uint aTransitionId = 0, object userData = null, bool aPushToNavigationStack = true )
+        public ContextTransition RequestContextTransition( uint aContextUid, uint aTransitionId = 0, object aUserData = null, bool aPushToNavigationStack = true )
         {
             ContextTransition transition = null;
 
@@ -260,7 +260,7 @@ namespace GFContextLib
 
                 mWasFinalContextPushedToNavigationStack = aPushToNavigationStack;
 
-                transition = PrepareTransition( aContextUid, aTransitionId, userData );
+                transition = PrepareTransition( aContextUid, aTransitionId, aUserData );
             }
             else
             {
@@ -659,7 +659,7 @@ namespace GFContextLib
 
         private GFAsyncTask EnterNavigationContext()
         {
-            return ( mNavigationContextUid != 0 ) ? GetOrCreate( mNavigationContextUid ).PushEnterActionRequest() : AsyncTaskMgr.DoneInstance;
+            return ( mNavigationContextUid != 0 ) ? GetOrCreate( mNavigationContextUid ).PushEnterActionRequest( 0 ) : AsyncTaskMgr.DoneInstance;
         }
 
         private GFAsyncTask LeaveNavigationContext()

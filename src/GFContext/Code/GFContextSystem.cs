@@ -5,13 +5,6 @@ using GFAsyncLib;
 
 namespace GFContextLib {
 	
-	public enum GFContextSystemStatus
-	{
-		eIdle,
-		eActive,
-		eShuttingDown
-	}
-	
 	public class GFContextSystem {
 		
 		#region inner classes

@@ -10,7 +10,7 @@ namespace Game
         private bool _sessionEnded;
 
         public GameInitializationComponent(): base(
-            new ActionTaskCount(aLoadingTasks: 1, aEnteringTasks: 1, aFocusingTasks: 1, aDiscardingTasks: 1),
+            new ActionTaskCount(1, 1, 1, 1, 0, 0),
             GFContextRunScope.eRunWhenActive)
         {
         }

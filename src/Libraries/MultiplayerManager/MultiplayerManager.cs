@@ -61,7 +61,7 @@ public class MultiplayerManager : ManagerSingleton<MultiplayerManager>
     #endregion
 
     #region barrier_methods
-    public static void NewBarrier(BarrierId id, Action<object> onComplete, object onCompleteData)
+    public static void NewBarrier(BarrierId id, Action<object> onComplete, object onCompleteData = null)
     {
         Dictionary<BarrierId, Barrier> barriers = ManagerSingleton<MultiplayerManager>.Instance._barriers;
         if (barriers.ContainsKey(id))

@@ -169,7 +169,7 @@ namespace Game
         /// <param name="deadBallType">The dead ball type that triggered the event.</param>
         private void OnBallDead(eDeadBallType deadBallType)
         {
-            if (deadBallType == eDeadBallType.FoulBallDead)
+            if (deadBallType == eDeadBallType.Foul)
             {
                 this.IsFoulBall = true;
             }

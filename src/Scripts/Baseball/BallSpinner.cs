@@ -117,7 +117,7 @@ namespace Game
 
         public void ExecutePitch()
         {
-            float normalizedRotation = Baseball.PitchData.Type == ePitchType.Slow ?
+            float normalizedRotation = Baseball.PitchData.Type == PitchSpeedType.Slow ?
                 Baseball.Constants.SlowSpinFactor * Time.deltaTime :
                 Baseball.Constants.NormalSpinFactor * Time.deltaTime;
 

@@ -6,7 +6,7 @@ namespace Game
     {
         public static float GetCatchGracePeriod(this eFielderDispatchType dispatchType, bool userControlledFielding, bool backup)
         {
-            if(dispatchType == eFielderDispatchType.FirstLogic)
+            if(dispatchType == eFielderDispatchType.Hit)
             {
                 if(userControlledFielding && !backup)
                 {
@@ -21,7 +21,7 @@ namespace Game
         {
             float reactionDelay = 0.0f;
 
-            if(dispatchType == eFielderDispatchType.FirstLogic)
+            if(dispatchType == eFielderDispatchType.Hit)
             {
 				if(userControlledFielding)
 				{
@@ -45,7 +45,7 @@ namespace Game
         {
             float reactionDelay = 0.0f;
 
-            if(dispatchType == eFielderDispatchType.FirstLogic)
+            if(dispatchType == eFielderDispatchType.Hit)
             {
                 reactionDelay = CameraManager.Instance.CameraConstants.BattingToFieldingDelay;
             }

@@ -17,7 +17,7 @@ namespace Game
             TagPosition = tagPosition;
             FielderPosition = fielderPosition;
 
-            Height = target.IsSliding ? eTagHeight.Low : eTagHeight.High;
+            Height = target.IsSliding ? eTagHeight.Low : eTagHeight.Medium;
         }
 
         public float Time

@@ -63,7 +63,7 @@ namespace Game
 
             foreach (var playerData in _bullpen)
             {
-                if (playerData.NaturalPosition == ePlayerPosition.Pitcher)
+                if (playerData.NaturalPosition == eRBITeamPosition.StartingPitcher)
                     StartingPitchers.Add(playerData);
             }
 		}

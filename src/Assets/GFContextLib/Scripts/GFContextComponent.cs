@@ -79,9 +79,9 @@ namespace GFContextLib
 
         private static readonly ActionParams[] msStartActionParams =
         {
-            new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eUnloaded, (UInt32)GFContextLoadStatus.eLoading),
+            new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eNotLoaded, (UInt32)GFContextLoadStatus.eLoading),
             new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eLoaded, (UInt32)GFContextLoadStatus.eUnloading),
-            new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eUnentered, (UInt32)GFContextEnterStatus.eEntering),
+            new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eNotEntered, (UInt32)GFContextEnterStatus.eEntering),
             new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eEntered, (UInt32)GFContextEnterStatus.eLeaving),
             new ActionParams(GFContextStatusCategory.eFocusStatus, (UInt32)GFContextFocusStatus.eFocused, (UInt32)GFContextFocusStatus.eUnfocusing),
             new ActionParams(GFContextStatusCategory.eFocusStatus, (UInt32)GFContextFocusStatus.eUnfocused, (UInt32)GFContextFocusStatus.eFocusing)
@@ -90,9 +90,9 @@ namespace GFContextLib
         private static readonly ActionParams[] msTerminateActionParams =
         {
             new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eLoading, (UInt32)GFContextLoadStatus.eLoaded),
-            new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eUnloading, (UInt32)GFContextLoadStatus.eUnloaded),
+            new ActionParams(GFContextStatusCategory.eLoadStatus, (UInt32)GFContextLoadStatus.eUnloading, (UInt32)GFContextLoadStatus.eNotLoaded),
             new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eEntering, (UInt32)GFContextEnterStatus.eEntered),
-            new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eLeaving, (UInt32)GFContextEnterStatus.eUnentered),
+            new ActionParams(GFContextStatusCategory.eEnterStatus, (UInt32)GFContextEnterStatus.eLeaving, (UInt32)GFContextEnterStatus.eNotEntered),
             new ActionParams(GFContextStatusCategory.eFocusStatus, (UInt32)GFContextFocusStatus.eUnfocusing, (UInt32)GFContextFocusStatus.eUnfocused),
             new ActionParams(GFContextStatusCategory.eFocusStatus, (UInt32)GFContextFocusStatus.eFocusing, (UInt32)GFContextFocusStatus.eFocused)
         };
@@ -231,8 +231,8 @@ namespace GFContextLib
             mActionTaskCount = aActionTaskCount;
             mRunScope = aRunScope;
             mRunnableRefCount = 0;
-            mContextStatusValueArray[(UInt32)GFContextStatusCategory.eLoadStatus] = (UInt32)GFContextLoadStatus.eUnloaded;
-            mContextStatusValueArray[(UInt32)GFContextStatusCategory.eEnterStatus] = (UInt32)GFContextEnterStatus.eUnentered;
+            mContextStatusValueArray[(UInt32)GFContextStatusCategory.eLoadStatus] = (UInt32)GFContextLoadStatus.eNotLoaded;
+            mContextStatusValueArray[(UInt32)GFContextStatusCategory.eEnterStatus] = (UInt32)GFContextEnterStatus.eNotEntered;
             mContextStatusValueArray[(UInt32)GFContextStatusCategory.eFocusStatus] = (UInt32)GFContextFocusStatus.eFocused;
             foreach (GFContextAction lAction in Enum.GetValues(typeof(GFContextAction)))
             {
@@ -260,7 +260,7 @@ namespace GFContextLib
                     GFContextLoadStatus lContextLoadStatus = mContext.LoadStatus;
                     lLoadStatus = (lContextLoadStatus == GFContextLoadStatus.eLoading || lContextLoadStatus == GFContextLoadStatus.eLoaded)
                         ? GFContextLoadStatus.eLoaded
-                        : GFContextLoadStatus.eUnloaded;
+                        : GFContextLoadStatus.eNotLoaded;
                 }
                 return lLoadStatus;
             }
@@ -275,7 +275,7 @@ namespace GFContextLib
                     GFContextEnterStatus lContextEnterStatus = mContext.EnterStatus;
                     lEnterStatus = (lContextEnterStatus == GFContextEnterStatus.eEntering || lContextEnterStatus == GFContextEnterStatus.eEntered)
                         ? GFContextEnterStatus.eEntered
-                        : GFContextEnterStatus.eUnentered;
+                        : GFContextEnterStatus.eNotEntered;
                 }
                 return lEnterStatus;
             }

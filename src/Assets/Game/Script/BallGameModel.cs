@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Game.debug;
 using GameFramework.debug;
 using GameData;
+using eNetworkGroup = MultiplayerManager.Group;
 
 namespace Game
 {
@@ -1503,7 +1504,7 @@ namespace Game
             DispatchBallDead(eDeadBallType.Foul);
 
             eStrikeCountChange lStrikeCountChange = WasBallBunted || !lLastStrike ? 
-                eStrikeCountChange.StrikeAdded : eStrikeCountChange.NoStrikeAdded;
+                eStrikeCountChange.Strike : eStrikeCountChange.None;
 
             DispatchStrikeCountChanged(lStrikeCountChange, true, Baseball.PitchData); 
 
@@ -1785,7 +1786,7 @@ namespace Game
             OnBasesBallArrivelTimes();
         }
 
-        public void DispatchRunToNextBase(Runner runner, bool InputDriven, bool steal)
+        public void DispatchRunToNextBase(Runner runner, bool InputDriven, bool steal = false)
         {
             OnRunToNextBase(runner, InputDriven, steal);
 
@@ -1795,7 +1796,7 @@ namespace Game
             }
         }
 
-        public void DispatchReturnToPreviousBase(Runner runner, eThrowLocation location, bool InputDriven)
+        public void DispatchReturnToPreviousBase(Runner runner, eThrowLocation location, bool InputDriven = false)
         {
             OnReturnToPreviousBase(runner, location, InputDriven);
         }
@@ -1819,7 +1820,7 @@ namespace Game
         void DispatchPitchResult(PlayResult pitchResult)
         {
             CurrentAtBat.ApplyPlayResult(pitchResult);            
-            DispatchStrikeCountChanged(pitchResult == PlayResult.Strike ? eStrikeCountChange.StrikeAdded : eStrikeCountChange.BallAdded, false, Baseball.PitchData);
+            DispatchStrikeCountChanged(pitchResult == PlayResult.Strike ? eStrikeCountChange.Strike : eStrikeCountChange.Ball, false, Baseball.PitchData);
 
             if (CurrentAtBat.IsAtBatComplete())
             {
@@ -2056,7 +2057,7 @@ namespace Game
                 StartTimer();
             }
 
-            ManagerSingleton<CameraManager>.Instance.ChangeMode(CameraMode.Bat);
+            ManagerSingleton<CameraManager>.Instance.ChangeMode(CameraMode.Bat, -1f);
             OnPlayStarted();
         }
         
@@ -2439,7 +2440,7 @@ namespace Game
         {
             _fixedBodyTypeCheat = (eBodyType)(_fixedBodyTypeCheat + 1);
 
-            if (_fixedBodyTypeCheat >= eBodyType.Size)
+            if (_fixedBodyTypeCheat >= eBodyType.Count)
             {
                 _fixedBodyTypeCheat = eBodyType.None;
             }
@@ -2562,7 +2563,7 @@ namespace Game
             {
                 // Disable network syncing
                 Network.SetSendingEnabled((int)eNetworkGroup.Game, false);
-                Network.SetSendingEnabled((int)eNetworkGroup.Player, false);
+                Network.SetSendingEnabled((int)eNetworkGroup.Camera, false);
 
                 NetworkViewID viewID = Network.AllocateViewID();
                 NetworkViewID playerViewID = Network.AllocateViewID();

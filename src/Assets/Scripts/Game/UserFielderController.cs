@@ -52,7 +52,7 @@ namespace Game {
 			base.UpdateCover();
 			// If we are not assigned to cover a base and have ball in hand
 			if ( Fielder.LocationTypeToCover == eThrowLocation.ke_None && Fielder.HasBall ) {
-				for ( eBaseType bType=eBaseType.ke_FirstBase; bType<eBaseType.ke_MaxBases; ++bType ) {
+				for ( eBaseType bType=eBaseType.ke_FirstBase; bType<eBaseType.ke_Count; ++bType ) {
 					if ( Fielder.IsInCoverEnterRadius ( bType ) ) {
 						Fielder.CoverLocation ( bType.GetThrowLocation() );
 					}

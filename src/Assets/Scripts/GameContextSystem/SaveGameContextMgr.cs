@@ -23,7 +23,7 @@ namespace Game
 
             switch (contextId) {
                 case ContextUid.eSaveGameContext:
-                    throw new System.Exception ("Not implemented");
+                    return new SaveGameContext (AsyncTaskMgr);
             }
             return null;
         }

@@ -8,6 +8,7 @@ namespace Game
         public enum ContextUid : uint
         {
             eSessionContext = 1,
+            ePlayerDataContext,
         }
 
         public SessionContextMgr (GFAsyncTaskMgr asyncTaskMgr, Session session)
@@ -15,6 +16,8 @@ namespace Game
         {
             _session = session;
             RegisterContextUid ((uint)ContextUid.eSessionContext,
+                                false);
+            RegisterContextUid ((uint)ContextUid.ePlayerDataContext,
                                 false);
         }
 
@@ -24,6 +27,8 @@ namespace Game
             switch (contextId) {
                 case ContextUid.eSessionContext:
                     return new SessionContext (AsyncTaskMgr, _session);
+                case ContextUid.ePlayerDataContext:
+                    return new PlayerDataContext (AsyncTaskMgr);
             }
             return null;
         }

@@ -1,4 +1,4 @@
-using GameFramework.ListExtension;
+using static GameFramework.ListExtension;
 
 public static class EnumTools
 {

@@ -69,7 +69,7 @@ namespace Game
             {
                 foreach (var availablePitcher in defense.GetAvailablePitchers())
                 {
-                    if (availablePitcher.NaturalPosition == eRBITeamPosition.Pitcher)
+                    if (availablePitcher.NaturalPosition == eRBITeamPosition.StartingPitcher)
                     {
                         selectedPitcher = availablePitcher;
                         break;

@@ -20,7 +20,7 @@ namespace Game
 
 
         [SerializeField]
-        eCutsceneEvent _cutsceneEvent = eCutsceneEvent.ke_InvalidEvent;
+        eCutsceneEvent _cutsceneEvent = eCutsceneEvent.None;
         [SerializeField]
         float _cutsceneEventLengh = 1;
 

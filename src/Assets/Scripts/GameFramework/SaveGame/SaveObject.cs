@@ -55,7 +55,7 @@ namespace GameFramework.SaveGame {
             OnSaveStart();
             _serializeDone = false;
             _serializeThread = Serialize;
-            _serializeThread.BeginInvoke(obj, OnSerializeDone, null);
+            System.Threading.Tasks.Task.Run(() => _serializeThread(obj)).ContinueWith(OnSerializeDone);
         }
 
         public void Load() {
@@ -78,7 +78,7 @@ namespace GameFramework.SaveGame {
 
         private void OnSerializeDone(IAsyncResult serializeResult) {
             _serializeDone = true;
-            _serializeThread.EndInvoke(serializeResult);
+            ((System.Threading.Tasks.Task) serializeResult).Wait();
             _serializeThread = null;
         }
 
@@ -108,7 +108,7 @@ namespace GameFramework.SaveGame {
         }
 
         private void OnDeserializeDone(IAsyncResult deserializeResult) {
-            _deserializeThread.EndInvoke(deserializeResult);
+            ((System.Threading.Tasks.Task) deserializeResult).Wait();
             _deserializeThread = null;
             Operation.eResult result = _loadOperation.Result;
             if (_deserializedObject == null) {
@@ -134,7 +134,7 @@ namespace GameFramework.SaveGame {
                 Operation.eResult result = loadOperation.Result;
                 if (loadOperation.Succeeded) {
                     _deserializeThread = Deserialize;
-                    _deserializeThread.BeginInvoke(OnDeserializeDone, null);
+                    System.Threading.Tasks.Task.Run(() => _deserializeThread()).ContinueWith(OnDeserializeDone);
                 }
                 else {
                     OnLoadDone(new T(), result, _userData);

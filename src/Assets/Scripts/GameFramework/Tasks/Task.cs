@@ -9,7 +9,8 @@ namespace GameFramework {
         public enum Status {
             Running = 0,
             Succeeded = 1,
-            Failed = 2
+            Failed = 2,
+            Undefined = 3
         }
 
         private void Start() {

@@ -1,4 +1,4 @@
-using GameFramework.ListExtension;
+using static GameFramework.ListExtension;
 using System.Collections.Generic;
 using System.Linq;
 

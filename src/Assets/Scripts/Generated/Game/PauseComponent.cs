@@ -11,7 +11,7 @@ namespace Game
         bool _ignoreAIPitcherSelect;
 
         public PauseComponent()
-            : base( new ActionTaskCount( actionEnter: 0, actionLeave: 0, task: 1, taskPostProcess: 1, actionRun: 1, actionRunPostProcess: 1 ), 0 )
+            : base( new ActionTaskCount( 0, 0, 1, 1, 1, 1 ), 0 )
         {
         }
 

@@ -21,6 +21,13 @@ namespace Game
 		// The friendly name of the view that is available
 		public UIScreenID screenId;
 
+		/// <summary>
+		/// Ids of the buttons of a menu screen.
+		/// </summary>
+		public enum eButtonID
+		{
+		}
+
 		protected enum InputType
 		{
 			eCountStart,

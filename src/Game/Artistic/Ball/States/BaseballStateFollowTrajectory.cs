@@ -10,7 +10,7 @@ namespace Game
 		[SerializeField]
 		private InfieldFlyDetector _infieldFlyDetector;
 		private bool _infieldFlyRuleApplies = false;
-		private InfieldFlyDetector.eInfieldFlyCall _infieldFlyCall = InfieldFlyDetector.eInfieldFlyCall.No;
+		private InfieldFlyDetector.eInfieldFlyCall _infieldFlyCall = InfieldFlyDetector.eInfieldFlyCall.Never;
 
 		public void Awake()
 		{
@@ -25,7 +25,7 @@ namespace Game
 			if(_baseball.IsHit)
 			{
 				bool infieldFlyRuleApplies = _infieldFlyDetector.InfieldFlyRuleApplies(ManagerSingleton<BallGameModel>.Instance);
-				_infieldFlyCall = infieldFlyRuleApplies ? InfieldFlyDetector.eInfieldFlyCall.Maybe : InfieldFlyDetector.eInfieldFlyCall.No;
+				_infieldFlyCall = infieldFlyRuleApplies ? InfieldFlyDetector.eInfieldFlyCall.Maybe : InfieldFlyDetector.eInfieldFlyCall.Never;
 			}
 
 			if((_baseball.Trajectory != null))
@@ -62,7 +62,7 @@ namespace Game
 			if(_baseball.IsHit && !ManagerSingleton<BallGameModel>.Instance.IsBallDead && (_infieldFlyCall == InfieldFlyDetector.eInfieldFlyCall.Maybe))
 			{
 				_infieldFlyCall = _infieldFlyDetector.CheckInfieldFlyCall(ManagerSingleton<BallGameModel>.Instance, ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime);
-				if(_infieldFlyCall == InfieldFlyDetector.eInfieldFlyCall.Yes)
+				if(_infieldFlyCall == InfieldFlyDetector.eInfieldFlyCall.Now)
 				{
 					ManagerSingleton<BallGameModel>.Instance.DispatchInfieldFlyRule();
 				}

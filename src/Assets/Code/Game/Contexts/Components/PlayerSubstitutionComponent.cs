@@ -380,7 +380,7 @@ namespace Game
 
 			for (int i = 0; i < pitchers.Count; i++)
 			{
-				if (pitchers[i].NaturalPosition == TeamPosition.SP)
+				if (pitchers[i].NaturalPosition == eRBITeamPosition.StartingPitcher)
 				{
 					startingPitchers.Add(pitchers[i]);
 				}

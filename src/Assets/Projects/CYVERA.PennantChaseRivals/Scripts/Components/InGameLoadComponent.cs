@@ -75,6 +75,16 @@ namespace Game
 
         private TaskToAsyncTaskAdapter _runnableTask;
 
+        public InGameLoadComponent()
+            : base( new ActionTaskCount( 0, 0, 3, 1, 0, 0 ), GFContextRunScope.eRunWhenActive )
+        {
+            AddTaskDependency( GFContextAction.eEnter, (uint)EnterTasks.eLoadScenes, (uint)EnterTasks.eLoadContexts );
+            AddTaskDependency( GFContextAction.eEnter, (uint)EnterTasks.eLoadContexts, (uint)EnterTasks.eLoaded );
+
+            _loadGameContextUids = new List< uint > { (uint)GameFlowContextMgr.ContextUid.eInGameSetupContext, (uint)GameFlowContextMgr.ContextUid.eInGameContext };
+            _loadPauseContextUids = new List< uint > { (uint)PauseMenuFlowContextMgr.ContextUid.ePauseMenuContext, (uint)PauseMenuFlowContextMgr.ContextUid.ePitcherSelectContext, (uint)PauseMenuFlowContextMgr.ContextUid.eBatterSelectContext };
+        }
+
         protected override GFAsyncTask Enter( uint aActionTask )
         {
 			_showVSScreen = Game.GlobalData.Instance.GameSetup.GameMode != Game.eGameMode.Demo;

@@ -12,6 +12,13 @@ namespace Game
 
         private TaskToAsyncTaskAdapter _runnableTask;
 
+        public InGameUnloadComponent()
+            : base( new ActionTaskCount( 0, 0, 1, 0, 0, 0 ), GFContextRunScope.eRunWhenActive )
+        {
+            _unloadGameContextUids = new List< uint > { (uint)GameFlowContextMgr.ContextUid.eInGameSetupContext, (uint)GameFlowContextMgr.ContextUid.eInGameContext };
+            _unloadPauseContextUids = new List< uint > { (uint)PauseMenuFlowContextMgr.ContextUid.ePauseMenuContext, (uint)PauseMenuFlowContextMgr.ContextUid.ePitcherSelectContext, (uint)PauseMenuFlowContextMgr.ContextUid.eBatterSelectContext };
+        }
+
         protected override GFAsyncTask Enter( uint aActionTask )
         {
             GFAsyncTaskGroup lTaskGroup = new GFAsyncTaskGroup( AsyncTaskMgr );

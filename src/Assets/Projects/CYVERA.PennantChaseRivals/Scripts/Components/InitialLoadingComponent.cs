@@ -25,6 +25,20 @@ namespace Game
 
         private Language __language;
 
+        public InitialLoadingComponent()
+            : base( new ActionTaskCount( 0, 0, 4, 1, 0, 0 ), GFContextRunScope.eRunWhenActive )
+        {
+            AddTaskDependency( GFContextAction.eEnter, (uint)EnterTasks.eLoadPersistent, (uint)EnterTasks.eLoadMainMenu );
+            AddTaskDependency( GFContextAction.eEnter, (uint)EnterTasks.eLoadMainMenu, (uint)EnterTasks.eLoadContexts );
+            AddTaskDependency( GFContextAction.eEnter, (uint)EnterTasks.eLoadContexts, (uint)EnterTasks.eTransition );
+
+            _loadContextUids = new List< uint >();
+            _loadContextUids.Add( (uint)GameFlowContextMgr.ContextUid.eStartMenuContext );
+            _loadContextUids.Add( (uint)GameFlowContextMgr.ContextUid.eMainMenuContext );
+
+            __language = new Language( SupportedLanguages, DefaultLanguage );
+        }
+
         protected override GFAsyncTask Enter( uint aActionTask )
         {
             GFAsyncTask retVal = AsyncTaskMgr.FailedInstance;

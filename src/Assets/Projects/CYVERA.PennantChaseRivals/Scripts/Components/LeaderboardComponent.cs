@@ -48,6 +48,17 @@ namespace Game
         private int                                                 _runningCoroutines;
         #endregion
 
+        public LeaderboardComponent()
+            : base( new ActionTaskCount( 0, 0, 1, 1, 0, 0 ), GFContextRunScope.eRunWhenEntered )
+        {
+            // One leaderboard per sorting column, in the order of the columns.
+            _sortingStatsToBoardIdDict = new Dictionary< LeaderboardView.eSortingStats, LeaderboardData.eBoardId >();
+            foreach( LeaderboardView.eSortingStats lStat in Enum.GetValues( typeof( LeaderboardView.eSortingStats ) ) )
+            {
+                _sortingStatsToBoardIdDict.Add( lStat, (LeaderboardData.eBoardId)lStat );
+            }
+        }
+
         #region GFContextLib.GFContextComponent
 
         protected override GFAsyncTask Enter( uint aActionTask )

@@ -9,7 +9,7 @@ namespace Game
     public class GameModeComponent : GFContextComponent
     {
         public GameModeComponent() : base(
-            new ActionTaskCount(aLoadingTasks: 0, aEnteringTasks: 0, aFocusingTasks: 1, aDiscardingTasks: 1))
+            new ActionTaskCount(0, 0, 1, 1, 0, 0))
         {
         }
 

@@ -12,7 +12,7 @@ namespace Game
         private PopupTransitionMap.ePopupTransition _popupTransitionId;
 
         public GenericPopupComponent() : base(
-            new ActionTaskCount(aLoadingTasks: 0, aEnteringTasks: 0, aFocusingTasks: 1, aDiscardingTasks: 1))
+            new ActionTaskCount(0, 0, 1, 1, 0, 0))
         {
         }
 

@@ -63,7 +63,7 @@ namespace Game
                     Runner.RunToNextBase();
                 }
             }
-            else if (Runner.BattingState == BatterController.eBattingState.NotBatting)
+            else if (Runner.BattingState == BattingState.Idle)
             {
                 GetSM().ChangeState(typeof(RunnerStateBatting));
             }

@@ -45,6 +45,12 @@ namespace Game
 			eUpsellScreenContext,
 			eXblaUpsellScreenContext,
 		};
+
+		public enum Transitions : uint
+		{
+			ePostGameToDirectorsCut = (uint)ContextUid.eWorldSeriesCreditsContext,
+			ePostGameToStandalonePostSeasonComplete = (uint)ContextUid.eStandAlonePostSeasonTransitionContext,
+		};
 		
 		string UILayerName = "UIMenuLayer0";
 		

@@ -5,7 +5,7 @@ using GameFramework;
 using System;
 using Game.EventData;
 
-using eMainMenuButton = UIScreenView.eButtonID;
+using eMainMenuButton = Game.UIScreenView.eButtonID;
 
 namespace Game
 {
@@ -31,6 +31,16 @@ namespace Game
 		protected readonly int[] kMobilePossibleInningCount = new int[3]{ 3, 5, 9};
 		protected int _mobileGameLenghtPage = 0;
 		protected int _seasonLengthIndex = 0;
+
+		public TeamSelectComponent( GameFlowContextMgr.ContextUid prevContext ) : base( new GFContextComponent.ActionTaskCount( 0, 0, 1, 1, 0, 0 ), ( GFContextRunScope ) 0u )
+		{
+			_prevContext = prevContext;
+			teams = new List<eTeam>();
+			for( eTeam team = 0; team < eTeam.NormalTeamCount; ++team )
+			{
+				teams.Add( team );
+			}
+		}
 
 		private GlobalData GlobalData
 		{

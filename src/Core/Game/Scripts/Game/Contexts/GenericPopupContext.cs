@@ -5,7 +5,7 @@ using GameFramework.TextDB;
 
 using System;
 
-using eMenuButton = UIScreenView.eButtonID;
+using eMenuButton = Game.UIScreenView.eButtonID;
 using ePopup = GenericPopupConfig.ePopup;
 
 namespace Game

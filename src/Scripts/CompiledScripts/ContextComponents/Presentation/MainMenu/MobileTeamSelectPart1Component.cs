@@ -26,6 +26,15 @@ namespace Game
 
         protected int _seasonLengthIndex;
 
+        public MobileTeamSelectPart1Component(GameFlowContextMgr.ContextUid prevContext)
+             : base(new GFContextLib.GFContextComponent.ActionTaskCount(0, 0, 1, 1, 0, 0))
+        {
+            _prevContext = prevContext;
+            teams = new List<eTeam>();
+            for (eTeam team = 0; team < eTeam.Count; ++team)
+                teams.Add(team);
+        }
+
         private GlobalData GlobalData { get { return ManagerSingleton<GlobalData>.Instance; } }
 
         private GameSetup _gameSetup { get { return ManagerSingleton<GlobalData>.Instance.GameSetup; } }

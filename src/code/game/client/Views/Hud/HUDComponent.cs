@@ -474,7 +474,7 @@ namespace Game
 		{
 			Camera mainCamera = ManagerSingleton<CameraManager>.Instance.GetCamera( CameraManager.CameraInstance.Main );
 
-			for(uint i = 0; i < (uint)eBaseType.eTotalBaseTypes; i++)
+			for(uint i = 0; i < (uint)eBaseType.ke_Count; i++)
 			{
 				Vector3 screenPos = mainCamera.WorldToScreenPoint(ManagerSingleton<BallGameModel>.Instance.Bases[i].transform.position);
 				if(screenPos.x < kBaseDeltaPosition || screenPos.x > Screen.width - kBaseDeltaPosition ||
@@ -1149,7 +1149,7 @@ namespace Game
 		{
 			GameSetup setup = GlobalData.GameSetup;
 
-			if(ManagerSingleton<BallGameModel>.Instance.GetCurrentPitcher().NaturalPosition == eRBIPosition.Pitcher)
+			if(ManagerSingleton<BallGameModel>.Instance.GetCurrentPitcher().NaturalPosition == eRBITeamPosition.StartingPitcher)
 			{
 				SetStartingPitcherInformations();
 			}

@@ -20,7 +20,7 @@ namespace Game
             if (model.HitType != eHitType.PopUp)
                 return false; // The batted ball must be a pop up
 
-            if (model.Baseball.FoulTrigger != eFoulTrigger.Missed)
+            if (model.Baseball.FoulTrigger != eFoulTrigger.None)
                 return false; // The pop up must be fair
 
             if (!model.IsFlyOutPossible)

@@ -133,7 +133,7 @@ namespace Game
 
 		private float GetMinAvgSpeed(PitchingStats pitchingStats, PitchSpeedType speedType, float stamina)
 		{
-			if(speedType == PitchSpeedType.Fastball)
+			if(speedType == PitchSpeedType.Slow)
 			{
 				// We can't get slower (below zero anyway) than fastball, so return a very small number
 				return 0.001f;
@@ -163,7 +163,7 @@ namespace Game
 		
 		private static bool CheckBallDrop(PitchSpeedType speedType, PitchingStats pitchingStats, float stamina)
 		{
-	        if (speedType != PitchSpeedType.Fastball)
+	        if (speedType != PitchSpeedType.Fast)
 	            return false;
 
 			float dropChance = pitchingStats.Sink;

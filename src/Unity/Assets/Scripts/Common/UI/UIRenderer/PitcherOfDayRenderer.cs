@@ -1,6 +1,5 @@
 using UnityEngine;
-using RBI;
-using RBITeamPositionExt = RBI.TeamPositionExt;
+using RBITeamPositionExt = Game.RBITeamPositionExt;
 
 namespace Game
 {
@@ -36,15 +35,15 @@ public class PitcherOfDayRenderer : UIRenderer<PlayerData>
 
         if ( _pitcherHand != null )
         {
-		    _pitcherHand.text = ( Data.ThrowSide == TeamBatterSide.eLeft ) ? UILocalization.kPlayerLeftHand : UILocalization.kPlayerRightHand;
+		    _pitcherHand.text = ( Data.ThrowSide == eHandedness.Left ) ? UILocalization.kPlayerLeftHand : UILocalization.kPlayerRightHand;
         }
 
 		if ( _pitcherStatsLabel != null )
 		{
 			string eraTitle = UILocalization.kPitcherStatsEra;
 			string eraValue = Data.DisplayedPitchingStats.EarnedRunAverage.ToString( "F" );
-			string strikeoutTitle = ( Data.NaturalPosition == TeamPosition.ePitcher ) ? UILocalization.kPitcherStatsSo : UILocalization.kPitcherStatsSv;
-			string strikeoutValue = ( Data.NaturalPosition == TeamPosition.ePitcher ) ?  Data.DisplayedPitchingStats.Strikeouts.ToString() : Data.DisplayedPitchingStats.Saves.ToString();
+			string strikeoutTitle = ( Data.NaturalPosition == eRBITeamPosition.StartingPitcher ) ? UILocalization.kPitcherStatsSo : UILocalization.kPitcherStatsSv;
+			string strikeoutValue = ( Data.NaturalPosition == eRBITeamPosition.StartingPitcher ) ?  Data.DisplayedPitchingStats.Strikeouts.ToString() : Data.DisplayedPitchingStats.Saves.ToString();
 			_pitcherStatsLabel.text = eraTitle + ": " + eraValue + "  |  " + strikeoutTitle + ": " + strikeoutValue;
 		}	
 	}

@@ -151,8 +151,8 @@ namespace Game
 		private float GetLowStaminaBonus()
 		{
 			Fielder  fielder = ManagerSingleton<BallGameModel>.Instance.FielderCollection.Get(eDefensePosition.ke_Pitcher);
-			ePitcherStaminaState pitcherStaminaState = fielder.GetPitcherStaminaState();
-			if(pitcherStaminaState < ePitcherStaminaState.Tired)
+			Fielder.ePitchingStaminaState pitcherStaminaState = fielder.GetPitcherStaminaState();
+			if(pitcherStaminaState < Fielder.ePitchingStaminaState.Tired)
 			{
 				float normalizedStamina = fielder.GamePlayerData.Stamina / ManagerSingleton<PitchCalculator>.Instance.PitchConstants.StaminaPenaltyCeiling;
 				return 1.0f + (1.0f - normalizedStamina) * _hitConstants.SwingConstants.StaminaPenaltyBonusFactor;
@@ -165,7 +165,7 @@ namespace Game
 		{
 			float roll = ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat();
 			
-			for(eHitType hitType = eHitType.SlowGroundBall; hitType < eHitType.HitType_Count; ++hitType)
+			for(eHitType hitType = eHitType.SlowGroundBall; hitType < eHitType.Count; ++hitType)
 			{
 				roll -= battingStats.GetHitTypeProbability(hitType, hitQuality);
 				

@@ -82,7 +82,7 @@ namespace Game
                     //Avoid catch has been selected
                     if (_catchInfo.IsAvoidanceCatch)
                     {
-                        CatchInfo bestPossibleCatch = CatchCalculator.ComputeCatch(Fielder, Baseball, false, Fielder.GetFieldingSpeed(true));
+                        CatchInfo bestPossibleCatch = CatchCalculator.ComputeCatch(Fielder, Baseball, false, Fielder.GetFieldingSpeed(true), 0f);
                         CatchInfo avoidingCatch = _catchInfo;
 
                         //Main fielder no longer in the way of the best catch; switch
@@ -145,7 +145,7 @@ namespace Game
                 //the current parameters that should be able to be caught
                 if (_catchInfo.CatchType != eCatchType.None && _catchInfo.CatchStartTime <= ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime)
                 {
-                    Fielder.CatchBallAtTime(Baseball.Trajectory, _catchInfo);
+                    Fielder.CatchBallAtTime(Baseball.Trajectory, _catchInfo, false);
                     TriggerCatch();
                 }
             }
@@ -165,7 +165,7 @@ namespace Game
                 DebugTools.DrawCircle(Fielder.GetPosition().WithY(1), _catchInfo.CatchType.GetSubdivisionRadius(0), 20, _catchInfo.CatchType.GetColor());
                 DebugTools.DrawDebugMarkerAtPosition(Baseball.Trajectory.GetPosition(_catchInfo.CatchTime), _catchInfo.CatchType.GetColor());
 
-                Fielder.SetupCatch(Baseball.Trajectory, _catchInfo);
+                Fielder.SetupCatch(Baseball.Trajectory, _catchInfo, false);
             }
         }
 

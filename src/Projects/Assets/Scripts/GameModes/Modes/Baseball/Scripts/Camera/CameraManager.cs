@@ -445,7 +445,7 @@ namespace Game
 				}
 				else
 				{
-                    if(_currentPlayer == eDefensePosition.ke_P)
+                    if(_currentPlayer == eDefensePosition.ke_Pitcher)
                     {
                         camera.GetComponent<MainCamera>().SetPosition(new Vector3(pos.x+2*forward.x,pos.y + 2, pos.z+2*forward.z));
                     }

@@ -26,6 +26,9 @@ namespace Game
             AddContextComponentDependency(GFContextAction.eEnter, MenuComponent, _startMenuComponent);
             AddContextComponentDependency(GFContextAction.eLeave, _startMenuComponent, MenuComponent);
 
+            _idleComponent = new IdleDetectorComponent(kIdleDelay, OnIdleStarted);
+            AddContextComponent(_idleComponent);
+
             //Set teams to Boston
             ManagerSingleton<GlobalData>.Instance.GameSetup.SetTeam(TeamSide.Home, eTeam.Boston, eRosterType.Original, true);
             ManagerSingleton<GlobalData>.Instance.GameSetup.SetTeam(TeamSide.Away, eTeam.Boston, eRosterType.Original, true);
@@ -43,7 +46,7 @@ namespace Game
             if (_startSelected)
                 return;
 
-            ContextSystem.GetContextMgr<IdleContextMgr>().RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eIdleContext, 0u, null, true);
+            ContextSystem.GetContextMgr<IdleContextMgr>().RequestContextTransition((uint)IdleContextMgr.ContextUid.eIdleContext, 0u, null, true);
 
             //We randomly select the teams
             eTeam team = (eTeam)UnityEngine.Random.Range(0, 30);

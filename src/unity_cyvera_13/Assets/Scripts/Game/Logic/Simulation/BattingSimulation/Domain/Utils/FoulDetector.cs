@@ -103,7 +103,7 @@ namespace Game
                 {
                     if (intersectionIsFair)
                     {
-                        foulTrigger = consideredBaseLine == eBaseLine.FirstBase ? eFoulTrigger.FirstBaseLineFoul : eFoulTrigger.ThirdBaseLineFoul;
+                        foulTrigger = consideredBaseLine == eBaseLine.FirstBase ? eFoulTrigger.CrossFirstBaseLine : eFoulTrigger.CrossThirdBaseLine;
                     }
                     else
                     {

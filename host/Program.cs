@@ -1,0 +1,191 @@
+// The start: plays Unity's part and no more. It loads the boot scene data, runs the frame loop, prints each context
+// entered and left, and reads typed lines on standard input:
+//   key <KeyCode>            press and release a key (e.g. key Return, key Escape)
+//   button <name>            press and release a button by its Input.GetButton name (e.g. button Submit)
+//   hold <name> / release <name>   hold a button down, let it go
+//   touch <x> <y>            tap the screen at a pixel
+//   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
+//   wait <seconds>           let the game run
+//   show                     print the active contexts, the visible labels and the sounds playing
+//   quit                     leave
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using GFContextLib;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public const string BootLevel = "Boot";
+		public const float FrameTime = 1f / 30f;
+
+		public static int Main(string[] args)
+		{
+			Run(Console.In, Console.Out);
+			return 0;
+		}
+
+		// Boots the game and plays the typed lines; returns when they end or on quit.
+		public static void Run(TextReader input, TextWriter output)
+		{
+			ContextPrinter printer = new ContextPrinter(output);
+			GFContext.ClassEventHandler = printer;
+			if (!EngineLoop.LoadLevel(BootLevel, false))
+			{
+				output.WriteLine("boot level '" + BootLevel + "' not found");
+				return;
+			}
+			Frames(1);
+
+			string line;
+			while (!EngineLoop.QuitRequested && (line = input.ReadLine()) != null)
+			{
+				if (!Execute(line.Trim(), printer, output))
+				{
+					break;
+				}
+			}
+		}
+
+		static bool Execute(string line, ContextPrinter printer, TextWriter output)
+		{
+			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+			{
+				return true;
+			}
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					EngineLoop.RunFor(Number(words, 1, 1f), FrameTime);
+					break;
+				case "show":
+					Show(printer, output);
+					break;
+				case "key":
+					EngineInput.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+					Frames(2);
+					break;
+				case "button":
+					EngineInput.TapButton(words[1]);
+					Frames(2);
+					break;
+				case "hold":
+					EngineInput.PressButton(words[1]);
+					Frames(1);
+					break;
+				case "release":
+					EngineInput.ReleaseButton(words[1]);
+					Frames(1);
+					break;
+				case "touch":
+					EngineInput.Tap(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));
+					Frames(2);
+					break;
+				case "drag":
+					Vector2 from = new Vector2(Number(words, 1, 0f), Number(words, 2, 0f));
+					Vector2 to = new Vector2(Number(words, 3, 0f), Number(words, 4, 0f));
+					EngineInput.BeginTouch(0, from);
+					Frames(1);
+					for (int i = 1; i <= 5; i++)
+					{
+						EngineInput.MoveTouch(0, Vector2.Lerp(from, to, i / 5f));
+						Frames(1);
+					}
+					EngineInput.EndTouch(0, to);
+					Frames(1);
+					break;
+				default:
+					output.WriteLine("unknown: " + line);
+					break;
+			}
+			return true;
+		}
+
+		static void Frames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				EngineLoop.RunFrame(FrameTime);
+			}
+		}
+
+		static float Number(string[] words, int index, float fallback)
+		{
+			float value;
+			return words.Length > index && float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : fallback;
+		}
+
+		static void Show(ContextPrinter printer, TextWriter output)
+		{
+			output.WriteLine("contexts:");
+			foreach (string context in printer.ActiveContexts())
+			{
+				output.WriteLine("  " + context);
+			}
+			output.WriteLine("labels:");
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			{
+				if (label.isVisible && !string.IsNullOrEmpty(label.text))
+				{
+					output.WriteLine("  " + label.text.Replace("\n", " "));
+				}
+			}
+			output.WriteLine("audio:");
+			AudioController audio = UnityEngine.Object.FindObjectOfType<AudioController>();
+			if (audio != null)
+			{
+				foreach (AudioObject playing in AudioController.GetPlayingAudioObjects())
+				{
+					output.WriteLine("  " + playing.audioID + " (" + playing.category.Name + ")");
+				}
+			}
+		}
+
+		// Prints each context entered and left, and keeps the active ones for 'show'.
+		sealed class ContextPrinter : GFContext.IClassEventHandler
+		{
+			readonly TextWriter _output;
+			readonly List<GFContext> _active = new List<GFContext>();
+
+			public ContextPrinter(TextWriter output)
+			{
+				_output = output;
+			}
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					_active.Add(aContext);
+					_output.WriteLine("entered " + Describe(aContext));
+				}
+				else if (aAction == GFContextAction.eLeave)
+				{
+					_active.Remove(aContext);
+					_output.WriteLine("left " + Describe(aContext));
+				}
+			}
+
+			public IEnumerable<string> ActiveContexts()
+			{
+				return _active.Select(c => Describe(c) + (c.FocusStatus == GFContextFocusStatus.eFocused ? "" : " (unfocused)"));
+			}
+
+			static string Describe(GFContext aContext)
+			{
+				return (aContext.ContextMgr != null ? aContext.ContextMgr.Name + ": " : "") + aContext.Name;
+			}
+		}
+	}
+}

@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using GFContextLib;
+using GFAsyncLib;
+using GameFramework;
+using Game.EventData;
+
+namespace Game
+{
+    /// <summary>
+    /// The main menu: lists the game modes and the settings, and opens the one the user selects.
+    /// </summary>
+    public class MainMenuComponent : GFContextComponent
+    {
+        /// <summary>
+        /// The main menu items, in the order of the main buttons of the screen.
+        /// </summary>
+        public enum eMainMenuSection
+        {
+            Exhibition = 0,
+            Season,
+            Postseason,
+            Options
+        }
+
+        public MainMenuComponent()
+            : base( new ActionTaskCount( 0, 0, 1, 1, 0, 0 ) )
+        {
+        }
+
+        protected override GFAsyncTask Enter( uint aActionTask )
+        {
+            UIScreenFactory.MainMenuViewInstance.OnUIScreenViewEvent += OnUICallback;
+
+            InitScreen();
+            return AsyncTaskMgr.DoneInstance;
+        }
+
+        protected override GFAsyncTask Leave( uint aActionTask )
+        {
+            UIScreenFactory.MainMenuViewInstance.OnUIScreenViewEvent -= OnUICallback;
+
+            return AsyncTaskMgr.DoneInstance;
+        }
+
+        #region UI
+
+        private void OnUICallback( UIEventID eventId, object obj )
+        {
+            switch( eventId )
+            {
+                case UIEventID.eItemSelection:
+                {
+                    ItemSelectionData eventData = (ItemSelectionData)obj;
+                    CommonButtonData buttonData = eventData.Object as CommonButtonData;
+                    OnSectionSelected( (eMainMenuSection)buttonData.Uid, eventData.Device );
+                    break;
+                }
+                case UIEventID.eNavBack:
+                {
+                    UIScreenView view = (UIScreenView)obj;
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStartMenuContext, 0, view.PrimaryDevice, true );
+                    break;
+                }
+                case UIEventID.eMobileShowLeaderboards:
+                {
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eLeaderboardContext, 0, (Device)obj, true );
+                    break;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Flow
+
+        private void InitScreen()
+        {
+            List<CommonButtonData> buttons = new List<CommonButtonData>();
+            buttons.Add( new CommonButtonData { Uid = (int)eMainMenuSection.Exhibition, Label = UILocalization.kExhibitionLabel, Description = UILocalization.kExhibitionDescription } );
+            buttons.Add( new CommonButtonData { Uid = (int)eMainMenuSection.Season, Label = UILocalization.kSeasonLabel, Description = GetSeasonDescription() } );
+            buttons.Add( new CommonButtonData { Uid = (int)eMainMenuSection.Postseason, Label = UILocalization.kFullPostSeasonLabel, Description = UILocalization.kFullPostSeasonDescription } );
+            buttons.Add( new CommonButtonData { Uid = (int)eMainMenuSection.Options, Label = UILocalization.kSettingsLabel, Description = UILocalization.kOptionsDescription } );
+
+            UIScreenFactory.MainMenuViewInstance.SetMainMenuDB( buttons );
+            UIScreenFactory.MainMenuViewInstance.SetSeasonAndPostseasonDescription( buttons[(int)eMainMenuSection.Season].Description, buttons[(int)eMainMenuSection.Postseason].Description );
+            UIScreenFactory.MainMenuViewInstance.FocusMainMenu( (int)GetSectionOfContext( ContextMgr.PreviousContextUid ) );
+        }
+
+        private string GetSeasonDescription()
+        {
+            Season season = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season;
+            if( season.Initialized && !season.Completed )
+            {
+                return string.Format( UILocalization.kFullSeasonExistingDataDescriptionFormat, season.GamesPlayed, season.SeasonType.GetLength( true ) );
+            }
+            return UILocalization.kFullSeasonNoDataDescription;
+        }
+
+        // The section that leads to the context the main menu is back from, to focus it again.
+        private eMainMenuSection GetSectionOfContext( uint contextUid )
+        {
+            switch( (GameFlowContextMgr.ContextUid)contextUid )
+            {
+                case GameFlowContextMgr.ContextUid.eSeasonModeContext:
+                case GameFlowContextMgr.ContextUid.eCalendarContext:
+                case GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext:
+                    return eMainMenuSection.Season;
+                case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext:
+                case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext:
+                    return eMainMenuSection.Postseason;
+                case GameFlowContextMgr.ContextUid.eOptionsContext:
+                    return eMainMenuSection.Options;
+                default:
+                    return eMainMenuSection.Exhibition;
+            }
+        }
+
+        private void OnSectionSelected( eMainMenuSection section, Device device )
+        {
+            Game.SaveGame.GameProgress gameProgress = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress;
+
+            switch( section )
+            {
+                case eMainMenuSection.Exhibition:
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eExhibitionModeContext, 0, device, true );
+                    break;
+                case eMainMenuSection.Season:
+                    if( !gameProgress.Season.Initialized )
+                    {
+                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, 0, device, true );
+                    }
+                    else if( !gameProgress.Season.Completed )
+                    {
+                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eCalendarContext, 0, device, true );
+                    }
+                    else
+                    {
+                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext, 0, device, true );
+                    }
+                    break;
+                case eMainMenuSection.Postseason:
+                    if( !gameProgress.StandalonePostseason.Initialized )
+                    {
+                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, 0, device, true );
+                    }
+                    else
+                    {
+                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, 0, device, true );
+                    }
+                    break;
+                case eMainMenuSection.Options:
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eOptionsContext, 0, device, true );
+                    break;
+            }
+        }
+
+        #endregion
+    }
+}

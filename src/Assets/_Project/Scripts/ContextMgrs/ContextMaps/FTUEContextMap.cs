@@ -1,0 +1,13 @@
+namespace Game
+{
+	/// <summary>
+	/// Transition ids given with GameFlowContextMap.eMainContext.Ftue.
+	/// </summary>
+	public static class FTUEContextMap
+	{
+		public enum eMainSubContext : uint
+		{
+			QuitGame = 1,
+		}
+	}
+}

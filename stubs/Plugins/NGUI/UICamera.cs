@@ -1,0 +1,183 @@
+// Stands in for NGUI's UICamera: turns mouse and touch input on a camera into OnPress/OnClick/OnDrag messages
+// sent to the collider under the pointer, and finds the UI camera drawing a layer.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>Every active UICamera; the first one handles the input for all of them.</summary>
+	static public List<UICamera> list = new List<UICamera>();
+
+	public LayerMask eventReceiverMask = -1;
+	public float rangeDistance = -1f;
+	public float mouseDragThreshold = 4f;
+	public float mouseClickThreshold = 10f;
+	public float touchDragThreshold = 40f;
+	public float touchClickThreshold = 40f;
+
+	class Pointer
+	{
+		public GameObject pressed;
+		public Vector2 lastPos;
+		public float totalDelta;
+		public bool dragStarted;
+	}
+
+	static bool mNotifying = false;
+
+	Camera mCam;
+	Pointer mMouse;
+	Dictionary<int, Pointer> mTouches = new Dictionary<int, Pointer>();
+
+	public Camera cachedCamera
+	{
+		get
+		{
+			if (mCam == null) mCam = GetComponent<Camera>();
+			return mCam;
+		}
+	}
+
+	void Awake()
+	{
+		list.Add(this);
+	}
+
+	void OnDestroy()
+	{
+		list.Remove(this);
+	}
+
+	/// <summary>The UI camera whose camera draws the given layer.</summary>
+	static public UICamera FindCameraForLayer(int layer)
+	{
+		int layerMask = 1 << layer;
+		for (int i = 0; i < list.Count; ++i)
+		{
+			UICamera cam = list[i];
+			Camera uc = cam.cachedCamera;
+			if (uc != null && (uc.cullingMask & layerMask) != 0) return cam;
+		}
+		return null;
+	}
+
+	/// <summary>Sends the named message to the object if it is active.</summary>
+	static public void Notify(GameObject go, string funcName, object obj)
+	{
+		if (mNotifying) return;
+		mNotifying = true;
+		if (go != null && go.activeInHierarchy)
+		{
+			go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		}
+		mNotifying = false;
+	}
+
+	/// <summary>The object whose collider lies under the screen position, searched through every UI camera.</summary>
+	static public GameObject Raycast(Vector3 inPos)
+	{
+		for (int i = 0; i < list.Count; ++i)
+		{
+			UICamera cam = list[i];
+			if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
+			Camera uc = cam.cachedCamera;
+			if (uc == null) continue;
+			if (!uc.pixelRect.Contains(new Vector2(inPos.x, inPos.y))) continue;
+
+			Ray ray = uc.ScreenPointToRay(inPos);
+			int mask = uc.cullingMask & (int)cam.eventReceiverMask;
+			float dist = (cam.rangeDistance > 0f) ? cam.rangeDistance : uc.farClipPlane - uc.nearClipPlane;
+			RaycastHit hit;
+			if (Physics.Raycast(ray, out hit, dist, mask))
+			{
+				return hit.collider.gameObject;
+			}
+		}
+		return null;
+	}
+
+	void Update()
+	{
+		if (list.Count == 0 || list[0] != this) return;
+
+		if (Input.touchCount > 0)
+		{
+			ProcessTouches();
+		}
+		else
+		{
+			ProcessMouse();
+		}
+	}
+
+	void ProcessMouse()
+	{
+		Vector2 pos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		if (Input.GetMouseButtonDown(0))
+		{
+			mMouse = Press(pos);
+		}
+		else if (mMouse != null)
+		{
+			Move(mMouse, pos, mouseDragThreshold);
+			if (Input.GetMouseButtonUp(0))
+			{
+				Release(mMouse, pos, mouseClickThreshold);
+				mMouse = null;
+			}
+		}
+	}
+
+	void ProcessTouches()
+	{
+		for (int i = 0; i < Input.touchCount; ++i)
+		{
+			Touch touch = Input.GetTouch(i);
+			Pointer p;
+			mTouches.TryGetValue(touch.fingerId, out p);
+
+			if (touch.phase == TouchPhase.Began)
+			{
+				mTouches[touch.fingerId] = Press(touch.position);
+			}
+			else if (p != null)
+			{
+				Move(p, touch.position, touchDragThreshold);
+				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+				{
+					Release(p, touch.position, touchClickThreshold);
+					mTouches.Remove(touch.fingerId);
+				}
+			}
+		}
+	}
+
+	static Pointer Press(Vector2 pos)
+	{
+		Pointer p = new Pointer();
+		p.pressed = Raycast(pos);
+		p.lastPos = pos;
+		Notify(p.pressed, "OnPress", true);
+		return p;
+	}
+
+	static void Move(Pointer p, Vector2 pos, float dragThreshold)
+	{
+		Vector2 delta = pos - p.lastPos;
+		if (delta.sqrMagnitude < 0.0001f) return;
+		p.lastPos = pos;
+		p.totalDelta += delta.magnitude;
+		if (!p.dragStarted && p.totalDelta > dragThreshold) p.dragStarted = true;
+		if (p.dragStarted) Notify(p.pressed, "OnDrag", delta);
+	}
+
+	static void Release(Pointer p, Vector2 pos, float clickThreshold)
+	{
+		if (p.pressed == null) return;
+		Notify(p.pressed, "OnPress", false);
+		if (p.totalDelta < clickThreshold && Raycast(pos) == p.pressed)
+		{
+			Notify(p.pressed, "OnClick", null);
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for Unity's GUI (UnityEngine): the immediate-mode GUI calls the files make (no drawing; groups nest).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		private static readonly Stack<Rect> _groups = new Stack<Rect>();
+
+		public static GUISkin skin { get; set; } = new GUISkin();
+		public static Color color { get; set; } = Color.white;
+		public static bool enabled { get; set; } = true;
+
+		public static void Label(Rect position, string text)
+		{
+		}
+
+		public static void Label(Rect position, GUIContent content)
+		{
+		}
+
+		public static void Box(Rect position, string text)
+		{
+		}
+
+		public static void BeginGroup(Rect position)
+		{
+			_groups.Push(position);
+		}
+
+		public static void EndGroup()
+		{
+			if (_groups.Count > 0)
+				_groups.Pop();
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			_groups.Push(position);
+			return scrollPosition;
+		}
+
+		public static void EndScrollView(bool handleScrollWheel)
+		{
+			EndGroup();
+		}
+	}
+}
