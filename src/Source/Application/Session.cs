@@ -10,7 +10,7 @@ namespace Game
     public class Session
     {
         private const string _kGameIdentifier = "RBIBaseball";
-        private const int _kMaxSizeKb = 2 * 1024;
+        private const int _kMaxSizeKb = 3 * 1024;
         private const Device _kMainDevice = Device.UnityInputDevice1;
 
         private IProfileCollection _profiles;

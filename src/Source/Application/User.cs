@@ -11,7 +11,7 @@ namespace Game
         private const string _kOptionsFilename = "Options.sav";
         private const string _kGameProgressFilename = "GameProgress.sav";
         private const int _kOptionsBufferSize = 4 * 1024;
-        private const int _kGameProgressBufferSize = 1024 * 1024;
+        private const int _kGameProgressBufferSize = 2 * 1024 * 1024; // a full season with its 162 games of statistics takes about 0.5 MB
         private const int _kSlot = 0;
 
         private bool _optionsLoaded;

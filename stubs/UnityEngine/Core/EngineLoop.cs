@@ -155,6 +155,7 @@ namespace UnityEngine
 			Time.Reset();
 			EngineInput.Reset();
 			Application.ResetState();
+			Screen.Reset();
 			LevelLoading.Reset();
 			Resources.ResetCache();
 			PlayerPrefs.Unload();

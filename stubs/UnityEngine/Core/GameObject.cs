@@ -77,7 +77,7 @@ namespace UnityEngine
 			{
 				if (!m_InScene || m_Destroyed)
 					return false;
-				for (Transform t = m_Transform; t != null; t = t.m_Parent)
+				for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 				{
 					if (!t.m_GameObject.m_ActiveSelf)
 						return false;
@@ -91,7 +91,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (Transform t = m_Transform; t != null; t = t.m_Parent)
+				for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 				{
 					if (!t.m_GameObject.m_ActiveSelf)
 						return false;
@@ -275,9 +275,9 @@ namespace UnityEngine
 
 		public Component GetComponentInParent(Type type)
 		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 			{
-				if (!t.m_GameObject.activeInHierarchy)
+				if (!t.m_GameObject.ActiveInTree)
 					continue;
 				Component c = t.m_GameObject.GetComponent(type);
 				if (c != null)
@@ -288,9 +288,9 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>()
 		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 			{
-				if (!t.m_GameObject.activeInHierarchy)
+				if (!t.m_GameObject.ActiveInTree)
 					continue;
 				T c = t.m_GameObject.GetComponent<T>();
 				if (c != null)
@@ -307,9 +307,9 @@ namespace UnityEngine
 		public T[] GetComponentsInParent<T>(bool includeInactive)
 		{
 			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 			{
-				if (includeInactive || t.m_GameObject.activeInHierarchy)
+				if (includeInactive || t.m_GameObject.ActiveInTree)
 					list.AddRange(t.m_GameObject.GetComponents<T>());
 			}
 			return list.ToArray();
@@ -357,7 +357,7 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
 				received |= Messages.Send(t.m_GameObject, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");

@@ -39,9 +39,14 @@ namespace UnityEngine
 						AddComponent(go, required, go.m_InScene);
 				}
 			}
+			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			if (ctor == null)
+			{
+				Debug.LogError("AddComponent: " + type + " has no parameterless constructor");
+				return null;
+			}
 			Component c = (Component)RuntimeHelpers.GetUninitializedObject(type);
 			c.m_GameObject = go;
-			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			try
 			{
 				ctor.Invoke(c, null);

@@ -8,22 +8,16 @@ namespace UnityEngine
 {
 	internal static class Messages
 	{
-		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Cache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_Cache = new Dictionary<(Type, string, int), MethodInfo>();
 
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		// The most derived instance method of that name taking at most maxParams parameters (a zero-parameter one preferred).
 		internal static MethodInfo FindMethod(Type type, string name, int maxParams)
 		{
-			Dictionary<string, MethodInfo> byName;
-			if (!s_Cache.TryGetValue(type, out byName))
-			{
-				byName = new Dictionary<string, MethodInfo>();
-				s_Cache[type] = byName;
-			}
-			string key = name + "/" + maxParams;
+			(Type, string, int) key = (type, name, maxParams);
 			MethodInfo found;
-			if (byName.TryGetValue(key, out found))
+			if (s_Cache.TryGetValue(key, out found))
 				return found;
 			found = null;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -47,7 +41,7 @@ namespace UnityEngine
 				if (found != null)
 					break;
 			}
-			byName[key] = found;
+			s_Cache[key] = found;
 			return found;
 		}
 

@@ -137,7 +137,7 @@ namespace UnityEngine
 				((Behaviour)to).m_Enabled = ((Behaviour)from).m_Enabled;
 			for (Type t = from.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
 			{
-				bool engineType = t.Assembly == typeof(Object).Assembly;
+				bool engineType = IsStandIn(t);
 				foreach (FieldInfo f in t.GetFields(DeclaredFields))
 				{
 					if (engineType)
@@ -148,10 +148,16 @@ namespace UnityEngine
 			}
 		}
 
+		// Stand-in code (this engine, and the plug-ins' stand-ins) keeps its state in plain fields: all of them are copied.
+		static bool IsStandIn(Type t)
+		{
+			return t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Plugins";
+		}
+
 		// Unity's rule: public or [SerializeField], not static/readonly/[NonSerialized].
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
 				return false;
 			if (f.IsPublic)
 				return true;
@@ -177,7 +183,7 @@ namespace UnityEngine
 				return true;
 			if (t.IsAbstract || t.IsInterface || t.IsGenericType)
 				return false;
-			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
 		static object CopyValue(object value, Type declared, Dictionary<Object, Object> map, int depth)
@@ -235,7 +241,7 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 		}
 
-		// Engine components keep all their state: references remapped, arrays copied.
+		// Stand-in components keep all their state: references remapped, arrays and collections copied.
 		static object CopyEngineValue(object value, Dictionary<Object, Object> map)
 		{
 			Object obj = value as Object;

@@ -6,6 +6,15 @@ namespace UnityEngine
 		static int s_Width = 1280;
 		static int s_Height = 720;
 
+		internal static void Reset()
+		{
+			s_Width = 1280;
+			s_Height = 720;
+			fullScreen = false;
+			orientation = ScreenOrientation.LandscapeLeft;
+			sleepTimeout = -2;
+		}
+
 		public static int width
 		{
 			get { return s_Width; }

@@ -72,7 +72,7 @@ namespace UnityEngine
 			get
 			{
 				Transform t = this;
-				while (t.m_Parent != null)
+				while (!ReferenceEquals(t.m_Parent, null))
 					t = t.m_Parent;
 				return t;
 			}
@@ -155,7 +155,7 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform parent)
 		{
-			for (Transform t = this; t != null; t = t.m_Parent)
+			for (Transform t = this; !ReferenceEquals(t, null); t = t.m_Parent)
 			{
 				if (ReferenceEquals(t, parent))
 					return true;

@@ -1,7 +1,5 @@
-using System;
-
 /// <summary>
-/// A set of on/off flags, each identified by its index (an int or an enum value).
+/// A set of on/off flags, each identified by its index.
 /// </summary>
 public class Flags
 {
@@ -12,19 +10,9 @@ public class Flags
         mi_Flags |= (1 << ai_Flag);
     }
 
-    public void SetFlag(Enum ae_Flag)
-    {
-        SetFlag(Convert.ToInt32(ae_Flag));
-    }
-
     public void ClearFlag(int ai_Flag)
     {
         mi_Flags &= ~(1 << ai_Flag);
-    }
-
-    public void ClearFlag(Enum ae_Flag)
-    {
-        ClearFlag(Convert.ToInt32(ae_Flag));
     }
 
     public bool GetFlag(int ai_Flag)

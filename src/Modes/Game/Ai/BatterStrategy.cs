@@ -27,7 +27,7 @@ namespace Game
         private float _positionOffset;
 
         /// <summary>
-        /// How late (positive) or early (negative) the batter starts his swing for this pitch, in seconds.
+        /// How early (positive) or late (negative) the batter starts his swing for this pitch, in seconds.
         /// </summary>
         private float _swingTimingOffset;
 

@@ -1,6 +1,6 @@
 using GameFramework.GameStructure;
 using Game;
-using GameFramework.Device;
+using static GameFramework.Device;
 using GameFramework;
 using GFAsyncLib;
 using GFContextLib;
