@@ -22,7 +22,7 @@ namespace GameFramework.debug
     /// <summary>
     /// Debug menu.
     /// </summary>
-    public class DebugMenu : ManagerSingleton<DebugMenu>, control.IPageStack
+    public class DebugMenu : ManagerSingleton<DebugMenu>, IPageStack
     {
         // constants
         const float kButtonWidth = 30F;

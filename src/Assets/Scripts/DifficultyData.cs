@@ -1,4 +1,3 @@
-using CYVERA.Framework.ExtensionMethods;
 using Newtonsoft.Json;
 using System;
 using UnityEngine;

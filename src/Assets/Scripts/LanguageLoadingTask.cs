@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using GameFramework;
-using CYVERA.Framework;
-using CYVERA.Framework.ExtensionMethods;
 using GameFramework.debug;
 using Game;
 

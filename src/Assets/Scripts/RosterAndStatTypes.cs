@@ -1,6 +1,5 @@
 using UnityEngine;
 using Newtonsoft.Json;
-using CYVERA.Framework.ExtensionMethods;
 using Game;
 
 namespace Game

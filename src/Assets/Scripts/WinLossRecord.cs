@@ -1,4 +1,3 @@
-using CYVERA.Framework;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

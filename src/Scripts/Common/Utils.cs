@@ -1,6 +1,5 @@
 using GameFramework;
 using UnityEngine;
-using Game.Interfaces;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;

@@ -1,7 +1,6 @@
 namespace Game
 {
   using UnityEngine;
-  using GameFramework.ad;
   using GameFramework.debug;
 
   public class SimulationDataManager : ManagerSingleton<SimulationDataManager>

@@ -2,7 +2,6 @@ namespace Game
 {
   using UnityEngine;
   using System;
-  using GameFramework.ui.screen;
 
   public class SimulationManager : ManagerSingleton<SimulationManager>, IExecute
   {

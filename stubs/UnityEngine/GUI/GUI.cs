@@ -23,6 +23,17 @@ namespace UnityEngine
 		{
 		}
 
+		// Clicked on the frame the left mouse button goes down inside the button (GUI space: y down, inside the open groups).
+		public static bool Button(Rect position, GUIContent content)
+		{
+			if (!enabled || !Input.GetMouseButtonDown(0))
+				return false;
+			Vector2 point = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			foreach (Rect group in _groups)
+				point -= new Vector2(group.x, group.y);
+			return position.Contains(point);
+		}
+
 		public static void BeginGroup(Rect position)
 		{
 			_groups.Push(position);

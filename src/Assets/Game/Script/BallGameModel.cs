@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Game.debug;
 using GameFramework.debug;
-using GameData;
 using eNetworkGroup = MultiplayerManager.Group;
 
 namespace Game

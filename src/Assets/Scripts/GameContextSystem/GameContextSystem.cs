@@ -49,6 +49,7 @@ namespace Game
                           PopupFlowContextMgr);
             AddContextMgr((uint)ContextMgrUid.eTRCContextMgr,
                           TrcFlowContextMgr);
+            AddContextMgr((uint)ContextMgrUid.eDebugMenuContextMgr, new DebugMenuContextMgr(AsyncTaskMgr));
 
             // Set entry point
             SetEntryPoint<GameFlowContextMgr>(1u);

@@ -2,8 +2,6 @@ namespace Game
 {
   using GameFramework;
   using UnityEngine;
-  using GameFramework.ui.screen;
-  using GameFramework.tb;
   using GameFramework.debug;
 
   public class GameContentAcessibilityManager : Singleton<GameContentAcessibilityManager>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using NewDevice;
 using GameFramework;
 
 namespace Game

@@ -107,7 +107,7 @@ namespace Game
 			get { return _targetBallHeight; }
 		}
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		public BallState CurrentState
 		{
 			get { return (_currentState); }
@@ -118,16 +118,16 @@ namespace Game
 			}
 		}
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		private bool IsPitched { get { return CurrentState == BallState.Pitched; } }
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		public bool IsHit { get { return CurrentState == BallState.Hit; } }
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		public bool IsCaught { get { return CurrentState == BallState.Caught; } }
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		public int CatchCount { get; private set; }
 
 		public Transform VisualTransform
@@ -828,7 +828,7 @@ namespace Game
 			SetShaderOnMaterials(Mesh.renderer, fieldingShader ? _fieldingViewShader : _battingViewShader);
 		}
 
-		[debug.DebugMenuInspect("", "")]
+		[GameFramework.debug.DebugMenuInspect("", "")]
 		private PitchData _pitchData;
 		private IExecute _executer;
 	}

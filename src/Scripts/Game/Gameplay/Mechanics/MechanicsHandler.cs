@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CYVERA.Projection;
 using UnityEngine;
 
 namespace Game

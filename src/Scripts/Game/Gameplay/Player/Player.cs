@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Bolt;
-using CYVERA.Projection;
 
 namespace Game
 {

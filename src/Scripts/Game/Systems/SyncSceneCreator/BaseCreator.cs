@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CYVERA.Projection;
 using System.Collections.Generic;
 
 namespace Game

@@ -2,9 +2,6 @@ using UnityEngine;
 using GameFramework;
 using System.Collections.Generic;
 using System;
-using Ingame;
-using Metagame;
-using UI = Ingame.UI;
 
 namespace Game
 {

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Metagame;
-using Ingame;
 
 namespace Game
 {

@@ -1,6 +1,5 @@
 using Fabric;
 using UnityEngine;
-using Game.ModeManager;
 using GameFramework.debug;
 using System;
 

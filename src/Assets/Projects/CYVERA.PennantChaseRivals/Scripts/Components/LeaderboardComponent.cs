@@ -5,7 +5,6 @@ using GFContextLib;
 using GFAsyncLib;
 using UnityEngine;
 using Game;
-using BaseballGame;
 
 namespace Game
 {

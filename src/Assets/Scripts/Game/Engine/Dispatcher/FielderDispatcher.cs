@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameFramework.debug;
-using CoreProject;
-using WELNOLIN;
 using GameFramework;
 
 namespace Game

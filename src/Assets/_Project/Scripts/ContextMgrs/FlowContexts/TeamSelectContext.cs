@@ -1,7 +1,5 @@
 using UnityEngine;
 using GameFramework.debug;
-using GameFramework.AssetBundles;
-using Commons;
 using GFAsyncLib;
 using GFContextLib;
 

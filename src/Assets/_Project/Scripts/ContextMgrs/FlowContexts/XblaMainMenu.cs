@@ -1,5 +1,4 @@
 using UnityEngine;
-using Commons;
 using GFAsyncLib;
 using GFContextLib;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Commons;
 using GFContextLib;
 using GFAsyncLib;
 using GameFramework.debug;

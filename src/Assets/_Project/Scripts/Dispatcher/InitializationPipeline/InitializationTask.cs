@@ -1,6 +1,5 @@
 using GFAsyncLib;
 using UnityEngine;
-using Commons;
 
 namespace Game
 {

@@ -1,14 +1,7 @@
 using UnityEngine;
 using GameFramework;
-using GameFramework.ObjectPoolingSystem;
-using GameFramework.Message;
 using System;
 using GameFramework.Localization;
-using GameFramework.Network;
-using GameFramework.ServiceLocatorSystem;
-using GameFramework.Player;
-using GameFramework.MiniGame.Batting;
-using GameFramework.Singleton;
 
 namespace Game
 {

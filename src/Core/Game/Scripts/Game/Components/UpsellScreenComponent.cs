@@ -1,6 +1,5 @@
 using System;
 using GameFramework;
-using GameFramework.TextDB;
 using GFAsyncLib;
 using GFContextLib;
 

@@ -4,10 +4,7 @@ using UnityEngine;
 using GameFramework;
 using GameFramework.debug;
 using GameFramework.debug.control;
-using GameFramework.debug.control.command;
 using GFContextLib;
-using GFUILib;
-using GFUILib.Services;
 using GFAsyncLib;
 
 namespace Game

@@ -1,14 +1,9 @@
-using GameFramework.AssetBank;
 using GameFramework.User;
-using GameFramework.Message;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Game;
-using UI.Animation;
-using UI.Focus;
 using GameFramework;
-using UI;
 
 namespace Game
 {

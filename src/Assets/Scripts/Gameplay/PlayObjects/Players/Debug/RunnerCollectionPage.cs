@@ -1,6 +1,5 @@
 using GameFramework.debug;
 using GameFramework.debug.control;
-using GameFramework.debug.presenter;
 
 
 namespace Game.debug

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using GameFramework.debug;
-using GameFramework.debug.component;
 using GameFramework.debug.control;
 
 namespace Game.debug

@@ -1,4 +1,3 @@
-using GameFramework.Pool;
 using System;
 using UnityEngine;
 using Game;

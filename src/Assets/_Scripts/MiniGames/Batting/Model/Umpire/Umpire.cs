@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameFramework.Network;
-using GameFramework.ObjectPoolingSystem;
-using GameFramework.Message;
 
 namespace Game
 {

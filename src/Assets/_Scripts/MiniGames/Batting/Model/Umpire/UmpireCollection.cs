@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework.ObjectPoolingSystem;
 using System.Collections;
 
 namespace Game

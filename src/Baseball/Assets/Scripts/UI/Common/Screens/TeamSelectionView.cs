@@ -1,5 +1,4 @@
 using UnityEngine;
-using SpreadsheetConstants;
 using System.Collections;
 using System.Collections.Generic;
 using GameFramework;

@@ -2,7 +2,6 @@ using System;
 using GameFramework;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using GameFramework.Collection;
 using GameFramework.Math;
 using Game;
 

@@ -1,6 +1,5 @@
 using GameFramework;
-using GameFramework.Device;
-using GameFramework.GameStructure;
+using static GameFramework.Device;
 using GFAsyncLib;
 using GFContextLib;
 using UnityEngine;

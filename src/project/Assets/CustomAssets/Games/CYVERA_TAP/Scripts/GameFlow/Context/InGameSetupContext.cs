@@ -1,5 +1,5 @@
 using GameFramework;
-using GameFramework.Device;
+using static GameFramework.Device;
 using GFAsyncLib;
 using GFContextLib;
 using UnityEngine;

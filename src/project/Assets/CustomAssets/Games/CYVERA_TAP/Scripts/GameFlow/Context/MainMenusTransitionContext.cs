@@ -1,7 +1,5 @@
 using GameFramework;
-using GameFramework.Device;
-using GameFramework.IO;
-using GameFramework.PersistentData;
+using static GameFramework.Device;
 using GFAsyncLib;
 using GFContextLib;
 using UnityEngine;

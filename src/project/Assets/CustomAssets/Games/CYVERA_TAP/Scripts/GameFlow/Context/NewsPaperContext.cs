@@ -1,4 +1,3 @@
-using GameFramework.GameStructure;
 using Game;
 using GFAsyncLib;
 using GFContextLib;

@@ -1,5 +1,3 @@
-using GameFramework.GameStructure;
-using GameFramework.IO;
 using GFAsyncLib;
 using GFContextLib;
 using UnityEngine;

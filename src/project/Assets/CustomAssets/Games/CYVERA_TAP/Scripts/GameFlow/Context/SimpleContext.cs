@@ -1,6 +1,6 @@
 using System;
 using GameFramework;
-using GameFramework.Device;
+using static GameFramework.Device;
 using GFAsyncLib;
 using GFContextLib;
 using UnityEngine.SceneManagement;

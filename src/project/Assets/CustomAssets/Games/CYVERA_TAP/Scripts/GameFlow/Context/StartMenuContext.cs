@@ -1,5 +1,4 @@
 using System;
-using GameFramework.GameStructure;
 using Game;
 using GFAsyncLib;
 using GFContextLib;

@@ -1,0 +1,39 @@
+using GFContextLib;
+using GFAsyncLib;
+
+namespace Game
+{
+    /// <summary>
+    /// Initializes the game's cameras: waits for the object tagged CameraInitialization in the loaded levels and
+    /// has it create its instances.
+    /// </summary>
+    public class CameraInitializationComponent : GFContextComponent
+    {
+        private InitializationTask _initializationTask;
+
+        public CameraInitializationComponent()
+            : base( new ActionTaskCount( 0, 0, 1, 1, 0, 0 ), GFContextRunScope.eRunWhenActive )
+        {
+        }
+
+        protected override GFAsyncTask Enter( uint aActionTask )
+        {
+            _initializationTask = new InitializationTask( AsyncTaskMgr, Tags.CameraInitialization );
+            return _initializationTask;
+        }
+
+        protected override GFAsyncTask Leave( uint aActionTask )
+        {
+            _initializationTask = null;
+            return base.Leave( aActionTask );
+        }
+
+        protected override void Run( float aDeltaTime )
+        {
+            if( _initializationTask != null )
+            {
+                _initializationTask.Run();
+            }
+        }
+    }
+}
