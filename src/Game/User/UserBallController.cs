@@ -19,11 +19,11 @@ namespace Game
 
             if (ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.MobileControlType == eMobileControlType.Natural)
             {
-                return InputUtils.GetInputDirection((int)ManagerSingleton<GlobalData>.Instance.GameSetup.GetUserDefense().Device, useNormalized: false, useAcceleroX: true, useAcceleroZ: true, useVirtualXStick: false).x;
+                return InputUtils.GetInputDirection((int)ManagerSingleton<GlobalData>.Instance.GameSetup.GetUserDefense().Device).x;
             }
             else
             {
-                return InputUtils.GetInputDirection((int)ManagerSingleton<GlobalData>.Instance.GameSetup.GetUserDefense().Device, useNormalized: false, useAcceleroX: false, useAcceleroZ: false, useVirtualXStick: true).x;
+                return InputUtils.GetInputDirection((int)ManagerSingleton<GlobalData>.Instance.GameSetup.GetUserDefense().Device).x;
             }
         }
         protected override float GetLateralAcceleration(float deltaTime)

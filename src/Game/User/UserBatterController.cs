@@ -99,7 +99,7 @@ namespace Game
             }
             else
             {
-                this.BattingInput = InputUtils.GetInputDirection((int)_device, useNormalized: false, useAcceleroX: false, useAcceleroZ: false, useVirtualXStick: true);
+                this.BattingInput = InputUtils.GetInputDirection((int)_device);
             }
             Vector3 worldInputDirection = InputUtils.InputDirectionToWorldDirection(this.BattingInput, this._camera);
 

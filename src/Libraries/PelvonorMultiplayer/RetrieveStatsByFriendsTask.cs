@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 namespace Game.Leaderboard
 {
@@ -13,15 +14,12 @@ namespace Game.Leaderboard
             this.BoardId = boardId;
         }
         
+        // The gamers known on this machine, ranked on the board: at most kStatsArrayMaxSize.
         protected override GameFramework.Task.Status DoExecute(float deltaTime)
         {
-            Stats = new LeaderboardData[kStatsArrayMaxSize];
+            List<LeaderboardData> rows = StatsBoard.GetRankedRows(this.BoardId);
 
-            for (uint i = 0; i < kStatsArrayMaxSize; i++)
-            {
-                Stats[i] = new LeaderboardData() { Rank = i, Icon = string.Empty, GamerTag = "PlaceHolder"
-                    , Wins = UnityEngine.Random.Range(0,1000000), WinPer = 0.5734559893608093, HomeRuns = 34, Runs = 10, StolenBases = 78, AVG = 0.2f, ERA = 3.01f, Strikeouts = 43  };
-            }
+            Stats = rows.GetRange(0, Math.Min(kStatsArrayMaxSize, rows.Count)).ToArray();
 
             Status = GameFramework.Task.Status.Succeeded;
             return GameFramework.Task.Status.Succeeded;

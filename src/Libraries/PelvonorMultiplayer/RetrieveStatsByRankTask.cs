@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 namespace Game.Leaderboard
 {
@@ -15,15 +16,13 @@ namespace Game.Leaderboard
             
         }
         
+        // The rows of the board from the given rank on, at most kStatsArrayMaxSize.
         protected override GameFramework.Task.Status DoExecute(float deltaTime)
         {
-            Stats = new LeaderboardData[kStatsArrayMaxSize];
+            List<LeaderboardData> rows = StatsBoard.GetRankedRows(this.BoardId);
+            int first = Math.Min((int)Math.Max(this.Rank, 1) - 1, rows.Count);
 
-            for (uint i = 0; i < kStatsArrayMaxSize; i++)
-            {
-                Stats[i] = new LeaderboardData() { Rank = i, Icon = string.Empty, GamerTag = "PlaceHolder"
-                    , Wins = UnityEngine.Random.Range(0, 1000000), WinPer = 0.5734559893608093, HomeRuns = 34, Runs = 10, StolenBases = 78, AVG = 0.2f, ERA = 3.01f, Strikeouts = 43 };
-            }
+            Stats = rows.GetRange(first, Math.Min(kStatsArrayMaxSize, rows.Count - first)).ToArray();
 
             Status = GameFramework.Task.Status.Succeeded;
             return GameFramework.Task.Status.Succeeded;

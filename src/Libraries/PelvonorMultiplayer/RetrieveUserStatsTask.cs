@@ -9,13 +9,16 @@ namespace Game.Leaderboard
         //1st param >> uid of user.
         public RetrieveUserStatsTask(uint userIndex, LeaderboardData.eBoardId boardId)
         {
+            this.UserIndex = userIndex;
             this.BoardId = boardId;
         }
 
+        // The user's row ranked on the board; a user not on the boards yet gets an empty row of rank 0.
         protected override GameFramework.Task.Status DoExecute(float deltaTime)
         {
-            this.Stats = new LeaderboardData() { Rank = 1, Icon = string.Empty, GamerTag = "PlaceHolder"
-                , Wins = 11, WinPer = 0.5734559893608093, HomeRuns = 34, Runs = 10, StolenBases = 78, AVG = 0.2f, ERA = 3.01f, Strikeouts = 43  };
+            string gamerTag = StatsBoard.GetGamerTag(this.UserIndex);
+            this.Stats = StatsBoard.GetRankedRows(this.BoardId).Find(row => row.GamerTag == gamerTag)
+                ?? new LeaderboardData() { Rank = 0, Icon = string.Empty, GamerTag = gamerTag };
 
             this.Status = GameFramework.Task.Status.Succeeded;
             return GameFramework.Task.Status.Succeeded;
@@ -24,5 +27,7 @@ namespace Game.Leaderboard
         public LeaderboardData Stats { get; private set; }
 
         private LeaderboardData.eBoardId BoardId { get; set; }
+
+        private uint UserIndex { get; set; }
     }
 }

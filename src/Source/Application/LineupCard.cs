@@ -37,7 +37,7 @@ namespace Game
 			RBITeam.PlayerList rbiPlayerList = team.RBIPlayerList;
 			for (eRBITeamPosition teamPosition = eRBITeamPosition.StartingPitcher; teamPosition < eRBITeamPosition.Count; ++teamPosition)
 			{
-				int[] playerIds = rbiPlayerList.GetPlayers(teamPosition);
+				int[] playerIds = rbiPlayerList.GetPlayers(teamPosition).ToArray();
 				for (int i = 0; i < playerIds.Length; ++i)
 				{
 					int playerId = playerIds[i];

@@ -121,7 +121,7 @@ namespace Game
 
         public bool UsesDH
         {
-            get { return _league == eLeague.AL || _division == eDivision.NormalDivisionCount; }
+            get { return _league == eLeague.American || _division == eDivision.NormalDivisionCount; }
         }
 
         public Texture2D LoadFullBody(eUniform uniform)

@@ -21,7 +21,7 @@ namespace Game
 
 		public static eTeam CorrespondingAllStar(this eTeam team)
 		{
-			return ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team).League == eLeague.AL ? eTeam.AL_AllStar : eTeam.NL_AllStar;
+			return ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team).League == eLeague.American ? eTeam.AL_AllStar : eTeam.NL_AllStar;
 		}
 
 		public static List<UniformSelectionData> GetUniformMenuData(this eTeam team, UniformTexturesBank uniformTextures)

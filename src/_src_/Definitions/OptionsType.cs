@@ -4,6 +4,7 @@ namespace Game
     {
         MainMenuOptions,
         PauseMenuOptions,
+        MultiplayerOptions,
         Count
     }
 }

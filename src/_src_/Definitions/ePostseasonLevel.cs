@@ -2,6 +2,7 @@ namespace Game
 {
     public enum ePostseasonLevel
     {
+        None = -1,
         WildCardSeries = 0,
         DivisionSeries,
         ChampionshipSeries,

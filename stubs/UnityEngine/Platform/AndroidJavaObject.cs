@@ -1,5 +1,6 @@
 // Stand-in for Unity's AndroidJavaObject (UnityEngine): a Java object on an Android device. There is no Java VM here:
-// calls do nothing and return the default value.
+// calls do nothing and return the default value, except on the Java plug-in whose part is played here (the movie
+// plug-in's instance, see MoviePlayerForUnity).
 using System;
 
 namespace UnityEngine
@@ -13,7 +14,7 @@ namespace UnityEngine
 
 		internal string ClassName { get; private set; }
 
-		public void Call(string methodName, params object[] args)
+		public virtual void Call(string methodName, params object[] args)
 		{
 		}
 
@@ -42,7 +43,8 @@ namespace UnityEngine
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
-			return default(FieldType);
+			object value = MoviePlayerForUnity.GetStatic(ClassName, fieldName);
+			return value is FieldType ? (FieldType)value : default(FieldType);
 		}
 
 		public void SetStatic<FieldType>(string fieldName, FieldType val)

@@ -32,9 +32,10 @@ namespace Game.SaveGame {
       }
     }
 
-    // The season achievement of a team is reached: its retro uniform unlocks.
+    // The season achievement of a team is reached: its retro uniform unlocks, and the game shows it.
     public void AchievementReached(eTeam team) {
       _seasonAchievementProgress[(int)team] = true;
+      ManagerSingleton<BallGameModel>.Instance.DispatchSeasonAchievementReached(team);
     }
 
     #region ISerializable

@@ -301,7 +301,7 @@ namespace Game {
       for (eLeague league = eLeague.American; league < eLeague.Count; ++league) {
         // generate non wild card positions
         List<eTeam> otherTeams = new List<eTeam>();
-        for (eDivision division = eDivision.East; division < eDivision.Count; ++division) {
+        for (eDivision division = eDivision.East; division < eDivision.NormalDivisionCount; ++division) {
           List<eTeam> leagueTeams = league.GetDivisionTeams(division);
           if (userTeam.GetDivision() == division && userTeam.GetLeague() == league) {
             leagueTeams.Remove(userTeam);

@@ -48,7 +48,7 @@ namespace Game
 		{
 			User defensiveUser = ManagerSingleton<GlobalData>.Instance.GameSetup.GetUserDefense();
 
-			if (defensiveUser.Options.FieldingControlType == eFielderControlType.Indirect &&
+			if (defensiveUser.Options.FieldingControlType == eFielderControlType.Manual &&
 				defensiveUser.Options.MobileControlType == eMobileControlType.Natural)
 			{
 				return eFielderControlType.Assisted;
@@ -141,7 +141,7 @@ namespace Game
 				return;
 			}
 
-			if (GetControlType() == eFielderControlType.Indirect)
+			if (GetControlType() == eFielderControlType.Manual)
 			{
 				EnableUserControlledFielder(true);
 			}
@@ -193,7 +193,7 @@ namespace Game
 		{
 			if (mode == CameraMode.Fielding)
 			{
-				if ((GetControlType() == eFielderControlType.Indirect && Fielder.IsFocused) ||
+				if ((GetControlType() == eFielderControlType.Manual && Fielder.IsFocused) ||
 					(GetControlType() != eFielderControlType.Automatic && Fielder.HasBall))
 				{
 					EnableUserControlledFielder(true);

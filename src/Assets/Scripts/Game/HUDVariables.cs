@@ -16,7 +16,9 @@ namespace Game
 			ScorePanelBottomRightText,
 			TopScorePanel,
 			CutsceneTopScorePanel,
-			CutsceneEventText
+			CutsceneEventText,
+			MobileBatterInfo = CurrentBatterPanel,
+			MobilePitcherInfo = CurrentPitcherPanel
 		}
 
 		public enum eAnimationList

@@ -9,11 +9,6 @@ namespace Game
     {
         private GameContextSystem _contextSystem;
 
-        public GameContextSystem ContextSystem
-        {
-            get { return _contextSystem; }
-        }
-
         private void Start()
         {
             _contextSystem = new GameContextSystem(GlobalData.Instance.Session);

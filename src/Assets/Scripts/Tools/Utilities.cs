@@ -38,7 +38,7 @@ public static class Utilities
     /// <summary>
     /// Calls the action on every component of the given type on the object and its children, active or not.
     /// </summary>
-    public static void CallOnChildren<T>(Transform ao_Root, Action<T> ao_Action) where T : Component
+    public static void CallOnChildren<T>(this Transform ao_Root, Action<T> ao_Action) where T : Component
     {
         T[] to_Components = ao_Root.GetComponentsInChildren<T>(true);
         for (int i = 0; i < to_Components.Length; ++i)
@@ -50,7 +50,7 @@ public static class Utilities
     /// <summary>
     /// Puts the object and all its children in the named layer.
     /// </summary>
-    public static void SetRenderLayer(Transform ao_Root, string asz_LayerName)
+    public static void SetRenderLayer(this Transform ao_Root, string asz_LayerName)
     {
         int i_Layer = LayerMask.NameToLayer(asz_LayerName);
         CallOnChildren<Transform>(ao_Root, (o_Transform) => { o_Transform.gameObject.layer = i_Layer; });

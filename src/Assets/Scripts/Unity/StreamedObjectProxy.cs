@@ -84,7 +84,7 @@ namespace Game
                     ResourceStreamer.Instance.RequestAssetBundle(_bundlePath.FallbackBundle, OnBundleLoaded);
                 }
 
-                if (result == RequestBundleResult.Success)
+                if (result == RequestBundleResult.Succeeded)
                 {
                     IsLoaded = true;
                     _onObjectLoaded(this);

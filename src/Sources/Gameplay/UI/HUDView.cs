@@ -1103,7 +1103,7 @@ namespace Game
 
         public void SetBuntState(BattingState state)
         {
-            if (ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.MobileControlType == eMobileControlType.Classic)
+            if (ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.MobileControlType == eMobileControlType.Hardcore)
             {
                 _menuVariables.MobileClassicBuntButton[(int)GetCurrentResolution()].gameObject.SetActive(state == BattingState.Bunting);
             }

@@ -154,7 +154,7 @@ namespace Game
         {
             base.Reset();
 
-            for (int a = 0; a < (int)PlayingUser.Max; a++)
+            for (int a = 0; a < (int)PlayingUser.Count; a++)
             {
                 _menuVariables.PlayerSubstitutionPanel[a].Panel.SetActive(false);
                 _menuVariables.PlayerSubstitutionPanel[a].PitcherOfTheDayView.SetActive(false);
@@ -468,7 +468,7 @@ namespace Game
                 {
                     if (_substitutionCollection[Device.Ai].Data[_selectedPlayerIndexForAI].Id == _autoSelectPlayer.Id)
                     {
-                        UIEventDeviceListener.Get(_substitutionCollection[Device.Ai].Renderers[_selectedPlayerIndexForAI].gameObject).onItemPressed(_substitutionCollection[Device.Ai].Renderers[_selectedPlayerIndexForAI].gameObject, Device.Ai);
+                        UIEventDeviceListener.Get(_substitutionCollection[Device.Ai].Renderers[_selectedPlayerIndexForAI].gameObject).onItemReleased(_substitutionCollection[Device.Ai].Renderers[_selectedPlayerIndexForAI].gameObject, Device.Ai);
                         _autoSelectPlayer = null;
                     }
                     else

@@ -16,7 +16,7 @@ public class GamePlatformScore
 	public int MaxRange;
 #endif
 
-#if ENABLE_GC || ENABLE_AGC
+#if ENABLE_GC || ENABLE_GPGS || ENABLE_AGC
 	public string PlayerId;
 	public bool IsFriend;
 #endif

@@ -154,7 +154,7 @@ public class Crowd : MonoBehaviour
 	{
 		if (Visible)
 		{
-			_culler.Execute(ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main));
+			_culler.Execute(new Camera[] { ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main) });
 
 			int slice = Time.frameCount % kSlices;
 			int batchSize = _spectators.Count / kSlices;

@@ -1,4 +1,7 @@
 using UnityEngine;
+using Game.EventData;
+
+using ePopupButtonType = Game.EventData.PopupButtonData.eButtonType;
 
 namespace Game
 {
@@ -63,12 +66,12 @@ namespace Game
             },
             new CommonButtonData
             {
-                Uid = (uint)eFielderControlType.Semi,
+                Uid = (uint)eFielderControlType.Assisted,
                 Label = UILocalization.kFieldingControlTypeAssisted,
             },
             new CommonButtonData
             {
-                Uid = (uint)eFielderControlType.Auto,
+                Uid = (uint)eFielderControlType.Automatic,
                 Label = UILocalization.kFieldingControlTypeAutomatic,
             },
         };
@@ -134,7 +137,6 @@ namespace Game
 
         protected override GFAsyncLib.GFAsyncTask Leave( uint aActionTask )
         {
-            _videoPlayer = GameFramework.VideoPlayer.VideoPlayerFactory.CreateVideoPlayer();
             _videoPlayer.OnPlayCompleted -= OnPlayVideoCompleted;
 
             UIScreenFactory.OptionsViewInstance.OnUIScreenViewEvent -= OnUICallback;

@@ -51,7 +51,7 @@ namespace Game
             }
 
             _fielder.SetFielderReadyBlendValue((_fielder.HasBall || (_fielder.IsPitcher() && !BallGameModel.Instance.WasBallHit))
-                                ? Fielder.eReadyType.Poised
+                                ? Fielder.eReadyType.Alert
                                 : Fielder.eReadyType.Relaxed);
 
             _fielder.SetRunningAnimationSpeed(0.0f);

@@ -57,7 +57,7 @@ namespace Game
                     if (_fielder.Mecanim.GetNextAnimatorStateInfo(0).tagHash != _kIdlingTagHash)
                     {
                         _fielder.PlayAnim(Character.AnimType.FielderReady, true, 0.0f, 0.0f);
-                        _fielder.SetFielderReadyBlendValue(_fielder.HasBall ? Fielder.eReadyType.Poised : Fielder.eReadyType.Relaxed);
+                        _fielder.SetFielderReadyBlendValue(_fielder.HasBall ? Fielder.eReadyType.Alert : Fielder.eReadyType.Relaxed);
                     }
                 }
 

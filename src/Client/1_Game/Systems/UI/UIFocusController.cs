@@ -53,6 +53,9 @@ namespace Game
 
 		private const int kDeviceCount = (int)Device.LocalUserCount;
 
+		// The local devices and the AI device: the screens also move the focus of the AI as it makes its choices.
+		private const int kFocusCount = (int)Device.Ai + 1;
+
 		private FocusData[] _focusData;
 		private InputUtils.eInputQuadrant[] _lastQuadrants;
 		private bool _isActive;
@@ -65,13 +68,16 @@ namespace Game
 		{
 			InputUtils.Initialize();
 
-			_focusData = new FocusData[kDeviceCount];
+			_focusData = new FocusData[kFocusCount];
 			_lastQuadrants = new InputUtils.eInputQuadrant[kDeviceCount];
-			for (int i = 0; i < kDeviceCount; ++i)
+			for (int i = 0; i < kFocusCount; ++i)
 			{
 				_focusData[i] = new FocusData();
 				_focusData[i].DeviceMapping = (Device)i;
 				_focusData[i].HighlightSound = UISound.SoundEvent.eGeneric;
+			}
+			for (int i = 0; i < kDeviceCount; ++i)
+			{
 				_lastQuadrants[i] = InputUtils.eInputQuadrant.None;
 			}
 			_isActive = false;

@@ -23,6 +23,7 @@ namespace Game
 						{UIScreenID.eLoading, "LoadingPrefab"},
 						{UIScreenID.eMobileTeamSelectionPart1, "TeamSelectionPart1ForMobilePrefab"},
 						{UIScreenID.eMobileTeamSelectionPart2, "TeamSelectionPart2ForMobilePrefab"},
+						{UIScreenID.eTeamSelection, "TeamSelectionPrefab"},
 						{UIScreenID.eHUD, "HUDPrefab"},
 						{UIScreenID.eMobileChooseControls, "MobileChooseControlsPrefab"},
 						{UIScreenID.eLoadingMenus, "LoadingPrefab"},
@@ -83,7 +84,7 @@ namespace Game
 
 		public static GenericPopupView GenericPopupViewInstance { get; private set; }
 
-		public static GenericPopupView TrcViewInstance { get; private set; }
+		public static TrcView TrcViewInstance { get; private set; }
 
 		public static NewsPaperView NewsPaperViewInstance { get; private set; }
 
@@ -170,7 +171,7 @@ namespace Game
 					GenericPopupViewInstance = new GenericPopupView(screenId, obj, destObj);
 					return GenericPopupViewInstance;
 				case UIScreenID.eTrc:
-					TrcViewInstance = new GenericPopupView(screenId, obj, destObj);
+					TrcViewInstance = new TrcView(screenId, obj, destObj);
 					return TrcViewInstance;
 				case UIScreenID.eLegalScreen:
 					LegalScreenViewInstance = new LegalScreenView(screenId, obj, destObj);

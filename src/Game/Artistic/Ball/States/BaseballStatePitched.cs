@@ -152,7 +152,7 @@ namespace Game
 						{
 							lookOnLeft = !lookOnLeft;
 						}
-						Runner.eAvoidPitchType pitchType = lookOnLeft ? Runner.eAvoidPitchType.PITCH_FROM_LEFT : Runner.eAvoidPitchType.PITCH_FROM_RIGHT;
+						Runner.eAvoidPitchType pitchType = lookOnLeft ? Runner.eAvoidPitchType.Front : Runner.eAvoidPitchType.Behind;
 						_batter.AvoidPitch(collisionCheckTime, pitchType);
 					}
 					_hitByPitchTested = true;

@@ -25,6 +25,7 @@ namespace Game
 
         public static void RequestSignIn(bool online)
         {
+            GamePlatformServicesManager.Instance.AuthenticatePlayer();
         }
         
         public static void MessageBox(string title, string message)

@@ -192,7 +192,7 @@ namespace Game
 			bool hasSubPtr = false;
 			foreach ( var v in data )
 			{
-				hasSubPtr |= (v.Uid == (int)eMobileButtons.Substitution) ? !v.IsLocked : false;
+				hasSubPtr |= (v.Uid == (int)PauseMenuComponent.eOptionsList.Substitution) ? !v.IsLocked : false;
 			}
 
 			_menuVariables.MobileSubstitutionButton.Alpha = hasSubPtr ? kFullAlpha : kLowAlpha;

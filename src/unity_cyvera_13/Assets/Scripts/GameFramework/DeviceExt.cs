@@ -4,12 +4,12 @@ namespace GameFramework
   {
     public static bool IsValid( this Device device )
     {
-      return device >= Device.PlayerOne && device <= Device.Remote;
+      return device >= Device.UnityInputDevice1 && device <= Device.NetworkDevice;
     }
 
     public static bool IsLocalUser( this Device device )
     {
-      return device >= Device.PlayerOne && device <= Device.PlayerFour;
+      return device >= Device.UnityInputDevice1 && device <= Device.UnityInputDevice4;
     }
   }
 }

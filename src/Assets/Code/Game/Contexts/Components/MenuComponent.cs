@@ -81,7 +81,9 @@ namespace Game
 				return (Device)userDataArray[0];
 			}
 
-			return ManagerSingleton<GlobalData>.Instance.Session.MainUser.Device;
+			// Before the main user is signed in, the screen belongs to the keyboard/pad of the main user.
+			User mainUser = ManagerSingleton<GlobalData>.Instance.Session.MainUser;
+			return mainUser != null ? mainUser.Device : Device.UnityInputDevice1;
 		}
 	}
 }

@@ -6,6 +6,8 @@ using Game;
 using Game.EventData;
 using GameFramework;
 
+using PopupButtonType = Game.EventData.PopupButtonData.eButtonType;
+
 namespace Game
 {
 	public class PauseMenuComponent : GFContextComponent
@@ -227,7 +229,7 @@ namespace Game
 
 			//SET FOCUS
 			int initFocus = 0;
-			int previousMenu = ContextMgr.PreviousContextUid;
+			int previousMenu = (int)ContextMgr.PreviousContextUid;
 			switch (previousMenu)
 			{
 				case (int)PauseMenuContextMap.eSubContext.Options:

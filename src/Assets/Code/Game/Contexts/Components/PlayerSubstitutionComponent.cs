@@ -211,7 +211,7 @@ namespace Game
 							List<GameSchedule> schedule = ManagerSingleton<SimulationDataManager>.Instance.CYVERASchedule.GenerateGameSchedule(
 								ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season.UserTeam,
 								ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season.SeasonType,
-								preview: true);
+								includeAllStarGame: true);
 							System.DateTime currentDate = schedule[ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season.GamesPlayed].Date;
 							string date = GetFormatedDate(currentDate);
 							UIScreenFactory.PlayerSubstitutionViewInstance.SetCurrentDate(date);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GFContextLib;
 using GFAsyncLib;
+using GameFramework;
 using UnityEngine;
 using Game;
 

@@ -102,11 +102,8 @@ namespace Game
             switch( (GameFlowContextMgr.ContextUid)contextUid )
             {
                 case GameFlowContextMgr.ContextUid.eSeasonModeContext:
-                case GameFlowContextMgr.ContextUid.eCalendarContext:
-                case GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext:
                     return eMainMenuSection.Season;
                 case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext:
-                case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext:
                     return eMainMenuSection.Postseason;
                 case GameFlowContextMgr.ContextUid.eOptionsContext:
                     return eMainMenuSection.Options;
@@ -117,36 +114,16 @@ namespace Game
 
         private void OnSectionSelected( eMainMenuSection section, Device device )
         {
-            Game.SaveGame.GameProgress gameProgress = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress;
-
             switch( section )
             {
                 case eMainMenuSection.Exhibition:
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eExhibitionModeContext, 0, device, true );
                     break;
                 case eMainMenuSection.Season:
-                    if( !gameProgress.Season.Initialized )
-                    {
-                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, 0, device, true );
-                    }
-                    else if( !gameProgress.Season.Completed )
-                    {
-                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eCalendarContext, 0, device, true );
-                    }
-                    else
-                    {
-                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext, 0, device, true );
-                    }
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, 0, device, true );
                     break;
                 case eMainMenuSection.Postseason:
-                    if( !gameProgress.StandalonePostseason.Initialized )
-                    {
-                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, 0, device, true );
-                    }
-                    else
-                    {
-                        ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, 0, device, true );
-                    }
+                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, 0, device, true );
                     break;
                 case eMainMenuSection.Options:
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eOptionsContext, 0, device, true );

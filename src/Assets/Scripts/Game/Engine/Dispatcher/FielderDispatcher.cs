@@ -1049,7 +1049,7 @@ namespace Game
 
             if (updateArrivalTime)
             {
-                currentBase.BallArrivalType = ballArrivesBeforeRunner ? Base.eBallArrivalType.Throw : Base.eBallArrivalType.Running;
+                currentBase.BallArrivalType = ballArrivesBeforeRunner ? Base.eBallArrivalType.Throw : Base.eBallArrivalType.Run;
                 currentBase.BallArrivalTime = ballArrivesBeforeRunner ? throwTime : runTime;
             }
 

@@ -28,7 +28,7 @@ namespace Game
             Runner.SetBattingStance(ManagerSingleton<BallGameModel>.Instance.FixedBodyTypeCheat == eBodyType.None
                 ? Runner.PlayerData.BodyType
                 : ManagerSingleton<BallGameModel>.Instance.FixedBodyTypeCheat);
-            Runner.PlayAnim(Runner.HoldBack ? Character.AnimType.IdleBattingHoldBack : Character.AnimType.IdleBatting, true, 0f, 0f);
+            Runner.PlayAnim(Runner.HoldBack ? Character.AnimType.StanceFromHoldBack : Character.AnimType.Batting, true, 0f, 0f);
             Runner.EnableBaseballBatOnReset = true;
             Runner.EnableBat(true);
             _nextIdleRandomAnimTime = GetNextRandomIdleAnimTime();

@@ -5,7 +5,6 @@ namespace Game
     /// <summary>
     /// State machine for a runner (the batter included) on the field.
     /// </summary>
-    [RequireComponent(typeof(Runner))]
     [RequireComponent(typeof(Sellaria_EventReceiver))]
     public class RunnerStateMachine : StateMachine
     {

@@ -79,6 +79,7 @@ namespace Game
 			RegisterContextUid( (uint)ContextUid.eLeaderboardContext );
 			RegisterContextUid( (uint)ContextUid.eCreditsContext );
 			RegisterContextUid( (uint)ContextUid.eWorldSeriesCreditsContext );
+			RegisterContextUid( (uint)ContextUid.eControlsContext );
 			
 			RegisterContextUid( (uint)ContextUid.eMobileControlsContext );
 			RegisterContextUid( (uint)ContextUid.eMobileTouchControlsContext );

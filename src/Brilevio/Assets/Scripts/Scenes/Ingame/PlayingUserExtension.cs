@@ -12,7 +12,7 @@ namespace Game
 		/// <param name="playingUser">Playing user.</param>
 		public static bool IsValid(this PlayingUser playingUser) 
 		{
-			return playingUser >= PlayingUser.User1 && playingUser <= PlayingUser.User2;
+			return playingUser >= PlayingUser.Player1 && playingUser <= PlayingUser.Player2;
 		}
 	}
 }

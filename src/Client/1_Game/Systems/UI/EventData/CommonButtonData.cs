@@ -7,7 +7,7 @@ namespace Game
 	// -----------------------------------------------------------------------
 	public class CommonButtonData
 	{
-		public int Uid { get; set; }
+		public uint Uid { get; set; }
 
 		public string Label { get; set; }
 

@@ -36,7 +36,7 @@ namespace Game
 		{
 			_prevContext = prevContext;
 			teams = new List<eTeam>();
-			for( eTeam team = 0; team < eTeam.NormalTeamCount; ++team )
+			for( eTeam team = 0; team < eTeam.Count; ++team )
 			{
 				teams.Add( team );
 			}

@@ -4,13 +4,12 @@ using GameFramework;
 using GameFramework.VideoPlayer;
 using GFAsyncLib;
 using GFContextLib;
-using GameFramework.TextDB;
 
 using Device = GameFramework.Device;
 using eSettingsOptionItemId = SettingsMenuConfig.eOptionItemId;
 
 using Game.EventData;
-using UILocalization = GameFramework.TextDB.UILocalization;
+using UILocalization = Game.UILocalization;
 
 namespace Game
 {

@@ -342,11 +342,11 @@ namespace Game
             postseasonSlotWinners = new eTeam[2, 5]; // Team winner for division, wildcard 1, wildcard 2 in each league
             teamsWinPercentages = new float[2, 5];
             
-            for (eLeague league = eLeague.American; league < eLeague.Max; ++league) {
+            for (eLeague league = eLeague.American; league < eLeague.Count; ++league) {
                 List<List<KeyValuePair<eTeam, WinLossRecord>>> divisionSortedRecords;
                 List<KeyValuePair<eTeam, WinLossRecord>> sortedWildCardTeams;
                 GetLeagueRankings(league, out divisionSortedRecords, out sortedWildCardTeams);
-                for (eDivision division = eDivision.East; division < eDivision.Max; ++division) {
+                for (eDivision division = eDivision.East; division < eDivision.NormalDivisionCount; ++division) {
                     ePostseasonSlot slot = division.GetPostseasonSlot();
                     postseasonSlotWinners[(int)league, (int)slot] = divisionSortedRecords[(int)division][0].Key; 
                     teamsWinPercentages[(int)league, (int)slot] = divisionSortedRecords[(int)division][0].Value.WinPercentage;   
@@ -367,7 +367,7 @@ namespace Game
             WinLossRecord wildCardRunnerUpRecord = sortedWildCardTeams[kWildCardPerLeague].Value;
             
             List<List<StandingsEntry>> standings = new List<List<StandingsEntry>>();
-            for (eDivision division = eDivision.East; division < eDivision.Max; ++division) {
+            for (eDivision division = eDivision.East; division < eDivision.NormalDivisionCount; ++division) {
                 standings.Add(GenerateDivisionStandings(divisionSortedRecords[(int)division], worstWildCardLeaderRecord, wildCardRunnerUpRecord));
             }
             return standings;
@@ -376,7 +376,7 @@ namespace Game
         private void GetLeagueRankings(eLeague league, out List<List<KeyValuePair<eTeam, WinLossRecord>>> sortedDivisions, out List<KeyValuePair<eTeam, WinLossRecord>> sortedWildCardTeams) {
         	sortedWildCardTeams = new List<KeyValuePair<eTeam, WinLossRecord>>();
         	sortedDivisions = new List<List<KeyValuePair<eTeam, WinLossRecord>>>();
-            for (eDivision division = eDivision.East; division < eDivision.Max; ++division) {
+            for (eDivision division = eDivision.East; division < eDivision.NormalDivisionCount; ++division) {
                 List<KeyValuePair<eTeam, WinLossRecord>> sortedDivision = GetSortedDivision(league, division);
                 sortedDivisions.Add(sortedDivision);
                 // Only add non-leaders (non-division-winners) to wildcard teams list;

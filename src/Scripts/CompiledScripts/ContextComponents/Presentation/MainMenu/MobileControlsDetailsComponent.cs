@@ -50,7 +50,7 @@ namespace Game
                     if (_isIngameTutorial)
                         ContextMgr.RequestContextEnd();
                     else
-                        ContextMgr.RequestContextBackTransition((uint)Transitions.eBack, 0, deviceForInGameMenu);
+                        ContextMgr.RequestContextBackTransition(0, 0, deviceForInGameMenu);
                     break;
 
                 case UIEventID.eNextPage:

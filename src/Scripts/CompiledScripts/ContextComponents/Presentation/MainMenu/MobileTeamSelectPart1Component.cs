@@ -4,6 +4,7 @@ using System.Linq;
 
 using GFAsyncLib;
 using GFContextLib;
+using Game.EventData;
 
 namespace Game
 {
@@ -82,7 +83,7 @@ namespace Game
                 GlobalData.Session.MainUser.GameProgress.Season.Setup((eSeasonType)_seasonLengthIndex, PlayersDataReady[(int)PlayingUser.Player1].TeamData.Team, GlobalData.Session.MainUser.Options.RosterType);
                 UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eStartGame);
                 GlobalData.Session.MainUser.SaveGameProgressData();
-                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, PlayersDataReady[(int)PlayingUser.Player1].Device, true);
+                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, new object[] { PlayersDataReady[(int)PlayingUser.Player1].Device, _prevContext, PlayersDataReady[(int)PlayingUser.Player1].TeamData.Team }, true);
             }
         }
 
@@ -129,9 +130,9 @@ namespace Game
 
                                     eRosterType rosterType = ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.RosterType;
 
-                                    CYVERATeam homeTeamInfo = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(dataToPass[(int)TeamSide.Home].TeamData.Team);
+                                    CYVERATeamInfo homeTeamInfo = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(dataToPass[(int)TeamSide.Home].TeamData.Team);
                                     bool isDHUsed = homeTeamInfo.UsesDH;
-                                    for (TeamSide side = TeamSide.Home; side < TeamSide.Total; ++side)
+                                    for (TeamSide side = TeamSide.Home; side < TeamSide.Count; ++side)
                                     {
                                         TeamSelectionData currentSide = dataToPass[(int)side];
                                         User user = GlobalData.Session.FindUser(currentSide.Device);
@@ -173,7 +174,7 @@ namespace Game
                                 UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eStartGame);
 
                                 // To stop go back from the trial game when the player goes into a standalone post season (42224)
-                                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, UIScreenFactory.MobileTeamSelectionPart1ViewInstance.PrimaryDevice, true);
+                                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, new object[] { UIScreenFactory.MobileTeamSelectionPart1ViewInstance.PrimaryDevice, _prevContext, PlayersDataReady[(int)PlayingUser.Player1].TeamData.Team }, true);
                                 break;
                             }
                     }
@@ -184,7 +185,7 @@ namespace Game
 
         private void InitScreen()
         {
-            PlayersDataReady = new TeamSelectionData[(int)PlayingUser.Total];
+            PlayersDataReady = new TeamSelectionData[(int)PlayingUser.Count];
 
             UIScreenFactory.MobileTeamSelectionPart1ViewInstance.Setup
             (
@@ -198,7 +199,7 @@ namespace Game
             );
 
             UIScreenFactory.MobileTeamSelectionPart1ViewInstance.SetAllStarTeamsEnable((_prevContext == GameFlowContextMgr.ContextUid.eExhibitionModeContext));
-            if (ContextMgr.PreviousContextUid == (uint)GameFlowContextMgr.ContextUid.eMobileGameResultContext)  // In case of returning from postgame
+            if (ContextMgr.PreviousContextUid == (uint)GameFlowContextMgr.ContextUid.eNewsPaperContext)  // In case of returning from postgame
             {
                 UIScreenFactory.MobileTeamSelectionPart1ViewInstance.SetControlledUser(PlayingUser.Player1);
                 UIScreenFactory.MobileTeamSelectionPart1ViewInstance.SetTeamSelection(PlayingUser.Player1, _gameSetup.GetTeamFromPlayingUser(PlayingUser.Player1));
@@ -241,9 +242,9 @@ namespace Game
             bool teamLocked = false;
             for (int i = 0; i < teams.Count; ++i)
             {
-                if (i == (int)eTeam.AllStarAmerica)
+                if (i == (int)eTeam.AL_AllStar)
                     teamLocked = GlobalData.AllStarAmericanTeamLocked;
-                else if (i == (int)eTeam.AllStarNational)
+                else if (i == (int)eTeam.NL_AllStar)
                     teamLocked = GlobalData.AllStarNationalTeamLocked;
                 else if (Singleton<GameContentAcessibilityManager>.Instance.IsTrialMode)
                     teamLocked = teams[i] != eTeam.StLouis && teams[i] != eTeam.Boston;

@@ -66,7 +66,7 @@ namespace Game
                     else
                     {
                         ++_seasonLengthIndex;
-                        if (_seasonLengthIndex == (int)eSeasonType.Custom)
+                        if (_seasonLengthIndex == (int)eSeasonType.Count)
                             --_seasonLengthIndex;
                         SetSeasonLength();
                     }
@@ -95,7 +95,7 @@ namespace Game
 
                 case UIEventID.eNavBack:
                     {
-                        ContextMgr.RequestContextBackTransition((uint)Transitions.eBack, 0, ((UIScreenView)obj).PrimaryDevice);
+                        ContextMgr.RequestContextBackTransition(0, 0, ((UIScreenView)obj).PrimaryDevice);
                         break;
                     }
                 case UIEventID.eNavContinue:
@@ -113,7 +113,7 @@ namespace Game
 
                                 inningCount = _inningCount;
                                 rosterType = ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.RosterType;
-                                for (TeamSide side = TeamSide.Home; side < TeamSide.Total; ++side)
+                                for (TeamSide side = TeamSide.Home; side < TeamSide.Count; ++side)
                                 {
                                     if (gameSetup.GetUser(side).Device == GameFramework.Device.Ai)
                                     {
@@ -132,7 +132,7 @@ namespace Game
                                 gameSetup.SetDayTime(true);
                                 UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eStartGame);
 
-                                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, Context.UserData, true);
+                                ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Context.UserData, true);
 
 
                                 break;

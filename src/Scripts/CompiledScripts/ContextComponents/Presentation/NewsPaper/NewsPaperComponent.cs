@@ -1,6 +1,6 @@
 using GFContextLib;
-using GameFramework.Postseason;
 using GameFramework;
+using Game.EventData;
 
 namespace Game
 {
@@ -112,12 +112,12 @@ namespace Game
                     switch (ManagerSingleton<GlobalData>.Instance.GameSetup.GameMode)
                     {
                         case eGameMode.Demo:
-                            ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, device, true);
+                            ContextMgr.RequestContextTransition((uint)GameFlowContext.eType.ExitToMainMenus, 0, device, true);
                             break;
 
                         case eGameMode.Exhibition:
                             if (!Singleton<GameContentAcessibilityManager>.Instance.IsTrialMode)
-                                ContextMgr.RequestContextTransition((uint)Transitions.eForward, 0, device, true);
+                                ContextMgr.RequestContextTransition((uint)GameFlowContext.eType.ExitToMainMenus, 0, device, true);
                             else
                                 ContextMgr.RequestContextTransition((uint)Transitions.ePostTrialGameToStandalonePostSeason, 0, device, true);
                             break;
@@ -157,7 +157,7 @@ namespace Game
                             }
                             else
                             {
-                                ContextMgr.RequestContextTransition((uint)Transitions.eBack, 0, device, true);
+                                ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eSeasonTransitionContext, 0, device, true);
                             }
                             break;
 
@@ -188,7 +188,7 @@ namespace Game
 
         private void OnExitTimerFinished()
         {
-            ContextMgr.RequestContextTransition((uint)Transitions.eBack, 0, null, true);
+            ContextMgr.RequestContextTransition((uint)GameFlowContext.eType.ExitToMainMenus, 0, null, true);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Game
 
 		public HUDComponent() : base( new ActionTaskCount( 0, 0, 1, 1, 1, 1 ), GFContextRunScope.eRunWhenEntered )
 		{
-			_gameEventTasks = new Task[(int)GameEventLine.eTotalEventLine];
+			_gameEventTasks = new Task[(int)GameEventLine.Count];
 		}
 
 		private GlobalData GlobalData
@@ -129,7 +129,7 @@ namespace Game
 				_scorePanelPitchSpeedTask = new TaskSequence( new TimerTask( kPitchSpeedTextDelay, true ), new DelegateTask( () => { OnPitchSpeedTimerFinished(); } ) ) ;
 			}
 
-			for( GameEventLine currentLine = GameEventLine.eEventLine0; currentLine < GameEventLine.eTotalEventLine; ++currentLine )
+			for( GameEventLine currentLine = GameEventLine.eEventLine0; currentLine < GameEventLine.Count; ++currentLine )
 			{
 				var tempCurrentLine = currentLine;
 				_gameEventTasks[(int)tempCurrentLine] = new TaskSequence( new TimerTask( kGameEventDelay, true ), new DelegateTask( () => { OnGameEventTimerFinished(tempCurrentLine);  } ) ) ;

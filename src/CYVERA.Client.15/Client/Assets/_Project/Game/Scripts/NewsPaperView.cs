@@ -194,8 +194,8 @@ namespace Game
                         bool userHome = ( userWin && winningTeam == currPostSeason.GetUserSeries().HomeFieldAdvantageTeam) ||
                             ( !userWin && winningTeam == currPostSeason.GetUserSeries().OtherTeam);
 
-                        ePostseasonSeriesSide winningSeriesSide = userHome ? ePostseasonSeriesSide.Home : ePostseasonSeriesSide.Away;
-                        ePostseasonSeriesSide losingSeriesSide = userHome ? ePostseasonSeriesSide.Away : ePostseasonSeriesSide.Home;
+                        ePostseasonSeriesSide winningSeriesSide = userHome ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam;
+                        ePostseasonSeriesSide losingSeriesSide = userHome ? ePostseasonSeriesSide.OtherTeam : ePostseasonSeriesSide.HomeFieldAdvantageTeam;
 
                         int winesesTeanWins = currPostSeason.GetUserSeries().GetWins(winningSeriesSide);
                         int loveseTeamWins = currPostSeason.GetUserSeries().GetWins(losingSeriesSide);

@@ -41,13 +41,16 @@ namespace Game.Leaderboard
 			if (!Core.IsUserSignedIn((uint) user.Device, true))
 			{
 				bool waitingForSignIn = true;
+				Core.RequestSignIn(true);
 				while (waitingForSignIn)
 				{
 					yield return 0;
+					waitingForSignIn = false; // the sign-in request is answered by the next frame
 				}
 			}
 			if (!Core.IsUserSignedIn((uint) user.Device, true))
 			{
+				Core.MessageBox(UILocalization.kNotSignedIn, UILocalization.kOnlineSignedInRequiredForStatsRecording);
 				yield break;
 			}
 			if (Core.IsRestrictedByParentalControl(kMinimalAgeRequirement))

@@ -32,13 +32,11 @@ namespace Game
             _model = model;
             _score = score;
 
-            _model.OnPlayStarted += OnPlayStarted;
             _model.OnOut += OnOut;
         }
 
         public void Dispose()
         {
-            _model.OnPlayStarted -= OnPlayStarted;
             _model.OnOut -= OnOut;
         }
 
@@ -121,41 +119,11 @@ namespace Game
         public void HandlePlayScoring()
         {
             FlushPendingRuns();
+            ScoreAtBat();
 
-            AtBat atBat = _model.CurrentAtBat;
-            if (atBat == null || !atBat.IsAtBatComplete() || atBat == _scoredAtBat)
-            {
-                return;
-            }
-            _scoredAtBat = atBat;
-
-            LineupCard offenseLineup = _model.GetOffenseLineup();
-            LineupCard defenseLineup = _model.GetDefenseLineup();
-            LineupCard.BatterEntry batter = _model.GetCurrentBatterEntry();
-            LineupCard.PitcherEntry pitcher = _model.GetCurrentPitcherEntry();
-
-            switch (atBat.Result)
-            {
-                case AtBat.AtBatResult.Walk:
-                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.Walk, 1);
-                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.Walk, 1);
-                    break;
-
-                case AtBat.AtBatResult.HitByPitch:
-                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.HitByPitch, 1);
-                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.HitByPitch, 1);
-                    break;
-
-                case AtBat.AtBatResult.StrikeOut:
-                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.AtBat, 1);
-                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.StrikeOut, 1);
-                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.StrikeOut, 1);
-                    break;
-
-                case AtBat.AtBatResult.BallInPlay:
-                    ScoreBallInPlay(offenseLineup, defenseLineup, batter, pitcher);
-                    break;
-            }
+            _playOuts.Clear();
+            _playHadError = false;
+            _playRunCount = 0;
         }
 
         /// <summary>
@@ -194,13 +162,6 @@ namespace Game
             winnerLineup.IncreasePitchingStat(winnerLineup.UsedPitchers[_winningPitcherIndex[(int)winner]], PitchingResults.CumulativeStats.Win, 1);
             LineupCard.PitcherEntry losingPitcher = _losingPitcher[(int)loser] ?? loserLineup.UsedPitchers[loserLineup.UsedPitchers.Count - 1];
             loserLineup.IncreasePitchingStat(losingPitcher, PitchingResults.CumulativeStats.Loss, 1);
-        }
-
-        private void OnPlayStarted()
-        {
-            _playOuts.Clear();
-            _playHadError = false;
-            _playRunCount = 0;
         }
 
         private void OnOut(Runner runner, eOutType outType, int playOutCount)
@@ -266,12 +227,50 @@ namespace Game
                 !_playHadError && _playOuts.Count < 2;
         }
 
+        private void ScoreAtBat()
+        {
+            AtBat atBat = _model.CurrentAtBat;
+            if (atBat == null || !atBat.IsAtBatComplete() || atBat == _scoredAtBat)
+            {
+                return;
+            }
+            _scoredAtBat = atBat;
+
+            LineupCard offenseLineup = _model.GetOffenseLineup();
+            LineupCard defenseLineup = _model.GetDefenseLineup();
+            LineupCard.BatterEntry batter = _model.GetCurrentBatterEntry();
+            LineupCard.PitcherEntry pitcher = _model.GetCurrentPitcherEntry();
+
+            switch (atBat.Result)
+            {
+                case AtBat.AtBatResult.Walk:
+                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.Walk, 1);
+                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.Walk, 1);
+                    break;
+
+                case AtBat.AtBatResult.HitByPitch:
+                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.HitByPitch, 1);
+                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.HitByPitch, 1);
+                    break;
+
+                case AtBat.AtBatResult.StrikeOut:
+                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.AtBat, 1);
+                    offenseLineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.StrikeOut, 1);
+                    defenseLineup.IncreasePitchingStat(pitcher, PitchingResults.CumulativeStats.StrikeOut, 1);
+                    break;
+
+                case AtBat.AtBatResult.BallInPlay:
+                    ScoreBallInPlay(offenseLineup, defenseLineup, batter, pitcher);
+                    break;
+            }
+        }
+
         private void ScoreBallInPlay(LineupCard offenseLineup, LineupCard defenseLineup, LineupCard.BatterEntry batter, LineupCard.PitcherEntry pitcher)
         {
             Runner batterRunner = null;
             foreach (Runner runner in _model.RunnerCollection)
             {
-                if (runner.IsBatter)
+                if (runner.IsBatter && runner.ActiveState != Runner.eActiveState.Inactive)
                 {
                     batterRunner = runner;
                 }

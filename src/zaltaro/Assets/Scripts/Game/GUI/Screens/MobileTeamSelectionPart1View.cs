@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using GameFramework;
 
 namespace Game
 {
@@ -12,7 +13,7 @@ namespace Game
             eNoCursor = -1,
             eP1 = (int)PlayingUser.Player1,
             eP2 = (int)PlayingUser.Player2,
-            eCPU = (int)PlayingUser.NumUsers,
+            eCPU = (int)PlayingUser.Count,
             eGenericCursor,
         }
         #endregion
@@ -26,7 +27,7 @@ namespace Game
         private Dictionary<GameObject, TeamData> _teamInfos = null;
         private Dictionary<GameObject, UIObjectAlpha> _teamAlpha;
         private List<List<GameObject>> _teamNav = null;
-        private TeamSelectionData[] _teams = new TeamSelectionData[(int)PlayingUser.NumUsers];
+        private TeamSelectionData[] _teams = new TeamSelectionData[(int)PlayingUser.Count];
         private PlayingUser _homeTeam;
         private GameFlowContextMgr.ContextUid _screenState;
         private bool _soloNavigation;
@@ -72,7 +73,7 @@ namespace Game
             RemoveInputBackListener();
             RemoveInputSelectListener();
 
-            for (PlayingUser user = PlayingUser.Player1; user < PlayingUser.NumUsers; user++)
+            for (PlayingUser user = PlayingUser.Player1; user < PlayingUser.Count; user++)
             {
                 GameFramework.Device device = GetPlayingUserDevice(user);
                 if (device.IsValid())
@@ -140,7 +141,7 @@ namespace Game
         {
             base.Reset();
 
-            for (int playingUserId = 0; playingUserId < (int)PlayingUser.NumUsers; ++playingUserId)
+            for (int playingUserId = 0; playingUserId < (int)PlayingUser.Count; ++playingUserId)
             {
                 _teams[playingUserId] = new TeamSelectionData((PlayingUser)playingUserId);
             }
@@ -448,7 +449,7 @@ namespace Game
 
                     CursorType[] cursorTypes = new CursorType[] { CursorType.eP1, CursorType.eCPU };
                     eTeam[] teams = new eTeam[] { kDefaultP1Team, kDefaultP2Team };
-                    for (PlayingUser user = PlayingUser.Player1; user < PlayingUser.NumUsers; user++)
+                    for (PlayingUser user = PlayingUser.Player1; user < PlayingUser.Count; user++)
                     {
                         _teams[(int)user].TeamData = _teamInfos[GetButtonFromTeam(teams[(int)user])];
                         SetPlayerCursorPosition(cursorTypes[(int)user], GetButtonFromTeam(teams[(int)user]));

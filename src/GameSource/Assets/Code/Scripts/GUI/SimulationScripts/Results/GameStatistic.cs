@@ -22,14 +22,14 @@ namespace Game {
 		/// <param name="teamSide"> Team side to evaluate. </param>
 		/// <returns> The pitching result. </returns>
 		public PitchingResults GetPitchingResult(TeamSide teamSide) {
-			return teamSide == TeamSide.HOME ? HomeTeamPitchingResults : AwayTeamPitchingResults;
+			return teamSide == TeamSide.Home ? HomeTeamPitchingResults : AwayTeamPitchingResults;
 		}
 
 		/// <summary> Sets pitching statistics for a game side. </summary>
 		/// <param name="teamSide"> Team side. </param>
 		/// <param name="result"> Result. </param>
 		public void SetPitchingResult(TeamSide teamSide, PitchingResults result) {
-			if (teamSide == TeamSide.HOME) {
+			if (teamSide == TeamSide.Home) {
 				HomeTeamPitchingResults = result;
 			}
 			else {
@@ -41,14 +41,14 @@ namespace Game {
 		/// <param name="teamSide"> Team side to evaluate. </param>
 		/// <returns> The batting result. </returns>
 		public BattingResults GetBattingResult(TeamSide teamSide) {
-			return teamSide == TeamSide.HOME ? HomeTeamBattingResults : AwayTeamBattingResults;
+			return teamSide == TeamSide.Home ? HomeTeamBattingResults : AwayTeamBattingResults;
 		}
 
 		/// <summary> Sets batting statistics for a game side. </summary>
 		/// <param name="teamSide"> Team side. </param>
 		/// <param name="result"> Result. </param>
 		public void SetBattingResult(TeamSide teamSide, BattingResults result) {
-			if (teamSide == TeamSide.HOME) {
+			if (teamSide == TeamSide.Home) {
 				HomeTeamBattingResults = result;
 			}
 			else {

@@ -9,6 +9,11 @@ namespace Game
     /// </summary>    
     public class LeaderboardContext : MenuContext
     {
+        public enum eType : uint
+        {
+            Session = (uint)GameFlowContextMgr.ContextUid.eMainMenuContext,
+        }
+
         protected LeaderboardComponent _leaderboardComponent;
 
         public LeaderboardContext(GFAsyncTaskMgr aAsyncTaskMgr, string uiLayerName, UIScreenID uiScreenId)

@@ -1,0 +1,203 @@
+using UnityEngine;
+using System.Collections.Generic;
+using GameFramework;
+using Game.EventData;
+
+namespace Game
+{
+    /// <summary>
+    /// The view of the generic popup: a title, a text and up to four answer buttons. The answer selected is sent
+    /// as an item selection of its PopupButtonData; back answers "cancel" when the popup has a cancel button.
+    /// </summary>
+    public class GenericPopupView : UIScreenView
+    {
+        protected GenericPopupVariables _menuVariables = null;
+
+        // The button data of each active button slot.
+        protected Dictionary<GameObject, PopupButtonData> _buttonInfos = null;
+        protected List<List<GameObject>> _buttonNav = null;
+        protected UINavigation.eLoopType _loopType = UINavigation.eLoopType.None;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="uiScreenId">UI screen ID for this instance.</param>
+        /// <param name="prefab">NGUI Prefab to use to show this screen.</param>
+        /// <param name="destObj">Parent GameObject of this screen.</param>
+        public GenericPopupView(UIScreenID uiScreenId, UnityEngine.Object prefab
+            , GameObject destObj) : base(uiScreenId, prefab, destObj) { }
+
+        public override void Show()
+        {
+            base.Show();
+            PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType.FrontPanel, GenericPopupVariables.eAnimationList.Intro);
+            OnEntered();
+        }
+
+        public override void Hide()
+        {
+            RemoveInputBackListener();
+
+            UIScreenViewMgr.Instance.FocusController.SetFocus(null, PrimaryDevice, true);
+            UIScreenViewMgr.Instance.FocusController.ResetFocusGroup(PrimaryDevice);
+
+            PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType.FrontPanel, GenericPopupVariables.eAnimationList.Outro);
+        }
+
+        /// <summary>
+        /// Shows the title, the text and the buttons of the popup.
+        /// </summary>
+        public void SetPopupWindow(GenericPopupConfig popupData)
+        {
+            ResetButtons();
+
+            _menuVariables.Title.text = popupData.Title;
+            _menuVariables.Description.text = popupData.Description;
+
+            // The choices of a list go down, the answers of a question or a message go across.
+            _loopType = popupData.Popup == GenericPopupConfig.ePopup.Choice ? UINavigation.eLoopType.Vertical : UINavigation.eLoopType.Horizontal;
+            _buttonNav = new List<List<GameObject>>();
+            if (_loopType == UINavigation.eLoopType.Horizontal)
+            {
+                _buttonNav.Add(new List<GameObject>());
+            }
+
+            for (int i = 0; i < _menuVariables.Buttons.Length; ++i)
+            {
+                GameObject button = _menuVariables.Buttons[i];
+                bool isUsed = i < popupData.Buttons.Count;
+                button.SetActive(isUsed);
+                if (!isUsed)
+                {
+                    continue;
+                }
+
+                _buttonInfos.Add(button, popupData.Buttons[i]);
+                UIEventDeviceListener.Get(button).onItemReleased += OnButtonSelect;
+
+                UILabel label = button.GetComponentInChildren<UILabel>();
+                if (label != null)
+                {
+                    label.text = popupData.Buttons[i].Label;
+                }
+
+                if (_loopType == UINavigation.eLoopType.Horizontal)
+                {
+                    _buttonNav[0].Add(button);
+                }
+                else
+                {
+                    _buttonNav.Add(new List<GameObject> { button });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Focuses the button that gives the answer.
+        /// </summary>
+        public void SetPopupFocus(PopupButtonData.eButtonType buttonType)
+        {
+            UIScreenViewMgr.Instance.FocusController.SetFocusGroup(_buttonNav, PrimaryDevice, _loopType, UISound.SoundEvent.eGeneric);
+            UIScreenViewMgr.Instance.FocusController.SetFocus(GetButton(buttonType), PrimaryDevice, true);
+        }
+
+        protected override void ResolveAssets()
+        {
+            _menuVariables = uiObject.GetComponent<GenericPopupVariables>();
+            _menuVariables.OnAnimationFinished += OnAnimationFinished;
+            _buttonInfos = new Dictionary<GameObject, PopupButtonData>();
+        }
+
+        protected override void Reset()
+        {
+            base.Reset();
+            ResetButtons();
+        }
+
+        public override void Destroy()
+        {
+            Reset();
+
+            _menuVariables.OnAnimationFinished -= OnAnimationFinished;
+            _menuVariables = null;
+            base.Destroy();
+        }
+
+        private void ResetButtons()
+        {
+            if (_buttonInfos != null)
+            {
+                foreach (GameObject button in _buttonInfos.Keys)
+                {
+                    UIEventDeviceListener.Get(button).onItemReleased -= OnButtonSelect;
+                }
+                _buttonInfos.Clear();
+            }
+            _buttonNav = null;
+        }
+
+        private GameObject GetButton(PopupButtonData.eButtonType buttonType)
+        {
+            foreach (KeyValuePair<GameObject, PopupButtonData> pair in _buttonInfos)
+            {
+                if (pair.Value.Type == buttonType)
+                {
+                    return pair.Key;
+                }
+            }
+            return _buttonNav != null && _buttonNav.Count > 0 && _buttonNav[0].Count > 0 ? _buttonNav[0][0] : null;
+        }
+
+        private void PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType controllerType, GenericPopupVariables.eAnimationList animationType)
+        {
+            int controllerIndex = (int)controllerType;
+            if (_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > controllerIndex && _menuVariables.AnimationController[controllerIndex] != null)
+            {
+                PlayAnimation(_menuVariables.AnimationController[controllerIndex], (int)animationType);
+            }
+            else
+            {
+                OnAnimationFinished(animationType);
+            }
+        }
+
+        private void OnAnimationFinished(GenericPopupVariables.eAnimationList clip)
+        {
+            switch (clip)
+            {
+                case GenericPopupVariables.eAnimationList.Intro:
+                    AddInputBackListener(OnBackInput);
+                    UIScreenViewMgr.Instance.FocusController.Activate();
+                    break;
+                case GenericPopupVariables.eAnimationList.Outro:
+                    PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType.FrontPanel, GenericPopupVariables.eAnimationList.Initial);
+                    base.Hide();
+                    OnLeft();
+                    break;
+            }
+        }
+
+        private void OnButtonSelect(GameObject source, Device device)
+        {
+            if (device == PrimaryDevice)
+            {
+                OnItemSelected(_buttonInfos[source], device);
+            }
+        }
+
+        private void OnBackInput(bool isDown, Device device)
+        {
+            if (!isDown && device == PrimaryDevice)
+            {
+                foreach (PopupButtonData button in _buttonInfos.Values)
+                {
+                    if (button.Type == PopupButtonData.eButtonType.Cancel)
+                    {
+                        OnItemSelected(button, device);
+                        return;
+                    }
+                }
+            }
+        }
+    }
+}

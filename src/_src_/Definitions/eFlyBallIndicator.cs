@@ -1,0 +1,8 @@
+namespace Game
+{
+    public enum eFlyBallIndicator
+    {
+        On,
+        Off,
+    }
+}

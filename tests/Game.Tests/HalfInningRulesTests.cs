@@ -1,0 +1,477 @@
+#if GAMEPLAY_IN_BUILD
+using System;
+using System.IO;
+using System.Reflection;
+using GameFramework;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The rules a game rests on, through the ball game's model (BallGameModel), its runners (RunnerCollection,
+	// RunnerDispatcher) and its official scorer (OfficialScorer, into the GameScore line score and the LineupCards'
+	// batting and pitching lines): the count, walks forcing the runners on, hits and runs, fly outs, force outs and
+	// double plays, the third out and the side changing, extra innings and the ends of a game.
+	// The game is New York (away) at Boston (home). Runners stand on their bases as the runner dispatcher's activation
+	// leaves them; the tests send them on and make them touch the bases as the running states do, and end each play
+	// as the play state does (BallGameModel.EndPlay, then the runners' cleanup of BallGameModel.ResetPlay).
+	// Compiled once BallGameModel and its dependencies are in the build (define GAMEPLAY_IN_BUILD).
+	public class HalfInningRulesTests
+	{
+		readonly BallGameModel _model;
+		readonly GameScore _score;
+		readonly Base[] _bases = new Base[4];
+		readonly SimulationManager _simulation;
+
+		static void Set(object target, string name, object value)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				FieldInfo field = type.GetField(name, flags);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return;
+				}
+				PropertyInfo property = type.GetProperty(name, flags);
+				if (property != null && property.GetSetMethod(true) != null)
+				{
+					property.SetValue(target, value);
+					return;
+				}
+			}
+			throw new ArgumentException(name);
+		}
+
+		// The model as BallGameModel.Setup and its object creation leave it: teams, lineups and starting pitchers,
+		// the bases, the ball, the score, the official scorer, the runners and their dispatcher.
+		public HalfInningRulesTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-rules-tests-" + Guid.NewGuid().ToString("N")));
+			EngineLoop.Reset();
+
+			GameObject cameraObject = new GameObject("CameraManager");
+			cameraObject.SetActive(false);
+			CameraManager cameraManager = cameraObject.AddComponent<CameraManager>();
+			Set(cameraManager, "_cameraConstants", ScriptableObject.CreateInstance<CameraConstants>());
+			MainCamera mainCamera = cameraObject.AddComponent<MainCamera>();
+			Set(mainCamera, "_currentModeData", new MainCamera.CameraModeData());
+			Set(cameraManager, "_mainCameraComponent", mainCamera);
+			typeof(ManagerSingleton<CameraManager>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, cameraManager);
+
+			_simulation = new GameObject("SimulationManager").AddComponent<SimulationManager>();
+			Session session = new GameObject("GlobalData").AddComponent<GlobalData>().Session;
+			CreateSimulationData();
+
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			gameSetup.GameMode = eGameMode.Demo;
+			gameSetup.SetTeam(TeamSide.Home, eTeam.Boston, eRosterType.Current, true);
+			gameSetup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, eRosterType.Current, true);
+			User user = session.MainUser ?? session.FindUser(Device.Ai);
+			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, user);
+			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, user);
+			foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
+			{
+				LineupCard lineup = gameSetup.GetLineupCard(side);
+				lineup.ReplacePitcher(lineup.GetAvailablePitchers()[0]);
+			}
+
+			GameObject modelObject = new GameObject("BallGameModel");
+			modelObject.AddComponent<NetworkView>();
+			_model = modelObject.AddComponent<BallGameModel>();
+			Set(_model, "_runningConstants", ScriptableObject.CreateInstance<RunningConstants>());
+
+			Vector3[] basePositions = { new Vector3(27.43f, 0f, 0f), new Vector3(27.43f, 0f, 27.43f), new Vector3(0f, 0f, 27.43f), Vector3.zero };
+			for (int i = 0; i < _bases.Length; ++i)
+			{
+				_bases[i] = new GameObject("Base" + i).AddComponent<Base>();
+				_bases[i].Type = (eThrowLocation)i;
+				_bases[i].transform.position = basePositions[i];
+			}
+			Set(_model, "Bases", _bases);
+
+			GameObject ballObject = new GameObject("Baseball");
+			ballObject.SetActive(false);
+			Baseball baseball = ballObject.AddComponent<Baseball>();
+			Set(baseball, "BounceDetector", new BaseballBounceDetector(_model));
+			Set(_model, "Baseball", baseball);
+
+			_score = new GameScore();
+			Set(_model, "Score", _score);
+			OfficialScorer officialScorer = new OfficialScorer(_model, _score);
+			Set(_model, "_officialScorer", officialScorer);
+			RunnerCollection runners = new RunnerCollection(_simulation);
+			Set(_model, "RunnerCollection", runners);
+			Set(_model, "RunnerDispatcher", new RunnerDispatcher(_simulation, runners, officialScorer));
+		}
+
+		static void CreateSimulationData()
+		{
+			GameObject gameObject = new GameObject("SimulationDataManager");
+			gameObject.SetActive(false);
+			SimulationDataManager manager = gameObject.AddComponent<SimulationDataManager>();
+			string[,] assets =
+			{
+				{ "_playerList", "SimulationData/RBIPlayerList" },
+				{ "_playerListUpdated", "SimulationData/RBIPlayerListUpdated" },
+				{ "_RBITeamList", "SimulationData/RBITeamList" },
+				{ "_RBITeamListUpdated", "SimulationData/RBITeamListUpdated" },
+				{ "_RBIPlayerStatsList", "SimulationData/RBIPlayerStatsList" },
+				{ "_RBIPlayerStatsListUpdated", "SimulationData/RBIPlayerStatsListUpdated" },
+				{ "_cyveraTeamsInfo", "SimulationData/CYVERATeamsInfo" },
+			};
+			for (int i = 0; i < assets.GetLength(0); ++i)
+			{
+				StreamedObject streamedObject = new StreamedObject();
+				Set(streamedObject, "_assetPath", assets[i, 1]);
+				Set(manager, assets[i, 0], streamedObject);
+			}
+			gameObject.SetActive(true);
+		}
+
+		// A runner of the offense (the batter of the given slot of the batting order) as Runner.ActivateNewRunner
+		// leaves him: in the runner collection, active on his base, the batter batting at home plate. Runners are
+		// placed lead runner first, as they came to bat.
+		Runner PlaceRunner(int battingSlot, eBaseType baseType)
+		{
+			GameObject commonObject = new GameObject("PlayerCommon");
+			commonObject.SetActive(false);
+			PlayerCommon playerCommon = commonObject.AddComponent<PlayerCommon>();
+
+			GameObject runnerObject = new GameObject("Runner");
+			runnerObject.SetActive(false);
+			Mecanim mecanim = runnerObject.AddComponent<Mecanim>();
+			Animator animator = runnerObject.AddComponent<Animator>();
+			Runner runner = runnerObject.AddComponent<Runner>();
+			Set(runner, "_playerCommonPrefab", playerCommon);
+			runnerObject.SetActive(true);
+			mecanim.Animator = animator;
+
+			Set(runner, "LineupEntry", _model.GetOffenseLineup().GetCurrentBatterEntry(battingSlot));
+			_model.RunnerCollection.AddRunner(runner);
+			runner.CurrentBase = _bases[(int)baseType];
+			Set(runner, "StartBase", runner.CurrentBase);
+			Set(runner, "IsBatting", baseType == eBaseType.ke_HomePlate);
+			runner.ResponsiblePitcher = _model.GetCurrentPitcherEntry();
+			runner.ActiveState = Runner.eActiveState.Active;
+			return runner;
+		}
+
+		// The next batter of the batting order steps in.
+		Runner StepIn()
+		{
+			Runner batter = PlaceRunner(_model.GetTeamBatterIndex(_model.GetOffenseSide()), eBaseType.ke_HomePlate);
+			_model.InitNextAtBat();
+			return batter;
+		}
+
+		// The catcher catches a pitch the batter took: a strike in the zone, a ball out of it.
+		void Pitch(bool inStrikeZone)
+		{
+			Set(_model.Baseball, "EnteredStrikeZone", inStrikeZone);
+			_model.DispatchPitchCaught(null, 0f);
+		}
+
+		// The batter hits a fair ball and runs to first base.
+		void BallInPlay(Runner batter, eHitType hitType)
+		{
+			Set(_model, "HitType", hitType);
+			_model.CurrentAtBat.ApplyPlayResult(PlayResult.BallInPlay);
+			RunToNextBase(batter);
+		}
+
+		void RunToNextBase(Runner runner)
+		{
+			_model.DispatchRunToNextBase(runner, false, false);
+		}
+
+		// The runner reaches the base he runs to.
+		static void TouchBase(Runner runner)
+		{
+			runner.DispatchBaseTouched(runner.TargetBase);
+		}
+
+		// The play ends; before the next one the runners who scored or are out leave the field and the others
+		// start from the base they hold.
+		void EndPlay(bool newHalfInning = false)
+		{
+			_model.EndPlay();
+			_model.RunnerDispatcher.CleanupRunners(newHalfInning);
+			foreach (Runner runner in _model.RunnerCollection.ActiveRunners)
+			{
+				Set(runner, "StartBase", runner.CurrentBase);
+				Set(runner, "IsBatting", runner.CurrentBase.BaseType == eBaseType.ke_HomePlate);
+			}
+			Set(_model, "HitType", eHitType.None);
+			Set(_model, "_deadBallType", eDeadBallType.None);
+		}
+
+		void StrikeOut()
+		{
+			StepIn();
+			Pitch(true);
+			Pitch(true);
+			Pitch(true);
+			EndPlay();
+		}
+
+		LineupCard.BatterEntry Batter(Runner runner)
+		{
+			return (LineupCard.BatterEntry)runner.LineupEntry;
+		}
+
+		PitchingResults PitcherLine(TeamSide side)
+		{
+			return (side == TeamSide.Home ? _model.HomeLineupCard : _model.AwayLineupCard).GetCurrentPitcherEntry().PitchingResults;
+		}
+
+		[Fact]
+		public void ThreeStrikesWithAFoulAtTwoStrikesAreAStrikeout()
+		{
+			Runner batter = StepIn();
+
+			Pitch(true);
+			Pitch(false);
+			Pitch(true);
+			_model.DispatchFoulBall();
+			Assert.Equal(2u, _model.CurrentAtBat.Strikes);
+			EndPlay();
+
+			Pitch(true);
+
+			Assert.Equal(AtBat.AtBatResult.StrikeOut, _model.CurrentAtBat.Result);
+			Assert.Equal(1, _model.Outs);
+			Assert.Equal(Runner.eActiveState.Retired, batter.ActiveState);
+			EndPlay();
+			Assert.Equal(1, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(1, Batter(batter).BattingResults.StrikeOuts);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).StrikeOuts);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Outs);
+			Assert.True(_model.RunnerCollection.ActiveRunners.Empty);
+		}
+
+		[Fact]
+		public void FourBallsWalkTheBatterAndForceOnlyTheRunnersBehindHim()
+		{
+			Runner onThird = PlaceRunner(8, eBaseType.ke_ThirdBase);
+			Runner onFirst = PlaceRunner(7, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			for (int pitch = 0; pitch < 4; ++pitch)
+			{
+				Pitch(false);
+			}
+
+			Assert.Equal(AtBat.AtBatResult.Walk, _model.CurrentAtBat.Result);
+			Assert.Same(_bases[(int)eBaseType.ke_FirstBase], batter.TargetBase);
+			Assert.Same(_bases[(int)eBaseType.ke_SecondBase], onFirst.TargetBase);
+			Assert.Null(onThird.TargetBase);
+
+			TouchBase(batter);
+			TouchBase(onFirst);
+			EndPlay();
+			Assert.True(batter.IsAtLocation(eBaseType.ke_FirstBase));
+			Assert.True(onFirst.IsAtLocation(eBaseType.ke_SecondBase));
+			Assert.True(onThird.IsAtLocation(eBaseType.ke_ThirdBase));
+			Assert.Equal(1, Batter(batter).BattingResults.Walks);
+			Assert.Equal(0, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Walks);
+			Assert.Equal(0, _score.GetTotalTeamRuns(TeamSide.Away));
+		}
+
+		[Fact]
+		public void ABasesLoadedWalkForcesInARunBattedIn()
+		{
+			Runner onThird = PlaceRunner(8, eBaseType.ke_ThirdBase);
+			PlaceRunner(7, eBaseType.ke_SecondBase);
+			PlaceRunner(6, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			for (int pitch = 0; pitch < 4; ++pitch)
+			{
+				Pitch(false);
+			}
+			foreach (Runner runner in _model.RunnerCollection.ActiveRunners.List())
+			{
+				TouchBase(runner);
+			}
+
+			Assert.Equal(Runner.eActiveState.BattedIn, onThird.ActiveState);
+			Assert.Equal(1, _score.GetTotalTeamRuns(TeamSide.Away));
+			EndPlay();
+			Assert.Equal(3, _model.RunnerCollection.ActiveRunners.Count);
+			Assert.Equal(1, Batter(batter).BattingResults.RunsBattedIn);
+			Assert.Equal(1, Batter(onThird).BattingResults.Runs);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Runs);
+		}
+
+		[Fact]
+		public void ASingleWithARunnerOnSecondScoresHimIntoTheLineScoreAndTheBattingAndPitchingLines()
+		{
+			Runner onSecond = PlaceRunner(8, eBaseType.ke_SecondBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.LineDrive);
+			RunToNextBase(onSecond);
+			TouchBase(onSecond);
+			RunToNextBase(onSecond);
+			TouchBase(onSecond);
+			Assert.Equal(0, _score.GetTotalTeamRuns(TeamSide.Away)); // the batter can still be forced out at first
+			TouchBase(batter);
+			Assert.Equal(1, _score.GetTotalTeamRuns(TeamSide.Away));
+
+			EndPlay();
+			Assert.Equal(1, _score.GetDetailedTeamRuns(TeamSide.Away)[0]);
+			Assert.Equal(1u, _score.GetTotalHits(TeamSide.Away));
+			Assert.Equal(1, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(1, Batter(batter).BattingResults.Hits);
+			Assert.Equal(1, Batter(batter).BattingResults.RunsBattedIn);
+			Assert.Equal(1, Batter(onSecond).BattingResults.Runs);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Hits);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Runs);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).EarnedRuns);
+			Assert.True(batter.IsAtLocation(eBaseType.ke_FirstBase));
+		}
+
+		[Fact]
+		public void AFlyOutCaughtWithARunnerTaggingFromThirdIsASacrificeFly()
+		{
+			Runner onThird = PlaceRunner(8, eBaseType.ke_ThirdBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.FlyBall);
+			_model.RecordOut(batter, eOutType.FlyOut);
+			RunToNextBase(onThird);
+			TouchBase(onThird);
+
+			EndPlay();
+			Assert.Equal(1, _score.GetTotalTeamRuns(TeamSide.Away));
+			Assert.Equal(1, _model.Outs);
+			Assert.Equal(0, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(1, Batter(batter).BattingResults.RunsBattedIn);
+			Assert.True(_model.RunnerCollection.ActiveRunners.Empty);
+		}
+
+		[Fact]
+		public void AGroundBallTurnedIntoADoublePlayScoresTheRunnerFromThirdWithoutAnRbi()
+		{
+			Runner onThird = PlaceRunner(8, eBaseType.ke_ThirdBase);
+			Runner onFirst = PlaceRunner(7, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.FastGroundBall);
+			RunToNextBase(onFirst);
+			RunToNextBase(onThird);
+			TouchBase(onThird);
+			onFirst.OnOutAttempt(eBaseType.ke_SecondBase, eOutType.ForceOut);
+			Assert.Equal(0, _score.GetTotalTeamRuns(TeamSide.Away)); // a force out at first can still end the inning
+			batter.OnOutAttempt(eBaseType.ke_FirstBase, eOutType.ForceOut);
+
+			Assert.Equal(2, _model.Outs);
+			Assert.Equal(1, _score.GetTotalTeamRuns(TeamSide.Away));
+			EndPlay();
+			Assert.True(_model.RunnerCollection.ActiveRunners.Empty);
+			Assert.Equal(1, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(0, Batter(batter).BattingResults.Hits);
+			Assert.Equal(0, Batter(batter).BattingResults.RunsBattedIn);
+			Assert.Equal(2, PitcherLine(TeamSide.Home).Outs);
+		}
+
+		[Fact]
+		public void AThirdOutMadeOnAForceOutCancelsTheRunAndTheSidesChange()
+		{
+			StrikeOut();
+			StrikeOut();
+			Runner onThird = PlaceRunner(1, eBaseType.ke_ThirdBase);
+			Runner onFirst = PlaceRunner(0, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.SlowGroundBall);
+			RunToNextBase(onFirst);
+			RunToNextBase(onThird);
+			TouchBase(onThird);
+			onFirst.OnOutAttempt(eBaseType.ke_SecondBase, eOutType.ForceOut);
+
+			Assert.True(_model.IsHalfInningOver());
+			EndPlay(true);
+			Assert.Equal(0, _score.GetTotalTeamRuns(TeamSide.Away));
+			Assert.Equal(new[] { 0 }, _score.GetDetailedTeamRuns(TeamSide.Away));
+			Assert.True(_model.SetupNewHalfInning);
+			Assert.Equal(0, _model.RunnerCollection.ActiveRunners.Count);
+
+			_model.ChangeHalfInning();
+			Assert.Equal(InningSide.Bottom, _model.InningSide);
+			Assert.Equal(TeamSide.Home, _model.GetOffenseSide());
+			Assert.Equal(0, _model.Outs);
+		}
+
+		[Fact]
+		public void ATieAfterNineInningsGoesToExtrasAndAWalkOffWalkEndsTheGame()
+		{
+			for (int halfInning = 0; halfInning < 17; ++halfInning)
+			{
+				_model.ChangeHalfInning();
+			}
+			StrikeOut();
+			StrikeOut();
+			StrikeOut();
+			Assert.Equal(BallGameModel.eGameOverType.GameIsNotOver, _model.GameOverType);
+
+			_model.ChangeHalfInning();
+			_model.ChangeHalfInning();
+			Assert.Equal(9u, _model.Inning);
+			PlaceRunner(2, eBaseType.ke_ThirdBase);
+			PlaceRunner(1, eBaseType.ke_SecondBase);
+			PlaceRunner(0, eBaseType.ke_FirstBase);
+			StepIn();
+			for (int pitch = 0; pitch < 4; ++pitch)
+			{
+				Pitch(false);
+			}
+			foreach (Runner runner in _model.RunnerCollection.ActiveRunners.List())
+			{
+				TouchBase(runner);
+			}
+
+			Assert.Equal(BallGameModel.eGameOverType.NormalEnding, _model.GameOverType);
+			Assert.Equal(1, _score.GetTotalTeamRuns(TeamSide.Home));
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Wins);
+			Assert.Equal(1, PitcherLine(TeamSide.Away).Losses);
+		}
+
+		[Fact]
+		public void AGrandSlamScoresFourAndATenRunLeadInTheBottomHalfEndsTheGame()
+		{
+			_model.ChangeHalfInning();
+			for (int grandSlam = 0; grandSlam < 3; ++grandSlam)
+			{
+				int slot = _model.GetTeamBatterIndex(TeamSide.Home);
+				PlaceRunner((slot + 8) % 9, eBaseType.ke_ThirdBase);
+				PlaceRunner((slot + 7) % 9, eBaseType.ke_SecondBase);
+				PlaceRunner((slot + 6) % 9, eBaseType.ke_FirstBase);
+				Runner batter = StepIn();
+				BallInPlay(batter, eHitType.FlyBall);
+				_model.DispatchHomeRun();
+				if (grandSlam == 0)
+				{
+					Assert.Equal(4, _score.GetTotalTeamRuns(TeamSide.Home));
+					Assert.Equal(4, _model.RunnerCollection.BattedInRunners.Count);
+				}
+				EndPlay();
+				if (grandSlam == 0)
+				{
+					Assert.Equal(1, Batter(batter).BattingResults.Homeruns);
+					Assert.Equal(4, Batter(batter).BattingResults.RunsBattedIn);
+					Assert.Equal(BallGameModel.eGameOverType.GameIsNotOver, _model.GameOverType);
+				}
+			}
+
+			Assert.Equal(12, _score.GetTotalTeamRuns(TeamSide.Home));
+			Assert.Equal(BallGameModel.eGameOverType.MercyEnding, _model.GameOverType);
+			Assert.Equal(1, PitcherLine(TeamSide.Home).Wins);
+			Assert.Equal(1, PitcherLine(TeamSide.Away).Losses);
+		}
+	}
+}
+#endif
