@@ -3,6 +3,7 @@
 //   key <KeyCode>            press and release a key (e.g. key Return, key Escape)
 //   button <name>            press and release a button by its Input.GetButton name (e.g. button Submit)
 //   hold <name> / release <name>   hold a button down, let it go
+//   axis <name> <value>      push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, then let it go back to 0
 //   touch <x> <y>            tap the screen at a pixel
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
@@ -83,6 +84,12 @@ namespace Host
 				case "release":
 					EngineInput.ReleaseButton(words[1]);
 					Frames(1);
+					break;
+				case "axis":
+					EngineInput.SetAxis(words[1], Number(words, 2, 0f));
+					Frames(2);
+					EngineInput.SetAxis(words[1], 0f);
+					Frames(2);
 					break;
 				case "touch":
 					EngineInput.Tap(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));

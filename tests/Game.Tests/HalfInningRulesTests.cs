@@ -1,5 +1,6 @@
 #if GAMEPLAY_IN_BUILD
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using GameFramework;
@@ -11,7 +12,8 @@ namespace Game.Tests
 	// The rules a game rests on, through the ball game's model (BallGameModel), its runners (RunnerCollection,
 	// RunnerDispatcher) and its official scorer (OfficialScorer, into the GameScore line score and the LineupCards'
 	// batting and pitching lines): the count, walks forcing the runners on, hits and runs, fly outs, force outs and
-	// double plays, the third out and the side changing, extra innings and the ends of a game.
+	// double plays, the third out and the side changing, extra innings and the ends of a game; the umpires' calls
+	// (UmpireDispatcher).
 	// The game is New York (away) at Boston (home). Runners stand on their bases as the runner dispatcher's activation
 	// leaves them; the tests send them on and make them touch the bases as the running states do, and end each play
 	// as the play state does (BallGameModel.EndPlay, then the runners' cleanup of BallGameModel.ResetPlay).
@@ -61,6 +63,11 @@ namespace Game.Tests
 			typeof(ManagerSingleton<CameraManager>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, cameraManager);
 
 			_simulation = new GameObject("SimulationManager").AddComponent<SimulationManager>();
+			GameObject pitchCalculatorObject = new GameObject("PitchCalculator");
+			pitchCalculatorObject.SetActive(false);
+			PitchCalculator pitchCalculator = pitchCalculatorObject.AddComponent<PitchCalculator>();
+			Set(pitchCalculator, "_pitchConstants", Resources.Load("Game/Constants/PitchConstants"));
+			pitchCalculatorObject.SetActive(true);
 			Session session = new GameObject("GlobalData").AddComponent<GlobalData>().Session;
 			CreateSimulationData();
 
@@ -80,7 +87,7 @@ namespace Game.Tests
 			GameObject modelObject = new GameObject("BallGameModel");
 			modelObject.AddComponent<NetworkView>();
 			_model = modelObject.AddComponent<BallGameModel>();
-			Set(_model, "_runningConstants", ScriptableObject.CreateInstance<RunningConstants>());
+			Set(_model, "_runningConstants", Resources.Load("Game/Constants/RunningConstants"));
 
 			Vector3[] basePositions = { new Vector3(27.43f, 0f, 0f), new Vector3(27.43f, 0f, 27.43f), new Vector3(0f, 0f, 27.43f), Vector3.zero };
 			for (int i = 0; i < _bases.Length; ++i)
@@ -91,9 +98,7 @@ namespace Game.Tests
 			}
 			Set(_model, "Bases", _bases);
 
-			GameObject ballObject = new GameObject("Baseball");
-			ballObject.SetActive(false);
-			Baseball baseball = ballObject.AddComponent<Baseball>();
+			Baseball baseball = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Baseball"))).GetComponent<Baseball>();
 			Set(baseball, "BounceDetector", new BaseballBounceDetector(_model));
 			Set(_model, "Baseball", baseball);
 
@@ -104,6 +109,10 @@ namespace Game.Tests
 			RunnerCollection runners = new RunnerCollection(_simulation);
 			Set(_model, "RunnerCollection", runners);
 			Set(_model, "RunnerDispatcher", new RunnerDispatcher(_simulation, runners, officialScorer));
+
+			// As BallGameModel.ResetPlay leaves it before the first pitch: no ball hit, the ball alive.
+			Set(_model, "HitType", eHitType.None);
+			Set(_model, "_deadBallType", eDeadBallType.None);
 		}
 
 		static void CreateSimulationData()
@@ -135,18 +144,10 @@ namespace Game.Tests
 		// placed lead runner first, as they came to bat.
 		Runner PlaceRunner(int battingSlot, eBaseType baseType)
 		{
-			GameObject commonObject = new GameObject("PlayerCommon");
-			commonObject.SetActive(false);
-			PlayerCommon playerCommon = commonObject.AddComponent<PlayerCommon>();
-
-			GameObject runnerObject = new GameObject("Runner");
-			runnerObject.SetActive(false);
-			Mecanim mecanim = runnerObject.AddComponent<Mecanim>();
-			Animator animator = runnerObject.AddComponent<Animator>();
-			Runner runner = runnerObject.AddComponent<Runner>();
-			Set(runner, "_playerCommonPrefab", playerCommon);
-			runnerObject.SetActive(true);
-			mecanim.Animator = animator;
+			GameObject runnerObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Runner"));
+			Runner runner = runnerObject.GetComponent<Runner>();
+			// The animator comes with the body model that the player's data selects.
+			runner.Mecanim.Animator = runnerObject.AddComponent<Animator>();
 
 			Set(runner, "LineupEntry", _model.GetOffenseLineup().GetCurrentBatterEntry(battingSlot));
 			_model.RunnerCollection.AddRunner(runner);
@@ -471,6 +472,33 @@ namespace Game.Tests
 			Assert.Equal(BallGameModel.eGameOverType.MercyEnding, _model.GameOverType);
 			Assert.Equal(1, PitcherLine(TeamSide.Home).Wins);
 			Assert.Equal(1, PitcherLine(TeamSide.Away).Losses);
+		}
+
+		[Fact]
+		public void TheHomePlateUmpireCallsTheStrikeoutAndTheFirstBaseUmpireCallsTheRunnerSafe()
+		{
+			List<Umpire> umpires = new List<Umpire>();
+			Transform[] defaultTransforms = new Transform[4];
+			for (int i = 0; i < defaultTransforms.Length; ++i)
+			{
+				umpires.Add(((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Umpire"))).GetComponent<Umpire>());
+				defaultTransforms[i] = new GameObject("UmpirePosition" + i).transform;
+			}
+			UmpireCollection umpireCollection = new UmpireCollection(_simulation);
+			umpireCollection.SetUmpires(umpires);
+			UmpireConstants umpireConstants = (UmpireConstants)Resources.Load("Game/Constants/UmpireConstants");
+			Set(_model, "UmpireDispatcher", new UmpireDispatcher(_simulation, umpireCollection, defaultTransforms, umpireConstants,
+				_bases[(int)eBaseType.ke_HomePlate].GetXZPosition(), _bases[(int)eBaseType.ke_FirstBase].GetXZPosition()));
+
+			Runner batter = StepIn();
+			Pitch(true);
+			Pitch(true);
+			Pitch(true);
+			_model.SafeRunner(batter, eBaseType.ke_FirstBase);
+
+			Assert.Equal(eUmpireCall.Out, umpires[(int)eUmpirePosition.HomePlate].NextCall);
+			Assert.Equal(eUmpireCall.Safe, umpires[(int)eUmpirePosition.FirstBase].NextCall);
+			Assert.Equal(eUmpireCall.None, umpires[(int)eUmpirePosition.SecondBase].NextCall);
 		}
 	}
 }

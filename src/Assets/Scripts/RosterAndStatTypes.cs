@@ -40,9 +40,9 @@ namespace Game
             switch (side)
             {
                 case (TeamSide.Home):
-                    return homeGames[gameNumber] ? ePostseasonSeriesSide.Stadium1 : ePostseasonSeriesSide.Stadium2;
+                    return homeGames[gameNumber] ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam;
                 case (TeamSide.Away):
-                    return homeGames[gameNumber] ? ePostseasonSeriesSide.Stadium2 : ePostseasonSeriesSide.Stadium1;
+                    return homeGames[gameNumber] ? ePostseasonSeriesSide.OtherTeam : ePostseasonSeriesSide.HomeFieldAdvantageTeam;
                 default:
                     return ePostseasonSeriesSide.None;
             }

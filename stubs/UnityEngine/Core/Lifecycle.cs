@@ -23,6 +23,8 @@ namespace UnityEngine
 			return new List<MonoBehaviour>(s_Behaviours);
 		}
 
+		static readonly HashSet<KeyValuePair<GameObject, Type>> s_Adding = new HashSet<KeyValuePair<GameObject, Type>>();
+
 		// Creates the component with its gameObject already set (so its constructor sees it), like Unity.
 		internal static Component CreateComponent(GameObject go, Type type, bool addRequired)
 		{
@@ -33,10 +35,19 @@ namespace UnityEngine
 			}
 			if (addRequired)
 			{
-				foreach (Type required in RequiredTypes(type))
+				// Two components may require each other: the one being added is not added again for the other.
+				s_Adding.Add(new KeyValuePair<GameObject, Type>(go, type));
+				try
 				{
-					if (go.GetComponent(required) == null && !required.IsAbstract)
-						AddComponent(go, required, go.m_InScene);
+					foreach (Type required in RequiredTypes(type))
+					{
+						if (go.GetComponent(required) == null && !required.IsAbstract && !s_Adding.Contains(new KeyValuePair<GameObject, Type>(go, required)))
+							AddComponent(go, required, go.m_InScene);
+					}
+				}
+				finally
+				{
+					s_Adding.Remove(new KeyValuePair<GameObject, Type>(go, type));
 				}
 			}
 			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);

@@ -206,8 +206,8 @@ namespace Game {
       for (eLeague league = eLeague.American; league < eLeague.Count; ++league) {
         // setup wild card series
         PostseasonSeries wildCardSeries = GetSeries(league, ePostseasonLevel.WildCardSeries, 0);
-        wildCardSeries.HomeFieldAdvantageTeam = postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCardHomeTeam];
-        wildCardSeries.OtherTeam = postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCardAwayTeam];
+        wildCardSeries.HomeFieldAdvantageTeam = postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCard1];
+        wildCardSeries.OtherTeam = postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCard2];
 
         // setup divisional series
         List<PostseasonTeamEntry> divisionWinners = new List<PostseasonTeamEntry>();
@@ -320,20 +320,20 @@ namespace Game {
 
         // generate wild card team and home-field team
         if (userTeam.GetLeague() == league) {
-          postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCardHomeTeam] = userTeam;
+          postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCard1] = userTeam;
         }
         else {
           eTeam wcHomeTeamWinner = otherTeams[randomGenerator.Next(otherTeams.Count)];
-          postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCardHomeTeam] = wcHomeTeamWinner;
+          postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCard1] = wcHomeTeamWinner;
           otherTeams.Remove(wcHomeTeamWinner);
         }
 
-        teamsWinPercentages[(int)league, (int)ePostseasonSlot.WildCardHomeTeam] = (float)randomGenerator.NextDouble();
+        teamsWinPercentages[(int)league, (int)ePostseasonSlot.WildCard1] = (float)randomGenerator.NextDouble();
 
         // generate the remaining wild card team
         eTeam wcWildCardTeamWinner = otherTeams[randomGenerator.Next(otherTeams.Count)];
-        postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCardAwayTeam] = wcWildCardTeamWinner;
-        teamsWinPercentages[(int)league, (int)ePostseasonSlot.WildCardAwayTeam] = (float)randomGenerator.NextDouble();
+        postseasonSlotWinners[(int)league, (int)ePostseasonSlot.WildCard2] = wcWildCardTeamWinner;
+        teamsWinPercentages[(int)league, (int)ePostseasonSlot.WildCard2] = (float)randomGenerator.NextDouble();
       }
     }
   }

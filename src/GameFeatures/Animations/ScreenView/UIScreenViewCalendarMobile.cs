@@ -75,6 +75,12 @@ namespace Game
         {
             base.Show();
 
+            foreach (GameObject s in _gameObjectToVariableMapping.Keys)
+            {
+                UIEventDeviceListener.Get(s).onItemFocused += OnDayFocused;
+                UIEventDeviceListener.Get(s).onItemUnfocused += OnDayUnfocused;
+            }
+
             _menuVariables.ScreenTitle.text = UILocalization.kCalendarTitle;
             _menuVariables.SundayLabel.text = UILocalization.kCalendarDaySunday;
             _menuVariables.MondayLabel.text = UILocalization.kCalendarDayMonday;

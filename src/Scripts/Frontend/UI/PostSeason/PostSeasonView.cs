@@ -407,8 +407,8 @@ namespace Game{
 				bool wsTeam1isHomeTeam = leagueSeries.HomeFieldAdvantageTeam == alWinner;
 				if (leagueSeries.GamesPlayed != 0)
 				{
-					_menuVariables.WSTeamScore1.text = leagueSeries.GetWins(wsTeam1isHomeTeam ? ePostseasonSeriesSide.HFA : ePostseasonSeriesSide.OTHER).ToString();
-					_menuVariables.WSTeamScore2.text =  leagueSeries.GetWins(wsTeam1isHomeTeam ? ePostseasonSeriesSide.OTHER : ePostseasonSeriesSide.HFA).ToString();
+					_menuVariables.WSTeamScore1.text = leagueSeries.GetWins(wsTeam1isHomeTeam ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam).ToString();
+					_menuVariables.WSTeamScore2.text =  leagueSeries.GetWins(wsTeam1isHomeTeam ? ePostseasonSeriesSide.OtherTeam : ePostseasonSeriesSide.HomeFieldAdvantageTeam).ToString();
 				}
 				else
 				{
@@ -465,7 +465,7 @@ namespace Game{
 			
 			if (team1 != eTeam.None)
 			{
-				FillGOWithTeamData(team1GO, matchUpData.GamesPlayed != 0, ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team1), matchUpData.GetWins(matchUpData.HomeFieldAdvantageTeam == team1 ? ePostseasonSeriesSide.HFA : ePostseasonSeriesSide.OTHER));
+				FillGOWithTeamData(team1GO, matchUpData.GamesPlayed != 0, ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team1), matchUpData.GetWins(matchUpData.HomeFieldAdvantageTeam == team1 ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam));
 			}
 			else
 			{
@@ -473,7 +473,7 @@ namespace Game{
 			}
 			if (team2 != eTeam.None)
 			{
-				FillGOWithTeamData(team2GO, matchUpData.GamesPlayed != 0, ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team2), matchUpData.GetWins(matchUpData.HomeFieldAdvantageTeam == team2 ? ePostseasonSeriesSide.HFA : ePostseasonSeriesSide.OTHER));
+				FillGOWithTeamData(team2GO, matchUpData.GamesPlayed != 0, ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team2), matchUpData.GetWins(matchUpData.HomeFieldAdvantageTeam == team2 ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam));
 			}
 			else
 			{

@@ -28,6 +28,8 @@ namespace Game
             _runners = runners;
             _officialScorer = officialScorer;
 
+            _runners.OnRunnerAdded += OnRunnerAdded;
+            _runners.OnRunnerRemoved += OnRunnerRemoved;
             ManagerSingleton<BallGameModel>.Instance.OnPlayReset += OnPlayReset;
 
             if (!IsNetworkObserver)
@@ -55,6 +57,8 @@ namespace Game
 
             UnregisterDelegates();
 
+            _runners.OnRunnerAdded -= OnRunnerAdded;
+            _runners.OnRunnerRemoved -= OnRunnerRemoved;
             foreach (Runner runner in _runners)
             {
                 runner.OnBaseTouched -= OnRunnerBaseTouched;
@@ -72,7 +76,6 @@ namespace Game
                     runner.ActiveState == Runner.eActiveState.BattedIn ||
                     runner.ActiveState == Runner.eActiveState.Retired)
                 {
-                    runner.OnBaseTouched -= OnRunnerBaseTouched;
                     runner.ActiveState = Runner.eActiveState.Inactive;
                 }
             }
@@ -272,8 +275,17 @@ namespace Game
             BallGameModel model = Model;
 
             runner.ResponsiblePitcher = model.GetCurrentPitcherEntry();
-            runner.OnBaseTouched += OnRunnerBaseTouched;
             runner.ActivateNewRunner(model.GetCurrentBatterEntry(), model.OffenseUniform, eBaseType.ke_HomePlate);
+        }
+
+        private void OnRunnerAdded(Runner runner)
+        {
+            runner.OnBaseTouched += OnRunnerBaseTouched;
+        }
+
+        private void OnRunnerRemoved(Runner runner)
+        {
+            runner.OnBaseTouched -= OnRunnerBaseTouched;
         }
 
         private void OnRunnerBaseTouched(Runner runner, Base touchedBase)

@@ -9,6 +9,12 @@ namespace Game
 	/// </summary>
 	public class RunnerCollection : IDisposable, System.Collections.IEnumerable
 	{
+		public delegate void RunnerAdded(Runner runner);
+		public delegate void RunnerRemoved(Runner runner);
+
+		public event RunnerAdded OnRunnerAdded = delegate {};
+		public event RunnerRemoved OnRunnerRemoved = delegate {};
+
 		private IExecute _executor;
 		private List<Runner> _runners = new List<Runner>();
 
@@ -51,12 +57,14 @@ namespace Game
 		{
 			runner.Init(_executor);
 			_runners.Add(runner);
+			OnRunnerAdded(runner);
 		}
 
 		public void RemoveRunner(Runner runner)
 		{
 			if (_runners.Remove(runner))
 			{
+				OnRunnerRemoved(runner);
 				runner.Dispose();
 			}
 		}
@@ -113,6 +121,7 @@ namespace Game
 		{
 			foreach (Runner runner in _runners)
 			{
+				OnRunnerRemoved(runner);
 				runner.Dispose();
 			}
 			_runners = new List<Runner>();

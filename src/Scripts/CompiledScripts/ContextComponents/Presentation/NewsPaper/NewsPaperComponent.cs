@@ -151,7 +151,7 @@ namespace Game
                                     else
                                     {
                                         // Continue Season
-                                        ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.Transitions.ePostGameToDirectorsCut, 0, device, true);
+                                        ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.ePostSeasonTransitionContext, 0, device, true);
                                     }
                                 }
                             }

@@ -185,7 +185,7 @@ namespace Game
                     _pendingRunners.Clear();
                 }
             }
-            else if (_pendingRunners.Count > 0 && !IsForceOutPossible())
+            else if (_pendingRunners.Count > 0 && !IsForceOutPossible(runner))
             {
                 FlushPendingRuns();
             }
@@ -193,8 +193,16 @@ namespace Game
 
         private bool IsForceOutPossible()
         {
+            return IsForceOutPossible(null);
+        }
+
+        /// <summary>
+        /// Whether a runner (other than the one just put out) can still be forced out on this play.
+        /// </summary>
+        private bool IsForceOutPossible(Runner runnerOut)
+        {
             return _model.WasBallHit && !_model.IsBallDead &&
-                _model.RunnerCollection.ActiveRunners.Exists(r => r.ForcedBaseType != eBaseType.ke_None);
+                _model.RunnerCollection.ActiveRunners.Exists(r => r != runnerOut && r.ForcedBaseType != eBaseType.ke_None);
         }
 
         private void FlushPendingRuns()

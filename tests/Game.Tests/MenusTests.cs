@@ -1,0 +1,245 @@
+#if MENUS_IN_BUILD
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Game.EventData;
+using GameFramework;
+using GFContextLib;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
+	// controls, the credits, the season-length popup and the Xbox main menu, each driven through its screen's inputs.
+	// Compiled once the UI screens are in the build (define MENUS_IN_BUILD).
+	public class MenusTests : IDisposable
+	{
+		const float kFrame = 1f / 30f;
+
+		// The contexts entered, and the context uids the managers are asked for.
+		class ContextLog : GFContext.IClassEventHandler, GFContextMgr.IClassEventHandler
+		{
+			public readonly List<GFContext> Entered = new List<GFContext>();
+			public readonly List<uint> Requested = new List<uint>();
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					Entered.Add(aContext);
+				}
+			}
+
+			public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
+			{
+				Requested.Add(aContextUid);
+			}
+
+			public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
+			{
+			}
+
+			public void OnRequestContextEnd(GFContextMgr aContextMgr)
+			{
+			}
+
+			public string Last
+			{
+				get { return Entered[Entered.Count - 1].Name; }
+			}
+		}
+
+		readonly ContextLog _log = new ContextLog();
+
+		// Boots to the main menu, with the saves in a folder of their own.
+		public MenusTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-menus-tests-" + Guid.NewGuid().ToString("N")));
+			EngineLoop.Reset();
+			// A new start of the game in the same process: the screens manager and the level loader of the previous
+			// boot went with its objects.
+			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			UICamera.list.Clear();
+			GFContext.ClassEventHandler = _log;
+			GFContextMgr.ClassEventHandler = _log;
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, kFrame);
+			Press(KeyCode.Return);
+			Assert.Equal("MainMenuContext", _log.Last);
+		}
+
+		public void Dispose()
+		{
+			GFContext.ClassEventHandler = null;
+			GFContextMgr.ClassEventHandler = null;
+		}
+
+		static void Press(KeyCode key)
+		{
+			EngineInput.TapKey(key);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static void Press(string button)
+		{
+			EngineInput.TapButton(button);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		// A tap on the screen, at a pixel of the 1280x720 screen.
+		static void Touch(float x, float y)
+		{
+			EngineInput.Tap(0, new Vector2(x, y));
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static User MainUser
+		{
+			get { return ManagerSingleton<GlobalData>.Instance.Session.MainUser; }
+		}
+
+		// The main menu's section, as its screen sends it when selected.
+		static void SelectMainMenuSection(MainMenuComponent.eMainMenuSection section)
+		{
+			CommonButtonData button = new CommonButtonData { Uid = (uint)section };
+			UIScreenFactory.MainMenuViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, button));
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static List<string> VisibleLabels()
+		{
+			return UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.isVisible && !string.IsNullOrEmpty(l.text)).Select(l => l.text).ToList();
+		}
+
+		[Fact]
+		public void ExhibitionTeamSelectionSetsBothTeamsAndSidesThenAsksForTheGame()
+		{
+			Press("UI_Select_C0");
+			Assert.Equal("MobileTeamSelectPart1Context", _log.Last);
+			Assert.Contains("National League All-Stars", VisibleLabels());
+
+			// The user (Boston, away) swaps sides with the computer (St. Louis), then picks the teams.
+			Press("UI_Action1_C0");
+			Press("UI_Select_C0");
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last);
+			Assert.Equal(eTeam.Boston, gameSetup.GetTeam(TeamSide.Home));
+			Assert.Equal(eTeam.StLouis, gameSetup.GetTeam(TeamSide.Away));
+			Assert.Same(MainUser, gameSetup.GetUser(TeamSide.Home));
+
+			// Part two: 6 innings instead of 9, then the game.
+			Press("UI_LeftBumper_C0");
+			Assert.Contains("[ffd61d]6[-] INNINGS", VisibleLabels());
+			Press("UI_Select_C0");
+			Assert.Equal((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, _log.Requested.Last());
+			Assert.Equal(6, gameSetup.NbInnings);
+			Assert.Equal(eGameMode.Exhibition, gameSetup.GameMode);
+			Assert.Equal(eUniform.BOS_home, gameSetup.GetUniform(TeamSide.Home));
+		}
+
+		[Fact]
+		public void LockedUniformPlaysTheErrorSoundAndKeepsThePickedOne()
+		{
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			UniformSelectionData picked = UIScreenFactory.MobileTeamSelectionPart2ViewInstance.GetSelectedUniform();
+
+			// Boston plays away: its away, alternate and (locked) retro uniforms; a tap on the retro one.
+			Touch(680f, 411f);
+			Assert.Same(picked, UIScreenFactory.MobileTeamSelectionPart2ViewInstance.GetSelectedUniform());
+			Assert.Contains(AudioController.GetPlayingAudioObjects(), audio => audio.audioID == "sfx_ui_error");
+		}
+
+		[Fact]
+		public void OptionsKeepTheMusicVolumeAndTheFieldingAssistAfterBackAndReopen()
+		{
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
+			Assert.Equal("OptionsContext", _log.Last);
+			eFielderControlType fielding = MainUser.Options.FieldingControlType;
+
+			// A tap a quarter along the music bar, then on the fielding stepper's next arrow.
+			Touch(715f, 400f);
+			Touch(880f, 530f);
+			Press("UI_Back_C0");
+			Assert.Equal("MainMenuContext", _log.Last);
+			Assert.Equal(0.25f, MainUser.Options.MusicVolumeValue);
+			Assert.Equal((eFielderControlType)(((int)fielding + 1) % 3), MainUser.Options.FieldingControlType);
+
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
+			Assert.Equal(0.25f, UIScreenFactory.OptionsViewInstance.GetSliderValue(OptionsComponent.eOptionSlider.MusicVolume));
+			Assert.Equal((int)MainUser.Options.FieldingControlType, UIScreenFactory.OptionsViewInstance.GetStepperValue(OptionsComponent.eOptionStepper.FieldingType));
+		}
+
+		[Fact]
+		public void ControlsGoFromTheChoiceToTheDetailsAndBackToTheOptions()
+		{
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
+			Press("UI_Select_C0");
+			Assert.Equal("MobileControlChoiceContext", _log.Last);
+
+			Press("UI_Action1_C0");
+			Assert.Equal("MobileControlsDetailsContext", _log.Last);
+			Assert.Contains(UILocalization.kMobileInputClassicLabel, VisibleLabels());
+
+			Press("UI_Back_C0");
+			Assert.Equal("MobileControlChoiceContext", _log.Last);
+			Press("UI_Back_C0");
+			Assert.Equal("OptionsContext", _log.Last);
+		}
+
+		[Fact]
+		public void CreditsListTheCreditLabelsAPageAtATime()
+		{
+			GFContext mainMenu = _log.Entered.Last();
+			mainMenu.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eCreditsContext, 0, Device.UnityInputDevice1, true);
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("CreditsContext", _log.Last);
+			Assert.Contains("Production", VisibleLabels());
+
+			Press("UI_RightBumper_C0");
+			Assert.DoesNotContain("Production", VisibleLabels());
+			Assert.Contains("Art", VisibleLabels());
+
+			Press("UI_Back_C0");
+			Assert.Equal("MainMenuContext", _log.Last);
+		}
+
+		[Fact]
+		public void SeasonLengthPopupHandsTheChoiceBackToTheTeamSelection()
+		{
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Season);
+			Press("UI_Select_C0");
+			Assert.Equal("GenericPopupContext", _log.Last);
+			Assert.Contains("81 GAMES", VisibleLabels());
+
+			// The second choice: a half season, set up for Boston.
+			Touch(640f, 290f);
+			Season season = MainUser.GameProgress.Season;
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last);
+			Assert.Equal(eSeasonType.Half, season.SeasonType);
+			Assert.Equal(eTeam.Boston, season.UserTeam);
+		}
+
+		[Fact]
+		public void XboxMainMenuPlayGoesToTheMainMenu()
+		{
+			GFContext mainMenu = _log.Entered.Last();
+			mainMenu.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eXblaMainMenuContext, 0, Device.UnityInputDevice1, true);
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("XblaMainMenuContext", _log.Last);
+
+			Press("UI_Select_C0");
+			int xbox = _log.Entered.FindLastIndex(context => context.Name == "XblaMainMenuContext");
+			Assert.Equal("MainMenuContext", _log.Entered[xbox + 1].Name);
+		}
+	}
+}
+#endif

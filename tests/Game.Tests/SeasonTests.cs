@@ -1,0 +1,202 @@
+#if GAMEPLAY_IN_BUILD && MENUS_IN_BUILD
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameFramework;
+using GFContextLib;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The season and its postseason: the schedule (SimulationData/SeasonSchedule) on the calendar, a day's game applied
+	// to the season with the other teams' games of that day and the standings, and the series of the postseason.
+	// Compiled once the game and the menus are in the build (define GAMEPLAY_IN_BUILD and MENUS_IN_BUILD).
+	public class SeasonTests : IDisposable
+	{
+		const float kFrame = 1f / 30f;
+
+		class ContextLog : GFContext.IClassEventHandler
+		{
+			public GFContext Last;
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					Last = aContext;
+				}
+			}
+		}
+
+		readonly ContextLog _log = new ContextLog();
+
+		// Boots to the main menu, with the saves in a folder of their own.
+		public SeasonTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-season-tests-" + Guid.NewGuid().ToString("N")));
+			EngineLoop.Reset();
+			GFContext.ClassEventHandler = _log;
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, kFrame);
+			EngineInput.TapKey(KeyCode.Return);
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
+		}
+
+		public void Dispose()
+		{
+			GFContext.ClassEventHandler = null;
+		}
+
+		static User MainUser
+		{
+			get { return ManagerSingleton<GlobalData>.Instance.Session.MainUser; }
+		}
+
+		void Open(GameFlowContextMgr.ContextUid context)
+		{
+			_log.Last.ContextMgr.RequestContextTransition((uint)context, 0, Device.UnityInputDevice1, true);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static void Press(string button)
+		{
+			EngineInput.TapButton(button);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static List<GameSchedule> BostonShortSchedule()
+		{
+			return ManagerSingleton<SimulationDataManager>.Instance.CYVERASchedule.GenerateGameSchedule(eTeam.Boston, eSeasonType.Short, true);
+		}
+
+		// The result of the user's next game of the series, won or lost.
+		static GameResult UserResult(Postseason postseason, bool userWins)
+		{
+			PostseasonSeries series = postseason.GetUserSeries();
+			ePostseasonSeriesSide userSide = series.HomeFieldAdvantageTeam == postseason.UserTeam ? ePostseasonSeriesSide.HomeFieldAdvantageTeam : ePostseasonSeriesSide.OtherTeam;
+			bool userAtHome = series.Level.GetTeamSide(userSide, series.GamesPlayed) == TeamSide.Home;
+			return new GameResult(userAtHome == userWins);
+		}
+
+		[Fact]
+		public void CalendarShowsTheFirstMonthOfA52GameSeasonAndPlaysItsNextGame()
+		{
+			MainUser.GameProgress.Season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			List<GameSchedule> schedule = BostonShortSchedule();
+			Assert.Equal(53, schedule.Count);
+			Assert.Single(schedule, game => game.IsAllStarGame);
+
+			Open(GameFlowContextMgr.ContextUid.eCalendarContext);
+			CalendarVariables calendar = UIScreenFactory.CalendarViewInstance.MenuVariables;
+			Assert.Equal("APRIL", calendar.MonthLabel.text);
+			Assert.Equal("PLAY", calendar.MobileNextGameLabel.text);
+			int aprilGames = schedule.Count(game => game.Date.Month == 4);
+			Assert.Equal(aprilGames, calendar.DaySection.GetComponentsInChildren<CalendarDayVariable>().Count(day => day.UnselectedTeamInitial.text != string.Empty && day.GameDaySection.activeSelf));
+
+			// The next month, then back to the next game's, which plays it.
+			Press("UI_RightBumper_C0");
+			Assert.Equal("MAY", calendar.MonthLabel.text);
+			Press("UI_Select_C0");
+			Assert.Equal("APRIL", calendar.MonthLabel.text);
+			Press("UI_Select_C0");
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			Assert.Equal(eGameMode.Season, gameSetup.GameMode);
+			Assert.Equal(schedule[0].HomeTeam, gameSetup.GetTeam(TeamSide.Home));
+			Assert.Equal(schedule[0].AwayTeam, gameSetup.GetTeam(TeamSide.Away));
+			Assert.Same(MainUser, gameSetup.GetUser(schedule[0].GetPlayerSide(eTeam.Boston)));
+		}
+
+		[Fact]
+		public void ADaysResultGoesIntoTheSeasonWithTheOtherGamesOfTheDayAndTheStandings()
+		{
+			Season season = MainUser.GameProgress.Season;
+			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			GameSchedule firstGame = BostonShortSchedule()[0];
+			TeamSide bostonSide = firstGame.GetPlayerSide(eTeam.Boston);
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			gameSetup.SetUser(bostonSide, PlayingUser.Player1, MainUser);
+			gameSetup.SetUser(firstGame.GetOpponentSide(eTeam.Boston), PlayingUser.Player2, ManagerSingleton<GlobalData>.Instance.Session.FindUser(Device.Ai));
+			gameSetup.SetTeam(TeamSide.Home, firstGame.HomeTeam, eRosterType.Current, true);
+			gameSetup.SetTeam(TeamSide.Away, firstGame.AwayTeam, eRosterType.Current, true);
+			GameObject modelObject = new GameObject("BallGameModel");
+			modelObject.AddComponent<NetworkView>();
+			modelObject.AddComponent<BallGameModel>();
+
+			season.ApplyUserGameResult(bostonSide == TeamSide.Home ? new LWGameScore(5, 2) : new LWGameScore(2, 5), eUniform.BOS_home);
+
+			Assert.Equal(1, season.GetWinLossRecord(eTeam.Boston).Wins);
+			Assert.Equal(5, season.GetGameScore(0).GetTeamRuns(bostonSide));
+			List<GameSchedule> leagueSchedule = ManagerSingleton<SimulationDataManager>.Instance.CYVERASchedule.GetLeagueSchedule(eSeasonType.Short);
+			for (eTeam team = eTeam.Arizona; team < eTeam.NormalTeamCount; ++team)
+			{
+				int gamesUpToThatDay = leagueSchedule.Count(game => game.Date.DayOfYear <= firstGame.Date.DayOfYear && (game.HomeTeam == team || game.AwayTeam == team));
+				Assert.Equal(gamesUpToThatDay, season.GetGamesPlayed(team));
+			}
+
+			// The standings: every division of the league in order, with the games behind its leader.
+			foreach (List<StandingsEntry> division in season.GenerateStandings(eLeague.American))
+			{
+				Assert.Equal(5, division.Count);
+				foreach (StandingsEntry entry in division)
+				{
+					Assert.Equal(WinLossRecord.GetGamesBehind(division[0].Record, entry.Record), entry.GamesBehindDivision);
+				}
+			}
+			Open(GameFlowContextMgr.ContextUid.eCalendarContext);
+			Press("UI_Action1_C0");
+			Assert.Equal("SeasonStandingContext", _log.Last.Name);
+			Transform bostonRow = UIScreenFactory.SeasonStandingViewInstance.MenuVariables.TeamRows[0].transform;
+			Assert.Equal(new[] { "BOS", "1", "0", "1.000", "-" }, new[] { "TeamName", "Wins", "Losses", "Pct", "GB" }.Select(name => bostonRow.Find(name).GetComponent<UILabel>().text));
+		}
+
+		[Fact]
+		public void APostseasonSeriesIsWonAfterTheWinsItsRoundNeeds()
+		{
+			Postseason postseason = MainUser.GameProgress.StandalonePostseason;
+			postseason.Setup(eTeam.Boston, eRosterType.Current);
+
+			int[] winsNeeded = { 1, 3, 4, 4 };
+			for (ePostseasonLevel level = ePostseasonLevel.WildCardSeries; level <= ePostseasonLevel.WorldSeries; ++level)
+			{
+				PostseasonSeries series = postseason.GetUserSeries();
+				Assert.Equal(level, series.Level);
+				for (int win = 0; win < winsNeeded[(int)level]; ++win)
+				{
+					Assert.False(series.IsComplete);
+					postseason.ApplyUserGameResult(UserResult(postseason, true));
+				}
+				Assert.Equal(eTeam.Boston, series.Winner);
+			}
+
+			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext);
+			Assert.Equal("End Postseason", UIScreenFactory.PostSeasonViewInstance.MenuVariables.MobilePlayNextGame.text);
+			Assert.Equal("4", UIScreenFactory.PostSeasonViewInstance.MenuVariables.WSTeamScore1.text);
+		}
+
+		[Fact]
+		public void LosingTheSeriesEndsThePostseason()
+		{
+			Postseason postseason = MainUser.GameProgress.StandalonePostseason;
+			postseason.Setup(eTeam.Boston, eRosterType.Current);
+			GameResult loss = UserResult(postseason, false);
+			Assert.True(postseason.GameResultWillEliminateUser(loss));
+
+			postseason.ApplyUserGameResult(loss);
+
+			Assert.True(postseason.IsUserEliminated);
+			Assert.True(postseason.GetSeries(eLeague.None, ePostseasonLevel.WorldSeries, 0).IsComplete);
+			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext);
+			Press("UI_Select_C0");
+			Assert.Equal("MainMenuContext", _log.Last.Name);
+			Assert.False(postseason.Initialized);
+		}
+	}
+}
+#endif
