@@ -1,4 +1,3 @@
-#if GAMEPLAY_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -173,4 +172,3 @@ namespace Game.Tests
 		}
 	}
 }
-#endif

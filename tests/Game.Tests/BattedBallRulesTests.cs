@@ -1,4 +1,3 @@
-#if GAMEPLAY_IN_BUILD
 using System;
 using System.Reflection;
 using GameFramework;
@@ -118,4 +117,3 @@ namespace Game.Tests
 		}
 	}
 }
-#endif

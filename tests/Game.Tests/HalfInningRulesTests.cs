@@ -1,4 +1,3 @@
-#if GAMEPLAY_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -502,4 +501,3 @@ namespace Game.Tests
 		}
 	}
 }
-#endif

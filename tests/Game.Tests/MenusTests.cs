@@ -13,7 +13,8 @@ using Xunit;
 namespace Game.Tests
 {
 	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
-	// controls, the credits, the season-length popup and the Xbox main menu, each driven through its screen's inputs.
+	// controls, the credits, the season-length popup, the console team selection, the upsell screen and the Xbox main
+	// menu, each driven through its screen's inputs.
 	// Compiled once the UI screens are in the build (define MENUS_IN_BUILD).
 	public class MenusTests : IDisposable
 	{
@@ -153,7 +154,8 @@ namespace Game.Tests
 			UniformSelectionData picked = UIScreenFactory.MobileTeamSelectionPart2ViewInstance.GetSelectedUniform();
 
 			// Boston plays away: its away, alternate and (locked) retro uniforms; a tap on the retro one.
-			Touch(680f, 411f);
+			EngineInput.Tap(0, new Vector2(680f, 411f));
+			EngineLoop.RunFor(0.1f, kFrame);
 			Assert.Same(picked, UIScreenFactory.MobileTeamSelectionPart2ViewInstance.GetSelectedUniform());
 			Assert.Contains(AudioController.GetPlayingAudioObjects(), audio => audio.audioID == "sfx_ui_error");
 		}
@@ -198,9 +200,7 @@ namespace Game.Tests
 		[Fact]
 		public void CreditsListTheCreditLabelsAPageAtATime()
 		{
-			GFContext mainMenu = _log.Entered.Last();
-			mainMenu.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eCreditsContext, 0, Device.UnityInputDevice1, true);
-			EngineLoop.RunFor(1f, kFrame);
+			GoTo(GameFlowContextMgr.ContextUid.eCreditsContext, _log);
 			Assert.Equal("CreditsContext", _log.Last);
 			Assert.Contains("Production", VisibleLabels());
 
@@ -228,12 +228,51 @@ namespace Game.Tests
 			Assert.Equal(eTeam.Boston, season.UserTeam);
 		}
 
+		static void GoTo(GameFlowContextMgr.ContextUid context, ContextLog log)
+		{
+			log.Entered.Last().ContextMgr.RequestContextTransition((uint)context, 0, Device.UnityInputDevice1, true);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		[Fact]
+		public void ChooseControlsKeepsTheTouchControlsAndGoesBack()
+		{
+			GoTo(GameFlowContextMgr.ContextUid.eMobileChooseControlsContext, _log);
+			Assert.Equal("MobileChooseControlsContext", _log.Last);
+
+			Press("UI_Action2_C0");
+			Assert.Equal(eMobileControlType.Natural, MainUser.Options.MobileControlType);
+			Assert.Equal("MainMenuContext", _log.Last);
+		}
+
+		[Fact]
+		public void ConsoleTeamSelectionListsTheTeamsAndGoesBackToTheMainMenu()
+		{
+			GoTo(GameFlowContextMgr.ContextUid.eOnlineModeContext, _log);
+			Assert.Equal("TeamSelectContext", _log.Last);
+			Assert.Contains("Washington", VisibleLabels());
+			Assert.DoesNotContain("National League All-Stars", VisibleLabels());
+
+			Press("UI_Back_C0");
+			Assert.Equal("MainMenuContext", _log.Last);
+		}
+
+		[Fact]
+		public void UpsellScreenShowsItsTextsAndBackLeavesForTheMenus()
+		{
+			GoTo(GameFlowContextMgr.ContextUid.eUpsellScreenContext, _log);
+			Assert.Equal("UpsellScreenContext", _log.Last);
+			Assert.Contains(UILocalization.kUpsellText1, VisibleLabels());
+
+			EngineInput.TapButton("UI_Back_C0");
+			EngineLoop.RunFor(0.1f, kFrame);
+			Assert.Equal((uint)GameFlowContextMgr.ContextUid.eMainMenusTransitionContext, _log.Requested.Last());
+		}
+
 		[Fact]
 		public void XboxMainMenuPlayGoesToTheMainMenu()
 		{
-			GFContext mainMenu = _log.Entered.Last();
-			mainMenu.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eXblaMainMenuContext, 0, Device.UnityInputDevice1, true);
-			EngineLoop.RunFor(1f, kFrame);
+			GoTo(GameFlowContextMgr.ContextUid.eXblaMainMenuContext, _log);
 			Assert.Equal("XblaMainMenuContext", _log.Last);
 
 			Press("UI_Select_C0");

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The game's sounds: the audio object (assets/Resources/Audio/AudioScripts) with AudioScripts, its AudioScript_*
+	// components and the audio toolkit's categories; a crowd reaction and an options volume go through it.
+	public class AudioTests
+	{
+		static AudioScripts CreateAudio()
+		{
+			EngineLoop.Reset();
+			Object.Instantiate(Resources.Load("Audio/AudioScripts"));
+			return ManagerSingleton<AudioScripts>.Instance;
+		}
+
+		[Fact]
+		public void StrikeoutPlaysTheCrowdReactionOfThePitchingSide()
+		{
+			AudioScripts audio = CreateAudio();
+
+			audio.CrowdStrikeOutSound.Play(true);
+
+			List<string> playing = AudioController.GetPlayingAudioObjects().ConvertAll(a => a.audioID);
+			Assert.Contains("sfx_crowd_strikeout_positive", playing);
+			Assert.DoesNotContain("sfx_crowd_strikeout_negative", playing);
+
+			EngineLoop.RunFor(5f, 0.1f);
+			Assert.False(audio.IsAudioPlaying("sfx_crowd_strikeout_positive"));
+		}
+
+		[Fact]
+		public void MusicVolumeSetsTheMusicCategoryOnly()
+		{
+			AudioScripts audio = CreateAudio();
+
+			audio.SetCategoryVolume(AudioScripts.VolumeCategory.Music, 0.4f);
+
+			Assert.Equal(0.4f, AudioController.GetCategoryVolume("Music"));
+			Assert.Equal(1f, AudioController.GetCategoryVolume("UI"));
+		}
+	}
+}
