@@ -7,7 +7,8 @@
 //   touch <x> <y>            tap the screen at a pixel
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
-//   show                     print the active contexts, the visible labels and the sounds playing
+//   show                     print the active contexts, the visible labels, the camera mode, the cutscene playing
+//                            and the sounds playing
 //   quit                     leave
 using System;
 using System.Collections.Generic;
@@ -143,6 +144,15 @@ namespace Host
 				{
 					output.WriteLine("  " + label.text.Replace("\n", " "));
 				}
+			}
+			if (ManagerSingleton<Game.CameraManager>.IsValid())
+			{
+				output.WriteLine("camera: " + ManagerSingleton<Game.CameraManager>.Instance.CurrentMode);
+			}
+			Game.CutsceneInstance cutscene = UnityEngine.Object.FindObjectOfType<Game.CutsceneInstance>();
+			if (cutscene != null)
+			{
+				output.WriteLine("cutscene: " + cutscene.CutsceneType);
 			}
 			output.WriteLine("audio:");
 			AudioController audio = UnityEngine.Object.FindObjectOfType<AudioController>();

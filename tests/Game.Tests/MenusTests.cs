@@ -1,4 +1,3 @@
-#if MENUS_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +14,6 @@ namespace Game.Tests
 	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
 	// controls, the credits, the season-length popup, the console team selection, the upsell screen and the Xbox main
 	// menu, each driven through its screen's inputs.
-	// Compiled once the UI screens are in the build (define MENUS_IN_BUILD).
 	public class MenusTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -190,6 +188,9 @@ namespace Game.Tests
 			Press("UI_Action1_C0");
 			Assert.Equal("MobileControlsDetailsContext", _log.Last);
 			Assert.Contains(UILocalization.kMobileInputClassicLabel, VisibleLabels());
+			Assert.Contains("HITTING", VisibleLabels());
+			Press("UI_LeftBumper_C0");
+			Assert.Contains("RUNNING", VisibleLabels());
 
 			Press("UI_Back_C0");
 			Assert.Equal("MobileControlChoiceContext", _log.Last);
@@ -281,4 +282,3 @@ namespace Game.Tests
 		}
 	}
 }
-#endif

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameFramework;
 using GFContextLib;
 using UnityEngine;
@@ -41,6 +42,11 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-season-tests-" + Guid.NewGuid().ToString("N")));
 			EngineLoop.Reset();
+			// A new start of the game in the same process: the screens manager and the level loader of the previous
+			// boot went with its objects.
+			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			UICamera.list.Clear();
 			GFContext.ClassEventHandler = _log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);

@@ -52,6 +52,13 @@ namespace UnityEngine
 			}
 		}
 
+		// Unity sends an Animator back to its default state when its object is switched off and on again.
+		internal override void OnEngineDisable()
+		{
+			base.OnEngineDisable();
+			_initialized = false;
+		}
+
 		public int layerCount
 		{
 			get { return m_Controller != null ? 1 : 0; }

@@ -94,7 +94,14 @@ namespace Game
                     break;
 
                 case UIEventID.eJumpMonth:
-                    ShowMonth(GetMonthIndex(NextGame));
+                    if (Season.Completed)
+                    {
+                        PlayNextGame(UIScreenFactory.CalendarViewInstance.PrimaryDevice);
+                    }
+                    else
+                    {
+                        ShowMonth(GetMonthIndex(NextGame));
+                    }
                     break;
             }
         }
