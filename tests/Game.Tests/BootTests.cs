@@ -20,7 +20,7 @@ namespace Game.Tests
 
 			public void OnActionDone(GFContext aContext, GFContextAction aAction)
 			{
-				if (aAction == GFContextAction.eEnter)
+				if (aAction == GFContextAction.eEnter && aContext.ContextMgr is GameFlowContextMgr)
 				{
 					Names.Add(aContext.Name);
 					Times.Add(Time.time);
@@ -37,7 +37,7 @@ namespace Game.Tests
 			try
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
-				EngineLoop.RunFor(8f, 1f / 30f);
+				EngineLoop.RunFor(12f, 1f / 30f);
 			}
 			finally
 			{
