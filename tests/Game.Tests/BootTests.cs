@@ -31,7 +31,7 @@ namespace Game.Tests
 		[Fact]
 		public void BootGoesThroughLogosLegalScreenAndLoadingToTheStartMenu()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			EnteredContexts entered = new EnteredContexts();
 			GFContext.ClassEventHandler = entered;
 			try
