@@ -19,7 +19,7 @@ namespace Game.Tests
 		static Session Boot()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-achievements-tests-" + Guid.NewGuid().ToString("N")));
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 
 			Session session = ManagerSingleton<GlobalData>.Instance.Session;
@@ -34,26 +34,7 @@ namespace Game.Tests
 		// The simulation data (teams, rosters, uniforms) as the game manager's SimulationDataManager holds it.
 		static void CreateSimulationData()
 		{
-			GameObject gameObject = new GameObject("SimulationDataManager");
-			gameObject.SetActive(false);
-			SimulationDataManager manager = gameObject.AddComponent<SimulationDataManager>();
-			string[,] assets =
-			{
-				{ "_playerList", "SimulationData/RBIPlayerList" },
-				{ "_playerListUpdated", "SimulationData/RBIPlayerListUpdated" },
-				{ "_RBITeamList", "SimulationData/RBITeamList" },
-				{ "_RBITeamListUpdated", "SimulationData/RBITeamListUpdated" },
-				{ "_RBIPlayerStatsList", "SimulationData/RBIPlayerStatsList" },
-				{ "_RBIPlayerStatsListUpdated", "SimulationData/RBIPlayerStatsListUpdated" },
-				{ "_cyveraTeamsInfo", "SimulationData/CYVERATeamsInfo" },
-			};
-			for (int i = 0; i < assets.GetLength(0); ++i)
-			{
-				StreamedObject streamedObject = new StreamedObject();
-				typeof(StreamedObject).GetField("_assetPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(streamedObject, assets[i, 1]);
-				typeof(SimulationDataManager).GetField(assets[i, 0], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, streamedObject);
-			}
-			gameObject.SetActive(true);
+			UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/SimulationDataManager"));
 		}
 
 		static UniformSelectionData RetroUniform(eTeam team)

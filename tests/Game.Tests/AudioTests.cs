@@ -10,7 +10,7 @@ namespace Game.Tests
 	{
 		static AudioScripts CreateAudio()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			Object.Instantiate(Resources.Load("Audio/AudioScripts"));
 			return ManagerSingleton<AudioScripts>.Instance;
 		}

@@ -34,7 +34,7 @@ namespace Game.Tests
 		// manager's constants (catch heights are scaled by the fielding view) and the fence.
 		static BallConstants CreateField()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 
 			GameObject cameraObject = new GameObject("CameraManager");
 			cameraObject.SetActive(false);

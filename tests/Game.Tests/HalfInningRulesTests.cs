@@ -50,7 +50,7 @@ namespace Game.Tests
 		public HalfInningRulesTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-rules-tests-" + Guid.NewGuid().ToString("N")));
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 
 			GameObject cameraObject = new GameObject("CameraManager");
 			cameraObject.SetActive(false);
@@ -116,26 +116,7 @@ namespace Game.Tests
 
 		static void CreateSimulationData()
 		{
-			GameObject gameObject = new GameObject("SimulationDataManager");
-			gameObject.SetActive(false);
-			SimulationDataManager manager = gameObject.AddComponent<SimulationDataManager>();
-			string[,] assets =
-			{
-				{ "_playerList", "SimulationData/RBIPlayerList" },
-				{ "_playerListUpdated", "SimulationData/RBIPlayerListUpdated" },
-				{ "_RBITeamList", "SimulationData/RBITeamList" },
-				{ "_RBITeamListUpdated", "SimulationData/RBITeamListUpdated" },
-				{ "_RBIPlayerStatsList", "SimulationData/RBIPlayerStatsList" },
-				{ "_RBIPlayerStatsListUpdated", "SimulationData/RBIPlayerStatsListUpdated" },
-				{ "_cyveraTeamsInfo", "SimulationData/CYVERATeamsInfo" },
-			};
-			for (int i = 0; i < assets.GetLength(0); ++i)
-			{
-				StreamedObject streamedObject = new StreamedObject();
-				Set(streamedObject, "_assetPath", assets[i, 1]);
-				Set(manager, assets[i, 0], streamedObject);
-			}
-			gameObject.SetActive(true);
+			UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/SimulationDataManager"));
 		}
 
 		// A runner of the offense (the batter of the given slot of the batting order) as Runner.ActivateNewRunner

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Game.EventData;
 using GameFramework;
 using GFContextLib;
@@ -12,7 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
-	// controls, the credits, the season-length popup, the console team selection, the upsell screen and the Xbox main
+	// controls, the credits, the season-length and reset-season popups, the console team selection, the upsell screen and the Xbox main
 	// menu, each driven through its screen's inputs.
 	public class MenusTests : IDisposable
 	{
@@ -61,12 +60,7 @@ namespace Game.Tests
 		public MenusTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-menus-tests-" + Guid.NewGuid().ToString("N")));
-			EngineLoop.Reset();
-			// A new start of the game in the same process: the screens manager and the level loader of the previous
-			// boot went with its objects.
-			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			UICamera.list.Clear();
+			TestSetup.FreshStart();
 			GFContext.ClassEventHandler = _log;
 			GFContextMgr.ClassEventHandler = _log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
@@ -79,6 +73,7 @@ namespace Game.Tests
 		{
 			GFContext.ClassEventHandler = null;
 			GFContextMgr.ClassEventHandler = null;
+			TestSetup.FreshStart();
 		}
 
 		static void Press(KeyCode key)
@@ -227,6 +222,26 @@ namespace Game.Tests
 			Assert.Equal("MobileTeamSelectPart2Context", _log.Last);
 			Assert.Equal(eSeasonType.Half, season.SeasonType);
 			Assert.Equal(eTeam.Boston, season.UserTeam);
+		}
+
+		[Fact]
+		public void ResetSeasonPopupClearsTheSeasonOnYes()
+		{
+			Season season = MainUser.GameProgress.Season;
+			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Original);
+			season.GameHasStarted = true;
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
+
+			// The options' reset season button, as its screen sends it when selected; then "Yes".
+			CommonButtonData resetSeason = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.ResetSeason };
+			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, resetSeason));
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("GenericPopupContext", _log.Last);
+			Assert.Contains(UILocalization.kResetSeasonDescription, VisibleLabels());
+
+			Touch(640f, 360f);
+			Assert.False(MainUser.GameProgress.Season.Initialized);
+			Assert.Equal("MainMenuContext", _log.Last);
 		}
 
 		static void GoTo(GameFlowContextMgr.ContextUid context, ContextLog log)

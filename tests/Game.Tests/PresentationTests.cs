@@ -11,7 +11,7 @@ namespace Game.Tests
 		// The game's managers the presentation works with, as the GameManager level and its prefabs make them.
 		static void CreateGame()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			new GameObject("ResourceStreamer").AddComponent<ResourceStreamer>();
 			new GameObject("PrefabCollection").AddComponent<PrefabCollection>();
 			new GameObject("UIMenuLayer0").tag = "UIMenuLayer0";
@@ -86,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void SpectatorCheersAfterItsDelayThenSitsAgain()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			StopMotionAnimation sit = Resources.Load<StopMotionAnimation>("Game/Crowd/Sit");
 			StopMotionAnimation cheer = Resources.Load<StopMotionAnimation>("Game/Crowd/Cheer");
 			Transform chair = new GameObject("Chair").transform;
@@ -114,7 +114,7 @@ namespace Game.Tests
 		[Fact]
 		public void CameraEasesIntoTheViewOfACameraZone()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			GameObject cameraObject = new GameObject("Camera");
 			cameraObject.AddComponent<Camera>().fieldOfView = 60f;
 			Sellaria_Camera sellariaCamera = cameraObject.AddComponent<Sellaria_Camera>();

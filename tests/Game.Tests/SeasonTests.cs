@@ -1,4 +1,3 @@
-#if GAMEPLAY_IN_BUILD && MENUS_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +40,7 @@ namespace Game.Tests
 		public SeasonTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-season-tests-" + Guid.NewGuid().ToString("N")));
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			// A new start of the game in the same process: the screens manager and the level loader of the previous
 			// boot went with its objects.
 			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -205,4 +204,3 @@ namespace Game.Tests
 		}
 	}
 }
-#endif

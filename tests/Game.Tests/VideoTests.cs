@@ -20,7 +20,7 @@ namespace Game.Tests
 
 			public void OnActionDone(GFContext aContext, GFContextAction aAction)
 			{
-				if (aAction == GFContextAction.eEnter)
+				if (aAction == GFContextAction.eEnter && aContext.ContextMgr is GameFlowContextMgr)
 				{
 					Events.Add(aContext.Name);
 				}
@@ -30,7 +30,7 @@ namespace Game.Tests
 		[Fact]
 		public void BootVideosPlayOneAfterTheOtherThenTheLegalScreenComes()
 		{
-			EngineLoop.Reset();
+			TestSetup.FreshStart();
 			Recorder recorder = new Recorder();
 			GFContext.ClassEventHandler = recorder;
 			try

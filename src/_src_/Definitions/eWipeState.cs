@@ -4,6 +4,7 @@ namespace Game
     {
         Empty = 0,
         Intro,
-        Outro
+        Outro,
+        FullText1
     }
 }

@@ -53,6 +53,10 @@ namespace Game
 
             // Set entry point
             SetEntryPoint<GameFlowContextMgr>(1u);
+
+            // The session context holds until the main user's options and progress are loaded, then the player data one
+            SessionContextMgr.RequestContextTransition((uint)SessionContextMgr.ContextUid.eSessionContext);
+            SessionContextMgr.RequestContextTransition((uint)SessionContextMgr.ContextUid.ePlayerDataContext);
             
             GameFlowContextMgr.PreloadContexts();
         }

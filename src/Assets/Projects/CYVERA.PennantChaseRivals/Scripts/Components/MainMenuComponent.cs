@@ -31,6 +31,11 @@ namespace Game
         {
             UIScreenFactory.MainMenuViewInstance.OnUIScreenViewEvent += OnUICallback;
 
+            if( false == ManagerSingleton<AudioScripts>.Instance.IsMusicPlaying( ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID ) )
+            {
+                ManagerSingleton<AudioScripts>.Instance.MusicMenus.Play();
+            }
+
             InitScreen();
             return AsyncTaskMgr.DoneInstance;
         }

@@ -27,6 +27,11 @@ namespace Game
             _keyHeld = InputManagerAbstractionLayer.Instance.anyKey;
             _onStartSelected( false );
 
+            if( false == ManagerSingleton<AudioScripts>.Instance.IsMusicPlaying( ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID ) )
+            {
+                ManagerSingleton<AudioScripts>.Instance.MusicMenus.Play();
+            }
+
             return AsyncTaskMgr.DoneInstance;
         }
 

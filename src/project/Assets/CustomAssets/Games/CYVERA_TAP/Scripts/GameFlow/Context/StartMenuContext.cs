@@ -76,7 +76,7 @@ namespace Game
             ManagerSingleton<GlobalData>.Instance.GameSetup.GameMode = eGameMode.Demo;
             ManagerSingleton<GlobalData>.Instance.GameSetup.SetDayTime(true);
 
-            ContextSystem.GetContextMgr<GameFlowContextMgr>().RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameSetupContext, 0u, GameFramework.Device.UnityInputDevice1, true);
+            ContextSystem.GetContextMgr<GameFlowContextMgr>().RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0u, GameFramework.Device.UnityInputDevice1, true);
         }
     }
 }
