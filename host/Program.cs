@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GFContextLib;
 using UnityEngine;
 
@@ -50,6 +51,14 @@ namespace Host
 				{
 					break;
 				}
+			}
+
+			// Game time runs faster than real time here: before leaving, give the saves writing in the background a
+			// second of real time to finish.
+			for (int i = 0; i < 30; i++)
+			{
+				Thread.Sleep((int)(FrameTime * 1000f));
+				EngineLoop.RunFrame(FrameTime);
 			}
 		}
 

@@ -196,7 +196,11 @@ namespace Game.Tests
 		[Fact]
 		public void CreditsListTheCreditLabelsAPageAtATime()
 		{
-			GoTo(GameFlowContextMgr.ContextUid.eCreditsContext, _log);
+			// The options' credits button, as its screen sends it when selected.
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
+			CommonButtonData credits = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.Credits };
+			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, credits));
+			EngineLoop.RunFor(1f, kFrame);
 			Assert.Equal("CreditsContext", _log.Last);
 			Assert.Contains("Production", VisibleLabels());
 
@@ -205,7 +209,7 @@ namespace Game.Tests
 			Assert.Contains("Art", VisibleLabels());
 
 			Press("UI_Back_C0");
-			Assert.Equal("MainMenuContext", _log.Last);
+			Assert.Equal("OptionsContext", _log.Last);
 		}
 
 		[Fact]

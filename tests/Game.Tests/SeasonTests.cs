@@ -119,6 +119,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASeasonOf52GamesStartedFromTheTeamSelectionOpensItsCalendar()
+		{
+			Open(GameFlowContextMgr.ContextUid.eSeasonModeContext);
+			Press("UI_Select_C0");
+			// The season-length popup's third choice, then the second part of the team selection goes on.
+			EngineInput.Tap(0, new Vector2(640f, 220f));
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("52 GAMES", UIScreenFactory.MobileTeamSelectionPart2ViewInstance.MenuVariables.GameLength.text);
+			Press("UI_Select_C0");
+
+			Assert.Equal("CalendarContext", _log.Last.Name);
+			Assert.Equal("APRIL", UIScreenFactory.CalendarViewInstance.MenuVariables.MonthLabel.text);
+			Assert.Equal(eSeasonType.Short, MainUser.GameProgress.Season.SeasonType);
+			Assert.Equal(eTeam.Boston, MainUser.GameProgress.Season.UserTeam);
+		}
+
+		[Fact]
+		public void AStandalonePostseasonStartedFromTheTeamSelectionShowsItsBracketOfTenTeams()
+		{
+			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+
+			Assert.Equal("PostSeasonContext", _log.Last.Name);
+			Assert.Equal(eTeam.Boston, MainUser.GameProgress.StandalonePostseason.UserTeam);
+			HashSet<string> abbreviations = new HashSet<string>();
+			for (eTeam team = eTeam.Arizona; team < eTeam.NormalTeamCount; ++team)
+			{
+				abbreviations.Add(ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team).Abbreviation);
+			}
+			Assert.Equal(10, UnityEngine.Object.FindObjectsOfType<UILabel>().Count(label => label.isVisible && abbreviations.Contains(label.text)));
+		}
+
+		[Fact]
 		public void ADaysResultGoesIntoTheSeasonWithTheOtherGamesOfTheDayAndTheStandings()
 		{
 			Season season = MainUser.GameProgress.Season;

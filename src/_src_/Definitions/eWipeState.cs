@@ -4,7 +4,6 @@ namespace Game
     {
         Empty = 0,
         Intro,
-        Outro,
-        FullText1
+        Outro
     }
 }

@@ -14,6 +14,7 @@ namespace Game
             Controls            = 0,
             ResetSeason         = 1,
             ResetPostSeason     = 2,
+            Credits             = 3,
 
             CountEnd
         }
@@ -56,6 +57,12 @@ namespace Game
         {
             Uid = (uint)eOptionButton.ResetPostSeason,
             Label = UILocalization.kResetPostSeason,
+        };
+
+        private CommonButtonData _creditsButtonData = new CommonButtonData
+        {
+            Uid = (uint)eOptionButton.Credits,
+            Label = UILocalization.kCredits,
         };
 
         private CommonButtonData[] _fieldingTypeStepperData = new CommonButtonData[]
@@ -272,6 +279,10 @@ namespace Game
                             && _isMainUser
                             && GlobalData.Session.MainUser.GameProgress.StandalonePostseason.Initialized
                             && GlobalData.Session.MainUser.GameProgress.StandalonePostseason.GameHasStarted;
+                        break;
+                    case eOptionButton.Credits:
+                        data = _creditsButtonData;
+                        isButtonActive = _optionsType == OptionsType.MainMenuOptions;
                         break;
                     default:
                         data = null;
@@ -576,6 +587,11 @@ namespace Game
                             var transition2 = PopupTransitionMap.ePopupTransition.ResetPostSeason;
                             GFContextLib.GFContextMgr.ContextTransition popupTransition2 = ContextSystem.GetContextMgr<PopupFlowContextMgr>().RequestContextTransition( (uint)PopupContextType.BasicPopup, (uint)transition2, device, true );
                             ((OptionsContext)Context).PopupUserFeedbackComponent.RunTransition( popupTransition2, transition2 );
+                            break;
+                        case eOptionButton.Credits:
+                            SaveOptions();
+                            _quitOnLoadFinish = false;
+                            ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eCreditsContext, 0, device, true );
                             break;
                         default:
                             break;

@@ -34,7 +34,7 @@ namespace Game
 
         public void EnableScreenWipeCB(bool aEnable, eWipeState aState, bool usingWipeForIntro)
         {
-            if (aEnable == false && false == PlayerPrefs.HasKey(kIsTutorialInGameHasBeenSeenKey) && aState == eWipeState.FullText1 )
+            if (aEnable == false && false == PlayerPrefs.HasKey(kIsTutorialInGameHasBeenSeenKey) && aState == eWipeState.Empty )
             {
                PlayerPrefs.SetString( kIsTutorialInGameHasBeenSeenKey, "done" );
                ContextSystem.GetContextMgr<PauseMenuFlowContextMgr>().RequestContextTransition( (uint)PauseMenuContextType.Tutorial, 0, GameFramework.Device.UnityInputDevice1, true );

@@ -111,6 +111,7 @@ namespace Game
 				new List< GameObject >{ _menuVariables.VoiceVolume.gameObject },
 				new List< GameObject >{ _menuVariables.ResetSeasonButton },
 				new List< GameObject >{ _menuVariables.ResetPostSeasonButton },
+				new List< GameObject >{ _menuVariables.CreditsButton },
 			};
 
 			_buttonsInfos = new Dictionary<GameObject, CommonButtonData>();
@@ -369,6 +370,10 @@ namespace Game
 				case OptionsComponent.eOptionButton.ResetPostSeason:
 					go = _menuVariables.ResetPostSeasonButton;
 					break;
+
+				case OptionsComponent.eOptionButton.Credits:
+					go = _menuVariables.CreditsButton;
+					break;
 			}
 
 			_buttonsInfos[go] = data;
@@ -408,6 +413,10 @@ namespace Game
 
 				case OptionsComponent.eOptionButton.ResetPostSeason:
 					go = _menuVariables.ResetPostSeasonButton;
+					break;
+
+				case OptionsComponent.eOptionButton.Credits:
+					go = _menuVariables.CreditsButton;
 					break;
 			}
 			return go;

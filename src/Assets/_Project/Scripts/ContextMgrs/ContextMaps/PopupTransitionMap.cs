@@ -81,7 +81,7 @@ namespace Game
 
 		private static string GetSeasonLengthLabel(eSeasonType seasonType)
 		{
-			return seasonType.GetLength(false) + " " + UILocalization.kGames;
+			return string.Format(UILocalization.kGames, seasonType.GetLength(false));
 		}
 	}
 }

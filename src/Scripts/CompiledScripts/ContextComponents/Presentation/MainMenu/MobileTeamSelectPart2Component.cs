@@ -136,6 +136,19 @@ namespace Game
 
 
                                 break;
+
+                            case GameFlowContextMgr.ContextUid.eSeasonModeContext:
+                                GlobalData.Session.MainUser.GameProgress.Season.Setup((eSeasonType)_seasonLengthIndex, _playerTeam, GlobalData.Session.MainUser.Options.RosterType);
+                                GlobalData.Session.MainUser.SaveGameProgressData();
+                                UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eStartGame);
+                                ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eCalendarContext, 0, p2View.PrimaryDevice, true);
+                                break;
+
+                            case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext:
+                                GlobalData.Session.MainUser.SaveGameProgressData();
+                                UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eStartGame);
+                                ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, 0, p2View.PrimaryDevice, true);
+                                break;
                         }
                         break;
                     }
@@ -202,7 +215,7 @@ namespace Game
             }
             else if (_prevContext == GameFlowContextMgr.ContextUid.eSeasonModeContext)
             {
-                _seasonLengthIndex = 0;
+                _seasonLengthIndex = (int)GlobalData.Session.MainUser.GameProgress.Season.SeasonType;
                 SetSeasonLength();
             }
 

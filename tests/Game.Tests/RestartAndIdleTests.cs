@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Game.SaveGame;
+using GameFramework;
+using GFContextLib;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The start of the game with the saves of a previous one: the session and player data contexts hold the main user's
+	// options and season, and the saved volumes reach the audio. Left idle, the start menu (with the menu music) starts
+	// the demo game of two computer teams.
+	public class RestartAndIdleTests : IDisposable
+	{
+		const float kFrame = 1f / 30f;
+
+		class ContextLog : GFContext.IClassEventHandler, GFContextMgr.IClassEventHandler
+		{
+			public readonly List<string> Entered = new List<string>();
+			public readonly List<uint> GameFlowRequests = new List<uint>();
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					Entered.Add(aContext.Name);
+				}
+			}
+
+			public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
+			{
+				if (aContextMgr is GameFlowContextMgr)
+				{
+					GameFlowRequests.Add(aContextUid);
+				}
+			}
+
+			public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
+			{
+			}
+
+			public void OnRequestContextEnd(GFContextMgr aContextMgr)
+			{
+			}
+		}
+
+		readonly ContextLog _log = new ContextLog();
+
+		public RestartAndIdleTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-restart-tests-" + Guid.NewGuid().ToString("N")));
+			GFContext.ClassEventHandler = _log;
+			GFContextMgr.ClassEventHandler = _log;
+		}
+
+		public void Dispose()
+		{
+			GFContext.ClassEventHandler = null;
+			GFContextMgr.ClassEventHandler = null;
+			TestSetup.FreshStart();
+		}
+
+		static Session Session
+		{
+			get { return ManagerSingleton<GlobalData>.Instance.Session; }
+		}
+
+		// Boots to the start menu and waits (in real time too: the save files are read in the background) for the session.
+		void Boot()
+		{
+			_log.Entered.Clear();
+			TestSetup.FreshStart();
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			RunUntil(() => _log.Entered.Contains("StartMenuContext") && Session.IsReady);
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (!done())
+			{
+				Assert.True(DateTime.Now < end, "took too long");
+				EngineLoop.RunFrame(kFrame);
+				Thread.Sleep(1);
+			}
+		}
+
+		[Fact]
+		public void ARestartBringsBackTheSavedOptionsAndSeasonAndAppliesTheVolumes()
+		{
+			Boot();
+			User user = Session.MainUser;
+			user.Options.MusicVolumeValue = 0.25f;
+			user.GameProgress.Season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			int savesDone = 0;
+			user.SaveFileOptions.OnSaveDone += (result, userData) => savesDone++;
+			user.SaveFileGameProgress.OnSaveDone += (result, userData) => savesDone++;
+			user.SaveOptionsData();
+			user.SaveGameProgressData();
+			RunUntil(() => savesDone == 2);
+
+			Boot();
+			Assert.Equal(new[] { "SessionContext", "PlayerDataContext" }, _log.Entered.FindAll(name => name == "SessionContext" || name == "PlayerDataContext"));
+			Assert.Equal(0.25f, Session.MainUser.Options.MusicVolumeValue);
+			Assert.Equal(eTeam.Boston, Session.MainUser.GameProgress.Season.UserTeam);
+			Assert.Equal(0.25f, AudioController.GetCategory("Music").Volume);
+		}
+
+		[Fact]
+		public void LeftIdleTheStartMenuWithItsMusicStartsTheDemoOfTwoComputerTeams()
+		{
+			Boot();
+			Assert.True(AudioController.IsPlaying(ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID));
+
+			// The idle delay is 30 s at the first visit of the start menu and longer at the next ones.
+			RunUntil(() => _log.Entered.Contains("IdleContext"));
+
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			Assert.Equal(eGameMode.Demo, gameSetup.GameMode);
+			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Home).Device);
+			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Away).Device);
+			Assert.Contains((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, _log.GameFlowRequests);
+		}
+	}
+}
