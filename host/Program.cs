@@ -7,7 +7,8 @@
 //   touch <x> <y>            tap the screen at a pixel
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
-//   show                     print the active contexts, the visible labels, the camera mode, the cutscene playing
+//   show                     print the active contexts, the visible labels and named sprites (e.g. an OutDot for each
+//                            out), the camera mode, the cutscene playing
 //                            and the sounds playing
 //   quit                     leave
 using System;
@@ -153,6 +154,11 @@ namespace Host
 				{
 					output.WriteLine("  " + label.text.Replace("\n", " "));
 				}
+			}
+			output.WriteLine("sprites:");
+			foreach (IGrouping<string, UISprite> sprites in UnityEngine.Object.FindObjectsOfType<UISprite>().Where(s => s.isVisible && !string.IsNullOrEmpty(s.spriteName)).GroupBy(s => s.spriteName))
+			{
+				output.WriteLine("  " + sprites.Key + (sprites.Count() > 1 ? " x" + sprites.Count() : ""));
 			}
 			if (ManagerSingleton<Game.CameraManager>.IsValid())
 			{

@@ -17,56 +17,12 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 
-		// The contexts entered, and the context uids the managers are asked for.
-		class ContextLog : GFContext.IClassEventHandler, GFContextMgr.IClassEventHandler
-		{
-			public readonly List<GFContext> Entered = new List<GFContext>();
-			public readonly List<uint> Requested = new List<uint>();
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter)
-				{
-					Entered.Add(aContext);
-				}
-			}
-
-			public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
-			{
-				Requested.Add(aContextUid);
-			}
-
-			public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
-			{
-			}
-
-			public void OnRequestContextEnd(GFContextMgr aContextMgr)
-			{
-			}
-
-			public string Last
-			{
-				get { return Entered[Entered.Count - 1].Name; }
-			}
-		}
-
 		readonly ContextLog _log = new ContextLog();
 
 		// Boots to the main menu, with the saves in a folder of their own.
 		public MenusTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-menus-tests-" + Guid.NewGuid().ToString("N")));
-			TestSetup.FreshStart();
-			GFContext.ClassEventHandler = _log;
-			GFContextMgr.ClassEventHandler = _log;
-			Assert.True(EngineLoop.LoadLevel("Boot", false));
-			EngineLoop.RunFor(8f, kFrame);
-			Press(KeyCode.Return);
-			Assert.Equal("MainMenuContext", _log.Last);
+			TestSetup.BootToMainMenu("menus", _log);
 		}
 
 		public void Dispose()
@@ -117,14 +73,14 @@ namespace Game.Tests
 		public void ExhibitionTeamSelectionSetsBothTeamsAndSidesThenAsksForTheGame()
 		{
 			Press("UI_Select_C0");
-			Assert.Equal("MobileTeamSelectPart1Context", _log.Last);
+			Assert.Equal("MobileTeamSelectPart1Context", _log.Last.Name);
 			Assert.Contains("National League All-Stars", VisibleLabels());
 
 			// The user (Boston, away) swaps sides with the computer (St. Louis), then picks the teams.
 			Press("UI_Action1_C0");
 			Press("UI_Select_C0");
 			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
-			Assert.Equal("MobileTeamSelectPart2Context", _log.Last);
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last.Name);
 			Assert.Equal(eTeam.Boston, gameSetup.GetTeam(TeamSide.Home));
 			Assert.Equal(eTeam.StLouis, gameSetup.GetTeam(TeamSide.Away));
 			Assert.Same(MainUser, gameSetup.GetUser(TeamSide.Home));
@@ -157,14 +113,14 @@ namespace Game.Tests
 		public void OptionsKeepTheMusicVolumeAndTheFieldingAssistAfterBackAndReopen()
 		{
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
-			Assert.Equal("OptionsContext", _log.Last);
+			Assert.Equal("OptionsContext", _log.Last.Name);
 			eFielderControlType fielding = MainUser.Options.FieldingControlType;
 
 			// A tap a quarter along the music bar, then on the fielding stepper's next arrow.
 			Touch(715f, 400f);
 			Touch(880f, 530f);
 			Press("UI_Back_C0");
-			Assert.Equal("MainMenuContext", _log.Last);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.Equal(0.25f, MainUser.Options.MusicVolumeValue);
 			Assert.Equal((eFielderControlType)(((int)fielding + 1) % 3), MainUser.Options.FieldingControlType);
 
@@ -178,19 +134,19 @@ namespace Game.Tests
 		{
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
 			Press("UI_Select_C0");
-			Assert.Equal("MobileControlChoiceContext", _log.Last);
+			Assert.Equal("MobileControlChoiceContext", _log.Last.Name);
 
 			Press("UI_Action1_C0");
-			Assert.Equal("MobileControlsDetailsContext", _log.Last);
+			Assert.Equal("MobileControlsDetailsContext", _log.Last.Name);
 			Assert.Contains(UILocalization.kMobileInputClassicLabel, VisibleLabels());
 			Assert.Contains("HITTING", VisibleLabels());
 			Press("UI_LeftBumper_C0");
 			Assert.Contains("RUNNING", VisibleLabels());
 
 			Press("UI_Back_C0");
-			Assert.Equal("MobileControlChoiceContext", _log.Last);
+			Assert.Equal("MobileControlChoiceContext", _log.Last.Name);
 			Press("UI_Back_C0");
-			Assert.Equal("OptionsContext", _log.Last);
+			Assert.Equal("OptionsContext", _log.Last.Name);
 		}
 
 		[Fact]
@@ -201,7 +157,7 @@ namespace Game.Tests
 			CommonButtonData credits = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.Credits };
 			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, credits));
 			EngineLoop.RunFor(1f, kFrame);
-			Assert.Equal("CreditsContext", _log.Last);
+			Assert.Equal("CreditsContext", _log.Last.Name);
 			Assert.Contains("Production", VisibleLabels());
 
 			Press("UI_RightBumper_C0");
@@ -209,7 +165,7 @@ namespace Game.Tests
 			Assert.Contains("Art", VisibleLabels());
 
 			Press("UI_Back_C0");
-			Assert.Equal("OptionsContext", _log.Last);
+			Assert.Equal("OptionsContext", _log.Last.Name);
 		}
 
 		[Fact]
@@ -217,13 +173,13 @@ namespace Game.Tests
 		{
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Season);
 			Press("UI_Select_C0");
-			Assert.Equal("GenericPopupContext", _log.Last);
+			Assert.Equal("GenericPopupContext", _log.Last.Name);
 			Assert.Contains("81 GAMES", VisibleLabels());
 
 			// The second choice: a half season, set up for Boston.
 			Touch(640f, 290f);
 			Season season = MainUser.GameProgress.Season;
-			Assert.Equal("MobileTeamSelectPart2Context", _log.Last);
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last.Name);
 			Assert.Equal(eSeasonType.Half, season.SeasonType);
 			Assert.Equal(eTeam.Boston, season.UserTeam);
 		}
@@ -240,48 +196,42 @@ namespace Game.Tests
 			CommonButtonData resetSeason = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.ResetSeason };
 			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, resetSeason));
 			EngineLoop.RunFor(1f, kFrame);
-			Assert.Equal("GenericPopupContext", _log.Last);
+			Assert.Equal("GenericPopupContext", _log.Last.Name);
 			Assert.Contains(UILocalization.kResetSeasonDescription, VisibleLabels());
 
 			Touch(640f, 360f);
 			Assert.False(MainUser.GameProgress.Season.Initialized);
-			Assert.Equal("MainMenuContext", _log.Last);
-		}
-
-		static void GoTo(GameFlowContextMgr.ContextUid context, ContextLog log)
-		{
-			log.Entered.Last().ContextMgr.RequestContextTransition((uint)context, 0, Device.UnityInputDevice1, true);
-			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 
 		[Fact]
 		public void ChooseControlsKeepsTheTouchControlsAndGoesBack()
 		{
-			GoTo(GameFlowContextMgr.ContextUid.eMobileChooseControlsContext, _log);
-			Assert.Equal("MobileChooseControlsContext", _log.Last);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eMobileChooseControlsContext, _log);
+			Assert.Equal("MobileChooseControlsContext", _log.Last.Name);
 
 			Press("UI_Action2_C0");
 			Assert.Equal(eMobileControlType.Natural, MainUser.Options.MobileControlType);
-			Assert.Equal("MainMenuContext", _log.Last);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 
 		[Fact]
 		public void ConsoleTeamSelectionListsTheTeamsAndGoesBackToTheMainMenu()
 		{
-			GoTo(GameFlowContextMgr.ContextUid.eOnlineModeContext, _log);
-			Assert.Equal("TeamSelectContext", _log.Last);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eOnlineModeContext, _log);
+			Assert.Equal("TeamSelectContext", _log.Last.Name);
 			Assert.Contains("Washington", VisibleLabels());
 			Assert.DoesNotContain("National League All-Stars", VisibleLabels());
 
 			Press("UI_Back_C0");
-			Assert.Equal("MainMenuContext", _log.Last);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 
 		[Fact]
 		public void UpsellScreenShowsItsTextsAndBackLeavesForTheMenus()
 		{
-			GoTo(GameFlowContextMgr.ContextUid.eUpsellScreenContext, _log);
-			Assert.Equal("UpsellScreenContext", _log.Last);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eUpsellScreenContext, _log);
+			Assert.Equal("UpsellScreenContext", _log.Last.Name);
 			Assert.Contains(UILocalization.kUpsellText1, VisibleLabels());
 
 			EngineInput.TapButton("UI_Back_C0");
@@ -292,8 +242,8 @@ namespace Game.Tests
 		[Fact]
 		public void XboxMainMenuPlayGoesToTheMainMenu()
 		{
-			GoTo(GameFlowContextMgr.ContextUid.eXblaMainMenuContext, _log);
-			Assert.Equal("XblaMainMenuContext", _log.Last);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eXblaMainMenuContext, _log);
+			Assert.Equal("XblaMainMenuContext", _log.Last.Name);
 
 			Press("UI_Select_C0");
 			int xbox = _log.Entered.FindLastIndex(context => context.Name == "XblaMainMenuContext");

@@ -17,40 +17,6 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 
-		class ContextLog : GFContext.IClassEventHandler, GFContextMgr.IClassEventHandler
-		{
-			public readonly List<string> Entered = new List<string>();
-			public readonly List<uint> GameFlowRequests = new List<uint>();
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter)
-				{
-					Entered.Add(aContext.Name);
-				}
-			}
-
-			public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
-			{
-				if (aContextMgr is GameFlowContextMgr)
-				{
-					GameFlowRequests.Add(aContextUid);
-				}
-			}
-
-			public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
-			{
-			}
-
-			public void OnRequestContextEnd(GFContextMgr aContextMgr)
-			{
-			}
-		}
-
 		readonly ContextLog _log = new ContextLog();
 
 		public RestartAndIdleTests()
@@ -78,7 +44,7 @@ namespace Game.Tests
 			_log.Entered.Clear();
 			TestSetup.FreshStart();
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
-			RunUntil(() => _log.Entered.Contains("StartMenuContext") && Session.IsReady);
+			RunUntil(() => _log.EnteredNames.Contains("StartMenuContext") && Session.IsReady);
 		}
 
 		static void RunUntil(Func<bool> done)
@@ -107,7 +73,7 @@ namespace Game.Tests
 			RunUntil(() => savesDone == 2);
 
 			Boot();
-			Assert.Equal(new[] { "SessionContext", "PlayerDataContext" }, _log.Entered.FindAll(name => name == "SessionContext" || name == "PlayerDataContext"));
+			Assert.Equal(new[] { "SessionContext", "PlayerDataContext" }, _log.EnteredNames.FindAll(name => name == "SessionContext" || name == "PlayerDataContext"));
 			Assert.Equal(0.25f, Session.MainUser.Options.MusicVolumeValue);
 			Assert.Equal(eTeam.Boston, Session.MainUser.GameProgress.Season.UserTeam);
 			Assert.Equal(0.25f, AudioController.GetCategory("Music").Volume);
@@ -120,7 +86,7 @@ namespace Game.Tests
 			Assert.True(AudioController.IsPlaying(ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID));
 
 			// The idle delay is 30 s at the first visit of the start menu and longer at the next ones.
-			RunUntil(() => _log.Entered.Contains("IdleContext"));
+			RunUntil(() => _log.EnteredNames.Contains("IdleContext"));
 
 			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
 			Assert.Equal(eGameMode.Demo, gameSetup.GameMode);

@@ -17,57 +17,23 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 
-		class ContextLog : GFContext.IClassEventHandler
-		{
-			public GFContext Last;
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter)
-				{
-					Last = aContext;
-				}
-			}
-		}
-
 		readonly ContextLog _log = new ContextLog();
 
 		// Boots to the main menu, with the saves in a folder of their own.
 		public SeasonTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-season-tests-" + Guid.NewGuid().ToString("N")));
-			TestSetup.FreshStart();
-			// A new start of the game in the same process: the screens manager and the level loader of the previous
-			// boot went with its objects.
-			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			UICamera.list.Clear();
-			GFContext.ClassEventHandler = _log;
-			Assert.True(EngineLoop.LoadLevel("Boot", false));
-			EngineLoop.RunFor(8f, kFrame);
-			EngineInput.TapKey(KeyCode.Return);
-			EngineLoop.RunFor(1f, kFrame);
-			Assert.Equal("MainMenuContext", _log.Last.Name);
+			TestSetup.BootToMainMenu("season", _log);
 		}
 
 		public void Dispose()
 		{
 			GFContext.ClassEventHandler = null;
+			GFContextMgr.ClassEventHandler = null;
 		}
 
 		static User MainUser
 		{
 			get { return ManagerSingleton<GlobalData>.Instance.Session.MainUser; }
-		}
-
-		void Open(GameFlowContextMgr.ContextUid context)
-		{
-			_log.Last.ContextMgr.RequestContextTransition((uint)context, 0, Device.UnityInputDevice1, true);
-			EngineLoop.RunFor(1f, kFrame);
 		}
 
 		static void Press(string button)
@@ -98,7 +64,7 @@ namespace Game.Tests
 			Assert.Equal(53, schedule.Count);
 			Assert.Single(schedule, game => game.IsAllStarGame);
 
-			Open(GameFlowContextMgr.ContextUid.eCalendarContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
 			CalendarVariables calendar = UIScreenFactory.CalendarViewInstance.MenuVariables;
 			Assert.Equal("APRIL", calendar.MonthLabel.text);
 			Assert.Equal("PLAY", calendar.MobileNextGameLabel.text);
@@ -121,7 +87,7 @@ namespace Game.Tests
 		[Fact]
 		public void ASeasonOf52GamesStartedFromTheTeamSelectionOpensItsCalendar()
 		{
-			Open(GameFlowContextMgr.ContextUid.eSeasonModeContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eSeasonModeContext, _log);
 			Press("UI_Select_C0");
 			// The season-length popup's third choice, then the second part of the team selection goes on.
 			EngineInput.Tap(0, new Vector2(640f, 220f));
@@ -138,7 +104,7 @@ namespace Game.Tests
 		[Fact]
 		public void AStandalonePostseasonStartedFromTheTeamSelectionShowsItsBracketOfTenTeams()
 		{
-			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
 			Press("UI_Select_C0");
 			Press("UI_Select_C0");
 
@@ -188,7 +154,7 @@ namespace Game.Tests
 					Assert.Equal(WinLossRecord.GetGamesBehind(division[0].Record, entry.Record), entry.GamesBehindDivision);
 				}
 			}
-			Open(GameFlowContextMgr.ContextUid.eCalendarContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
 			Press("UI_Action1_C0");
 			Assert.Equal("SeasonStandingContext", _log.Last.Name);
 			Transform bostonRow = UIScreenFactory.SeasonStandingViewInstance.MenuVariables.TeamRows[0].transform;
@@ -214,7 +180,7 @@ namespace Game.Tests
 				Assert.Equal(eTeam.Boston, series.Winner);
 			}
 
-			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, _log);
 			Assert.Equal("End Postseason", UIScreenFactory.PostSeasonViewInstance.MenuVariables.MobilePlayNextGame.text);
 			Assert.Equal("4", UIScreenFactory.PostSeasonViewInstance.MenuVariables.WSTeamScore1.text);
 		}
@@ -231,7 +197,7 @@ namespace Game.Tests
 
 			Assert.True(postseason.IsUserEliminated);
 			Assert.True(postseason.GetSeries(eLeague.None, ePostseasonLevel.WorldSeries, 0).IsComplete);
-			Open(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext);
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, _log);
 			Press("UI_Select_C0");
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.False(postseason.Initialized);

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using Game;
 using GameFramework;
+using GFContextLib;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +23,77 @@ namespace Game.Tests
 			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			UICamera.list.Clear();
+		}
+
+		// Boots a fresh start of the game to the main menu, with the saves in a folder of their own; the log hears of the
+		// contexts entered and of the transitions asked for.
+		public static void BootToMainMenu(string savesName, ContextLog log)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-" + savesName + "-tests-" + Guid.NewGuid().ToString("N")));
+			FreshStart();
+			GFContext.ClassEventHandler = log;
+			GFContextMgr.ClassEventHandler = log;
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, kFrame);
+			EngineInput.TapKey(KeyCode.Return);
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("MainMenuContext", log.Last.Name);
+		}
+
+		// Asks the manager of the last context entered for the context, and lets it come.
+		public static void GoTo(GameFlowContextMgr.ContextUid context, ContextLog log)
+		{
+			log.Last.ContextMgr.RequestContextTransition((uint)context, 0, Device.UnityInputDevice1, true);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		const float kFrame = 1f / 30f;
+	}
+
+	// The contexts entered, and the context uids the managers are asked for.
+	class ContextLog : GFContext.IClassEventHandler, GFContextMgr.IClassEventHandler
+	{
+		public readonly List<GFContext> Entered = new List<GFContext>();
+		public readonly List<uint> Requested = new List<uint>();
+		public readonly List<uint> GameFlowRequests = new List<uint>();
+
+		public void OnActionStart(GFContext aContext, GFContextAction aAction)
+		{
+		}
+
+		public void OnActionDone(GFContext aContext, GFContextAction aAction)
+		{
+			if (aAction == GFContextAction.eEnter)
+			{
+				Entered.Add(aContext);
+			}
+		}
+
+		public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
+		{
+			Requested.Add(aContextUid);
+			if (aContextMgr is GameFlowContextMgr)
+			{
+				GameFlowRequests.Add(aContextUid);
+			}
+		}
+
+		public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
+		{
+		}
+
+		public void OnRequestContextEnd(GFContextMgr aContextMgr)
+		{
+		}
+
+		public GFContext Last
+		{
+			get { return Entered[Entered.Count - 1]; }
+		}
+
+		public List<string> EnteredNames
+		{
+			get { return Entered.ConvertAll(context => context.Name); }
 		}
 	}
 }

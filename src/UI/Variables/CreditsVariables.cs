@@ -2,19 +2,8 @@ using UnityEngine;
 
 namespace Game
 {
-    public class CreditsVariables : MonoBehaviour
+    public class CreditsVariables : AnimatedScreenVariables
     {
-        #region Public Events
-        public event System.Action<eAnimationList> OnAnimationFinished = (a) => { return; };
-        #endregion
-
-        public enum eAnimationList { Intro, Outro, Initial }
-        public enum eAnimationControllerType { FrontPanel }
-
-        [SerializeField]
-        private UILabel _title;
-        public UILabel Title { get { return _title; } }
-
         // The parent of the credit lines, and the line made for each credit label.
         [SerializeField]
         private GameObject _linesContainer;
@@ -32,16 +21,5 @@ namespace Game
         [SerializeField]
         private int _linesPerPage = 12;
         public int LinesPerPage { get { return _linesPerPage; } }
-
-        [SerializeField]
-        private Animator[] _animationController;
-        public Animator[] AnimationController { get { return _animationController; } }
-
-        #region Public Functions
-        public void OnAnimationCallback(int animationId)
-        {
-            OnAnimationFinished((eAnimationList)animationId);
-        }
-        #endregion
     }
 }

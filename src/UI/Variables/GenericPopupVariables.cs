@@ -2,19 +2,8 @@ using UnityEngine;
 
 namespace Game
 {
-    public class GenericPopupVariables : MonoBehaviour
+    public class GenericPopupVariables : AnimatedScreenVariables
     {
-        #region Public Events
-        public event System.Action<eAnimationList> OnAnimationFinished = (a) => { return; };
-        #endregion
-
-        public enum eAnimationList { Intro, Outro, Initial }
-        public enum eAnimationControllerType { FrontPanel }
-
-        [SerializeField]
-        private UILabel _title;
-        public UILabel Title { get { return _title; } }
-
         [SerializeField]
         private UILabel _description;
         public UILabel Description { get { return _description; } }
@@ -23,16 +12,5 @@ namespace Game
         [SerializeField]
         private GameObject[] _buttons;
         public GameObject[] Buttons { get { return _buttons; } }
-
-        [SerializeField]
-        private Animator[] _animationController;
-        public Animator[] AnimationController { get { return _animationController; } }
-
-        #region Public Functions
-        public void OnAnimationCallback(int animationId)
-        {
-            OnAnimationFinished((eAnimationList)animationId);
-        }
-        #endregion
     }
 }

@@ -7,10 +7,8 @@ namespace Game
     /// The view of the controls: a page for batting, fielding, running and pitching. The bumpers ask for the previous
     /// and the next page, back leaves.
     /// </summary>
-    public class ControlsView : UIScreenView
+    public class ControlsView : PagedScreenView<ControlsVariables>
     {
-        protected ControlsVariables _menuVariables = null;
-
         /// <summary>
         /// Constructor
         /// </summary>
@@ -23,20 +21,6 @@ namespace Game
         public int PageCount
         {
             get { return _menuVariables.Pages.Length; }
-        }
-
-        public override void Show()
-        {
-            base.Show();
-            PlayScreenAnimation(ControlsVariables.eAnimationControllerType.FrontPanel, ControlsVariables.eAnimationList.Intro);
-            OnEntered();
-        }
-
-        public override void Hide()
-        {
-            RemoveInputBackListener();
-            RemoveInputGenericListener();
-            PlayScreenAnimation(ControlsVariables.eAnimationControllerType.FrontPanel, ControlsVariables.eAnimationList.Outro);
         }
 
         /// <summary>
@@ -57,73 +41,6 @@ namespace Game
             for (int i = 0; i < _menuVariables.Pages.Length; ++i)
             {
                 _menuVariables.Pages[i].SetActive(i == pageIndex);
-            }
-        }
-
-        protected override void ResolveAssets()
-        {
-            _menuVariables = uiObject.GetComponent<ControlsVariables>();
-            _menuVariables.OnAnimationFinished += OnAnimationFinished;
-        }
-
-        public override void Destroy()
-        {
-            _menuVariables.OnAnimationFinished -= OnAnimationFinished;
-            _menuVariables = null;
-            base.Destroy();
-        }
-
-        private void PlayScreenAnimation(ControlsVariables.eAnimationControllerType controllerType, ControlsVariables.eAnimationList animationType)
-        {
-            int controllerIndex = (int)controllerType;
-            if (_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > controllerIndex && _menuVariables.AnimationController[controllerIndex] != null)
-            {
-                PlayAnimation(_menuVariables.AnimationController[controllerIndex], (int)animationType);
-            }
-            else
-            {
-                OnAnimationFinished(animationType);
-            }
-        }
-
-        private void OnAnimationFinished(ControlsVariables.eAnimationList clip)
-        {
-            switch (clip)
-            {
-                case ControlsVariables.eAnimationList.Intro:
-                    UIScreenViewMgr.Instance.FocusController.Activate();
-                    AddInputBackListener(OnBackInput);
-                    AddInputGenericListener(OnGenericInput);
-                    break;
-                case ControlsVariables.eAnimationList.Outro:
-                    PlayScreenAnimation(ControlsVariables.eAnimationControllerType.FrontPanel, ControlsVariables.eAnimationList.Initial);
-                    base.Hide();
-                    OnLeft();
-                    break;
-            }
-        }
-
-        private void OnBackInput(bool isDown, Device device)
-        {
-            if (!isDown && device == PrimaryDevice)
-            {
-                OnBackSelected();
-            }
-        }
-
-        private void OnGenericInput(UIFocusController.GenericInputs input, bool isDown, Device device)
-        {
-            if (!isDown && device == PrimaryDevice)
-            {
-                switch (input)
-                {
-                    case UIFocusController.GenericInputs.LeftBumper:
-                        DispatchEvent(UIEventID.ePreviousPage, this);
-                        break;
-                    case UIFocusController.GenericInputs.RightBumper:
-                        DispatchEvent(UIEventID.eNextPage, this);
-                        break;
-                }
             }
         }
     }

@@ -8,9 +8,8 @@ namespace Game
     /// The view of the credits: the credit labels, a page of lines at a time. The bumpers ask for the previous and the
     /// next page, back leaves.
     /// </summary>
-    public class CreditsView : UIScreenView
+    public class CreditsView : PagedScreenView<CreditsVariables>
     {
-        protected CreditsVariables _menuVariables = null;
         protected List<UILabel> _lines = new List<UILabel>();
 
         /// <summary>
@@ -32,20 +31,6 @@ namespace Game
                 int linesPerPage = Mathf.Max(_menuVariables.LinesPerPage, 1);
                 return Mathf.Max((_lines.Count + linesPerPage - 1) / linesPerPage, 1);
             }
-        }
-
-        public override void Show()
-        {
-            base.Show();
-            PlayScreenAnimation(CreditsVariables.eAnimationControllerType.FrontPanel, CreditsVariables.eAnimationList.Intro);
-            OnEntered();
-        }
-
-        public override void Hide()
-        {
-            RemoveInputBackListener();
-            RemoveInputGenericListener();
-            PlayScreenAnimation(CreditsVariables.eAnimationControllerType.FrontPanel, CreditsVariables.eAnimationList.Outro);
         }
 
         /// <summary>
@@ -94,17 +79,9 @@ namespace Game
             }
         }
 
-        protected override void ResolveAssets()
-        {
-            _menuVariables = uiObject.GetComponent<CreditsVariables>();
-            _menuVariables.OnAnimationFinished += OnAnimationFinished;
-        }
-
         public override void Destroy()
         {
             ClearLines();
-            _menuVariables.OnAnimationFinished -= OnAnimationFinished;
-            _menuVariables = null;
             base.Destroy();
         }
 
@@ -118,60 +95,6 @@ namespace Game
                 }
             }
             _lines.Clear();
-        }
-
-        private void PlayScreenAnimation(CreditsVariables.eAnimationControllerType controllerType, CreditsVariables.eAnimationList animationType)
-        {
-            int controllerIndex = (int)controllerType;
-            if (_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > controllerIndex && _menuVariables.AnimationController[controllerIndex] != null)
-            {
-                PlayAnimation(_menuVariables.AnimationController[controllerIndex], (int)animationType);
-            }
-            else
-            {
-                OnAnimationFinished(animationType);
-            }
-        }
-
-        private void OnAnimationFinished(CreditsVariables.eAnimationList clip)
-        {
-            switch (clip)
-            {
-                case CreditsVariables.eAnimationList.Intro:
-                    UIScreenViewMgr.Instance.FocusController.Activate();
-                    AddInputBackListener(OnBackInput);
-                    AddInputGenericListener(OnGenericInput);
-                    break;
-                case CreditsVariables.eAnimationList.Outro:
-                    PlayScreenAnimation(CreditsVariables.eAnimationControllerType.FrontPanel, CreditsVariables.eAnimationList.Initial);
-                    base.Hide();
-                    OnLeft();
-                    break;
-            }
-        }
-
-        private void OnBackInput(bool isDown, Device device)
-        {
-            if (!isDown && device == PrimaryDevice)
-            {
-                OnBackSelected();
-            }
-        }
-
-        private void OnGenericInput(UIFocusController.GenericInputs input, bool isDown, Device device)
-        {
-            if (!isDown && device == PrimaryDevice)
-            {
-                switch (input)
-                {
-                    case UIFocusController.GenericInputs.LeftBumper:
-                        DispatchEvent(UIEventID.ePreviousPage, this);
-                        break;
-                    case UIFocusController.GenericInputs.RightBumper:
-                        DispatchEvent(UIEventID.eNextPage, this);
-                        break;
-                }
-            }
         }
     }
 }

@@ -9,10 +9,8 @@ namespace Game
     /// The view of the generic popup: a title, a text and up to four answer buttons. The answer selected is sent
     /// as an item selection of its PopupButtonData; back answers "cancel" when the popup has a cancel button.
     /// </summary>
-    public class GenericPopupView : UIScreenView
+    public class GenericPopupView : AnimatedScreenView<GenericPopupVariables>
     {
-        protected GenericPopupVariables _menuVariables = null;
-
         // The button data of each active button slot.
         protected Dictionary<GameObject, PopupButtonData> _buttonInfos = null;
         protected List<List<GameObject>> _buttonNav = null;
@@ -26,13 +24,6 @@ namespace Game
         /// <param name="destObj">Parent GameObject of this screen.</param>
         public GenericPopupView(UIScreenID uiScreenId, UnityEngine.Object prefab
             , GameObject destObj) : base(uiScreenId, prefab, destObj) { }
-
-        public override void Show()
-        {
-            base.Show();
-            PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType.FrontPanel, GenericPopupVariables.eAnimationList.Intro);
-            OnEntered();
-        }
 
         public override void Hide()
         {
@@ -103,8 +94,7 @@ namespace Game
 
         protected override void ResolveAssets()
         {
-            _menuVariables = uiObject.GetComponent<GenericPopupVariables>();
-            _menuVariables.OnAnimationFinished += OnAnimationFinished;
+            base.ResolveAssets();
             _buttonInfos = new Dictionary<GameObject, PopupButtonData>();
         }
 
@@ -117,9 +107,6 @@ namespace Game
         public override void Destroy()
         {
             Reset();
-
-            _menuVariables.OnAnimationFinished -= OnAnimationFinished;
-            _menuVariables = null;
             base.Destroy();
         }
 
@@ -148,33 +135,10 @@ namespace Game
             return _buttonNav != null && _buttonNav.Count > 0 && _buttonNav[0].Count > 0 ? _buttonNav[0][0] : null;
         }
 
-        private void PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType controllerType, GenericPopupVariables.eAnimationList animationType)
+        protected override void OnIntroFinished()
         {
-            int controllerIndex = (int)controllerType;
-            if (_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > controllerIndex && _menuVariables.AnimationController[controllerIndex] != null)
-            {
-                PlayAnimation(_menuVariables.AnimationController[controllerIndex], (int)animationType);
-            }
-            else
-            {
-                OnAnimationFinished(animationType);
-            }
-        }
-
-        private void OnAnimationFinished(GenericPopupVariables.eAnimationList clip)
-        {
-            switch (clip)
-            {
-                case GenericPopupVariables.eAnimationList.Intro:
-                    AddInputBackListener(OnBackInput);
-                    UIScreenViewMgr.Instance.FocusController.Activate();
-                    break;
-                case GenericPopupVariables.eAnimationList.Outro:
-                    PlayScreenAnimation(GenericPopupVariables.eAnimationControllerType.FrontPanel, GenericPopupVariables.eAnimationList.Initial);
-                    base.Hide();
-                    OnLeft();
-                    break;
-            }
+            AddInputBackListener(OnBackInput);
+            UIScreenViewMgr.Instance.FocusController.Activate();
         }
 
         private void OnButtonSelect(GameObject source, Device device)

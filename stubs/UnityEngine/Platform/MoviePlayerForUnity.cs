@@ -3,7 +3,6 @@
 // screen and, when the movie ends or is stopped, sends "OnSellariaMoviePlayBackDidFinished" to the Unity object named in
 // Init (UnitySendMessage, handed to the scripts on the main thread in a later frame). There is no screen or decoder here:
 // a movie shows nothing and is over as soon as it starts, so the finish message follows every PlayMovie.
-using System;
 using System.IO;
 
 namespace UnityEngine

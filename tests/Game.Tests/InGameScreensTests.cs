@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameFramework;
+using GFContextLib;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The screens of a game: the HUD, the pause menu, the player substitution (before the game and from the pause
+	// menu) and the newspaper after the game, each driven through its component with the screen's inputs.
+	public class InGameScreensTests : IDisposable
+	{
+		const float kFrame = 1f / 30f;
+
+		// The contexts being played, of every context manager.
+		class ContextLog : GFContext.IClassEventHandler
+		{
+			public readonly List<GFContext> Active = new List<GFContext>();
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					Active.Add(aContext);
+				}
+				else if (aAction == GFContextAction.eLeave)
+				{
+					Active.Remove(aContext);
+				}
+			}
+
+			public GFContext Find(string name)
+			{
+				return Active.FirstOrDefault(c => c.Name == name);
+			}
+		}
+
+		readonly ContextLog _log = new ContextLog();
+
+		// Boots to the main menu, with the saves in a folder of their own.
+		public InGameScreensTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-ingame-tests-" + Guid.NewGuid().ToString("N")));
+			TestSetup.FreshStart();
+			// A returning player: the first game's controls tutorial was seen.
+			PlayerPrefs.SetString("TutorialPagesInGameKey", "done");
+			GFContext.ClassEventHandler = _log;
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, kFrame);
+			EngineInput.TapKey(KeyCode.Return);
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.NotNull(_log.Find("MainMenuContext"));
+		}
+
+		public void Dispose()
+		{
+			GFContext.ClassEventHandler = null;
+		}
+
+		static GlobalData GlobalData
+		{
+			get { return ManagerSingleton<GlobalData>.Instance; }
+		}
+
+		static BallGameModel Model
+		{
+			get { return ManagerSingleton<BallGameModel>.Instance; }
+		}
+
+		bool IsActive(string context)
+		{
+			return _log.Find(context) != null;
+		}
+
+		static void RunUntil(Func<bool> done, float seconds)
+		{
+			float end = Time.time + seconds;
+			while (!done() && Time.time < end)
+			{
+				EngineLoop.RunFrame(kFrame);
+			}
+			Assert.True(done(), "not reached in " + seconds + " s");
+		}
+
+		static void Press(string button)
+		{
+			EngineInput.TapButton(button);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static List<string> VisibleLabels(GameObject screen)
+		{
+			return screen.GetComponentsInChildren<UILabel>().Where(l => l.isVisible && !string.IsNullOrEmpty(l.text)).Select(l => l.text).ToList();
+		}
+
+		static string Abbreviation(eTeam team)
+		{
+			return ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team).Abbreviation;
+		}
+
+		// An exhibition of Boston (home) against Atlanta (away): the main user plays the given side, the computer the
+		// other ones. When the user plays, the game waits on the pre-game pitcher pick.
+		void StartExhibition(TeamSide userSide, int innings)
+		{
+			GameSetup setup = GlobalData.GameSetup;
+			User mainUser = GlobalData.Session.MainUser;
+			User computer = GlobalData.Session.FindUser(Device.Ai);
+			setup.SetTeam(TeamSide.Home, eTeam.Boston, mainUser.Options.RosterType, true);
+			setup.SetTeam(TeamSide.Away, eTeam.Atlanta, mainUser.Options.RosterType, true);
+			setup.SetUser(userSide == TeamSide.Away ? TeamSide.Away : TeamSide.Home, PlayingUser.Player1, userSide == TeamSide.None ? computer : mainUser);
+			setup.SetUser(userSide == TeamSide.Away ? TeamSide.Home : TeamSide.Away, PlayingUser.Player2, computer);
+			setup.NbInnings = innings;
+			setup.GameMode = eGameMode.Exhibition;
+			_log.Find("MainMenuContext").ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
+			if (userSide != TeamSide.None)
+			{
+				RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy, 60f);
+			}
+		}
+
+		// The game is on, past its opening screen wipe.
+		void WaitForTheGame()
+		{
+			RunUntil(() => IsActive("InGameContext") && Model.State == eBallGameState.Play && Model.IsPauseButtonPressAllowed, 60f);
+			Assert.Equal(GFContextFocusStatus.eFocused, _log.Find("InGameContext").FocusStatus);
+		}
+
+		[Fact]
+		public void HudShowsTheScoreInningCountAndOutsAsTheGameGoes()
+		{
+			StartExhibition(TeamSide.Away, 3);
+			Press("UI_Select_C0");
+			WaitForTheGame();
+
+			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
+			List<string> labels = VisibleLabels(UIScreenFactory.HUDMenuViewInstance.uiObject);
+			Assert.Contains(Abbreviation(eTeam.Boston), labels);
+			Assert.Contains(Abbreviation(eTeam.Atlanta), labels);
+			Assert.Equal("0", hud.HomeTeam.score.text);
+			Assert.Equal("0", hud.AwayTeam.score.text);
+			Assert.Equal("1", hud.InningNum.text);
+			Assert.Equal("st", hud.InningSuperText.text);
+
+			// The computer pitches to the user: the count follows the pitches, the out dots the outs.
+			RunUntil(() => Model.CurrentAtBat != null && Model.CurrentAtBat.Balls + Model.CurrentAtBat.Strikes > 0
+				&& hud.CountScore.text == Model.CurrentAtBat.Balls + " - " + Model.CurrentAtBat.Strikes, 60f);
+			Assert.Contains(hud.CountScore.text, VisibleLabels(UIScreenFactory.HUDMenuViewInstance.uiObject));
+			RunUntil(() => Model.Outs > 0 && hud.OutDots.Count(d => d.enabled) == Model.Outs, 120f);
+		}
+
+		[Fact]
+		public void PauseStopsTheGameResumeGoesBackAndQuitLeavesForTheMenus()
+		{
+			StartExhibition(TeamSide.Away, 3);
+			Press("UI_Select_C0");
+			WaitForTheGame();
+
+			Press("UI_Start_C0");
+			Assert.True(IsActive("PauseMenuContext"));
+			Assert.Equal(GFContextFocusStatus.eUnfocused, _log.Find("InGameContext").FocusStatus);
+			Assert.True(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
+			Assert.Contains(UILocalization.kPauseLabel, VisibleLabels(UIScreenFactory.PauseMenuViewInstance.uiObject));
+
+			Press("UI_Action1_C0");
+			Assert.False(IsActive("PauseMenuContext"));
+			Assert.Equal(GFContextFocusStatus.eFocused, _log.Find("InGameContext").FocusStatus);
+			Assert.False(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
+
+			// Quit asks first; yes leaves the game.
+			Press("UI_Start_C0");
+			Press("UI_RightBumper_C0");
+			Assert.True(IsActive("GenericPopupContext"));
+			GameObject yes = UIScreenFactory.GenericPopupViewInstance.uiObject.GetComponentsInChildren<UILabel>()
+				.First(l => l.text == UILocalization.kPopupAnswerYes).transform.parent.gameObject;
+			UIScreenViewMgr.Instance.FocusController.SetFocus(yes, Device.UnityInputDevice1, true);
+			Press("UI_Select_C0");
+			RunUntil(() => IsActive("MainMenuContext"), 60f);
+			Assert.False(IsActive("InGameContext"));
+		}
+
+		[Fact]
+		public void SubstitutionPicksTheStarterThenSwapsThePitcherFromThePauseMenu()
+		{
+			StartExhibition(TeamSide.Home, 3);
+			List<PlayerData> starters = GlobalData.GameSetup.GetLineupCard(TeamSide.Home).StartingPitchers;
+			List<string> labels = VisibleLabels(UIScreenFactory.PlayerSubstitutionViewInstance.uiObject);
+			Assert.Contains(UILocalization.kPitcherSelection, labels);
+			foreach (PlayerData starter in starters)
+			{
+				Assert.Contains(starter.FirstName + ". " + starter.LastName, labels);
+			}
+
+			Press("UI_Select_C0");
+			WaitForTheGame();
+			Assert.Same(starters[0], Model.GetCurrentPitcher());
+
+			// The user pitches in the top of the first: the pause menu's substitution lists his pitchers.
+			Press("UI_Start_C0");
+			Press("UI_Action2_C0");
+			Assert.Contains(UILocalization.kPitcherSubstitution, VisibleLabels(UIScreenFactory.PlayerSubstitutionViewInstance.uiObject));
+			Press("UI_Select_C0");
+			Assert.True(IsActive("PauseMenuContext"));
+			Press("UI_Action1_C0");
+
+			Assert.Same(starters[1], Model.GetCurrentPitcher());
+			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
+			Assert.Equal(starters[1].FirstName + ". " + starters[1].LastName, hud.PitcherInfos.name.text);
+		}
+
+		[Fact]
+		public void NewspaperShowsTheResultAfterTheGameAndGoesOnToTheMenus()
+		{
+			StartExhibition(TeamSide.None, 1);
+			WaitForTheGame();
+			RunUntil(() => IsActive("NewsPaperContext"), 1800f);
+
+			GameStatistic stats = GlobalData.LastGameStatistics;
+			TeamSide winner = stats.Score.GetTotalTeamRuns(TeamSide.Home) > stats.Score.GetTotalTeamRuns(TeamSide.Away) ? TeamSide.Home : TeamSide.Away;
+			eTeam winningTeam = winner == TeamSide.Home ? stats.HomeTeam : stats.AwayTeam;
+			string winnerName = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(winningTeam).NewsPaperName.ToUpper();
+			NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
+			Assert.Contains(winnerName, paper.NewsSubTitle.text);
+			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Home).ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Scores[9].text);
+			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Away).ToString(), paper.TeamInformationRows[(int)TeamSide.Away].Scores[9].text);
+			Assert.Equal(stats.GetBattingResult(TeamSide.Home).AtBats.ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Stats[0].text);
+			Assert.Contains(paper.NewsTitle.text, VisibleLabels(UIScreenFactory.NewsPaperViewInstance.uiObject));
+
+			Press("UI_Select_C0");
+			RunUntil(() => IsActive("MainMenuContext"), 60f);
+		}
+	}
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GFContextLib;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The touch controls of a game: the HUD's buttons and zones (assets/Resources/UI/Prefabs/HUDPrefab) take the touches
+	// through NGUI and fake the game's inputs in the InputManagerAbstractionLayer, which the user's controllers read; and
+	// the first game opens the controls tutorial pages once.
+	public class MobileControlsTests : IDisposable
+	{
+		const float kFrame = 1f / 30f;
+		const string kTutorialSeenKey = "TutorialPagesInGameKey";
+
+		class ContextLog : GFContext.IClassEventHandler
+		{
+			public readonly List<string> Entered = new List<string>();
+
+			public void OnActionStart(GFContext aContext, GFContextAction aAction)
+			{
+			}
+
+			public void OnActionDone(GFContext aContext, GFContextAction aAction)
+			{
+				if (aAction == GFContextAction.eEnter)
+				{
+					Entered.Add(aContext.Name);
+				}
+			}
+		}
+
+		readonly ContextLog _log = new ContextLog();
+
+		// A first start of the game, with its saves and preferences in a folder of their own.
+		public MobileControlsTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-mobile-tests-" + Guid.NewGuid().ToString("N")));
+			TestSetup.FreshStart();
+			GFContext.ClassEventHandler = _log;
+		}
+
+		public void Dispose()
+		{
+			GFContext.ClassEventHandler = null;
+		}
+
+		static void Press(string button)
+		{
+			EngineInput.TapButton(button);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 30 * 60 && !done(); i++)
+			{
+				EngineLoop.RunFrame(kFrame);
+			}
+		}
+
+		// Boots, picks an exhibition (the user on the home side pitches first, on the away side bats first), takes the
+		// proposed starting pitcher and plays until the game has started.
+		void StartExhibition(bool userPitchesFirst, eMobileControlType controls)
+		{
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, kFrame);
+			EngineInput.TapKey(KeyCode.Return);
+			EngineLoop.RunFor(1f, kFrame);
+			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.MobileControlType = controls;
+			Press("UI_Select_C0");
+			if (userPitchesFirst)
+			{
+				Press("UI_Action1_C0");
+			}
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			EngineLoop.RunFor(10f, kFrame);
+			Press("UI_Select_C0");
+			RunUntil(() => _log.Entered.Contains("InGameContext"));
+			Assert.Contains("InGameContext", _log.Entered);
+		}
+
+		static GameObject ActiveHudControl<T>() where T : Component
+		{
+			T control = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+			return control != null ? control.gameObject : null;
+		}
+
+		[Fact]
+		public void ATouchOnThePitchButtonPitches()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, eMobileControlType.Natural);
+			int pitches = 0;
+			ManagerSingleton<BallGameModel>.Instance.OnPitchMotionStarted += () => ++pitches;
+			RunUntil(() => ActiveHudControl<MobilePitchButton>() != null);
+			EngineLoop.RunFor(3f, kFrame);
+			Assert.Equal(0, pitches);
+
+			// The pitch button sits at the bottom right of the 1280x720 screen.
+			EngineInput.Tap(0, new Vector2(1140f, 130f));
+			EngineLoop.RunFor(1f, kFrame);
+
+			Assert.Equal(1, pitches);
+		}
+
+		[Fact]
+		public void ADragDownTheSwingZoneSwings()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, eMobileControlType.Natural);
+			RunUntil(() => ActiveHudControl<FakeInputSlide>() != null);
+			EngineLoop.RunFor(1f, kFrame);
+			Runner batter = ManagerSingleton<BallGameModel>.Instance.CurrentBatter;
+			Assert.Equal(BattingState.Idle, batter.BattingState);
+
+			Vector2 from = new Vector2(900f, 450f);
+			Vector2 to = new Vector2(900f, 150f);
+			EngineInput.BeginTouch(0, from);
+			EngineLoop.RunFrame(kFrame);
+			for (int i = 1; i <= 5; i++)
+			{
+				EngineInput.MoveTouch(0, Vector2.Lerp(from, to, i / 5f));
+				EngineLoop.RunFrame(kFrame);
+			}
+			EngineInput.EndTouch(0, to);
+			bool swung = false;
+			for (int i = 0; i < 10; i++)
+			{
+				EngineLoop.RunFrame(kFrame);
+				swung |= batter.BattingState == BattingState.Swinging;
+			}
+
+			Assert.True(swung);
+		}
+
+		[Fact]
+		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
+		{
+			StartExhibition(false, eMobileControlType.Hardcore);
+			RunUntil(() => _log.Entered.Contains("MobileControlsDetailsContext"));
+			Assert.Equal("MobileControlsDetailsContext", _log.Entered.Last());
+			Assert.True(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
+
+			// Done: back to the game.
+			Press("UI_Back_C0");
+			Assert.False(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
+
+			// The next start of the game, the same player: no tutorial.
+			TestSetup.FreshStart();
+			_log.Entered.Clear();
+			StartExhibition(false, eMobileControlType.Hardcore);
+			EngineLoop.RunFor(10f, kFrame);
+			Assert.DoesNotContain("MobileControlsDetailsContext", _log.Entered);
+		}
+	}
+}
