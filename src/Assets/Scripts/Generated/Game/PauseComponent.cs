@@ -34,7 +34,7 @@ namespace Game
 
         public void EnableScreenWipeCB(bool aEnable, eWipeState aState, bool usingWipeForIntro)
         {
-            if (aEnable == false && false == PlayerPrefs.HasKey(kIsTutorialInGameHasBeenSeenKey) && aState == eWipeState.Empty )
+            if (aEnable == false && false == PlayerPrefs.HasKey(kIsTutorialInGameHasBeenSeenKey) && aState == eWipeState.Empty && ManagerSingleton<GlobalData>.Instance.GameSetup.GameMode != eGameMode.Demo )
             {
                PlayerPrefs.SetString( kIsTutorialInGameHasBeenSeenKey, "done" );
                ContextSystem.GetContextMgr<PauseMenuFlowContextMgr>().RequestContextTransition( (uint)PauseMenuContextType.Tutorial, 0, GameFramework.Device.UnityInputDevice1, true );
