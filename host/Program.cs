@@ -5,6 +5,7 @@
 //   hold <name> / release <name>   hold a button down, let it go
 //   axis <name> <value>      push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, then let it go back to 0
 //   touch <x> <y>            tap the screen at a pixel
+//   press <x> <y> / lift     put a finger on the screen and keep it there, take it off
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
 //   show                     print the active contexts, the visible labels and named sprites (e.g. an OutDot for each
@@ -105,6 +106,14 @@ namespace Host
 				case "touch":
 					EngineInput.Tap(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));
 					Frames(2);
+					break;
+				case "press":
+					EngineInput.BeginTouch(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));
+					Frames(1);
+					break;
+				case "lift":
+					EngineInput.EndTouch(0, Input.touchCount > 0 ? Input.GetTouch(0).position : Vector2.zero);
+					Frames(1);
 					break;
 				case "drag":
 					Vector2 from = new Vector2(Number(words, 1, 0f), Number(words, 2, 0f));
