@@ -31,6 +31,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void StrikeoutOutPlaysTheUmpireCallFromTheStadiumPresentation()
+		{
+			AudioScripts audio = CreateAudio();
+			Object.Instantiate(Resources.Load("Game/Prefabs/SimulationManager"));
+			GameObject gameManager = new GameObject("GameManager");
+			gameManager.AddComponent<NetworkView>();
+			BallGameModel model = gameManager.AddComponent<BallGameModel>();
+			// The stadium presentation carries the game's listeners of the crowd, the umpire and the gameplay sounds
+			Object.Instantiate(Resources.Load("Game/Presentation/StadiumPresentation"));
+
+			model.RecordOut(null, eOutType.StrikeOut);
+
+			Assert.True(audio.IsAudioPlaying("vo_umpire_strikeout"));
+		}
+
+		[Fact]
 		public void MusicVolumeSetsTheMusicCategoryOnly()
 		{
 			AudioScripts audio = CreateAudio();
