@@ -139,6 +139,7 @@ namespace Game.Tests
 			Press("UI_Select_C0");
 			WaitForTheGame();
 
+			Assert.False(UIScreenFactory.LoadingViewInstance.uiObject.activeSelf);
 			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
 			List<string> labels = VisibleLabels(UIScreenFactory.HUDMenuViewInstance.uiObject);
 			Assert.Contains(Abbreviation(eTeam.Boston), labels);
@@ -229,6 +230,7 @@ namespace Game.Tests
 			Assert.Contains(winnerName, paper.NewsSubTitle.text);
 			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Home).ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Scores[9].text);
 			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Away).ToString(), paper.TeamInformationRows[(int)TeamSide.Away].Scores[9].text);
+			Assert.Equal(stats.Score.GetDetailedTeamRuns(TeamSide.Home)[0].ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Scores[0].text);
 			Assert.Equal(stats.GetBattingResult(TeamSide.Home).AtBats.ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Stats[0].text);
 			Assert.Contains(paper.NewsTitle.text, VisibleLabels(UIScreenFactory.NewsPaperViewInstance.uiObject));
 

@@ -2261,6 +2261,7 @@ namespace Game
         void EndGame(eGameOverType gameEndType)
         {
             IsPauseButtonPressAllowed = false;
+            Score.AddRunsToInning(0, Inning, GetOffenseSide());
             _officialScorer.OnGameOver(gameEndType);
             GameOverType = gameEndType;
             TeamSide winner = Score.GetTotalTeamRuns(TeamSide.Home) > Score.GetTotalTeamRuns(TeamSide.Away) ? TeamSide.Home : TeamSide.Away;

@@ -188,7 +188,7 @@ namespace Game
 
         private void OnExitTimerFinished()
         {
-            ContextMgr.RequestContextTransition((uint)GameFlowContext.eType.ExitToMainMenus, 0, null, true);
+            ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eStartMenuTransitionContext, 0, null, true);
         }
     }
 }
