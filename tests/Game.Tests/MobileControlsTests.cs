@@ -138,6 +138,58 @@ namespace Game.Tests
 			Assert.True(swung);
 		}
 
+		// Plays the user's pitches as they come, up to a count; at each pitch the batter does what the action says.
+		static void PlayPitches(int count, Func<bool> done, Action atPitch)
+		{
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			for (int i = 0; i < count && !done(); i++)
+			{
+				RunUntil(() => model.WasBallPitched);
+				atPitch();
+				RunUntil(() => !model.WasBallPitched);
+			}
+		}
+
+		[Fact]
+		public void TheSwingButtonHeldAsThePitchComesHitsIt()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, eMobileControlType.Hardcore);
+			bool hit = false;
+			ManagerSingleton<BallGameModel>.Instance.OnBallHit += hitType => hit = true;
+
+			// The swing button sits at the bottom right; the finger goes on it just after the release and stays 0.4 s.
+			PlayPitches(6, () => hit, () =>
+			{
+				EngineLoop.RunFor(0.15f, kFrame);
+				EngineInput.BeginTouch(0, new Vector2(1140f, 130f));
+				EngineLoop.RunFor(0.4f, kFrame);
+				EngineInput.EndTouch(0, new Vector2(1140f, 130f));
+			});
+
+			Assert.True(hit);
+		}
+
+		[Fact]
+		public void ATakenPitchIsABallOutsideTheStrikeZoneAndAStrikeInIt()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, eMobileControlType.Hardcore);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			List<PlayResult> calls = new List<PlayResult>();
+			List<bool> inZone = new List<bool>();
+			model.OnPitchResult += result =>
+			{
+				calls.Add(result);
+				inZone.Add(model.Baseball.EnteredStrikeZone);
+			};
+
+			PlayPitches(12, () => calls.Contains(PlayResult.Ball) && calls.Contains(PlayResult.Strike), () => { });
+
+			Assert.Contains(PlayResult.Ball, calls);
+			Assert.Equal(inZone.ConvertAll(entered => entered ? PlayResult.Strike : PlayResult.Ball), calls);
+		}
+
 		[Fact]
 		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
 		{
