@@ -52,8 +52,6 @@ namespace Game.Tests
 		public void ComputerGamePlaysToTheFinalOutAndGoesBackToTheMenus()
 		{
 			TestSetup.FreshStart();
-			// One game, the same each run: the computer players decide by the engine's random numbers.
-			UnityEngine.Random.InitState(7);
 			ContextRecorder contexts = new ContextRecorder();
 			GFContext.ClassEventHandler = contexts;
 			try

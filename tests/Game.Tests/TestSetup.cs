@@ -16,10 +16,12 @@ namespace Game.Tests
 	static class TestSetup
 	{
 		// A new start of the game in the same process: the engine's objects go, and with them the screens manager, the
-		// level loader and the UI cameras the previous start kept in static fields.
+		// level loader and the UI cameras the previous start kept in static fields. The engine's random numbers, which
+		// the computer players decide by, start from the same seed each time, so a test plays the same game each run.
 		public static void FreshStart()
 		{
 			EngineLoop.Reset();
+			UnityEngine.Random.InitState(7);
 			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			UICamera.list.Clear();
