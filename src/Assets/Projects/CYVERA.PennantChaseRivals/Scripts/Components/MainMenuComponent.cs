@@ -125,10 +125,15 @@ namespace Game
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eExhibitionModeContext, 0, device, true );
                     break;
                 case eMainMenuSection.Season:
-                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, 0, device, true );
+                    // A season in progress goes on from its calendar; a new one starts with the team selection.
+                    Season season = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season;
+                    GameFlowContextMgr.ContextUid seasonContext = ( season.Initialized && !season.Completed ) ? GameFlowContextMgr.ContextUid.eCalendarContext : GameFlowContextMgr.ContextUid.eSeasonModeContext;
+                    ContextMgr.RequestContextTransition( (uint)seasonContext, 0, device, true );
                     break;
                 case eMainMenuSection.Postseason:
-                    ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, 0, device, true );
+                    // Likewise a standalone postseason in progress goes on from its bracket.
+                    bool postseasonInProgress = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.StandalonePostseason.Initialized;
+                    ContextMgr.RequestContextTransition( (uint)( postseasonInProgress ? GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext : GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext ), 0, device, true );
                     break;
                 case eMainMenuSection.Options:
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eOptionsContext, 0, device, true );

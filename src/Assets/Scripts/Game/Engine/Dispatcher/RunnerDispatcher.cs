@@ -214,6 +214,7 @@ namespace Game
             model.OnOffenseEvent += OnOffenseEvent;
             model.OnBallDead += OnBallDead;
             model.OnBallCaught += OnBallCaught;
+            model.OnBallFellInPlay += OnBallFellInPlay;
             model.OnRunToNextBase += OnRunToNextBase;
             model.OnReturnToPreviousBase += OnReturnToPreviousBase;
             model.OnPickOffPerformed += OnPickOffPerformed;
@@ -234,6 +235,7 @@ namespace Game
                 model.OnPickOffPerformed -= OnPickOffPerformed;
                 model.OnReturnToPreviousBase -= OnReturnToPreviousBase;
                 model.OnRunToNextBase -= OnRunToNextBase;
+                model.OnBallFellInPlay -= OnBallFellInPlay;
                 model.OnBallCaught -= OnBallCaught;
                 model.OnBallDead -= OnBallDead;
                 model.OnOffenseEvent -= OnOffenseEvent;
@@ -423,6 +425,20 @@ namespace Game
                 foreach (Runner runner in _runners.ActiveRunners.List())
                 {
                     runner.RunnerController.OnFlyBallCaught();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ball touched the ground before any catch: the runners who tag up or wait on the catch go on as after a failed catch.
+        /// </summary>
+        private void OnBallFellInPlay()
+        {
+            foreach (Runner runner in _runners.ActiveRunners.List())
+            {
+                if (runner.IsTagging || runner.IsWaitingForCatch)
+                {
+                    runner.RunnerController.OnCatchFailed();
                 }
             }
         }
