@@ -455,6 +455,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFlyBallThatDropsSendsTheForcedRunnerWaitingOnTheCatchToTheNextBase()
+		{
+			Set(_model, "FielderDispatcher", new FielderDispatcher(_simulation, new FielderCollection(_simulation), new Transform[0]));
+			Runner onFirst = PlaceRunner(8, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+			foreach (Runner runner in new[] { onFirst, batter })
+			{
+				Set(runner, "RunnerController", ControllerFactory.CreateRunnerController(runner, Device.Ai));
+			}
+
+			BallInPlay(batter, eHitType.LineDrive);
+			onFirst.WaitForCatch();
+			// The ball touches the ground in fair territory, as the bounce detector finds it, before anyone catches it
+			Set(_model.Baseball.BounceDetector, "FellInPlay", true);
+			Set(_model.Baseball.BounceDetector, "_fellInPlayTime", 0f);
+			_model.DispatchBallFellInPlay();
+
+			Assert.Equal(_bases[(int)eBaseType.ke_SecondBase], onFirst.TargetBase);
+		}
+
+		[Fact]
 		public void TheHomePlateUmpireCallsTheStrikeoutAndTheFirstBaseUmpireCallsTheRunnerSafe()
 		{
 			List<Umpire> umpires = new List<Umpire>();
