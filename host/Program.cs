@@ -3,7 +3,8 @@
 //   key <KeyCode>            press and release a key (e.g. key Return, key Escape)
 //   button <name>            press and release a button by its Input.GetButton name (e.g. button Submit)
 //   hold <name> / release <name>   hold a button down, let it go
-//   axis <name> <value>      push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, then let it go back to 0
+//   axis <name> <value> [s]  push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, or keep it there s seconds
+//                            (axis AnalogVertical_C0 1 2 runs the user's fielder up the screen), then let it go back to 0
 //   touch <x> <y>            tap the screen at a pixel
 //   press <x> <y> / lift     put a finger on the screen and keep it there, take it off
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
@@ -100,6 +101,7 @@ namespace Host
 				case "axis":
 					EngineInput.SetAxis(words[1], Number(words, 2, 0f));
 					Frames(2);
+					EngineLoop.RunFor(Number(words, 3, 0f), FrameTime);
 					EngineInput.SetAxis(words[1], 0f);
 					Frames(2);
 					break;

@@ -10,7 +10,8 @@ namespace Game.Tests
 {
 	// The touch controls of a game: the HUD's buttons and zones (assets/Resources/UI/Prefabs/HUDPrefab) take the touches
 	// through NGUI and fake the game's inputs in the InputManagerAbstractionLayer, which the user's controllers read; and
-	// the first game opens the controls tutorial pages once.
+	// the first game opens the controls tutorial pages once. Typed buttons and axes (the host's button, hold and axis
+	// lines) reach the same controllers through the layer.
 	public class MobileControlsTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -188,6 +189,60 @@ namespace Game.Tests
 
 			Assert.Contains(PlayResult.Ball, calls);
 			Assert.Equal(inZone.ConvertAll(entered => entered ? PlayResult.Strike : PlayResult.Ball), calls);
+		}
+
+		[Fact]
+		public void ATypedSwingHeldAsThePitchComesHitsIt()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, eMobileControlType.Hardcore);
+			bool hit = false;
+			ManagerSingleton<BallGameModel>.Instance.OnBallHit += hitType => hit = true;
+
+			PlayPitches(6, () => hit, () =>
+			{
+				EngineLoop.RunFor(0.15f, kFrame);
+				EngineInput.PressButton("Batting_Swing_C0");
+				EngineLoop.RunFor(0.4f, kFrame);
+				EngineInput.ReleaseButton("Batting_Swing_C0");
+			});
+
+			Assert.True(hit);
+		}
+
+		// With manual fielding the user runs the fielder with the stick: up the screen is away from home plate.
+		[Fact]
+		public void ATypedPitchButtonPitchesAndTheStickRunsTheUsersFielderUpTheField()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, eMobileControlType.Hardcore);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			int pitches = 0;
+			model.OnPitchMotionStarted += () => ++pitches;
+			Fielder fielder = null;
+			for (int frame = 0; frame < 30 * 300 && fielder == null; frame++)
+			{
+				if (frame % 30 == 0 && !model.WasBallPitched)
+				{
+					EngineInput.TapButton("Pitching_Pitch_C0");
+				}
+				EngineLoop.RunFrame(kFrame);
+				Fielder focused = model.FielderDispatcher.FocusedFielder;
+				if (ManagerSingleton<CameraManager>.Instance.CurrentMode == CameraMode.Fielding && focused != null && !focused.FielderController.AiMode)
+				{
+					fielder = focused;
+				}
+			}
+			Assert.True(pitches > 0);
+			Assert.NotNull(fielder);
+			EngineLoop.RunFor(1f, kFrame);
+
+			float distanceFromHome = fielder.GetXZPosition().magnitude;
+			EngineInput.SetAxis("AnalogVertical_C0", 1f);
+			EngineLoop.RunFor(0.5f, kFrame);
+			EngineInput.SetAxis("AnalogVertical_C0", 0f);
+
+			Assert.True(fielder.GetXZPosition().magnitude > distanceFromHome + 1f);
 		}
 
 		[Fact]

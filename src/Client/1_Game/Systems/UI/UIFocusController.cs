@@ -245,38 +245,17 @@ namespace Game
 
 		private static bool IsInputDown(InputUtils.eInput input, Device device)
 		{
-			string inputName = InputUtils.GetInputName(input, (int)device);
-			return Input.GetButtonDown(inputName) || InputManagerAbstractionLayer.Instance.GetButtonDown(inputName);
+			return InputManagerAbstractionLayer.Instance.GetButtonDown(InputUtils.GetInputName(input, (int)device));
 		}
 
 		private static bool IsInputUp(InputUtils.eInput input, Device device)
 		{
-			string inputName = InputUtils.GetInputName(input, (int)device);
-			return Input.GetButtonUp(inputName) || InputManagerAbstractionLayer.Instance.GetButtonUp(inputName);
-		}
-
-		private InputUtils.eInputQuadrant GetQuadrant(Device device)
-		{
-			InputUtils.eInputQuadrant quadrant = InputUtils.GetInputQuadrant((int)device);
-			if (quadrant == InputUtils.eInputQuadrant.None)
-			{
-				float horizontal = Input.GetAxisRaw(InputUtils.GetInputName(InputUtils.eInput.DPad_Horizontal, (int)device));
-				float vertical = Input.GetAxisRaw(InputUtils.GetInputName(InputUtils.eInput.DPad_Vertical, (int)device));
-				if (vertical != 0f)
-				{
-					quadrant = vertical > 0f ? InputUtils.eInputQuadrant.Up : InputUtils.eInputQuadrant.Down;
-				}
-				else if (horizontal != 0f)
-				{
-					quadrant = horizontal > 0f ? InputUtils.eInputQuadrant.Right : InputUtils.eInputQuadrant.Left;
-				}
-			}
-			return quadrant;
+			return InputManagerAbstractionLayer.Instance.GetButtonUp(InputUtils.GetInputName(input, (int)device));
 		}
 
 		private void ProcessNavigation(Device device, Device mappedDevice)
 		{
-			InputUtils.eInputQuadrant quadrant = GetQuadrant(device);
+			InputUtils.eInputQuadrant quadrant = InputUtils.GetInputQuadrant((int)device);
 			InputUtils.eInputQuadrant lastQuadrant = _lastQuadrants[(int)device];
 			_lastQuadrants[(int)device] = quadrant;
 

@@ -78,17 +78,17 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 	
 	public bool GetButton(string eventName, bool bypassForDebugMenu = false)
 	{
-		return currentFrameInputInformation.ContainsKey(eventName);
+		return currentFrameInputInformation.ContainsKey(eventName) || Input.GetButton(eventName);
 	}
 	
 	public bool GetButtonDown(string eventName, bool bypassForDebugMenu = false)
 	{
-		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Added;
+		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Added || Input.GetButtonDown(eventName);
 	}
 
 	public bool GetButtonUp(string eventName, bool bypassForDebugMenu = false)
 	{
-		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Ending;
+		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Ending || Input.GetButtonUp(eventName);
 	}
 
 	public float GetAxis(string axisName, bool bypassForDebugMenu = false)
@@ -98,7 +98,7 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 			return currentFrameInputInformation[axisName].Power;
 		}
 		
-		return 0f;
+		return Input.GetAxis(axisName);
 	}
   
   public bool anyKey
