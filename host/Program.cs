@@ -2,9 +2,8 @@
 // entered and left, and reads typed lines on standard input:
 //   key <KeyCode>            press and release a key (e.g. key Return, key Escape)
 //   button <name>            press and release a button by its Input.GetButton name (e.g. button Submit)
-//   hold <name> / release <name>   hold a button down, let it go
-//   axis <name> <value> [s]  push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, or keep it there s seconds
-//                            (axis AnalogVertical_C0 1 2 runs the user's fielder up the screen), then let it go back to 0
+//   hold <name> [value] / release <name>   hold a button down (or an axis at the value), let it go
+//   axis <name> <value>      push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, then let it go back to 0
 //   touch <x> <y>            tap the screen at a pixel
 //   press <x> <y> / lift     put a finger on the screen and keep it there, take it off
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
@@ -91,17 +90,24 @@ namespace Host
 					Frames(2);
 					break;
 				case "hold":
-					EngineInput.PressButton(words[1]);
+					if (words.Length > 2)
+					{
+						EngineInput.SetAxis(words[1], Number(words, 2, 0f));
+					}
+					else
+					{
+						EngineInput.PressButton(words[1]);
+					}
 					Frames(1);
 					break;
 				case "release":
 					EngineInput.ReleaseButton(words[1]);
+					EngineInput.SetAxis(words[1], 0f);
 					Frames(1);
 					break;
 				case "axis":
 					EngineInput.SetAxis(words[1], Number(words, 2, 0f));
 					Frames(2);
-					EngineLoop.RunFor(Number(words, 3, 0f), FrameTime);
 					EngineInput.SetAxis(words[1], 0f);
 					Frames(2);
 					break;

@@ -245,6 +245,56 @@ namespace Game.Tests
 			Assert.True(fielder.GetXZPosition().magnitude > distanceFromHome + 1f);
 		}
 
+		// The user swings and pitches (the computer fields for him); on each ball in play a runner of his who stands on a
+		// base is sent on to the next one: not only on the first play.
+		[Fact]
+		public void ATypedAdvanceSendsTheUsersRunnerOnToTheNextBaseOnEveryPlay()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, eMobileControlType.Hardcore);
+			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.FieldingControlType = eFielderControlType.Automatic;
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			int hits = 0;
+			int sentOnHit = 0;
+			int sent = 0;
+			bool wasPitched = false;
+			model.OnBallHit += hitType => ++hits;
+
+			for (int frame = 0; frame < 30 * 600 && sent < 2; frame++)
+			{
+				if (model.WasBallPitched && !wasPitched)
+				{
+					EngineLoop.RunFor(0.15f, kFrame);
+					EngineInput.PressButton("Batting_Swing_C0");
+					EngineLoop.RunFor(0.4f, kFrame);
+					EngineInput.ReleaseButton("Batting_Swing_C0");
+				}
+				wasPitched = model.WasBallPitched;
+				if (frame % 30 == 0 && !wasPitched)
+				{
+					EngineInput.TapButton("Pitching_Pitch_C0");
+				}
+				Runner runner = sentOnHit < hits && model.FieldingMode ? model.RunnerCollection.ActiveRunners.FirstOrDefault(r =>
+					r.RunnerController.IsUserControllable && !r.IsRunning && r.IsSafeAtCurrentBase && r.NextBase.Type != eThrowLocation.ke_FirstBase) : null;
+				if (runner != null)
+				{
+					// up the pad is second base, left third, down home
+					string axis = runner.NextBase.Type == eThrowLocation.ke_ThirdBase ? "DPad_Horizontal_C0" : "DPad_Vertical_C0";
+					EngineInput.SetAxis(axis, runner.NextBase.Type == eThrowLocation.ke_SecondBase ? 1f : -1f);
+					EngineLoop.RunFrame(kFrame);
+					EngineInput.TapButton("Running_Advance_C0");
+					EngineLoop.RunFor(0.3f, kFrame);
+					EngineInput.SetAxis(axis, 0f);
+					Assert.True(runner.IsRunning);
+					sentOnHit = hits;
+					++sent;
+				}
+				EngineLoop.RunFrame(kFrame);
+			}
+
+			Assert.Equal(2, sent);
+		}
+
 		[Fact]
 		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
 		{

@@ -6,5 +6,11 @@ namespace Game
 			: base(runnerDispatcher)
 		{
 		}
+
+		// A running input goes to one of the user's runners a frame.
+		public override void Execute(float deltaTime)
+		{
+			UserRunnerController.__runningInputProcessed = false;
+		}
 	}
 }
