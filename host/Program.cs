@@ -9,7 +9,8 @@
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
 //   show                     print the active contexts, the visible labels and named sprites (e.g. an OutDot for each
-//                            out), the camera mode, the cutscene playing
+//                            out), the camera mode, where the ball and the focused fielder are on the screen while
+//                            a ball is in play, the cutscene playing
 //                            and the sounds playing
 //   quit                     leave
 using System;
@@ -157,6 +158,12 @@ namespace Host
 			return words.Length > index && float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : fallback;
 		}
 
+		static string Pixel(Camera camera, Vector3 position)
+		{
+			Vector3 pixel = camera.WorldToScreenPoint(position);
+			return "(" + (int)pixel.x + ", " + (int)pixel.y + ")";
+		}
+
 		static void Show(ContextPrinter printer, TextWriter output)
 		{
 			output.WriteLine("contexts:");
@@ -180,6 +187,14 @@ namespace Host
 			if (ManagerSingleton<Game.CameraManager>.IsValid())
 			{
 				output.WriteLine("camera: " + ManagerSingleton<Game.CameraManager>.Instance.CurrentMode);
+			}
+			if (ManagerSingleton<Game.BallGameModel>.IsValid() && ManagerSingleton<Game.BallGameModel>.Instance.FieldingMode)
+			{
+				Game.BallGameModel model = ManagerSingleton<Game.BallGameModel>.Instance;
+				Camera camera = ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main);
+				Game.Fielder fielder = model.FielderDispatcher.FocusedFielder;
+				output.WriteLine("on screen: ball " + Pixel(camera, model.Baseball.GetPosition())
+					+ (fielder != null ? ", " + fielder.DefensivePosition + " " + Pixel(camera, fielder.GetPosition()) : ""));
 			}
 			Game.CutsceneInstance cutscene = UnityEngine.Object.FindObjectOfType<Game.CutsceneInstance>();
 			if (cutscene != null)
