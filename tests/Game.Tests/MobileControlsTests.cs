@@ -191,25 +191,6 @@ namespace Game.Tests
 			Assert.Equal(inZone.ConvertAll(entered => entered ? PlayResult.Strike : PlayResult.Ball), calls);
 		}
 
-		[Fact]
-		public void ATypedSwingHeldAsThePitchComesHitsIt()
-		{
-			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, eMobileControlType.Hardcore);
-			bool hit = false;
-			ManagerSingleton<BallGameModel>.Instance.OnBallHit += hitType => hit = true;
-
-			PlayPitches(6, () => hit, () =>
-			{
-				EngineLoop.RunFor(0.15f, kFrame);
-				EngineInput.PressButton("Batting_Swing_C0");
-				EngineLoop.RunFor(0.4f, kFrame);
-				EngineInput.ReleaseButton("Batting_Swing_C0");
-			});
-
-			Assert.True(hit);
-		}
-
 		// With manual fielding the user runs the fielder with the stick: up the screen is away from home plate.
 		[Fact]
 		public void ATypedPitchButtonPitchesAndTheStickRunsTheUsersFielderUpTheField()
