@@ -31,12 +31,6 @@ namespace UnityEngine
 			return EngineInput.s_Axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
-		public static float GetAxisRaw(string axisName)
-		{
-			float value = GetAxis(axisName);
-			return value > 0f ? 1f : value < 0f ? -1f : 0f;
-		}
-
 		public static bool GetKey(KeyCode key)
 		{
 			return EngineInput.s_Keys.IsHeld(EngineInput.KeyName(key));

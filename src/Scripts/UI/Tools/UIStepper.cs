@@ -83,7 +83,7 @@ namespace Game
                 return;
             }
 
-            InputUtils.eInputQuadrant quadrant = GetQuadrant(_focusedDevice);
+            InputUtils.eInputQuadrant quadrant = InputUtils.GetInputQuadrant((int)_focusedDevice);
             if (quadrant != _lastQuadrant)
             {
                 if (quadrant == InputUtils.eInputQuadrant.Left)
@@ -131,7 +131,7 @@ namespace Game
         private void OnFocused(GameObject source, Device device)
         {
             _focusedDevice = device;
-            _lastQuadrant = GetQuadrant(device);
+            _lastQuadrant = InputUtils.GetInputQuadrant((int)device);
         }
 
         private void OnUnfocused(GameObject source, Device device)
@@ -150,21 +150,6 @@ namespace Game
         private void OnNextReleased(GameObject source, Device device)
         {
             Next();
-        }
-
-        // The direction pushed on the device: touch and faked inputs, else the pad.
-        private static InputUtils.eInputQuadrant GetQuadrant(Device device)
-        {
-            InputUtils.eInputQuadrant quadrant = InputUtils.GetInputQuadrant((int)device);
-            if (quadrant == InputUtils.eInputQuadrant.None)
-            {
-                float horizontal = Input.GetAxisRaw(InputUtils.GetInputName(InputUtils.eInput.DPad_Horizontal, (int)device));
-                if (horizontal != 0f)
-                {
-                    quadrant = horizontal > 0f ? InputUtils.eInputQuadrant.Right : InputUtils.eInputQuadrant.Left;
-                }
-            }
-            return quadrant;
         }
     }
 }

@@ -86,15 +86,6 @@ namespace Game
             }
 
             InputUtils.eInputQuadrant quadrant = InputUtils.GetInputQuadrant((int)_focusedDevice);
-            if (quadrant == InputUtils.eInputQuadrant.None)
-            {
-                float horizontal = Input.GetAxisRaw(InputUtils.GetInputName(InputUtils.eInput.DPad_Horizontal, (int)_focusedDevice));
-                if (horizontal != 0f)
-                {
-                    quadrant = horizontal > 0f ? InputUtils.eInputQuadrant.Right : InputUtils.eInputQuadrant.Left;
-                }
-            }
-
             if (quadrant != _lastQuadrant)
             {
                 if (quadrant == InputUtils.eInputQuadrant.Left)
