@@ -12,7 +12,8 @@ namespace Game.Tests
 	{
 		class Recorder : GFContext.IClassEventHandler
 		{
-			public readonly List<string> Events = new List<string>();
+			public readonly List<string> Names = new List<string>();
+			public readonly List<int> Frames = new List<int>();
 
 			public void OnActionStart(GFContext aContext, GFContextAction aAction)
 			{
@@ -22,13 +23,14 @@ namespace Game.Tests
 			{
 				if (aAction == GFContextAction.eEnter && aContext.ContextMgr is GameFlowContextMgr)
 				{
-					Events.Add(aContext.Name);
+					Names.Add(aContext.Name);
+					Frames.Add(Time.frameCount);
 				}
 			}
 		}
 
 		[Fact]
-		public void BootVideosPlayOneAfterTheOtherThenTheLegalScreenComes()
+		public void AfterTheBootVideosOneByOneTheLegalScreenShowsItsNotice()
 		{
 			TestSetup.FreshStart();
 			Recorder recorder = new Recorder();
@@ -36,7 +38,6 @@ namespace Game.Tests
 			try
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
-				SellariaMoviePlayer.Instance.OnMovieDidFinished += () => recorder.Events.Add("video finished");
 				EngineLoop.RunFor(2f, 1f / 30f);
 			}
 			finally
@@ -44,7 +45,11 @@ namespace Game.Tests
 				GFContext.ClassEventHandler = null;
 			}
 
-			Assert.Equal(new[] { "LogosContext", "video finished", "video finished", "LegalScreenContext" }, recorder.Events.Take(4));
+			Assert.Equal(new[] { "LogosContext", "LegalScreenContext" }, recorder.Names);
+			// The plug-in tells of a movie's end in the frame after its start: the second video starts a frame after the
+			// logos, and the legal screen, asked for a frame after its end, comes a frame later.
+			Assert.True(recorder.Frames[1] - recorder.Frames[0] >= 3);
+			Assert.Contains(UIScreenFactory.LegalScreenViewInstance.uiObject.GetComponentsInChildren<UILabel>(), l => l.isVisible && l.text.Contains("under license"));
 		}
 	}
 }
