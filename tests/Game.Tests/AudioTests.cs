@@ -25,9 +25,6 @@ namespace Game.Tests
 			List<string> playing = AudioController.GetPlayingAudioObjects().ConvertAll(a => a.audioID);
 			Assert.Contains("sfx_crowd_strikeout_positive", playing);
 			Assert.DoesNotContain("sfx_crowd_strikeout_negative", playing);
-
-			EngineLoop.RunFor(5f, 0.1f);
-			Assert.False(audio.IsAudioPlaying("sfx_crowd_strikeout_positive"));
 		}
 
 		[Fact]

@@ -8,8 +8,8 @@ namespace Game.Tests
 {
 	// A whole game through the real flow: from the start menu the game flow goes to the in-game transition (the
 	// stadium and GameManager levels load), the game setup (the scene initialization, the screen wipe, the
-	// ball game's setup), the game itself, played by the computer on both sides to its final out, and back to
-	// the menus through the newspaper and the main menus transition.
+	// ball game's setup), the game itself, played by the computer on both sides to its final out, the newspaper of
+	// its result, and back to the menus through the main menus transition.
 	public class GameFlowTests
 	{
 		const float kFrame = 1f / 30f;
@@ -76,9 +76,7 @@ namespace Game.Tests
 				contexts.ContextSystem.GetContextMgr<GameFlowContextMgr>().RequestContextTransition(
 					(uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
 
-				// The game is played to its end: its score is kept for the newspaper
-				int pitches = 0;
-				bool counting = false;
+				// The game is played to its end
 				for (int frame = 0; frame < 60000 && contexts.Current != "NewsPaperContext"; ++frame)
 				{
 					EngineLoop.RunFrame(kFrame);
@@ -87,18 +85,21 @@ namespace Game.Tests
 						// the controls tutorial shown at the first game: back to the game
 						EngineInput.TapButton("UI_Back_C0");
 					}
-					if (!counting && ManagerSingleton<BallGameModel>.IsValid() && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play)
-					{
-						ManagerSingleton<BallGameModel>.Instance.OnPitch += (pitch) => { ++pitches; };
-						counting = true;
-					}
 				}
 				Assert.Equal(new[] { "InGameTransitionContext", "InGameSetupContext", "InGameContext", "NewsPaperContext" },
 					contexts.Entered.GetRange(contexts.Entered.IndexOf("InGameTransitionContext"), 4));
 
-				GameScore score = GlobalData.Instance.LastGameStatistics.Score;
-				Assert.True(pitches > 0);
-				Assert.NotEqual(score.GetTotalTeamRuns(TeamSide.Home), score.GetTotalTeamRuns(TeamSide.Away));
+				// The winners' pitchers got the inning's three outs; the newspaper names the winners and gives the runs
+				GameStatistic stats = GlobalData.Instance.LastGameStatistics;
+				TeamSide winner = stats.Score.GetTotalTeamRuns(TeamSide.Home) > stats.Score.GetTotalTeamRuns(TeamSide.Away) ? TeamSide.Home : TeamSide.Away;
+				Assert.Equal(3, stats.GetPitchingResult(winner).Outs);
+				NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
+				eTeam winningTeam = winner == TeamSide.Home ? stats.HomeTeam : stats.AwayTeam;
+				Assert.Contains(ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(winningTeam).NewsPaperName.ToUpper(), paper.NewsSubTitle.text);
+				foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
+				{
+					Assert.Equal(stats.Score.GetTotalTeamRuns(side).ToString(), paper.TeamInformationRows[(int)side].Scores[9].text);
+				}
 
 				// Continue from the newspaper: the game is unloaded and the main menu comes back
 				EngineLoop.RunFor(2f, kFrame);

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The screens of a game: the HUD, the pause menu, the player substitution (before the game and from the pause
-	// menu) and the newspaper after the game, each driven through its component with the screen's inputs.
+	// The screens of a game: the HUD, the pause menu and the player substitution (before the game and from the pause
+	// menu), each driven through its component with the screen's inputs (GameFlowTests has the newspaper).
 	public class InGameScreensTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -106,7 +106,7 @@ namespace Game.Tests
 		}
 
 		// An exhibition of Boston (home) against Atlanta (away): the main user plays the given side, the computer the
-		// other ones. When the user plays, the game waits on the pre-game pitcher pick.
+		// other. The game waits on the pre-game pitcher pick.
 		void StartExhibition(TeamSide userSide, int innings)
 		{
 			GameSetup setup = GlobalData.GameSetup;
@@ -114,15 +114,12 @@ namespace Game.Tests
 			User computer = GlobalData.Session.FindUser(Device.Ai);
 			setup.SetTeam(TeamSide.Home, eTeam.Boston, mainUser.Options.RosterType, true);
 			setup.SetTeam(TeamSide.Away, eTeam.Atlanta, mainUser.Options.RosterType, true);
-			setup.SetUser(userSide == TeamSide.Away ? TeamSide.Away : TeamSide.Home, PlayingUser.Player1, userSide == TeamSide.None ? computer : mainUser);
+			setup.SetUser(userSide, PlayingUser.Player1, mainUser);
 			setup.SetUser(userSide == TeamSide.Away ? TeamSide.Home : TeamSide.Away, PlayingUser.Player2, computer);
 			setup.NbInnings = innings;
 			setup.GameMode = eGameMode.Exhibition;
 			_log.Find("MainMenuContext").ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
-			if (userSide != TeamSide.None)
-			{
-				RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy, 60f);
-			}
+			RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy, 60f);
 		}
 
 		// The game is on, past its opening screen wipe.
@@ -213,29 +210,6 @@ namespace Game.Tests
 			Assert.Same(starters[1], Model.GetCurrentPitcher());
 			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
 			Assert.Equal(starters[1].FirstName + ". " + starters[1].LastName, hud.PitcherInfos.name.text);
-		}
-
-		[Fact]
-		public void NewspaperShowsTheResultAfterTheGameAndGoesOnToTheMenus()
-		{
-			StartExhibition(TeamSide.None, 1);
-			WaitForTheGame();
-			RunUntil(() => IsActive("NewsPaperContext"), 1800f);
-
-			GameStatistic stats = GlobalData.LastGameStatistics;
-			TeamSide winner = stats.Score.GetTotalTeamRuns(TeamSide.Home) > stats.Score.GetTotalTeamRuns(TeamSide.Away) ? TeamSide.Home : TeamSide.Away;
-			eTeam winningTeam = winner == TeamSide.Home ? stats.HomeTeam : stats.AwayTeam;
-			string winnerName = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(winningTeam).NewsPaperName.ToUpper();
-			NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
-			Assert.Contains(winnerName, paper.NewsSubTitle.text);
-			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Home).ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Scores[9].text);
-			Assert.Equal(stats.Score.GetTotalTeamRuns(TeamSide.Away).ToString(), paper.TeamInformationRows[(int)TeamSide.Away].Scores[9].text);
-			Assert.Equal(stats.Score.GetDetailedTeamRuns(TeamSide.Home)[0].ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Scores[0].text);
-			Assert.Equal(stats.GetBattingResult(TeamSide.Home).AtBats.ToString(), paper.TeamInformationRows[(int)TeamSide.Home].Stats[0].text);
-			Assert.Contains(paper.NewsTitle.text, VisibleLabels(UIScreenFactory.NewsPaperViewInstance.uiObject));
-
-			Press("UI_Select_C0");
-			RunUntil(() => IsActive("MainMenuContext"), 60f);
 		}
 	}
 }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The main user's options and progress go to their save files and come back; a damaged file gives a fresh profile.
+	// A damaged save file of the main user's progress gives a fresh progress (RestartAndIdleTests brings saves back).
 	public class SaveGameTests : IDisposable
 	{
 		static readonly string DataDir = Path.Combine(Path.GetTempPath(), "rbi-save-tests-" + Guid.NewGuid().ToString("N"));
@@ -46,34 +46,6 @@ namespace Game.Tests
 				user.Execute();
 				Thread.Sleep(1);
 			}
-		}
-
-		[Fact]
-		public void SavedOptionsAndSeasonAreLoadedBack()
-		{
-			User user = NewMainUser();
-			user.Load();
-			RunUntil(user, () => user.IsLoaded);
-			Assert.False(user.GameProgress.Season.Initialized);
-
-			user.Options.MusicVolumeValue = 0.25f;
-			user.Options.MobileControlType = eMobileControlType.Natural;
-			user.GameProgress.Season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
-
-			int savesDone = 0;
-			user.SaveFileOptions.OnSaveDone += (result, userData) => { Assert.Equal(Operation.eResult.Succeeded, result); savesDone++; };
-			user.SaveFileGameProgress.OnSaveDone += (result, userData) => { Assert.Equal(Operation.eResult.Succeeded, result); savesDone++; };
-			user.SaveOptionsData();
-			user.SaveGameProgressData();
-			RunUntil(user, () => savesDone == 2);
-
-			User restarted = NewMainUser();
-			restarted.Load();
-			RunUntil(restarted, () => restarted.IsLoaded);
-			Assert.Equal(0.25f, restarted.Options.MusicVolumeValue);
-			Assert.Equal(eMobileControlType.Natural, restarted.Options.MobileControlType);
-			Assert.Equal(eTeam.Boston, restarted.GameProgress.Season.UserTeam);
-			Assert.Equal(eSeasonType.Short, restarted.GameProgress.Season.SeasonType);
 		}
 
 		[Fact]
