@@ -29,10 +29,10 @@ namespace Game.Tests
 			GFAsyncTask firstTask = queue.PushTaskRequest(first);
 			GFAsyncTask secondTask = queue.PushTaskRequest(second);
 
-			int firstFrames = FramesUntilDone(mgr, firstTask);
+			FramesUntilDone(mgr, firstTask);
 			Assert.False(secondTask.IsDone);
-			int secondFrames = FramesUntilDone(mgr, secondTask);
-			Assert.True(secondFrames >= firstFrames - 1, "the second task only starts once the first is done");
+			// then the second runs its own 0.3 s: three frames of 0.1 s
+			Assert.Equal(3, FramesUntilDone(mgr, secondTask));
 		}
 
 		[Fact]
