@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,21 +9,18 @@ namespace Game.Tests
 	// scene components of the game's own.
 	public class PresentationTests
 	{
-		// The game's managers the presentation works with, as the GameManager level and its prefabs make them.
+		// The game's managers the presentation works with, as the game makes them: the boot level (whose bootstrap makes
+		// the simulation managers), then the GameManager level and the prefabs of its scene and camera initializations.
 		static void CreateGame()
 		{
 			TestSetup.FreshStart();
-			new GameObject("ResourceStreamer").AddComponent<ResourceStreamer>();
-			new GameObject("PrefabCollection").AddComponent<PrefabCollection>();
-			new GameObject("UIMenuLayer0").tag = "UIMenuLayer0";
-			Object.Instantiate(Resources.Load("Game/Prefabs/SimulationManager"));
-			GameObject gameManager = new GameObject("GameManager");
-			gameManager.AddComponent<NetworkView>();
-			gameManager.AddComponent<BallGameModel>();
-			Object.Instantiate(Resources.Load("Game/Prefabs/SimulationDataManager"));
-			gameManager.AddComponent<CutsceneManager>();
-			Object.Instantiate(Resources.Load("Game/Prefabs/CameraManager"));
-			Object.Instantiate(Resources.Load("Game/Presentation/GamePresentation"));
+			Assert.True(EngineLoop.LoadLevel("Boot", false));
+			EngineLoop.RunFor(8f, 1f / 30f);
+			Assert.True(EngineLoop.LoadLevel("GameManager", true));
+			foreach (string tag in new[] { Tags.CameraInitialization, Tags.SceneInitialization })
+			{
+				GameObject.FindGameObjectWithTag(tag).GetComponent<SceneInitialization>().InitializeLevel();
+			}
 			EngineLoop.RunFrame(0.1f);
 		}
 
@@ -56,7 +54,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PlayerUniformTextIsRenderedForHisNameAndNumber()
+		public void PlayerUniformShowsHisNameAndNumberInTheUniformsLabels()
 		{
 			CreateGame();
 			SimulationDataManager data = ManagerSingleton<SimulationDataManager>.Instance;
@@ -66,21 +64,19 @@ namespace Game.Tests
 			uniform.TextInfo = data.GetCYVERAUniformTextInfo(eUniform.ARI_home);
 			UniformTextRenderer renderer = ManagerSingleton<UniformTextRenderer>.Instance;
 
-			int steps = 0;
-			while (renderer.AsyncPrepareFont(uniform).MoveNext())
-			{
-				EngineLoop.RunFrame(0.1f);
-				++steps;
-			}
-			Assert.True(steps > 0);
-
 			UniformTextRenderer.UniformTextTexture nameTexture = null;
 			renderer.AsyncAcquire(player, uniform, new UniformTextRenderer.FacialHairInfo(null, Color.black), texture => nameTexture = texture);
-			EngineLoop.RunFrame(0.1f);
-
+			for (int frame = 0; frame < 50 && nameTexture == null; ++frame)
+			{
+				EngineLoop.RunFrame(0.1f);
+			}
 			Assert.NotNull(nameTexture);
-			Assert.Equal("PRICE 50", nameTexture.Texture.name);
-			renderer.Release(nameTexture);
+
+			// The texts the renderer's camera draws: the name and number on the back, the number on the front
+			TextMesh[] texts = renderer.GetComponentsInChildren<TextMesh>();
+			Assert.Equal(new[] { "PRICE", "50", "50" }, texts.Select(t => t.text));
+			Assert.Equal(new[] { uniform.TextInfo.NameLabel.fontSize, uniform.TextInfo.BackNumberLabel.fontSize, uniform.TextInfo.FrontNumberLabel.fontSize }, texts.Select(t => t.fontSize));
+			Assert.NotNull(texts[0].font);
 		}
 
 		[Fact]
