@@ -60,6 +60,10 @@ namespace Game
 		private InputUtils.eInputQuadrant[] _lastQuadrants;
 		private bool _isActive;
 
+		// The focus and the handlers each input's press reached, by device: a release counts only where its press began.
+		private GameObject[] _pressedFocus;
+		private Dictionary<string, Delegate> _pressReceivers;
+
 		// *******************************************
 		// MONOBEHAVIOUR
 		// *******************************************
@@ -70,6 +74,8 @@ namespace Game
 
 			_focusData = new FocusData[kFocusCount];
 			_lastQuadrants = new InputUtils.eInputQuadrant[kDeviceCount];
+			_pressedFocus = new GameObject[kDeviceCount];
+			_pressReceivers = new Dictionary<string, Delegate>();
 			for (int i = 0; i < kFocusCount; ++i)
 			{
 				_focusData[i] = new FocusData();
@@ -304,25 +310,29 @@ namespace Game
 
 			if (isDown)
 			{
+				_pressedFocus[(int)device] = focus;
 				if (listener != null)
 				{
 					listener.NotifyPressed(mappedDevice);
 				}
-				if (OnInputSelectReceived != null)
+				InputSelectReceived receivers = Receivers(OnInputSelectReceived, GenericInputs.Select, true, device);
+				if (receivers != null)
 				{
-					OnInputSelectReceived(true, mappedDevice);
+					receivers(true, mappedDevice);
 				}
 			}
 
 			if (isUp && _isActive)
 			{
-				if (listener != null)
+				if (listener != null && focus == _pressedFocus[(int)device])
 				{
 					listener.NotifyReleased(mappedDevice);
 				}
-				if (OnInputSelectReceived != null)
+				_pressedFocus[(int)device] = null;
+				InputSelectReceived receivers = Receivers(OnInputSelectReceived, GenericInputs.Select, false, device);
+				if (receivers != null)
 				{
-					OnInputSelectReceived(false, mappedDevice);
+					receivers(false, mappedDevice);
 				}
 			}
 		}
@@ -336,44 +346,75 @@ namespace Game
 
 			if (IsInputDown(InputUtils.eInput.UI_Back, device))
 			{
-				OnInputBackReceived(true, mappedDevice);
+				Receivers(OnInputBackReceived, GenericInputs.Back, true, device)(true, mappedDevice);
 			}
-			if (IsInputUp(InputUtils.eInput.UI_Back, device) && _isActive && OnInputBackReceived != null)
+			if (IsInputUp(InputUtils.eInput.UI_Back, device) && _isActive)
 			{
-				OnInputBackReceived(false, mappedDevice);
+				InputBackReceived receivers = Receivers(OnInputBackReceived, GenericInputs.Back, false, device);
+				if (receivers != null)
+				{
+					receivers(false, mappedDevice);
+				}
 			}
 		}
 
 		private void ProcessGenericInputs(Device device, Device mappedDevice)
 		{
-			for (GenericInputs input = GenericInputs.Action1; (int)input < InputNames.Length && _isActive; ++input)
+			for (GenericInputs input = GenericInputs.Back; (int)input < InputNames.Length && _isActive; ++input)
 			{
 				InputUtils.eInput inputName = InputNames[(int)input];
 				if (IsInputDown(inputName, device))
 				{
-					DispatchInput(input, true, mappedDevice);
+					DispatchInput(input, true, device, mappedDevice);
 				}
 				if (IsInputUp(inputName, device) && _isActive)
 				{
-					DispatchInput(input, false, mappedDevice);
+					DispatchInput(input, false, device, mappedDevice);
 				}
 			}
 		}
 
 		// The UI inputs go to the generic listeners, the inputs past them to the custom listeners.
-		private void DispatchInput(GenericInputs input, bool isDown, Device device)
+		private void DispatchInput(GenericInputs input, bool isDown, Device device, Device mappedDevice)
 		{
 			if (input < GenericInputs.InputsCountEnd)
 			{
-				if (OnInputGenericReceived != null)
+				InputGenericReceived receivers = Receivers(OnInputGenericReceived, input, isDown, device);
+				if (receivers != null)
 				{
-					OnInputGenericReceived(input, isDown, device);
+					receivers(input, isDown, mappedDevice);
 				}
 			}
-			else if (OnInputCustomReceived != null)
+			else
 			{
-				OnInputCustomReceived(input, isDown, device);
+				InputCustomReceived receivers = Receivers(OnInputCustomReceived, input, isDown, device);
+				if (receivers != null)
+				{
+					receivers(input, isDown, mappedDevice);
+				}
 			}
+		}
+
+		// On a press, the handlers of the event, kept for the release; on a release, those of them still listening:
+		// the release of a press that opened another screen doesn't reach that screen's handlers.
+		private T Receivers<T>(T handlers, GenericInputs input, bool isDown, Device device) where T : Delegate
+		{
+			string key = typeof(T).Name + input + device;
+			if (isDown)
+			{
+				_pressReceivers[key] = handlers;
+				return handlers;
+			}
+
+			Delegate pressed;
+			_pressReceivers.TryGetValue(key, out pressed);
+			_pressReceivers.Remove(key);
+			if (handlers == null || pressed == null)
+			{
+				return null;
+			}
+			Delegate[] pressedHandlers = pressed.GetInvocationList();
+			return (T)Delegate.Combine(Array.FindAll(handlers.GetInvocationList(), handler => Array.IndexOf(pressedHandlers, handler) >= 0));
 		}
 	}
 }

@@ -25,6 +25,10 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 	}
 	
 	private Dictionary<string,InputInformation> currentFrameInputInformation = new Dictionary<string, InputInformation>();
+	// The inputs added during a frame count from the next one, and the update is done once a frame before any use:
+	// every reader sees a faked tap pressed for a whole frame, then released, whatever order the Updates run in.
+	private Dictionary<string,float> nextFrameInputInformation = new Dictionary<string, float>();
+	private int updatedFrame = -1;
   private static InputManagerAbstractionLayer instance = null;
   public static InputManagerAbstractionLayer Instance
   {
@@ -42,6 +46,12 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 
   public void AddInput(string eventInput, float power = 1f)
   {
+    Update();
+    nextFrameInputInformation[eventInput] = power;
+  }
+
+  private void StartInput(string eventInput, float power)
+  {
     if (currentFrameInputInformation.ContainsKey(eventInput))
     {
       InputInformation information = currentFrameInputInformation[eventInput];
@@ -57,6 +67,11 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 	
 	public void Update () 
 	{
+		if (updatedFrame == Time.frameCount)
+		{
+			return;
+		}
+		updatedFrame = Time.frameCount;
 		List<string> inputToRemove = new List<string>();
 		foreach (KeyValuePair<string,InputInformation> kvp in currentFrameInputInformation)
 		{
@@ -74,25 +89,34 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 		{
 			currentFrameInputInformation.Remove(key);
 		}
+		foreach (KeyValuePair<string,float> kvp in nextFrameInputInformation)
+		{
+			StartInput(kvp.Key, kvp.Value);
+		}
+		nextFrameInputInformation.Clear();
 	}
 	
 	public bool GetButton(string eventName, bool bypassForDebugMenu = false)
 	{
+		Update();
 		return currentFrameInputInformation.ContainsKey(eventName) || Input.GetButton(eventName);
 	}
 	
 	public bool GetButtonDown(string eventName, bool bypassForDebugMenu = false)
 	{
+		Update();
 		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Added || Input.GetButtonDown(eventName);
 	}
 
 	public bool GetButtonUp(string eventName, bool bypassForDebugMenu = false)
 	{
+		Update();
 		return currentFrameInputInformation.ContainsKey(eventName) && currentFrameInputInformation[eventName].Status == InputStatus.Ending || Input.GetButtonUp(eventName);
 	}
 
 	public float GetAxis(string axisName, bool bypassForDebugMenu = false)
 	{
+		Update();
 		if (currentFrameInputInformation.ContainsKey(axisName))
 		{
 			return currentFrameInputInformation[axisName].Power;
