@@ -1,5 +1,5 @@
 // Stands in for NGUI's UICamera: turns mouse and touch input on a camera into OnPress/OnClick/OnDrag messages
-// sent to the collider under the pointer, and finds the UI camera drawing a layer.
+// sent to the collider under the pointer (the topmost by widget depth), and finds the UI camera drawing a layer.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -87,13 +87,33 @@ public class UICamera : MonoBehaviour
 			Ray ray = uc.ScreenPointToRay(inPos);
 			int mask = uc.cullingMask & (int)cam.eventReceiverMask;
 			float dist = (cam.rangeDistance > 0f) ? cam.rangeDistance : uc.farClipPlane - uc.nearClipPlane;
-			RaycastHit hit;
-			if (Physics.Raycast(ray, out hit, dist, mask))
+			// Of the colliders under the pointer, the one whose widgets are drawn on top (the nearest on a tie).
+			GameObject top = null;
+			int topDepth = int.MinValue;
+			foreach (RaycastHit hit in Physics.RaycastAll(ray, dist, mask))
 			{
-				return hit.collider.gameObject;
+				int depth = CalculateRaycastDepth(hit.collider.gameObject);
+				if (depth > topDepth)
+				{
+					top = hit.collider.gameObject;
+					topDepth = depth;
+				}
 			}
+			if (top != null) return top;
 		}
 		return null;
+	}
+
+	/// <summary>As NGUITools.CalculateRaycastDepth: the depth of the object's widget, else the lowest of its children's.</summary>
+	static int CalculateRaycastDepth(GameObject go)
+	{
+		UIWidget w = go.GetComponent<UIWidget>();
+		if (w != null) return w.depth;
+		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
+		if (widgets.Length == 0) return 0;
+		int depth = int.MaxValue;
+		for (int i = 0; i < widgets.Length; ++i) depth = Mathf.Min(depth, widgets[i].depth);
+		return depth;
 	}
 
 	void Update()

@@ -107,8 +107,10 @@ namespace Game
             switch( (GameFlowContextMgr.ContextUid)contextUid )
             {
                 case GameFlowContextMgr.ContextUid.eSeasonModeContext:
+                case GameFlowContextMgr.ContextUid.eCalendarContext:
                     return eMainMenuSection.Season;
                 case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext:
+                case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext:
                     return eMainMenuSection.Postseason;
                 case GameFlowContextMgr.ContextUid.eOptionsContext:
                     return eMainMenuSection.Options;
