@@ -12,7 +12,7 @@ namespace Game.Tests
 {
 	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
 	// controls, the credits, the season-length and reset-season popups, the console team selection, the upsell screen and the Xbox main
-	// menu, each driven through its screen's inputs.
+	// menu, each reached by typed taps and buttons.
 	public class MenusTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -56,12 +56,10 @@ namespace Game.Tests
 			get { return ManagerSingleton<GlobalData>.Instance.Session.MainUser; }
 		}
 
-		// The main menu's section, as its screen sends it when selected.
+		// A tap on the main menu's tile of the section (four tiles across the middle of the screen).
 		static void SelectMainMenuSection(MainMenuComponent.eMainMenuSection section)
 		{
-			CommonButtonData button = new CommonButtonData { Uid = (uint)section };
-			UIScreenFactory.MainMenuViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, button));
-			EngineLoop.RunFor(1f, kFrame);
+			Touch(160f + 320f * (int)section, 360f);
 		}
 
 		static List<string> VisibleLabels()
@@ -150,13 +148,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CreditsListTheCreditLabelsAPageAtATime()
+		public void TapsLeadFromTheMainMenuToTheCreditsAPageAtATimeAndBack()
 		{
-			// The options' credits button, as its screen sends it when selected.
+			// The SETTINGS tile, the options' CREDITS button, then each screen's BACK button at the top left.
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
-			CommonButtonData credits = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.Credits };
-			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, credits));
-			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal("OptionsContext", _log.Last.Name);
+			Touch(790f, 60f);
 			Assert.Equal("CreditsContext", _log.Last.Name);
 			Assert.Contains("Production", VisibleLabels());
 
@@ -164,8 +161,21 @@ namespace Game.Tests
 			Assert.DoesNotContain("Production", VisibleLabels());
 			Assert.Contains("Art", VisibleLabels());
 
-			Press("UI_Back_C0");
+			Touch(80f, 680f);
 			Assert.Equal("OptionsContext", _log.Last.Name);
+			Touch(80f, 680f);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
+		}
+
+		[Fact]
+		public void SelectOnTheStartMenuOpensTheMainMenuAndNoFurther()
+		{
+			Press("UI_Back_C0");
+			Assert.Equal("StartMenuContext", _log.Last.Name);
+
+			// The press opens the main menu; its release stays with the start menu.
+			Press("UI_Select_C0");
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 
 		[Fact]
@@ -192,10 +202,8 @@ namespace Game.Tests
 			season.GameHasStarted = true;
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
 
-			// The options' reset season button, as its screen sends it when selected; then "Yes".
-			CommonButtonData resetSeason = new CommonButtonData { Uid = (uint)OptionsComponent.eOptionButton.ResetSeason };
-			UIScreenFactory.OptionsViewInstance.DispatchEvent(UIEventID.eItemSelection, new ItemSelectionData(Device.UnityInputDevice1, resetSeason));
-			EngineLoop.RunFor(1f, kFrame);
+			// A tap on the options' RESET SEASON button: its popup stays up until a tap on "Yes".
+			Touch(640f, 200f);
 			Assert.Equal("GenericPopupContext", _log.Last.Name);
 			Assert.Contains(UILocalization.kResetSeasonDescription, VisibleLabels());
 
