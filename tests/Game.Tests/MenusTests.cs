@@ -253,9 +253,9 @@ namespace Game.Tests
 			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eXblaMainMenuContext, _log);
 			Assert.Equal("XblaMainMenuContext", _log.Last.Name);
 
+			// Play, and no further: the release of its press stays with the Xbox menu.
 			Press("UI_Select_C0");
-			int xbox = _log.Entered.FindLastIndex(context => context.Name == "XblaMainMenuContext");
-			Assert.Equal("MainMenuContext", _log.Entered[xbox + 1].Name);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 	}
 }
