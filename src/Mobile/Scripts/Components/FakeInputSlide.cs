@@ -181,6 +181,11 @@ else
         InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputToFakeOnRelease, 0), 1f);
       }
     }
+else
+    if (this._state == State.PostRelease)
+    {
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputToFakeOnRelease, 0), 1f);
+    }
   }
 
   public static void CleanPoints(List<Vector2> points, float removeThreshold, float alignementThreshold, int maximumLineSection = 2147483647)
