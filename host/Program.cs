@@ -6,6 +6,7 @@
 //   axis <name> <value>      push an axis (e.g. axis DPad_Vertical_C0 -1) for one step, then let it go back to 0
 //   touch <x> <y>            tap the screen at a pixel
 //   press <x> <y> / lift     put a finger on the screen and keep it there, take it off
+//   move <x> <y>             move the finger kept on the screen (e.g. on the fielding stick)
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
 //   wait <seconds>           let the game run
 //   show                     print the active contexts, the visible labels and named sprites (e.g. an OutDot for each
@@ -118,6 +119,10 @@ namespace Host
 					break;
 				case "press":
 					EngineInput.BeginTouch(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));
+					Frames(1);
+					break;
+				case "move":
+					EngineInput.MoveTouch(0, new Vector2(Number(words, 1, 0f), Number(words, 2, 0f)));
 					Frames(1);
 					break;
 				case "lift":

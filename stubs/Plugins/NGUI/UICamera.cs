@@ -175,9 +175,15 @@ public class UICamera : MonoBehaviour
 	{
 		if (p.pressed == null) return;
 		Notify(p.pressed, "OnPress", false);
-		if (p.totalDelta < clickThreshold && Raycast(pos) == p.pressed)
+		GameObject current = Raycast(pos);
+		if (p.totalDelta < clickThreshold && current == p.pressed)
 		{
 			Notify(p.pressed, "OnClick", null);
+		}
+		else if (p.dragStarted && current != p.pressed)
+		{
+			// a drag released on another collider is dropped on it (drag and drop)
+			Notify(current, "OnDrop", p.pressed);
 		}
 	}
 }
