@@ -16,6 +16,9 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 		const string kTutorialSeenKey = "TutorialPagesInGameKey";
+		// The options' buttons that pick the classic (on-screen buttons) or the touch (swipe) controls.
+		const string kClassicControls = "UI_LeftBumper_C0";
+		const string kTouchControls = "UI_RightBumper_C0";
 
 		class ContextLog : GFContext.IClassEventHandler
 		{
@@ -55,6 +58,28 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f, kFrame);
 		}
 
+		static void Push(string axis, float value)
+		{
+			EngineInput.SetAxis(axis, value);
+			EngineLoop.RunFor(0.1f, kFrame);
+			EngineInput.SetAxis(axis, 0f);
+			EngineLoop.RunFor(0.4f, kFrame);
+		}
+
+		// A finger dragged across the 1280x720 screen in a few frames, then lifted.
+		static void Drag(Vector2 from, Vector2 to)
+		{
+			EngineInput.BeginTouch(0, from);
+			EngineLoop.RunFrame(kFrame);
+			for (int i = 1; i <= 5; i++)
+			{
+				EngineInput.MoveTouch(0, Vector2.Lerp(from, to, i / 5f));
+				EngineLoop.RunFrame(kFrame);
+			}
+			EngineInput.EndTouch(0, to);
+			EngineLoop.RunFrame(kFrame);
+		}
+
 		static void RunUntil(Func<bool> done)
 		{
 			for (int i = 0; i < 30 * 60 && !done(); i++)
@@ -63,15 +88,34 @@ namespace Game.Tests
 			}
 		}
 
-		// Boots, picks an exhibition (the user on the home side pitches first, on the away side bats first), takes the
-		// proposed starting pitcher and plays until the game has started.
-		void StartExhibition(bool userPitchesFirst, eMobileControlType controls)
+		// Boots; in the options (SETTINGS, the main menu's fourth tile) picks the controls and steps the fielding from
+		// manual toward automatic; picks an exhibition (the user on the home side pitches first, on the away side bats
+		// first), takes the proposed starting pitcher and plays until the game has started.
+		void StartExhibition(bool userPitchesFirst, string controls, int fieldingSteps = 0)
 		{
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
-			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.MobileControlType = controls;
+			for (int i = 0; i < 3; i++)
+			{
+				Push("DPad_Horizontal_C0", 1f);
+			}
+			Press("UI_Select_C0");
+			Press(controls);
+			if (fieldingSteps > 0)
+			{
+				Push("DPad_Vertical_C0", -1f);
+			}
+			for (int i = 0; i < fieldingSteps; i++)
+			{
+				Push("DPad_Horizontal_C0", 1f);
+			}
+			Press("UI_Back_C0");
+			for (int i = 0; i < 3; i++)
+			{
+				Push("DPad_Horizontal_C0", -1f);
+			}
 			Press("UI_Select_C0");
 			if (userPitchesFirst)
 			{
@@ -95,7 +139,7 @@ namespace Game.Tests
 		public void ATouchOnThePitchButtonPitches()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(true, eMobileControlType.Natural);
+			StartExhibition(true, kTouchControls);
 			int pitches = 0;
 			ManagerSingleton<BallGameModel>.Instance.OnPitchMotionStarted += () => ++pitches;
 			RunUntil(() => ActiveHudControl<MobilePitchButton>() != null);
@@ -113,30 +157,22 @@ namespace Game.Tests
 		public void ADragDownTheSwingZoneSwings()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, eMobileControlType.Natural);
+			StartExhibition(false, kTouchControls);
 			RunUntil(() => ActiveHudControl<FakeInputSlide>() != null);
 			EngineLoop.RunFor(1f, kFrame);
 			Runner batter = ManagerSingleton<BallGameModel>.Instance.CurrentBatter;
 			Assert.Equal(BattingState.Idle, batter.BattingState);
 
-			Vector2 from = new Vector2(900f, 450f);
-			Vector2 to = new Vector2(900f, 150f);
-			EngineInput.BeginTouch(0, from);
-			EngineLoop.RunFrame(kFrame);
-			for (int i = 1; i <= 5; i++)
-			{
-				EngineInput.MoveTouch(0, Vector2.Lerp(from, to, i / 5f));
-				EngineLoop.RunFrame(kFrame);
-			}
-			EngineInput.EndTouch(0, to);
-			bool swung = false;
+			Drag(new Vector2(900f, 450f), new Vector2(900f, 150f));
+			int swingFrames = 0;
 			for (int i = 0; i < 10; i++)
 			{
 				EngineLoop.RunFrame(kFrame);
-				swung |= batter.BattingState == BattingState.Swinging;
+				swingFrames += batter.BattingState == BattingState.Swinging ? 1 : 0;
 			}
 
-			Assert.True(swung);
+			// a whole swing, not one checked within its first 0.1 s
+			Assert.True(swingFrames > 4, "swing frames: " + swingFrames);
 		}
 
 		// Plays the user's pitches as they come, up to a count; at each pitch the batter does what the action says.
@@ -155,7 +191,7 @@ namespace Game.Tests
 		public void TheSwingButtonHeldAsThePitchComesHitsIt()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, eMobileControlType.Hardcore);
+			StartExhibition(false, kClassicControls);
 			bool hit = false;
 			ManagerSingleton<BallGameModel>.Instance.OnBallHit += hitType => hit = true;
 
@@ -175,7 +211,7 @@ namespace Game.Tests
 		public void ATakenPitchIsABallOutsideTheStrikeZoneAndAStrikeInIt()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, eMobileControlType.Hardcore);
+			StartExhibition(false, kClassicControls);
 			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
 			List<PlayResult> calls = new List<PlayResult>();
 			List<bool> inZone = new List<bool>();
@@ -196,27 +232,11 @@ namespace Game.Tests
 		public void ATypedPitchButtonPitchesAndTheStickRunsTheUsersFielderUpTheField()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(true, eMobileControlType.Hardcore);
-			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			StartExhibition(true, kClassicControls);
 			int pitches = 0;
-			model.OnPitchMotionStarted += () => ++pitches;
-			Fielder fielder = null;
-			for (int frame = 0; frame < 30 * 300 && fielder == null; frame++)
-			{
-				if (frame % 30 == 0 && !model.WasBallPitched)
-				{
-					EngineInput.TapButton("Pitching_Pitch_C0");
-				}
-				EngineLoop.RunFrame(kFrame);
-				Fielder focused = model.FielderDispatcher.FocusedFielder;
-				if (ManagerSingleton<CameraManager>.Instance.CurrentMode == CameraMode.Fielding && focused != null && !focused.FielderController.AiMode)
-				{
-					fielder = focused;
-				}
-			}
+			ManagerSingleton<BallGameModel>.Instance.OnPitchMotionStarted += () => ++pitches;
+			Fielder fielder = PitchUntilTheUserFields(() => EngineInput.TapButton("Pitching_Pitch_C0"));
 			Assert.True(pitches > 0);
-			Assert.NotNull(fielder);
-			EngineLoop.RunFor(1f, kFrame);
 
 			float distanceFromHome = fielder.GetXZPosition().magnitude;
 			EngineInput.SetAxis("AnalogVertical_C0", 1f);
@@ -226,14 +246,55 @@ namespace Game.Tests
 			Assert.True(fielder.GetXZPosition().magnitude > distanceFromHome + 1f);
 		}
 
+		// The HUD's stick (the left half of the screen in manual fielding): a finger put on it and pushed up runs the
+		// user's fielder up the field, as the pad's stick does.
+		[Fact]
+		public void AFingerPushedUpTheTouchStickRunsTheUsersFielderUpTheField()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, kClassicControls);
+			Fielder fielder = PitchUntilTheUserFields(() => EngineInput.Tap(0, new Vector2(1140f, 130f)));
+
+			float distanceFromHome = fielder.GetXZPosition().magnitude;
+			EngineInput.BeginTouch(0, new Vector2(320f, 300f));
+			EngineLoop.RunFrame(kFrame);
+			EngineInput.MoveTouch(0, new Vector2(320f, 400f));
+			EngineLoop.RunFor(0.5f, kFrame);
+			EngineInput.EndTouch(0, new Vector2(320f, 400f));
+
+			Assert.True(fielder.GetXZPosition().magnitude > distanceFromHome + 1f);
+		}
+
+		// Pitches (the action) once a second until a ball is in play and the user fields it by hand; his fielder.
+		static Fielder PitchUntilTheUserFields(Action pitch)
+		{
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			Fielder fielder = null;
+			for (int frame = 0; frame < 30 * 300 && fielder == null; frame++)
+			{
+				if (frame % 30 == 0 && !model.WasBallPitched)
+				{
+					pitch();
+				}
+				EngineLoop.RunFrame(kFrame);
+				Fielder focused = model.FielderDispatcher.FocusedFielder;
+				if (ManagerSingleton<CameraManager>.Instance.CurrentMode == CameraMode.Fielding && focused != null && !focused.FielderController.AiMode)
+				{
+					fielder = focused;
+				}
+			}
+			Assert.NotNull(fielder);
+			EngineLoop.RunFor(1f, kFrame);
+			return fielder;
+		}
+
 		// The user swings and pitches (the computer fields for him); on each ball in play a runner of his who stands on a
 		// base is sent on to the next one: not only on the first play.
 		[Fact]
 		public void ATypedAdvanceSendsTheUsersRunnerOnToTheNextBaseOnEveryPlay()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, eMobileControlType.Hardcore);
-			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.FieldingControlType = eFielderControlType.Automatic;
+			StartExhibition(false, kClassicControls, 2);
 			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
 			int hits = 0;
 			int sentOnHit = 0;
@@ -276,10 +337,53 @@ namespace Game.Tests
 			Assert.Equal(2, sent);
 		}
 
+		// The running diamond at the bottom left of the HUD, by base: first, second, third, home.
+		static readonly Vector2[] kRunningBasesOnScreen = { new Vector2(310f, 180f), new Vector2(190f, 300f), new Vector2(70f, 180f), new Vector2(190f, 60f) };
+
+		// The user bats with the swing button; with a ball in play, a drag from the base a runner of his stands on to the
+		// next one on the HUD's running diamond sends him there, and a drag back returns him.
+		[Fact]
+		public void ADragFromARunnersBaseToTheNextOneSendsHimThereAndADragBackReturnsHim()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, kClassicControls);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			Vector2 swingButton = new Vector2(1140f, 130f);
+			Runner runner = null;
+			bool wasPitched = false;
+			for (int frame = 0; frame < 30 * 600 && runner == null; frame++)
+			{
+				if (model.WasBallPitched && !wasPitched)
+				{
+					EngineLoop.RunFor(0.15f, kFrame);
+					EngineInput.BeginTouch(0, swingButton);
+					EngineLoop.RunFor(0.4f, kFrame);
+					EngineInput.EndTouch(0, swingButton);
+				}
+				wasPitched = model.WasBallPitched;
+				EngineLoop.RunFrame(kFrame);
+				runner = model.FieldingMode && ActiveHudControl<InGameFakeInputDrag>() != null ? model.RunnerCollection.ActiveRunners.FirstOrDefault(r =>
+					r.RunnerController.IsUserControllable && !r.IsRunning && r.IsSafeAtCurrentBase && r.NextBase.Type != eThrowLocation.ke_FirstBase) : null;
+			}
+			Assert.NotNull(runner);
+
+			eThrowLocation from = runner.CurrentBase.Type;
+			eThrowLocation to = runner.NextBase.Type;
+			Drag(kRunningBasesOnScreen[(int)from], kRunningBasesOnScreen[(int)to]);
+			EngineLoop.RunFor(0.3f, kFrame);
+			Assert.True(runner.IsRunning);
+			Assert.Equal(to, runner.TargetBase.Type);
+
+			// dragged back, he returns
+			Drag(kRunningBasesOnScreen[(int)to], kRunningBasesOnScreen[(int)from]);
+			EngineLoop.RunFor(0.3f, kFrame);
+			Assert.Equal(from, runner.TargetBase.Type);
+		}
+
 		[Fact]
 		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
 		{
-			StartExhibition(false, eMobileControlType.Hardcore);
+			StartExhibition(false, kClassicControls);
 			RunUntil(() => _log.Entered.Contains("MobileControlsDetailsContext"));
 			Assert.Equal("MobileControlsDetailsContext", _log.Entered.Last());
 			Assert.True(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
@@ -291,7 +395,7 @@ namespace Game.Tests
 			// The next start of the game, the same player: no tutorial.
 			TestSetup.FreshStart();
 			_log.Entered.Clear();
-			StartExhibition(false, eMobileControlType.Hardcore);
+			StartExhibition(false, kClassicControls);
 			EngineLoop.RunFor(10f, kFrame);
 			Assert.DoesNotContain("MobileControlsDetailsContext", _log.Entered);
 		}
