@@ -6,20 +6,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// A whole game through the real flow: from the start menu the game flow goes to the in-game transition (the
-	// stadium and GameManager levels load), the game setup (the scene initialization, the screen wipe, the
+	// A whole game through the real flow: left idle, the start menu goes to the in-game transition of the attract demo
+	// (the stadium and GameManager levels load), the game setup (the scene initialization, the screen wipe, the
 	// ball game's setup), the game itself, played by the computer on both sides to its final out, the newspaper of
-	// its result, and back to the menus through the main menus transition.
+	// its result, and back to the start menu through its transition.
 	public class GameFlowTests
 	{
 		const float kFrame = 1f / 30f;
 
-		// The contexts the game flow enters, in order, and the contexts of every manager active now.
+		// The contexts the game flow enters, in order.
 		class ContextRecorder : GFContext.IClassEventHandler
 		{
 			public readonly List<string> Entered = new List<string>();
-			public readonly List<string> Active = new List<string>();
-			public GFContextSystem ContextSystem;
 
 			public void OnActionStart(GFContext aContext, GFContextAction aAction)
 			{
@@ -27,18 +25,9 @@ namespace Game.Tests
 
 			public void OnActionDone(GFContext aContext, GFContextAction aAction)
 			{
-				if (aAction == GFContextAction.eEnter)
+				if (aAction == GFContextAction.eEnter && aContext.ContextMgr is GameFlowContextMgr)
 				{
-					if (aContext.ContextMgr is GameFlowContextMgr)
-					{
-						Entered.Add(aContext.Name);
-					}
-					Active.Add(aContext.Name);
-					ContextSystem = aContext.ContextSystem;
-				}
-				else if (aAction == GFContextAction.eLeave)
-				{
-					Active.Remove(aContext.Name);
+					Entered.Add(aContext.Name);
 				}
 			}
 
@@ -60,52 +49,30 @@ namespace Game.Tests
 				EngineLoop.RunFor(8f, kFrame);
 				Assert.Equal("StartMenuContext", contexts.Current);
 
-				// An exhibition of one inning, both teams left to the computer
-				GameSetup setup = GlobalData.Instance.GameSetup;
-				User computer = GlobalData.Instance.Session.FindUser(Device.Ai);
-				eRosterType rosterType = GlobalData.Instance.Session.MainUser.Options.RosterType;
-				setup.SetTeam(TeamSide.Home, eTeam.Boston, rosterType, true);
-				setup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, rosterType, true);
-				setup.SetUser(TeamSide.Home, PlayingUser.Player1, computer);
-				setup.SetUser(TeamSide.Away, PlayingUser.Player2, computer);
-				setup.SetUniform(TeamSide.Home, eUniform.BOS_home);
-				setup.SetUniform(TeamSide.Away, eUniform.NYY_away);
-				setup.NbInnings = 1;
-				setup.GameMode = eGameMode.Exhibition;
-
-				contexts.ContextSystem.GetContextMgr<GameFlowContextMgr>().RequestContextTransition(
-					(uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
-
-				// The game is played to its end
+				// Left idle at the start menu, the attract demo plays a game of two computer teams to its end
 				for (int frame = 0; frame < 60000 && contexts.Current != "NewsPaperContext"; ++frame)
 				{
 					EngineLoop.RunFrame(kFrame);
-					if (contexts.Active.Contains("MobileControlsDetailsContext"))
-					{
-						// the controls tutorial shown at the first game: back to the game
-						EngineInput.TapButton("UI_Back_C0");
-					}
 				}
-				Assert.Equal(new[] { "InGameTransitionContext", "InGameSetupContext", "InGameContext", "NewsPaperContext" },
-					contexts.Entered.GetRange(contexts.Entered.IndexOf("InGameTransitionContext"), 4));
+				Assert.Equal(new[] { "StartMenuContext", "InGameTransitionContext", "InGameSetupContext", "InGameContext", "NewsPaperContext" },
+					contexts.Entered.GetRange(contexts.Entered.IndexOf("StartMenuContext"), 5));
 
-				// The winners' pitchers got the inning's three outs; the newspaper names the winners and gives the runs
+				// The winners' pitchers got the three outs of each inning; the newspaper names the winners and gives the runs
 				GameStatistic stats = GlobalData.Instance.LastGameStatistics;
 				TeamSide winner = stats.Score.GetTotalTeamRuns(TeamSide.Home) > stats.Score.GetTotalTeamRuns(TeamSide.Away) ? TeamSide.Home : TeamSide.Away;
-				Assert.Equal(3, stats.GetPitchingResult(winner).Outs);
+				int outs = stats.GetPitchingResult(winner).Outs;
+				Assert.True(outs >= 3 * GlobalData.Instance.GameSetup.NbInnings && outs % 3 == 0, outs + " outs");
 				NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
 				eTeam winningTeam = winner == TeamSide.Home ? stats.HomeTeam : stats.AwayTeam;
-				Assert.Contains(ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(winningTeam).NewsPaperName.ToUpper(), paper.NewsSubTitle.text);
+				Assert.Contains(ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(winningTeam).NewsPaperName.ToUpper(), paper.NewsTitle.text);
 				foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
 				{
 					Assert.Equal(stats.Score.GetTotalTeamRuns(side).ToString(), paper.TeamInformationRows[(int)side].Scores[9].text);
 				}
 
-				// Continue from the newspaper: the game is unloaded and the main menu comes back
-				EngineLoop.RunFor(2f, kFrame);
-				EngineInput.TapButton("UI_Select_C0");
+				// After a while the newspaper leaves by itself: the game is unloaded and the start menu comes back
 				EngineLoop.RunFor(10f, kFrame);
-				Assert.Equal(new[] { "MainMenusTransitionContext", "MainMenuContext" },
+				Assert.Equal(new[] { "StartMenuTransitionContext", "StartMenuContext" },
 					contexts.Entered.GetRange(contexts.Entered.Count - 2, 2));
 				Assert.False(ManagerSingleton<BallGameModel>.IsValid());
 			}

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The screens of a game: the HUD, the pause menu and the player substitution (before the game and from the pause
-	// menu), each driven through its component with the screen's inputs (GameFlowTests has the newspaper).
+	// The screens of a game picked by taps from the main menu: the HUD, the pause menu and the player substitution
+	// (before the game and from the pause menu), each driven by typed buttons and taps (GameFlowTests has the newspaper).
 	public class InGameScreensTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -105,20 +105,11 @@ namespace Game.Tests
 			return ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team).Abbreviation;
 		}
 
-		// An exhibition of Boston (home) against Atlanta (away): the main user plays the given side, the computer the
-		// other. The game waits on the pre-game pitcher pick.
-		void StartExhibition(TeamSide userSide, int innings)
+		// An exhibition of Boston, the user's team, against St. Louis, picked from the main menu; the game waits on the
+		// pre-game pitcher pick.
+		void StartExhibition(bool userAtHome)
 		{
-			GameSetup setup = GlobalData.GameSetup;
-			User mainUser = GlobalData.Session.MainUser;
-			User computer = GlobalData.Session.FindUser(Device.Ai);
-			setup.SetTeam(TeamSide.Home, eTeam.Boston, mainUser.Options.RosterType, true);
-			setup.SetTeam(TeamSide.Away, eTeam.Atlanta, mainUser.Options.RosterType, true);
-			setup.SetUser(userSide, PlayingUser.Player1, mainUser);
-			setup.SetUser(userSide == TeamSide.Away ? TeamSide.Home : TeamSide.Away, PlayingUser.Player2, computer);
-			setup.NbInnings = innings;
-			setup.GameMode = eGameMode.Exhibition;
-			_log.Find("MainMenuContext").ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
+			TestSetup.PickExhibition(userAtHome);
 			RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy, 60f);
 		}
 
@@ -132,7 +123,7 @@ namespace Game.Tests
 		[Fact]
 		public void HudShowsTheScoreInningCountAndOutsAsTheGameGoes()
 		{
-			StartExhibition(TeamSide.Away, 3);
+			StartExhibition(false);
 			Press("UI_Select_C0");
 			WaitForTheGame();
 
@@ -140,7 +131,7 @@ namespace Game.Tests
 			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
 			List<string> labels = VisibleLabels(UIScreenFactory.HUDMenuViewInstance.uiObject);
 			Assert.Contains(Abbreviation(eTeam.Boston), labels);
-			Assert.Contains(Abbreviation(eTeam.Atlanta), labels);
+			Assert.Contains(Abbreviation(eTeam.StLouis), labels);
 			Assert.Equal("0", hud.HomeTeam.score.text);
 			Assert.Equal("0", hud.AwayTeam.score.text);
 			Assert.Equal("1", hud.InningNum.text);
@@ -156,7 +147,7 @@ namespace Game.Tests
 		[Fact]
 		public void PauseStopsTheGameResumeGoesBackAndQuitLeavesForTheMenus()
 		{
-			StartExhibition(TeamSide.Away, 3);
+			StartExhibition(false);
 			Press("UI_Select_C0");
 			WaitForTheGame();
 
@@ -171,14 +162,11 @@ namespace Game.Tests
 			Assert.Equal(GFContextFocusStatus.eFocused, _log.Find("InGameContext").FocusStatus);
 			Assert.False(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
 
-			// Quit asks first; yes leaves the game.
+			// Quit asks first; a tap on "Yes" leaves the game.
 			Press("UI_Start_C0");
 			Press("UI_RightBumper_C0");
 			Assert.True(IsActive("GenericPopupContext"));
-			GameObject yes = UIScreenFactory.GenericPopupViewInstance.uiObject.GetComponentsInChildren<UILabel>()
-				.First(l => l.text == UILocalization.kPopupAnswerYes).transform.parent.gameObject;
-			UIScreenViewMgr.Instance.FocusController.SetFocus(yes, Device.UnityInputDevice1, true);
-			Press("UI_Select_C0");
+			EngineInput.Tap(0, new Vector2(640f, 360f));
 			RunUntil(() => IsActive("MainMenuContext"), 60f);
 			Assert.False(IsActive("InGameContext"));
 		}
@@ -186,7 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void SubstitutionPicksTheStarterThenSwapsThePitcherFromThePauseMenu()
 		{
-			StartExhibition(TeamSide.Home, 3);
+			StartExhibition(true);
 			List<PlayerData> starters = GlobalData.GameSetup.GetLineupCard(TeamSide.Home).StartingPitchers;
 			List<string> labels = VisibleLabels(UIScreenFactory.PlayerSubstitutionViewInstance.uiObject);
 			Assert.Contains(UILocalization.kPitcherSelection, labels);

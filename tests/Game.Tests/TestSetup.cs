@@ -49,6 +49,26 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f, kFrame);
 		}
 
+		// From the main menu, an exhibition as the user picks it by taps: the EXHIBITION tile, the user's PICK TEAM (his
+		// Boston away, the computer's St. Louis home; a tap on the home/away panel first swaps the sides), then NEXT (9
+		// innings). The game then loads up to its pre-game pitcher pick.
+		public static void PickExhibition(bool userAtHome)
+		{
+			Touch(160f, 360f);
+			if (userAtHome)
+			{
+				Touch(640f, 60f);
+			}
+			Touch(140f, 20f);
+			Touch(1140f, 60f);
+		}
+
+		static void Touch(float x, float y)
+		{
+			EngineInput.Tap(0, new Vector2(x, y));
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
 		const float kFrame = 1f / 30f;
 	}
 
