@@ -188,7 +188,7 @@ namespace Host
 			{
 				output.WriteLine("camera: " + ManagerSingleton<Game.CameraManager>.Instance.CurrentMode);
 			}
-			if (ManagerSingleton<Game.BallGameModel>.IsValid() && ManagerSingleton<Game.BallGameModel>.Instance.FieldingMode)
+			if (ManagerSingleton<Game.BallGameModel>.IsValid() && ManagerSingleton<Game.BallGameModel>.Instance.FieldingMode && ManagerSingleton<Game.BallGameModel>.Instance.FielderDispatcher != null)
 			{
 				Game.BallGameModel model = ManagerSingleton<Game.BallGameModel>.Instance;
 				Camera camera = ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main);

@@ -1,26 +1,29 @@
-// Stands in for the Facebook SDK's FB: there is no Facebook account here, so the player is never logged in
-// and every login or post answers with an error.
+// Stands in for the Facebook SDK's FB: a login logs in the local user (the machine's user), and a post (Feed) is
+// written to the log and answers success.
 using System.Collections.Generic;
 using Facebook;
+using UnityEngine;
 
 public static class FB
 {
-	const string kNotLoggedIn = "Not logged in to Facebook";
+	static bool _loggedIn;
 
 	public static bool IsLoggedIn
 	{
-		get { return false; }
+		get { return _loggedIn; }
 	}
 
-	/// <summary>The logged-in user's ID: empty, as nobody is logged in.</summary>
+	/// <summary>The logged-in user's ID (the machine's user), empty while nobody is logged in.</summary>
 	public static string UserId
 	{
-		get { return ""; }
+		get { return _loggedIn ? System.Environment.UserName : ""; }
 	}
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		if (callback != null) callback(new FBResult("", kNotLoggedIn));
+		_loggedIn = true;
+		Debug.Log("Facebook: logged in as " + UserId + " (" + scope + ")");
+		if (callback != null) callback(new FBResult("{\"user_id\":\"" + UserId + "\"}"));
 	}
 
 	public static void Feed(
@@ -37,6 +40,7 @@ public static class FB
 		Dictionary<string, string[]> properties = null,
 		FacebookDelegate callback = null)
 	{
-		if (callback != null) callback(new FBResult("", kNotLoggedIn));
+		Debug.Log("Facebook: posted \"" + linkName + "\" / \"" + linkCaption + "\" / \"" + linkDescription + "\" / " + link);
+		if (callback != null) callback(new FBResult("{\"id\":\"" + UserId + "_post\"}"));
 	}
 }

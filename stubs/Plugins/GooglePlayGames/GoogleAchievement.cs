@@ -1,5 +1,5 @@
 // Stands in for the Google Play Games plug-in's GoogleAchievement: one achievement as Google reports it
-// (none is ever reported here, as nobody signs in).
+// (GoogleGamesBinding reports the game's achievements with what the game unlocked).
 public class GoogleAchievement
 {
 	readonly string _achievementId;
