@@ -83,73 +83,117 @@ namespace Game.Tests
 			tracker.Dispose();
 		}
 
-		[Fact]
-		public void RecordedStatsShowOnTheLeaderboardRankedByTheSortingStat()
+		// An exhibition of three innings picked in the menus (the main user's Boston away at St. Louis, the starting
+		// pitcher offered) and played to the newspaper by typed buttons: the user pitches, swings a moment after each
+		// pitch and leaves the fielding to the computer (the options' automatic fielding).
+		static void PlayExhibitionToTheNewspaper(ContextLog log)
 		{
-			Session session = Boot();
+			TestSetup.BootToMainMenu("leaderboards", log);
+			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.FieldingControlType = eFielderControlType.Automatic;
+			foreach (string button in new[] { "UI_Select_C0", "UI_Select_C0", "UI_LeftBumper_C0", "UI_LeftBumper_C0", "UI_Select_C0" })
+			{
+				EngineInput.TapButton(button);
+				EngineLoop.RunFor(1f, kFrame);
+			}
+			EngineLoop.RunFor(10f, kFrame);
+			EngineInput.TapButton("UI_Select_C0");
 
-			// Two gamers of this machine: the main user on pad 1, then a player on pad 2.
-			new RecordStatsTask((uint)Device.UnityInputDevice1, new LeaderboardData { Wins = 7, Losses = 3, WinPer = 0.7, Hits = 30, AtBats = 100, AVG = 0.3, Outs = 81, EarnedRuns = 12, ERA = 4.0 }).Execute(0f);
-			new RecordStatsTask((uint)Device.UnityInputDevice2, new LeaderboardData { Wins = 2, Losses = 8, WinPer = 0.2, Hits = 25, AtBats = 100, AVG = 0.25, Outs = 81, EarnedRuns = 6, ERA = 2.0 }).Execute(0f);
-
-			LeaderboardView view = new LeaderboardView(UIScreenID.eLeaderboard, Resources.Load("UI/Prefabs/LeaderboardPrefab"), GameObject.FindGameObjectWithTag("UIMenuLayer0"));
-			view.PrimaryDevice = Device.UnityInputDevice1;
-			view.Show();
-
-			// Sorted by ERA: the board of that column ranks the lowest first.
-			LeaderboardView.eSortingStats sortingStat = LeaderboardView.eSortingStats.StatEra;
-			view.SetLeaderboardSortingColumn(sortingStat);
-			RetrieveStatsByRankTask task = new RetrieveStatsByRankTask((uint)Device.UnityInputDevice1, 1, (LeaderboardData.eBoardId)sortingStat);
-			task.Execute(0f);
-			view.SetLeaderboardMenu(new List<LeaderboardData>(task.Stats), false);
-			RetrieveUserStatsTask userTask = new RetrieveUserStatsTask((uint)Device.UnityInputDevice1, (LeaderboardData.eBoardId)sortingStat);
-			userTask.Execute(0f);
-			view.SetCurrentPlayerData(userTask.Stats);
-
-			string mainUser = session.MainUser.Profile.Name;
-			string player2 = session.FindUser(Device.UnityInputDevice2).Profile.Name;
-			Transform menu = view.uiObject.transform.Find("Menu");
-			Assert.Equal(2, menu.childCount);
-			Assert.Equal("1 " + player2 + " 2 .200 .250 2.00", Row(menu.GetChild(0)));
-			Assert.Equal("2 " + mainUser + " 7 .700 .300 4.00", Row(menu.GetChild(1)));
-			Assert.Equal("2 " + mainUser + " 7 .700 .300 4.00", Row(view.uiObject.transform.Find("CurrentPlayer/LeaderboardRenderer")));
+			for (int frame = 0; frame < 60000 && log.Last.Name != "NewsPaperContext"; ++frame)
+			{
+				if (log.Last.IsActive && log.Last.Name == "PlayerSubstitutionContext" && frame % 30 == 0)
+				{
+					EngineInput.TapButton("UI_Select_C0");
+				}
+				if (log.Last.IsActive && log.Last.Name == "MobileControlsDetailsContext" && frame % 30 == 0)
+				{
+					EngineInput.TapButton("UI_Back_C0");
+				}
+				if (frame % 90 == 0)
+				{
+					EngineInput.TapButton("Pitching_Pitch_C0");
+				}
+				if (frame % 90 == 18)
+				{
+					EngineInput.PressButton("Batting_Swing_C0");
+				}
+				if (frame % 90 == 27)
+				{
+					EngineInput.ReleaseButton("Batting_Swing_C0");
+				}
+				EngineLoop.RunFrame(kFrame);
+			}
+			Assert.Equal("NewsPaperContext", log.Last.Name);
+			EngineLoop.RunFor(2f, kFrame);
 		}
 
-		// Rank, gamer tag, wins, winning percentage, average and ERA as the row's labels show them.
+		const float kFrame = 1f / 30f;
+
+		[Fact]
+		public void TheUsersExhibitionShowsOnTheMainMenusLeaderboardSortedAndFiltered()
+		{
+			ContextLog log = new ContextLog();
+			PlayExhibitionToTheNewspaper(log);
+			GameStatistic game = ManagerSingleton<GlobalData>.Instance.LastGameStatistics;
+			int wins = game.GetPitchingResult(TeamSide.Away).Wins;
+			BattingResults batting = game.GetBattingResult(TeamSide.Away);
+
+			EngineInput.TapButton("UI_Select_C0");
+			EngineLoop.RunFor(10f, kFrame);
+			EngineInput.TapButton("UI_Start_C0");
+			EngineLoop.RunFor(2f, kFrame);
+			Assert.Equal("LeaderboardContext", log.Last.Name);
+
+			Transform screen = UIScreenFactory.LeaderboardViewInstance.uiObject.transform;
+			string user = ManagerSingleton<GlobalData>.Instance.Session.MainUser.Profile.Name;
+			Assert.Equal("1 " + user + " " + wins + " " + batting.Homeruns + " " + game.Score.GetTotalTeamRuns(TeamSide.Away), Row(screen.Find("Menu").GetChild(0)));
+			Assert.Equal(Row(screen.Find("Menu").GetChild(0)), Row(screen.Find("CurrentPlayer/LeaderboardRenderer")));
+
+			// Right on the pad sorts by the next stat; the bumpers switch the filter
+			EngineInput.SetAxis("DPad_Horizontal_C0", 1f);
+			EngineLoop.RunFor(0.3f, kFrame);
+			EngineInput.SetAxis("DPad_Horizontal_C0", 0f);
+			EngineInput.TapButton("UI_RightBumper_C0");
+			EngineLoop.RunFor(1f, kFrame);
+			Assert.Equal(UILocalization.kLeaderboardStatPctFull, Label(screen, "SortingStat"));
+			Assert.Equal(UILocalization.kLeaderboardFilterType2, Label(screen, "FilterType"));
+			Assert.Equal(1, screen.Find("Menu").childCount);
+		}
+
+		static string Label(Transform screen, string name)
+		{
+			return screen.Find(name).GetComponent<UILabel>().text;
+		}
+
+		// Rank, gamer tag, wins, home runs and runs as the row's labels show them.
 		static string Row(Transform row)
 		{
-			string[] labels = { "Rank", "GamerTag", "StatW", "StatPct", "StatAvg", "StatEra" };
+			string[] labels = { "Rank", "GamerTag", "StatW", "StatHr", "StatR" };
 			return string.Join(" ", Array.ConvertAll(labels, label => row.Find(label).GetComponent<UILabel>().text));
 		}
 
 		[Fact]
-		public void RecordingStatsWhileNotSignedInSaysSoAndStops()
+		public void SharingTheNewspaperOfAWonGamePostsItAndHidesTheShareButton()
 		{
-			Session session = Boot();
-
-			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
-			gameSetup.GameMode = eGameMode.Exhibition;
-			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, session.MainUser);
-			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, session.FindUser(Device.Ai));
+			ContextLog log = new ContextLog();
+			PlayExhibitionToTheNewspaper(log);
+			GameObject share = GameObject.Find("FacebookButton");
+			Assert.True(share.activeSelf);
 
 			TextWriter console = Console.Error;
-			StringWriter log = new StringWriter();
-			Console.SetError(log);
+			StringWriter output = new StringWriter();
+			Console.SetError(output);
 			try
 			{
-				Game.Leaderboard.Leaderboard.RecordStats();
-				EngineLoop.RunFrame(1f / 30f);
-				EngineLoop.RunFrame(1f / 30f);
+				EngineInput.TapButton("UI_Action1_C0");
+				EngineLoop.RunFor(1f, kFrame);
 			}
 			finally
 			{
 				Console.SetError(console);
 			}
 
-			Assert.Contains(UILocalization.kOnlineSignedInRequiredForStatsRecording, log.ToString());
-			RetrieveUserStatsTask task = new RetrieveUserStatsTask((uint)Device.UnityInputDevice1, LeaderboardData.eBoardId.Wins);
-			task.Execute(0f);
-			Assert.Equal(0u, task.Stats.Rank);
+			Assert.Contains("Post to facebook succeed", output.ToString());
+			Assert.False(share.activeSelf);
 		}
 	}
 }
