@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using Game.Leaderboard;
 using GameFramework;
 using UnityEngine;
 using Xunit;
