@@ -12,7 +12,6 @@ namespace Game.Tests
 {
 	// The season and its postseason: the schedule (SimulationData/SeasonSchedule) on the calendar, a day's game applied
 	// to the season with the other teams' games of that day and the standings, and the series of the postseason.
-	// Compiled once the game and the menus are in the build (define GAMEPLAY_IN_BUILD and MENUS_IN_BUILD).
 	public class SeasonTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -188,18 +187,57 @@ namespace Game.Tests
 		[Fact]
 		public void LosingTheSeriesEndsThePostseason()
 		{
+			// Boston's standalone postseason starts with its wild card game: played from the bracket, in one inning left
+			// to the computer on both sides, to its end; the opponent (drawn at random) is given a ten-run lead.
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
+			User computer = ManagerSingleton<GlobalData>.Instance.Session.FindUser(Device.Ai);
+			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, computer);
+			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, computer);
+			gameSetup.NbInnings = 1;
+			TeamSide opponentSide = gameSetup.GetTeam(TeamSide.Home) == eTeam.Boston ? TeamSide.Away : TeamSide.Home;
+			bool lead = false;
+			bool controlsClosed = false;
+			for (int frame = 0; frame < 60000 && _log.Last.Name != "NewsPaperContext"; ++frame)
+			{
+				EngineLoop.RunFrame(kFrame);
+				if (!lead && ManagerSingleton<BallGameModel>.IsValid() && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play)
+				{
+					ManagerSingleton<BallGameModel>.Instance.Score.AddRunsToInning(10, ManagerSingleton<BallGameModel>.Instance.Inning, opponentSide);
+					lead = true;
+				}
+				if (_log.Last.Name == "MobileControlsDetailsContext" && !controlsClosed)
+				{
+					// the controls shown at the first game: back to the game
+					EngineInput.TapButton("UI_Back_C0");
+					controlsClosed = true;
+				}
+			}
 			Postseason postseason = MainUser.GameProgress.StandalonePostseason;
-			postseason.Setup(eTeam.Boston, eRosterType.Current);
-			GameResult loss = UserResult(postseason, false);
-			Assert.True(postseason.GameResultWillEliminateUser(loss));
+			Assert.True(ManagerSingleton<GlobalData>.Instance.LastGameStatistics.UserEliminatedFromPostseason);
 
-			postseason.ApplyUserGameResult(loss);
-
+			// The loss is recorded: the popup says so and the bracket shows its end, the World Series played out.
 			Assert.True(postseason.IsUserEliminated);
 			Assert.True(postseason.GetSeries(eLeague.None, ePostseasonLevel.WorldSeries, 0).IsComplete);
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext, _log);
+			EngineLoop.RunFor(2f, kFrame);
 			Press("UI_Select_C0");
-			Assert.Equal("MainMenuContext", _log.Last.Name);
+			Assert.Contains("GenericPopupContext", _log.EnteredNames.GetRange(_log.EnteredNames.IndexOf("NewsPaperContext"), 2));
+			if (_log.Last.Name == "GenericPopupContext")
+			{
+				Press("UI_Select_C0");
+			}
+			for (int frame = 0; frame < 600 && _log.Last.Name != "PostSeasonContext"; ++frame)
+			{
+				EngineLoop.RunFrame(kFrame);
+			}
+			Assert.Equal("PostSeasonContext", _log.Last.Name);
+			Assert.Equal("End Postseason", UIScreenFactory.PostSeasonViewInstance.MenuVariables.MobilePlayNextGame.text);
+			// Ended, it is cleared and the team selection it was started from comes back.
+			Press("UI_Select_C0");
+			Assert.Equal("MobileTeamSelectPart1Context", _log.Last.Name);
 			Assert.False(postseason.Initialized);
 		}
 	}

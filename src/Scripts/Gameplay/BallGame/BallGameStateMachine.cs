@@ -665,7 +665,7 @@ namespace Game
                 gameScore.GetTotalTeamRuns(TeamSide.Away));
             GameResult gameResult = new GameResult(gameResultScore.WinningSide == TeamSide.Home);
 
-            if (!ManagerSingleton<GlobalData>.Instance.LastGameStatistics.UserEliminatedFromPostseason)
+            // Applied as well when it eliminates the user (the flag is set just before): the postseason then comes to its end.
             {
                 switch (gameSetup.GameMode)
                 {

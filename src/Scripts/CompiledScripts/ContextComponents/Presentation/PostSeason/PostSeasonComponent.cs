@@ -128,7 +128,8 @@ namespace Game
                 false);
 
             UIScreenFactory.PostSeasonViewInstance.DrawMatchUp(postseason);
-            UIScreenFactory.PostSeasonViewInstance.SetInfo(_teamData, GetUserSide() == TeamSide.Home, OnUniformChanged, CanRandomizeMatchup, IsFinalState, !IsStandalone);
+            // Once over, the user has no next game (and the series that put the user out is played to its end).
+            UIScreenFactory.PostSeasonViewInstance.SetInfo(_teamData, !IsFinalState && GetUserSide() == TeamSide.Home, OnUniformChanged, CanRandomizeMatchup, IsFinalState, !IsStandalone);
         }
 
         // The side of the user in the next game of the user's series.
