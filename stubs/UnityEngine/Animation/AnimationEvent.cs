@@ -41,7 +41,15 @@ namespace UnityEngine
 					object[] args = new object[parameters.Length];
 					if (parameters.Length == 1)
 						args[0] = ArgumentFor(parameters[0].ParameterType);
-					method.Invoke(behaviour, args);
+					try
+					{
+						method.Invoke(behaviour, args);
+					}
+					catch (TargetInvocationException e)
+					{
+						// Logged with its stack, as Unity does; the other scripts still get the event.
+						Debug.LogException(e.InnerException ?? e);
+					}
 					received = true;
 					break;
 				}

@@ -62,7 +62,8 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write("Exception", exception);
+			// An error line with the exception's type, message and stack (Unity's console shows exceptions as errors).
+			Write("Error", exception);
 		}
 
 		public static void LogException(Exception exception, Object context)

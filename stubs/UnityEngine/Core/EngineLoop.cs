@@ -58,7 +58,7 @@ namespace UnityEngine
 					Lifecycle.RunPendingStarts();
 					Lifecycle.RunUpdatePhase("FixedUpdate");
 					if (PhysicsStep != null)
-						PhysicsStep();
+						Guarded(PhysicsStep);
 					CoroutineScheduler.RunAfterFixedUpdate();
 				}
 				finally
@@ -72,12 +72,21 @@ namespace UnityEngine
 			InvokeScheduler.Run();
 			CoroutineScheduler.RunAfterUpdate();
 			if (AnimationStep != null)
-				AnimationStep();
+				Guarded(AnimationStep);
 			foreach (GameObject go in SceneRegistry.All())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_Components.ToArray())
 						if (!c.m_Destroyed && c.IsEnabledFlag)
-							c.EngineUpdate();
+						{
+							try
+							{
+								c.EngineUpdate();
+							}
+							catch (Exception e)
+							{
+								Debug.LogException(e);
+							}
+						}
 			Lifecycle.RunUpdatePhase("LateUpdate");
 			CoroutineScheduler.RunEndOfFrame();
 
@@ -89,6 +98,20 @@ namespace UnityEngine
 			{
 				s_QuitHandled = true;
 				Messages.SendToAll("OnApplicationQuit", null);
+			}
+		}
+
+		// An engine step that may call scripts (an animation event, a message): what a script throws is logged with its
+		// stack, as Unity does, and the frame goes on.
+		static void Guarded(Action step)
+		{
+			try
+			{
+				step();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
 			}
 		}
 

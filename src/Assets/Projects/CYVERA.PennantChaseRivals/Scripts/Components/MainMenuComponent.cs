@@ -125,9 +125,14 @@ namespace Game
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eExhibitionModeContext, 0, device, true );
                     break;
                 case eMainMenuSection.Season:
-                    // A season in progress goes on from its calendar; a new one starts with the team selection.
+                    // A season in progress goes on from its calendar, or from its postseason's bracket once its games are played
+                    // and the user's team is in; a new one starts with the team selection.
                     Season season = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season;
                     GameFlowContextMgr.ContextUid seasonContext = ( season.Initialized && !season.Completed ) ? GameFlowContextMgr.ContextUid.eCalendarContext : GameFlowContextMgr.ContextUid.eSeasonModeContext;
+                    if( season.Completed && season.Postseason.IsUserQualified )
+                    {
+                        seasonContext = GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext;
+                    }
                     ContextMgr.RequestContextTransition( (uint)seasonContext, 0, device, true );
                     break;
                 case eMainMenuSection.Postseason:
