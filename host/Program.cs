@@ -188,9 +188,10 @@ namespace Host
 			{
 				output.WriteLine("camera: " + ManagerSingleton<Game.CameraManager>.Instance.CurrentMode);
 			}
-			if (ManagerSingleton<Game.BallGameModel>.IsValid() && ManagerSingleton<Game.BallGameModel>.Instance.FieldingMode)
+			// (not while the game ends: its fielders and ball are gone)
+			Game.BallGameModel model = ManagerSingleton<Game.BallGameModel>.IsValid() ? ManagerSingleton<Game.BallGameModel>.Instance : null;
+			if (model != null && model.FieldingMode && model.FielderDispatcher != null && model.Baseball != null)
 			{
-				Game.BallGameModel model = ManagerSingleton<Game.BallGameModel>.Instance;
 				Camera camera = ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main);
 				Game.Fielder fielder = model.FielderDispatcher.FocusedFielder;
 				output.WriteLine("on screen: ball " + Pixel(camera, model.Baseball.GetPosition())
