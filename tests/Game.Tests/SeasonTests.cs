@@ -235,9 +235,9 @@ namespace Game.Tests
 			}
 			Assert.Equal("PostSeasonContext", _log.Last.Name);
 			Assert.Equal("End Postseason", UIScreenFactory.PostSeasonViewInstance.MenuVariables.MobilePlayNextGame.text);
-			// Ended, it is cleared and the team selection it was started from comes back.
+			// Ended, it is cleared and the main menu comes back.
 			Press("UI_Select_C0");
-			Assert.Equal("MobileTeamSelectPart1Context", _log.Last.Name);
+			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.False(postseason.Initialized);
 		}
 	}
