@@ -191,10 +191,22 @@ namespace Host
 			if (ManagerSingleton<Game.BallGameModel>.IsValid() && ManagerSingleton<Game.BallGameModel>.Instance.FieldingMode)
 			{
 				Game.BallGameModel model = ManagerSingleton<Game.BallGameModel>.Instance;
-				Camera camera = ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main);
-				Game.Fielder fielder = model.FielderDispatcher.FocusedFielder;
-				output.WriteLine("on screen: ball " + Pixel(camera, model.Baseball.GetPosition())
-					+ (fielder != null ? ", " + fielder.DefensivePosition + " " + Pixel(camera, fielder.GetPosition()) : ""));
+				Camera camera = ManagerSingleton<Game.CameraManager>.IsValid() ? ManagerSingleton<Game.CameraManager>.Instance.GetCamera(Game.CameraManager.CameraInstance.Main) : null;
+				// At the game's end the fielders are gone, and between half-innings the ball: print what exists.
+				Game.Fielder fielder = model.FielderDispatcher != null ? model.FielderDispatcher.FocusedFielder : null;
+				List<string> onScreen = new List<string>();
+				if (camera != null && model.Baseball != null)
+				{
+					onScreen.Add("ball " + Pixel(camera, model.Baseball.GetPosition()));
+				}
+				if (camera != null && fielder != null)
+				{
+					onScreen.Add(fielder.DefensivePosition + " " + Pixel(camera, fielder.GetPosition()));
+				}
+				if (onScreen.Count > 0)
+				{
+					output.WriteLine("on screen: " + string.Join(", ", onScreen));
+				}
 			}
 			Game.CutsceneInstance cutscene = UnityEngine.Object.FindObjectOfType<Game.CutsceneInstance>();
 			if (cutscene != null)
