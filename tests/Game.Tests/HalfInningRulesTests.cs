@@ -360,6 +360,53 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AForcedRunnerTaggedOutWhileTheBatterReachesFirstIsAFieldersChoice()
+		{
+			Runner onFirst = PlaceRunner(8, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.SlowGroundBall);
+			RunToNextBase(onFirst);
+			TouchBase(batter);
+			onFirst.OnOutAttempt(eBaseType.ke_None, eOutType.TagOut);
+			EndPlay();
+
+			Assert.Equal(1, Batter(batter).BattingResults.AtBats);
+			Assert.Equal(0, Batter(batter).BattingResults.Hits);
+			Assert.Equal(0u, _score.GetTotalHits(TeamSide.Away));
+		}
+
+		[Fact]
+		public void ARunnerWhoTakesTheNextBaseOnAPitchNotHitStealsIt()
+		{
+			Runner onFirst = PlaceRunner(8, eBaseType.ke_FirstBase);
+			StepIn();
+
+			_model.DispatchStealAttempt(eBaseType.ke_SecondBase, onFirst, false);
+			Pitch(true);
+			TouchBase(onFirst);
+			EndPlay();
+
+			Assert.Equal(1, Batter(onFirst).BattingResults.StolenBases);
+		}
+
+		[Fact]
+		public void AFlyCaughtForTheThirdOutEndsThePlayWithTheRunnerOffHisBase()
+		{
+			StrikeOut();
+			StrikeOut();
+			Runner onFirst = PlaceRunner(0, eBaseType.ke_FirstBase);
+			Runner batter = StepIn();
+
+			BallInPlay(batter, eHitType.LineDrive);
+			RunToNextBase(onFirst);
+			Assert.False(onFirst.IsReadyToEndPlay);
+			_model.RecordOut(batter, eOutType.FlyOut);
+
+			Assert.True(onFirst.IsReadyToEndPlay);
+		}
+
+		[Fact]
 		public void AThirdOutMadeOnAForceOutCancelsTheRunAndTheSidesChange()
 		{
 			StrikeOut();

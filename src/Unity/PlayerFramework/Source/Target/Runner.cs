@@ -575,7 +575,7 @@ namespace Game
         {
             get
             {
-                if (ActiveState != eActiveState.Active)
+                if (ActiveState != eActiveState.Active || ManagerSingleton<BallGameModel>.Instance.IsHalfInningOver())
                     return true;
                 bool IsHittingBall = !IsOnBench && BatterController != null && IsBatting && BattingState == BattingState.Swinging;
                 bool IsHitByPitch = ManagerSingleton<BallGameModel>.Instance.DeadBallType == eDeadBallType.HitByPitch && AwardedBaseType != eBaseType.ke_None;

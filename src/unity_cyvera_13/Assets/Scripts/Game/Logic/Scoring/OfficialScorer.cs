@@ -58,6 +58,11 @@ namespace Game
             {
                 _model.DispatchRunnerTouchedBase(runner, touchedBase.BaseType);
 
+                if (IsStolenBase(runner, touchedBase))
+                {
+                    _model.GetOffenseLineup().IncreaseBattingStat((LineupCard.BatterEntry)runner.LineupEntry, BattingResults.CumulativeStats.StolenBase, 1);
+                }
+
                 if (touchedBase.BaseType == eBaseType.ke_HomePlate && runner.ActiveState == Runner.eActiveState.BattedIn)
                 {
                     _pendingRunners.Add(runner);
@@ -171,6 +176,12 @@ namespace Game
                 return;
             }
 
+            // A runner forced on by the batter and tagged out is out on a force play too.
+            if (outType == eOutType.TagOut && runner != null && runner.IsForcedToNextBase())
+            {
+                outType = eOutType.ForceOut;
+            }
+
             _playOuts.Add(new KeyValuePair<Runner, eOutType>(runner, outType));
             _model.GetDefenseLineup().IncreasePitchingStat(_model.GetCurrentPitcherEntry(), PitchingResults.CumulativeStats.Out, 1);
 
@@ -189,6 +200,18 @@ namespace Game
             {
                 FlushPendingRuns();
             }
+        }
+
+        /// <summary>
+        /// A runner steals the base after his own when he takes it on a pitch not put in play, unless a walk or a hit
+        /// batter sends him there.
+        /// </summary>
+        private bool IsStolenBase(Runner runner, Base touchedBase)
+        {
+            AtBat atBat = _model.CurrentAtBat;
+            bool awarded = atBat != null && (atBat.Result == AtBat.AtBatResult.Walk || atBat.Result == AtBat.AtBatResult.HitByPitch);
+            return _model.StealAttemptOngoing && !_model.WasBallHit && !awarded && !runner.IsBatter &&
+                touchedBase.BaseType == runner.StartBase.BaseType + 1;
         }
 
         private bool IsForceOutPossible()
