@@ -16,7 +16,6 @@ namespace Game.Tests
 	// The game is New York (away) at Boston (home). Runners stand on their bases as the runner dispatcher's activation
 	// leaves them; the tests send them on and make them touch the bases as the running states do, and end each play
 	// as the play state does (BallGameModel.EndPlay, then the runners' cleanup of BallGameModel.ResetPlay).
-	// Compiled once BallGameModel and its dependencies are in the build (define GAMEPLAY_IN_BUILD).
 	public class HalfInningRulesTests
 	{
 		readonly BallGameModel _model;
@@ -45,28 +44,18 @@ namespace Game.Tests
 			throw new ArgumentException(name);
 		}
 
-		// The model as BallGameModel.Setup and its object creation leave it: teams, lineups and starting pitchers,
+		// The ball game's level as the game loads it (the model with its constants, the camera manager, the pitch
+		// calculator), and what BallGameModel.Setup and its object creation add: teams, lineups and starting pitchers,
 		// the bases, the ball, the score, the official scorer, the runners and their dispatcher.
 		public HalfInningRulesTests()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-rules-tests-" + Guid.NewGuid().ToString("N")));
 			TestSetup.FreshStart();
 
-			GameObject cameraObject = new GameObject("CameraManager");
-			cameraObject.SetActive(false);
-			CameraManager cameraManager = cameraObject.AddComponent<CameraManager>();
-			Set(cameraManager, "_cameraConstants", ScriptableObject.CreateInstance<CameraConstants>());
-			MainCamera mainCamera = cameraObject.AddComponent<MainCamera>();
-			Set(mainCamera, "_currentModeData", new MainCamera.CameraModeData());
-			Set(cameraManager, "_mainCameraComponent", mainCamera);
-			typeof(ManagerSingleton<CameraManager>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, cameraManager);
-
+			Assert.True(EngineLoop.LoadLevel("GameManager", false));
+			GameObject.FindGameObjectWithTag(Tags.CameraInitialization).GetComponent<SceneInitialization>().InitializeLevel();
+			_model = ManagerSingleton<BallGameModel>.Instance;
 			_simulation = new GameObject("SimulationManager").AddComponent<SimulationManager>();
-			GameObject pitchCalculatorObject = new GameObject("PitchCalculator");
-			pitchCalculatorObject.SetActive(false);
-			PitchCalculator pitchCalculator = pitchCalculatorObject.AddComponent<PitchCalculator>();
-			Set(pitchCalculator, "_pitchConstants", Resources.Load("Game/Constants/PitchConstants"));
-			pitchCalculatorObject.SetActive(true);
 			Session session = new GameObject("GlobalData").AddComponent<GlobalData>().Session;
 			CreateSimulationData();
 
@@ -82,11 +71,6 @@ namespace Game.Tests
 				LineupCard lineup = gameSetup.GetLineupCard(side);
 				lineup.ReplacePitcher(lineup.GetAvailablePitchers()[0]);
 			}
-
-			GameObject modelObject = new GameObject("BallGameModel");
-			modelObject.AddComponent<NetworkView>();
-			_model = modelObject.AddComponent<BallGameModel>();
-			Set(_model, "_runningConstants", Resources.Load("Game/Constants/RunningConstants"));
 
 			Vector3[] basePositions = { new Vector3(27.43f, 0f, 0f), new Vector3(27.43f, 0f, 27.43f), new Vector3(0f, 0f, 27.43f), Vector3.zero };
 			for (int i = 0; i < _bases.Length; ++i)
