@@ -202,5 +202,31 @@ namespace Game.Tests
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.False(postseason.Initialized);
 		}
+
+		[Fact]
+		public void TheAllStarGameOfAnAmericanLeagueTeamsSeasonPlaysWithItsChallenge()
+		{
+			Season season = MainUser.GameProgress.Season;
+			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			GameObject modelObject = new GameObject("BallGameModel");
+			modelObject.AddComponent<NetworkView>();
+			modelObject.AddComponent<BallGameModel>();
+			while (!season.NextIsAllStarGame)
+			{
+				season.ApplyUserGameResult(new LWGameScore(5, 2), eUniform.BOS_home);
+			}
+			UnityEngine.Object.Destroy(modelObject);
+
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			// The pre-game pitcher pick, then the game (past the controls shown at the first game)
+			EngineLoop.RunFor(20f, kFrame);
+			Press("UI_Select_C0");
+			EngineLoop.RunFor(10f, kFrame);
+			Press("UI_Back_C0");
+			Assert.Contains("InGameContext", _log.EnteredNames);
+			Assert.IsType<Achievement_AL_AllStar>(ManagerSingleton<BallGameModel>.Instance.SeasonAchievementTracker);
+		}
 	}
 }

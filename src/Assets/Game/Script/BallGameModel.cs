@@ -843,7 +843,7 @@ namespace Game
 
                         if (!progress.SeasonAchievementProgress[(int)team])
                         {
-                            var type = Type.GetType("Game.Achievement_" + team);
+                            var type = Type.GetType("Game.Achievement_" + (team == eTeam.AL_AllStar ? nameof(eTeam.AL_AllStar) : team.ToString()));
                             SeasonAchievementTracker = (SeasonAchievementTracker)Activator.CreateInstance(type);
                         }
                     }
