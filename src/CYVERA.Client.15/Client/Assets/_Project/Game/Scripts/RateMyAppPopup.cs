@@ -47,11 +47,11 @@ namespace Game
         }
 
         /// <summary>
-        /// Counts a finished game and opens the popup when it is time to ask.
+        /// Counts a finished game of the user's (the attract demo's don't count) and opens the popup when it is time to ask.
         /// </summary>
         public void ShowIfNeeded()
         {
-            if (IsOpen || PlayerPrefs.GetInt(kDoneKey, 0) != 0)
+            if (IsOpen || PlayerPrefs.GetInt(kDoneKey, 0) != 0 || ManagerSingleton<GlobalData>.Instance.GameSetup.GameMode == eGameMode.Demo)
             {
                 return;
             }
