@@ -676,6 +676,7 @@ namespace Game
 
 			if ( !_recentStrikeout || _walkOrHBP )
 			{
+				UIScreenFactory.HUDMenuViewInstance.UpdateBatterBallStrikeScore();
 				UIScreenFactory.HUDMenuViewInstance.RequestPitchCountAnimation();
 				UIScreenFactory.HUDMenuViewInstance.SetScorePanelDefaultBoxVisibility( true, true );
 			}
