@@ -114,4 +114,59 @@ namespace Game.Tests
 			}
 		}
 	}
+
+	// The computer's batters over a seeded game of nine innings: they strike out and walk, and singles, not home runs,
+	// make most of their hits.
+	public class ComputerBattingTests
+	{
+		[Fact]
+		public void ComputerBattersStrikeOutWalkAndHitMostlySingles()
+		{
+			TestSetup.FreshStart();
+			ContextLog log = new ContextLog();
+			GFContext.ClassEventHandler = log;
+			try
+			{
+				Assert.True(EngineLoop.LoadLevel("Boot", false));
+				EngineLoop.RunFor(8f, 1f / 30f);
+				GameSetup setup = GlobalData.Instance.GameSetup;
+				User computer = GlobalData.Instance.Session.FindUser(Device.Ai);
+				eRosterType rosterType = GlobalData.Instance.Session.MainUser.Options.RosterType;
+				setup.SetTeam(TeamSide.Home, eTeam.Boston, rosterType, true);
+				setup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, rosterType, true);
+				setup.SetUser(TeamSide.Home, PlayingUser.Player1, computer);
+				setup.SetUser(TeamSide.Away, PlayingUser.Player2, computer);
+				setup.SetUniform(TeamSide.Home, eUniform.BOS_home);
+				setup.SetUniform(TeamSide.Away, eUniform.NYY_away);
+				setup.NbInnings = 9;
+				setup.GameMode = eGameMode.Exhibition;
+				log.Last.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
+				for (int frame = 0; frame < 300000 && log.Last.Name != "NewsPaperContext"; ++frame)
+				{
+					EngineLoop.RunFrame(1f / 30f);
+					if (log.Last.Name == "MobileControlsDetailsContext")
+					{
+						EngineInput.TapButton("UI_Back_C0");
+					}
+				}
+				Assert.Equal("NewsPaperContext", log.Last.Name);
+
+				int strikeOuts = 0, walks = 0, singles = 0, homeRuns = 0;
+				foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
+				{
+					BattingResults batting = GlobalData.Instance.LastGameStatistics.GetBattingResult(side);
+					strikeOuts += batting.StrikeOuts;
+					walks += batting.Walks;
+					homeRuns += batting.Homeruns;
+					singles += batting.Hits - batting.Doubles - batting.Triples - batting.Homeruns;
+				}
+				Assert.True(strikeOuts >= 2 && walks >= 1, strikeOuts + " strikeouts, " + walks + " walks");
+				Assert.True(singles > 3 * homeRuns, singles + " singles, " + homeRuns + " home runs");
+			}
+			finally
+			{
+				GFContext.ClassEventHandler = null;
+			}
+		}
+	}
 }

@@ -173,11 +173,13 @@ namespace Game
                 return;
             }
 
-            float positionDeviation = this.Constants.ContactSkillStandardDeviation * this.Model.GetAiDifficultyValue(eDifficultyConstantType.ePositioningOffsetStandardDeviation);
+            // The batter's contact (out of 100) narrows how far off the sweet spot he meets the ball.
+            float contactFactor = 1.0f - this.Batter.PlayerData.BattingStats.Contact * 0.01f;
+            float positionDeviation = this.Constants.ContactSkillStandardDeviation * contactFactor * this.Model.GetAiDifficultyValue(eDifficultyConstantType.ePositioningOffsetStandardDeviation);
             this._positionOffset = MathUtils.BoxMuller(this.RandomGenerator.NextGlobalFloat(), this.RandomGenerator.NextGlobalFloat(), 0.0f, positionDeviation);
 
             // The timing deviation is a percent of the time the bat takes to reach its sweet spot.
-            float timingDeviation = this.Constants.TimingStandardDeviation * 0.01f * this.GetTimeToSweetSpot() * this.Model.GetAiDifficultyValue(eDifficultyConstantType.eSwingTimingOffsetStandardDeviation);
+            float timingDeviation = this.Constants.TimingStandardDeviation * 0.01f * this.GetTimeToSweetSpot() * contactFactor * this.Model.GetAiDifficultyValue(eDifficultyConstantType.eSwingTimingOffsetStandardDeviation);
             this._swingTimingOffset = MathUtils.BoxMuller(this.RandomGenerator.NextGlobalFloat(), this.RandomGenerator.NextGlobalFloat(), 0.0f, timingDeviation);
         }
 
@@ -190,6 +192,18 @@ namespace Game
             BattingStats battingStats = this.Batter.PlayerData.BattingStats;
             float zSwing = battingStats.StrikeZoneSwingProbability * this.Model.GetAiDifficultyValue(eDifficultyConstantType.eGlobalAiZSwingFactor);
             float oSwing = battingStats.OutsideStrikeZoneSwingProbability * this.Model.GetAiDifficultyValue(eDifficultyConstantType.eGlobalAiOSwingFactor);
+
+            // The count: with two strikes the batter protects the plate; before his first strike or with three balls
+            // he lets balls go by.
+            if (this.Model.CurrentAtBat.Strikes == AtBat.kMaxStrikeCount - 1)
+            {
+                zSwing = Mathf.Min(1.0f, zSwing * this.Constants.ZProbabilityFactor);
+                oSwing = Mathf.Min(1.0f, oSwing * this.Constants.ZProbabilityFactor);
+            }
+            else if (this.Model.CurrentAtBat.Strikes == 0 || this.Model.CurrentAtBat.Balls == AtBat.kMaxBallCount - 1)
+            {
+                oSwing = 0.0f;
+            }
 
             bool inStrikeZone;
             float distanceFromPlateCenter = this.GetDistanceFromPlateCenter(baseball, ballPosition, ballVelocity, out inStrikeZone);
