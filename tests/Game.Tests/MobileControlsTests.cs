@@ -362,7 +362,8 @@ namespace Game.Tests
 				}
 				wasPitched = model.WasBallPitched;
 				EngineLoop.RunFrame(kFrame);
-				runner = model.FieldingMode && ActiveHudControl<InGameFakeInputDrag>() != null ? model.RunnerCollection.ActiveRunners.FirstOrDefault(r =>
+				// the ball not in a fielder's hand: one holding it at the base tags out a runner who steps off
+				runner = model.FieldingMode && model.Baseball.Owner == null && ActiveHudControl<InGameFakeInputDrag>() != null ? model.RunnerCollection.ActiveRunners.FirstOrDefault(r =>
 					r.RunnerController.IsUserControllable && !r.IsRunning && r.IsSafeAtCurrentBase && r.NextBase.Type != eThrowLocation.ke_FirstBase) : null;
 			}
 			Assert.NotNull(runner);
