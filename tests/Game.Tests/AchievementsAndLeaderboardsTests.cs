@@ -87,8 +87,6 @@ namespace Game.Tests
 		static void PlayExhibitionToTheNewspaper(ContextLog log)
 		{
 			TestSetup.BootToMainMenu("leaderboards", log);
-			// The simulation's seed is taken from the clock: a fixed one plays the same game each run.
-			typeof(SimulationManager).GetProperty("RandomGenerator").SetValue(ManagerSingleton<SimulationManager>.Instance, new SimulationRandom(7));
 			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.FieldingControlType = eFielderControlType.Automatic;
 			foreach (string button in new[] { "UI_Select_C0", "UI_Select_C0", "UI_LeftBumper_C0", "UI_LeftBumper_C0", "UI_Select_C0" })
 			{

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Collections.Generic;
 using GameFramework;
 using GFContextLib;
@@ -40,6 +42,7 @@ namespace Game.Tests
 		[Fact]
 		public void ComputerGamePlaysToTheFinalOutAndGoesBackToTheMenus()
 		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-gameflow-tests-" + Guid.NewGuid().ToString("N")));
 			TestSetup.FreshStart();
 			ContextRecorder contexts = new ContextRecorder();
 			GFContext.ClassEventHandler = contexts;
@@ -47,6 +50,7 @@ namespace Game.Tests
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
 				EngineLoop.RunFor(8f, kFrame);
+				TestSetup.SeedSimulation();
 				Assert.Equal("StartMenuContext", contexts.Current);
 
 				// Left idle at the start menu, the attract demo plays a game of two computer teams to its end
@@ -90,6 +94,7 @@ namespace Game.Tests
 		[Fact]
 		public void ComputerBattersStrikeOutWalkAndHitMostlySingles()
 		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-gameflow-tests-" + Guid.NewGuid().ToString("N")));
 			TestSetup.FreshStart();
 			ContextLog log = new ContextLog();
 			GFContext.ClassEventHandler = log;
@@ -97,6 +102,7 @@ namespace Game.Tests
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
 				EngineLoop.RunFor(8f, 1f / 30f);
+				TestSetup.SeedSimulation();
 				GameSetup setup = GlobalData.Instance.GameSetup;
 				User computer = GlobalData.Instance.Session.FindUser(Device.Ai);
 				eRosterType rosterType = GlobalData.Instance.Session.MainUser.Options.RosterType;

@@ -95,6 +95,7 @@ namespace Game.Tests
 		{
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
+			TestSetup.SeedSimulation();
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
 			for (int i = 0; i < 3; i++)

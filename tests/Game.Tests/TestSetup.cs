@@ -37,9 +37,16 @@ namespace Game.Tests
 			GFContextMgr.ClassEventHandler = log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
+			SeedSimulation();
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
 			Assert.Equal("MainMenuContext", log.Last.Name);
+		}
+
+		// The simulation's seed is taken from the clock at boot: a fixed one plays the same game each run.
+		public static void SeedSimulation()
+		{
+			typeof(SimulationManager).GetProperty("RandomGenerator").SetValue(ManagerSingleton<SimulationManager>.Instance, new SimulationRandom(7));
 		}
 
 		// Asks the manager of the last context entered for the context, and lets it come.
