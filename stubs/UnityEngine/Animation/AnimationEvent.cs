@@ -38,18 +38,8 @@ namespace UnityEngine
 					if (method == null)
 						continue;
 					ParameterInfo[] parameters = method.GetParameters();
-					object[] args = new object[parameters.Length];
-					if (parameters.Length == 1)
-						args[0] = ArgumentFor(parameters[0].ParameterType);
-					try
-					{
-						method.Invoke(behaviour, args);
-					}
-					catch (TargetInvocationException e)
-					{
-						// Logged with its stack, as Unity does; the other scripts still get the event.
-						Debug.LogException(e.InnerException ?? e);
-					}
+					// What the script throws is logged with its stack, as Unity does; the other scripts still get the event.
+					Messages.Call(behaviour, method, parameters.Length == 1 ? ArgumentFor(parameters[0].ParameterType) : null);
 					received = true;
 					break;
 				}

@@ -77,16 +77,7 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_Components.ToArray())
 						if (!c.m_Destroyed && c.IsEnabledFlag)
-						{
-							try
-							{
-								c.EngineUpdate();
-							}
-							catch (Exception e)
-							{
-								Debug.LogException(e);
-							}
-						}
+							Guarded(c.EngineUpdate);
 			Lifecycle.RunUpdatePhase("LateUpdate");
 			CoroutineScheduler.RunEndOfFrame();
 
@@ -101,7 +92,7 @@ namespace UnityEngine
 			}
 		}
 
-		// An engine step that may call scripts (an animation event, a message): what a script throws is logged with its
+		// An engine step or update that may call scripts (an animation event, a message): what a script throws is logged with its
 		// stack, as Unity does, and the frame goes on.
 		static void Guarded(Action step)
 		{
