@@ -10,7 +10,6 @@ namespace Game.Tests
 	// A team's season achievement reached in a season game unlocks the team's Retro uniform; the stats recorded for
 	// the leaderboards come back ranked by the stat the screen sorts by; recording stats while nobody is signed in to
 	// the platform (the Google Play Games stand-in never signs in) says so and stops.
-	// Compiled once BallGameModel and its dependencies are in the build (define GAMEPLAY_IN_BUILD).
 	public class AchievementsAndLeaderboardsTests
 	{
 		// The boot level (GlobalData with its session, the UI root...) run until the main user is loaded.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Reflection;
 using GameFramework;
 using UnityEngine;
@@ -13,122 +13,78 @@ namespace Game.Tests
 	// batting and pitching lines): the count, walks forcing the runners on, hits and runs, fly outs, force outs and
 	// double plays, the third out and the side changing, extra innings and the ends of a game; the umpires' calls
 	// (UmpireDispatcher).
-	// The game is New York (away) at Boston (home). Runners stand on their bases as the runner dispatcher's activation
-	// leaves them; the tests send them on and make them touch the bases as the running states do, and end each play
-	// as the play state does (BallGameModel.EndPlay, then the runners' cleanup of BallGameModel.ResetPlay).
+	// The game is an exhibition the user picks from the main menu, his Boston at home against the computer's St. Louis,
+	// at its first pitch: the user's pitcher waits, and frames run only while a runner comes on. The tests send the
+	// runners on and make them touch the bases as the running states do, and end each play as the play state does
+	// (BallGameModel.EndPlay, then the runners' reset of BallGameModel.ResetPlay).
 	public class HalfInningRulesTests
 	{
 		readonly BallGameModel _model;
 		readonly GameScore _score;
-		readonly Base[] _bases = new Base[4];
-		readonly SimulationManager _simulation;
+		readonly Base[] _bases;
 
+		// Sets what only the flight of a ball sets (a pitch through the strike zone, a batted ball's type and first
+		// bounce: BallGameModel.DispatchBallHit sends the fielders after the ball's flight), or what only the coroutine of
+		// BallGameModel.ResetPlay clears, which would also bring on the next batter before the runners the tests place.
 		static void Set(object target, string name, object value)
 		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			PropertyInfo property = target.GetType().GetProperty(name, flags);
+			if (property != null)
 			{
-				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-				FieldInfo field = type.GetField(name, flags);
-				if (field != null)
-				{
-					field.SetValue(target, value);
-					return;
-				}
-				PropertyInfo property = type.GetProperty(name, flags);
-				if (property != null && property.GetSetMethod(true) != null)
-				{
-					property.SetValue(target, value);
-					return;
-				}
+				property.SetValue(target, value);
+				return;
 			}
-			throw new ArgumentException(name);
+			target.GetType().GetField(name, flags).SetValue(target, value);
 		}
 
-		// The ball game's level as the game loads it (the model with its constants, the camera manager, the pitch
-		// calculator), and what BallGameModel.Setup and its object creation add: teams, lineups and starting pitchers,
-		// the bases, the ball, the score, the official scorer, the runners and their dispatcher.
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 30 * 60 && !done(); i++)
+			{
+				EngineLoop.RunFrame(1f / 30f);
+			}
+			Assert.True(done());
+		}
+
 		public HalfInningRulesTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-rules-tests-" + Guid.NewGuid().ToString("N")));
-			TestSetup.FreshStart();
-
-			Assert.True(EngineLoop.LoadLevel("GameManager", false));
-			GameObject.FindGameObjectWithTag(Tags.CameraInitialization).GetComponent<SceneInitialization>().InitializeLevel();
+			TestSetup.BootToMainMenu("rules", new ContextLog());
+			TestSetup.PickExhibition(true);
+			RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy);
+			EngineInput.TapButton("UI_Select_C0");
+			RunUntil(() => ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play && ManagerSingleton<BallGameModel>.Instance.IsPauseButtonPressAllowed);
 			_model = ManagerSingleton<BallGameModel>.Instance;
-			_simulation = new GameObject("SimulationManager").AddComponent<SimulationManager>();
-			Session session = new GameObject("GlobalData").AddComponent<GlobalData>().Session;
-			CreateSimulationData();
-
-			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
-			gameSetup.GameMode = eGameMode.Demo;
-			gameSetup.SetTeam(TeamSide.Home, eTeam.Boston, eRosterType.Current, true);
-			gameSetup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, eRosterType.Current, true);
-			User user = session.MainUser ?? session.FindUser(Device.Ai);
-			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, user);
-			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, user);
-			foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
-			{
-				LineupCard lineup = gameSetup.GetLineupCard(side);
-				lineup.ReplacePitcher(lineup.GetAvailablePitchers()[0]);
-			}
-
-			Vector3[] basePositions = { new Vector3(27.43f, 0f, 0f), new Vector3(27.43f, 0f, 27.43f), new Vector3(0f, 0f, 27.43f), Vector3.zero };
-			for (int i = 0; i < _bases.Length; ++i)
-			{
-				_bases[i] = new GameObject("Base" + i).AddComponent<Base>();
-				_bases[i].Type = (eThrowLocation)i;
-				_bases[i].transform.position = basePositions[i];
-			}
-			Set(_model, "Bases", _bases);
-
-			Baseball baseball = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Baseball"))).GetComponent<Baseball>();
-			Set(baseball, "BounceDetector", new BaseballBounceDetector(_model));
-			Set(_model, "Baseball", baseball);
-
-			_score = new GameScore();
-			Set(_model, "Score", _score);
-			OfficialScorer officialScorer = new OfficialScorer(_model, _score);
-			Set(_model, "_officialScorer", officialScorer);
-			RunnerCollection runners = new RunnerCollection(_simulation);
-			Set(_model, "RunnerCollection", runners);
-			Set(_model, "RunnerDispatcher", new RunnerDispatcher(_simulation, runners, officialScorer));
-
-			// As BallGameModel.ResetPlay leaves it before the first pitch: no ball hit, the ball alive.
-			Set(_model, "HitType", eHitType.None);
-			Set(_model, "_deadBallType", eDeadBallType.None);
+			_score = _model.Score;
+			_bases = _model.Bases;
+			// The tests bring on their runners, then the batter: the game's first batter leaves, as at a new half-inning.
+			_model.RunnerDispatcher.CleanupRunners(true);
 		}
 
-		static void CreateSimulationData()
-		{
-			UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/SimulationDataManager"));
-		}
-
-		// A runner of the offense (the batter of the given slot of the batting order) as Runner.ActivateNewRunner
-		// leaves him: in the runner collection, active on his base, the batter batting at home plate. Runners are
-		// placed lead runner first, as they came to bat.
+		// A runner of the offense (the batter of the given slot of the batting order) made as BallGameModel makes a new
+		// batter (the player factory, his player data, the runner collection) and activated on his base as the runner
+		// dispatcher activates the batter at home plate. Runners are placed lead runner first, as they came to bat.
 		Runner PlaceRunner(int battingSlot, eBaseType baseType)
 		{
-			GameObject runnerObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Runner"));
-			Runner runner = runnerObject.GetComponent<Runner>();
-			// The animator comes with the body model that the player's data selects.
-			runner.Mecanim.Animator = runnerObject.AddComponent<Animator>();
+			Runner runner = null;
+			Dictionary<Type, CreationInfo> creation = new Dictionary<Type, CreationInfo> { { typeof(Runner), new CreationInfo(typeof(Runner), 1, true) } };
+			ManagerSingleton<PlayerFactory>.Instance.CreateInstances(_model.transform, creation, created => runner = created[typeof(Runner)].GetCreatedObjects<Runner>()[0]);
+			RunUntil(() => runner != null);
 
-			Set(runner, "LineupEntry", _model.GetOffenseLineup().GetCurrentBatterEntry(battingSlot));
+			LineupCard.BatterEntry entry = _model.GetOffenseLineup().GetCurrentBatterEntry(battingSlot);
+			runner.SetPlayerData(entry, _model.OffenseUniform, _model.GetOffenseSide());
 			_model.RunnerCollection.AddRunner(runner);
-			runner.CurrentBase = _bases[(int)baseType];
-			Set(runner, "StartBase", runner.CurrentBase);
-			Set(runner, "IsBatting", baseType == eBaseType.ke_HomePlate);
 			runner.ResponsiblePitcher = _model.GetCurrentPitcherEntry();
-			runner.ActiveState = Runner.eActiveState.Active;
+			runner.ActivateNewRunner(entry, _model.OffenseUniform, baseType);
+			RunUntil(() => runner.RunnerController != null);
 			return runner;
 		}
 
 		// The next batter of the batting order steps in.
 		Runner StepIn()
 		{
-			Runner batter = PlaceRunner(_model.GetTeamBatterIndex(_model.GetOffenseSide()), eBaseType.ke_HomePlate);
 			_model.InitNextAtBat();
-			return batter;
+			return PlaceRunner(_model.GetTeamBatterIndex(_model.GetOffenseSide()), eBaseType.ke_HomePlate);
 		}
 
 		// The catcher catches a pitch the batter took: a strike in the zone, a ball out of it.
@@ -157,16 +113,18 @@ namespace Game.Tests
 			runner.DispatchBaseTouched(runner.TargetBase);
 		}
 
-		// The play ends; before the next one the runners who scored or are out leave the field and the others
-		// start from the base they hold.
-		void EndPlay(bool newHalfInning = false)
+		// The play ends (at the third out the play state, BallGameStatePlay, has ended it); before the next one the
+		// runners who scored or are out leave the field and the others start from the base they hold.
+		void EndPlay()
 		{
-			_model.EndPlay();
-			_model.RunnerDispatcher.CleanupRunners(newHalfInning);
-			foreach (Runner runner in _model.RunnerCollection.ActiveRunners)
+			if (!_model.IsHalfInningOver())
 			{
-				Set(runner, "StartBase", runner.CurrentBase);
-				Set(runner, "IsBatting", runner.CurrentBase.BaseType == eBaseType.ke_HomePlate);
+				_model.EndPlay();
+			}
+			_model.RunnerDispatcher.CleanupRunners(_model.SetupNewHalfInning);
+			foreach (Runner runner in _model.RunnerCollection.ActiveRunners.List())
+			{
+				runner.Reset();
 			}
 			Set(_model, "HitType", eHitType.None);
 			Set(_model, "_deadBallType", eDeadBallType.None);
@@ -406,7 +364,7 @@ namespace Game.Tests
 			onFirst.OnOutAttempt(eBaseType.ke_SecondBase, eOutType.ForceOut);
 
 			Assert.True(_model.IsHalfInningOver());
-			EndPlay(true);
+			EndPlay();
 			Assert.Equal(0, _score.GetTotalTeamRuns(TeamSide.Away));
 			Assert.Equal(new[] { 0 }, _score.GetDetailedTeamRuns(TeamSide.Away));
 			Assert.True(_model.SetupNewHalfInning);
@@ -488,13 +446,8 @@ namespace Game.Tests
 		[Fact]
 		public void AFlyBallThatDropsSendsTheForcedRunnerWaitingOnTheCatchToTheNextBase()
 		{
-			Set(_model, "FielderDispatcher", new FielderDispatcher(_simulation, new FielderCollection(_simulation), new Transform[0]));
 			Runner onFirst = PlaceRunner(8, eBaseType.ke_FirstBase);
 			Runner batter = StepIn();
-			foreach (Runner runner in new[] { onFirst, batter })
-			{
-				Set(runner, "RunnerController", ControllerFactory.CreateRunnerController(runner, Device.Ai));
-			}
 
 			BallInPlay(batter, eHitType.LineDrive);
 			onFirst.WaitForCatch();
@@ -509,19 +462,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheHomePlateUmpireCallsTheStrikeoutAndTheFirstBaseUmpireCallsTheRunnerSafe()
 		{
-			List<Umpire> umpires = new List<Umpire>();
-			Transform[] defaultTransforms = new Transform[4];
-			for (int i = 0; i < defaultTransforms.Length; ++i)
-			{
-				umpires.Add(((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/Umpire"))).GetComponent<Umpire>());
-				defaultTransforms[i] = new GameObject("UmpirePosition" + i).transform;
-			}
-			UmpireCollection umpireCollection = new UmpireCollection(_simulation);
-			umpireCollection.SetUmpires(umpires);
-			UmpireConstants umpireConstants = (UmpireConstants)Resources.Load("Game/Constants/UmpireConstants");
-			Set(_model, "UmpireDispatcher", new UmpireDispatcher(_simulation, umpireCollection, defaultTransforms, umpireConstants,
-				_bases[(int)eBaseType.ke_HomePlate].GetXZPosition(), _bases[(int)eBaseType.ke_FirstBase].GetXZPosition()));
-
+			List<Umpire> umpires = _model.UmpireCollection.Cast<Umpire>().ToList();
 			Runner batter = StepIn();
 			Pitch(true);
 			Pitch(true);
