@@ -219,6 +219,7 @@ namespace Game
             model.OnReturnToPreviousBase += OnReturnToPreviousBase;
             model.OnPickOffPerformed += OnPickOffPerformed;
             model.OnPitchStarted += OnPitchStarted;
+            model.OnPitchCaught += OnPitchCaught;
         }
 
         private void UnregisterDelegates()
@@ -231,6 +232,7 @@ namespace Game
             if (ManagerSingleton<BallGameModel>.IsValid())
             {
                 BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+                model.OnPitchCaught -= OnPitchCaught;
                 model.OnPitchStarted -= OnPitchStarted;
                 model.OnPickOffPerformed -= OnPickOffPerformed;
                 model.OnReturnToPreviousBase -= OnReturnToPreviousBase;
@@ -498,6 +500,23 @@ namespace Game
                     runner.RunnerController.ShouldSteal(runner.GetRunnerLeadOnSteal()))
                 {
                     Model.DispatchStealAttempt(runner.NextBase.BaseType, runner, false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The pitch of a steal is caught and the play goes on: the runners who only led off go back to their base.
+        /// </summary>
+        private void OnPitchCaught()
+        {
+            if (Model.StealAttemptOngoing)
+            {
+                foreach (Runner runner in _runners.ActiveRunners.List())
+                {
+                    if (runner.IsLeadingOff)
+                    {
+                        runner.ReturnToCurrentBase();
+                    }
                 }
             }
         }
