@@ -1,84 +1,95 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameFramework;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	// A team's season achievement reached in a season game unlocks the team's Retro uniform; the stats recorded for
-	// the leaderboards come back ranked by the stat the screen sorts by; recording stats while nobody is signed in to
-	// the platform (the Google Play Games stand-in never signs in) says so and stops.
-	// Compiled once BallGameModel and its dependencies are in the build (define GAMEPLAY_IN_BUILD).
+	// A team's season achievement reached in a season game unlocks the team's Retro uniform; the user's games show on
+	// the leaderboard, ranked by the stat the screen sorts by; the newspaper of a won game is shared.
 	public class AchievementsAndLeaderboardsTests
 	{
-		// The boot level (GlobalData with its session, the UI root...) run until the main user is loaded.
-		static Session Boot()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-achievements-tests-" + Guid.NewGuid().ToString("N")));
-			TestSetup.FreshStart();
-			Assert.True(EngineLoop.LoadLevel("Boot", false));
-
-			Session session = ManagerSingleton<GlobalData>.Instance.Session;
-			for (int frame = 0; frame < 300 && !session.IsReady; ++frame)
-			{
-				EngineLoop.RunFrame(1f / 30f);
-			}
-			Assert.True(session.IsReady);
-			return session;
-		}
-
-		// The simulation data (teams, rosters, uniforms) as the game manager's SimulationDataManager holds it.
-		static void CreateSimulationData()
-		{
-			UnityEngine.Object.Instantiate(Resources.Load("Game/Prefabs/SimulationDataManager"));
-		}
-
 		static UniformSelectionData RetroUniform(eTeam team)
 		{
 			UniformTexturesBank bank = ScriptableObject.CreateInstance<UniformTexturesBank>();
 			return team.GetUniformMenuData(bank).Find(uniform => uniform.Id == (int)eUniformType.Retro);
 		}
 
+		static void Press(string button)
+		{
+			EngineInput.TapButton(button);
+			EngineLoop.RunFor(1f, kFrame);
+		}
+
+		// The first game of the user's Boston season, picked by taps and buttons (the options' touch controls, so the
+		// computer fields; SEASON, Boston, 52 games, the calendar's PLAY). The user pitches and swings; as each pitch
+		// starts, his lead runner steals the next base short of home (a pad direction and Running_Advance) and the batter
+		// takes the pitch. A batter's fourth stolen base is Boston's challenge: the HUD shows it and the uniform unlocks.
 		[Fact]
 		public void FourStolenBasesOfABostonBatterInASeasonGameUnlockBostonsRetroUniform()
 		{
-			Session session = Boot();
-			CreateSimulationData();
-
-			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
-			gameSetup.GameMode = eGameMode.Season;
-			gameSetup.SetTeam(TeamSide.Home, eTeam.Boston, eRosterType.Current, true);
-			gameSetup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, eRosterType.Current, true);
-			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, session.MainUser);
-			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, session.FindUser(Device.Ai));
-
-			GameObject modelObject = new GameObject("BallGameModel");
-			modelObject.AddComponent<NetworkView>();
-			BallGameModel model = modelObject.AddComponent<BallGameModel>();
-			List<eTeam> shown = new List<eTeam>();
-			model.OnSeasonAchievementReached += team => shown.Add(team);
-
+			ContextLog log = new ContextLog();
+			TestSetup.BootToMainMenu("achievements", log);
 			Assert.True(RetroUniform(eTeam.Boston).IsLocked);
+			TestSetup.Touch(1120f, 360f);
+			Press("UI_RightBumper_C0");
+			Press("UI_Back_C0");
+			TestSetup.Touch(480f, 360f);
+			Press("UI_Select_C0");
+			TestSetup.Touch(640f, 220f);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			EngineLoop.RunFor(20f, kFrame);
+			Press("UI_Select_C0");
 
-			// The tracker BallGameModel.Setup makes for the user's team in a season game.
-			SeasonAchievementTracker tracker = new Achievement_Boston();
-
-			LineupCard lineup = gameSetup.GetLineupCard(TeamSide.Home);
-			LineupCard.BatterEntry batter = lineup.GetCurrentBatterEntry(0);
-			for (int steal = 0; steal < 3; ++steal)
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			int pitches = 0, handled = 0;
+			bool stealing = false, wasPitched = false;
+			model.OnPitchStarted += () => ++pitches;
+			for (int frame = 0; frame < 30 * 1800 && GameObject.Find("AchievementNotifier") == null; frame++)
 			{
-				lineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.StolenBase, 1);
+				if (pitches != handled)
+				{
+					handled = pitches;
+					Runner lead = model.RunnerCollection.ActiveRunners.Where(r => r.RunnerController.IsUserControllable && !r.IsBatting).OrderBy(r => r.CurrentBase.Type).LastOrDefault();
+					stealing = lead != null && lead.NextBase.Type != eThrowLocation.ke_HomePlate;
+					if (stealing)
+					{
+						// up the pad is second base, left third
+						bool second = lead.NextBase.Type == eThrowLocation.ke_SecondBase;
+						string axis = second ? "DPad_Vertical_C0" : "DPad_Horizontal_C0";
+						EngineInput.SetAxis(axis, second ? 1f : -1f);
+						EngineLoop.RunFrame(kFrame);
+						EngineInput.TapButton("Running_Advance_C0");
+						EngineLoop.RunFrame(kFrame);
+						EngineInput.SetAxis(axis, 0f);
+					}
+				}
+				if (model.WasBallPitched && !wasPitched && !stealing)
+				{
+					EngineLoop.RunFor(0.15f, kFrame);
+					EngineInput.PressButton("Batting_Swing_C0");
+					EngineLoop.RunFor(0.4f, kFrame);
+					EngineInput.ReleaseButton("Batting_Swing_C0");
+				}
+				wasPitched = model.WasBallPitched;
+				if (log.Last.IsActive && log.Last.Name == "MobileControlsDetailsContext" && frame % 30 == 0)
+				{
+					EngineInput.TapButton("UI_Back_C0");
+				}
+				if (frame % 30 == 0 && !model.WasBallPitched)
+				{
+					EngineInput.TapButton("Pitching_Pitch_C0");
+				}
+				EngineLoop.RunFrame(kFrame);
 			}
-			Assert.True(RetroUniform(eTeam.Boston).IsLocked);
 
-			lineup.IncreaseBattingStat(batter, BattingResults.CumulativeStats.StolenBase, 1);
-
+			Assert.Equal(4, model.MainUserLineupCard.UsedBatters.SelectMany(batters => batters).Max(batter => batter.BattingResults.StolenBases));
+			Assert.Equal("TeamLogo_BOS_Small", GameObject.Find("AchievementNotifier").transform.Find("TeamLogo").GetComponent<UISprite>().spriteName);
 			Assert.False(RetroUniform(eTeam.Boston).IsLocked);
-			Assert.True(RetroUniform(eTeam.NewYork_Y).IsLocked);
-			Assert.Equal(new[] { eTeam.Boston }, shown);
-			tracker.Dispose();
+			Assert.True(RetroUniform(eTeam.KansasCity).IsLocked);
 		}
 
 		// An exhibition of three innings picked in the menus (the main user's Boston away at St. Louis, the starting

@@ -70,7 +70,7 @@ namespace Game.Tests
 			Touch(1140f, 60f);
 		}
 
-		static void Touch(float x, float y)
+		public static void Touch(float x, float y)
 		{
 			EngineInput.Tap(0, new Vector2(x, y));
 			EngineLoop.RunFor(1f, kFrame);
