@@ -247,6 +247,13 @@ namespace Game
                 ? Mathf.Abs(Vector2.Dot(crossing - zoneOrigin, zoneRight))
                 : float.PositiveInfinity;
 
+            // A computer's pitch breaks late, to its target: that is where it crosses, as the batter's rates count it.
+            AiPitchData aiPitch = baseball.PitchData as AiPitchData;
+            if (aiPitch != null)
+            {
+                distance = Mathf.Abs(Vector2.Dot(aiPitch.PitchTarget - zoneOrigin, zoneRight));
+            }
+
             bool dropping = baseball.PitchData != null && baseball.PitchData.DropBall;
             inStrikeZone = !dropping && distance <= strikeZone.size.x * 0.5f + baseball.BattingViewRadius;
 
