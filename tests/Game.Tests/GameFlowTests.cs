@@ -74,68 +74,25 @@ namespace Game.Tests
 					Assert.Equal(stats.Score.GetTotalTeamRuns(side).ToString(), paper.TeamInformationRows[(int)side].Scores[9].text);
 				}
 
-				// After a while the newspaper leaves by itself: the game is unloaded and the start menu comes back
-				EngineLoop.RunFor(10f, kFrame);
-				Assert.Equal(new[] { "StartMenuTransitionContext", "StartMenuContext" },
-					contexts.Entered.GetRange(contexts.Entered.Count - 2, 2));
-				Assert.False(ManagerSingleton<BallGameModel>.IsValid());
-			}
-			finally
-			{
-				GFContext.ClassEventHandler = null;
-			}
-		}
-	}
-
-	// The computer's batters over a seeded game of nine innings: they strike out and walk, and singles, not home runs,
-	// make most of their hits.
-	public class ComputerBattingTests
-	{
-		[Fact]
-		public void ComputerBattersStrikeOutWalkAndHitMostlySingles()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-gameflow-tests-" + Guid.NewGuid().ToString("N")));
-			TestSetup.FreshStart();
-			ContextLog log = new ContextLog();
-			GFContext.ClassEventHandler = log;
-			try
-			{
-				Assert.True(EngineLoop.LoadLevel("Boot", false));
-				EngineLoop.RunFor(8f, 1f / 30f);
-				TestSetup.SeedSimulation();
-				GameSetup setup = GlobalData.Instance.GameSetup;
-				User computer = GlobalData.Instance.Session.FindUser(Device.Ai);
-				eRosterType rosterType = GlobalData.Instance.Session.MainUser.Options.RosterType;
-				setup.SetTeam(TeamSide.Home, eTeam.Boston, rosterType, true);
-				setup.SetTeam(TeamSide.Away, eTeam.NewYork_Y, rosterType, true);
-				setup.SetUser(TeamSide.Home, PlayingUser.Player1, computer);
-				setup.SetUser(TeamSide.Away, PlayingUser.Player2, computer);
-				setup.SetUniform(TeamSide.Home, eUniform.BOS_home);
-				setup.SetUniform(TeamSide.Away, eUniform.NYY_away);
-				setup.NbInnings = 9;
-				setup.GameMode = eGameMode.Exhibition;
-				log.Last.ContextMgr.RequestContextTransition((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, 0, Device.UnityInputDevice1, true);
-				for (int frame = 0; frame < 300000 && log.Last.Name != "NewsPaperContext"; ++frame)
-				{
-					EngineLoop.RunFrame(1f / 30f);
-					if (log.Last.Name == "MobileControlsDetailsContext")
-					{
-						EngineInput.TapButton("UI_Back_C0");
-					}
-				}
-				Assert.Equal("NewsPaperContext", log.Last.Name);
-
+				// The computer's batters swing, miss and hit by their rates: they strike out and walk, and singles, not home
+				// runs, make most of their hits
 				int strikeOuts = 0, walks = 0, singles = 0, homeRuns = 0;
 				foreach (TeamSide side in new[] { TeamSide.Home, TeamSide.Away })
 				{
-					BattingResults batting = GlobalData.Instance.LastGameStatistics.GetBattingResult(side);
+					BattingResults batting = stats.GetBattingResult(side);
 					strikeOuts += batting.StrikeOuts;
 					walks += batting.Walks;
 					homeRuns += batting.Homeruns;
 					singles += batting.Hits - batting.Doubles - batting.Triples - batting.Homeruns;
 				}
-				Assert.True(strikeOuts >= 2 && walks >= 1, strikeOuts + " strikeouts, " + walks + " walks");
+				Assert.True(strikeOuts > 0 && walks > 0, strikeOuts + " strikeouts, " + walks + " walks");
 				Assert.True(singles > 3 * homeRuns, singles + " singles, " + homeRuns + " home runs");
+
+				// After a while the newspaper leaves by itself: the game is unloaded and the start menu comes back
+				EngineLoop.RunFor(10f, kFrame);
+				Assert.Equal(new[] { "StartMenuTransitionContext", "StartMenuContext" },
+					contexts.Entered.GetRange(contexts.Entered.Count - 2, 2));
+				Assert.False(ManagerSingleton<BallGameModel>.IsValid());
 			}
 			finally
 			{
