@@ -11,7 +11,7 @@ namespace Game.Tests
 	// A whole game through the real flow: left idle, the start menu goes to the in-game transition of the attract demo
 	// (the stadium and GameManager levels load), the game setup (the scene initialization, the screen wipe, the
 	// ball game's setup), the game itself, played by the computer on both sides to its final out, the newspaper of
-	// its result, and back to the start menu through its transition.
+	// its result and box score, and back to the start menu through its transition.
 	public class GameFlowTests
 	{
 		const float kFrame = 1f / 30f;
