@@ -25,7 +25,7 @@ namespace Game.Tests
 
 		// The first game of the user's Boston season, picked by taps and buttons (the options' touch controls, so the
 		// computer fields; SEASON, Boston, 52 games, the calendar's PLAY). The user pitches and swings; as each pitch
-		// starts, his lead runner steals the next base short of home (a pad direction and Running_Advance) and the batter
+		// starts, his lead runner steals the next base (a pad direction and Running_Advance) and the batter
 		// takes the pitch. A batter's fourth stolen base is Boston's challenge: the HUD shows it and the uniform unlocks.
 		[Fact]
 		public void FourStolenBasesOfABostonBatterInASeasonGameUnlockBostonsRetroUniform()
@@ -54,13 +54,13 @@ namespace Game.Tests
 				{
 					handled = pitches;
 					Runner lead = model.RunnerCollection.ActiveRunners.Where(r => r.RunnerController.IsUserControllable && !r.IsBatting).OrderBy(r => r.CurrentBase.Type).LastOrDefault();
-					stealing = lead != null && lead.NextBase.Type != eThrowLocation.ke_HomePlate;
+					stealing = lead != null;
 					if (stealing)
 					{
-						// up the pad is second base, left third
-						bool second = lead.NextBase.Type == eThrowLocation.ke_SecondBase;
-						string axis = second ? "DPad_Vertical_C0" : "DPad_Horizontal_C0";
-						EngineInput.SetAxis(axis, second ? 1f : -1f);
+						// up the pad is second base, left third, down home
+						bool third = lead.NextBase.Type == eThrowLocation.ke_ThirdBase;
+						string axis = third ? "DPad_Horizontal_C0" : "DPad_Vertical_C0";
+						EngineInput.SetAxis(axis, lead.NextBase.Type == eThrowLocation.ke_SecondBase ? 1f : -1f);
 						EngineLoop.RunFrame(kFrame);
 						EngineInput.TapButton("Running_Advance_C0");
 						EngineLoop.RunFrame(kFrame);
