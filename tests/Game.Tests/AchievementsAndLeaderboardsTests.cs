@@ -94,12 +94,15 @@ namespace Game.Tests
 
 		// An exhibition of three innings picked in the menus (the main user's Boston away at St. Louis, the starting
 		// pitcher offered) and played to the newspaper by typed buttons: the user pitches, swings a moment after each
-		// pitch and leaves the fielding to the computer (the options' automatic fielding).
+		// pitch and leaves the fielding to the computer (the options' touch controls).
 		static void PlayExhibitionToTheNewspaper(ContextLog log)
 		{
 			TestSetup.BootToMainMenu("leaderboards", log);
-			ManagerSingleton<GlobalData>.Instance.Session.MainUser.Options.FieldingControlType = eFielderControlType.Automatic;
-			foreach (string button in new[] { "UI_Select_C0", "UI_Select_C0", "UI_LeftBumper_C0", "UI_LeftBumper_C0", "UI_Select_C0" })
+			TestSetup.Touch(1120f, 360f);
+			Press("UI_RightBumper_C0");
+			Press("UI_Back_C0");
+			TestSetup.Touch(160f, 360f);
+			foreach (string button in new[] { "UI_Select_C0", "UI_LeftBumper_C0", "UI_LeftBumper_C0", "UI_Select_C0" })
 			{
 				EngineInput.TapButton(button);
 				EngineLoop.RunFor(1f, kFrame);
