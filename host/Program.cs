@@ -8,6 +8,7 @@
 //   press <x> <y> / lift     put a finger on the screen and keep it there, take it off
 //   move <x> <y>             move the finger kept on the screen (e.g. on the fielding stick)
 //   drag <x1> <y1> <x2> <y2> drag a finger from one pixel to another
+//   tilt <x> <z>             tilt the device: its acceleration (in g; level is 0 -1) steers the user's pitch in flight
 //   wait <seconds>           let the game run
 //   show                     print the active contexts, the visible labels and named sprites (e.g. an OutDot for each
 //                            out), the camera mode, where the ball and the focused fielder are on the screen while
@@ -140,6 +141,10 @@ namespace Host
 						Frames(1);
 					}
 					EngineInput.EndTouch(0, to);
+					Frames(1);
+					break;
+				case "tilt":
+					EngineInput.SetAcceleration(new Vector3(Number(words, 1, 0f), 0f, Number(words, 2, -1f)));
 					Frames(1);
 					break;
 				default:

@@ -382,6 +382,30 @@ namespace Game.Tests
 			Assert.Equal(from, runner.TargetBase.Type);
 		}
 
+		// Above the pitch button three toggles pick the speed of the user's pitch (slow at the top, medium the default,
+		// fast), as the pad's stick held up or down does; tilting the device steers the pitch in flight, as the stick does.
+		[Fact]
+		public void APitchPickedSlowByItsToggleAndSteeredByATiltCrossesOutsideTheZone()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, kClassicControls);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			bool inZone = true;
+			model.OnPitchResult += result => inZone = model.Baseball.EnteredStrikeZone;
+			RunUntil(() => ActiveHudControl<MobilePitchButton>() != null);
+			EngineLoop.RunFor(3f, kFrame);
+
+			EngineInput.Tap(0, new Vector2(1140f, 440f));
+			EngineLoop.RunFor(0.5f, kFrame);
+			EngineInput.Tap(0, new Vector2(1140f, 130f));
+			RunUntil(() => model.WasBallPitched);
+			Assert.Equal(PitchSpeedType.Slow, model.Baseball.PitchData.Type);
+			EngineInput.SetAcceleration(new Vector3(0.3f, 0f, -0.95f));
+			RunUntil(() => !model.WasBallPitched);
+
+			Assert.False(inZone);
+		}
+
 		[Fact]
 		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
 		{

@@ -117,7 +117,8 @@ public class InputManagerAbstractionLayer : MonoBehaviour
 	public float GetAxis(string axisName, bool bypassForDebugMenu = false)
 	{
 		Update();
-		if (currentFrameInputInformation.ContainsKey(axisName))
+		// A touch control faking an axis at rest (the medium pitch, a level device) leaves the pad's axis to be read.
+		if (currentFrameInputInformation.ContainsKey(axisName) && currentFrameInputInformation[axisName].Power != 0f)
 		{
 			return currentFrameInputInformation[axisName].Power;
 		}
