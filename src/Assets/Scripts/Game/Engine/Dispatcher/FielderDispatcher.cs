@@ -398,7 +398,9 @@ namespace Game
         {
             eThrowLocation baseLocation = fielder.LocationTypeToCover;
             Fielder coverer = ManagerSingleton<BallGameModel>.Instance.FielderDispatcher.FindBestCoverer(baseLocation, true);
-            coverer.CoverLocation(baseLocation);
+            // every infielder may already be busy: the base then stays uncovered
+            if (coverer != null)
+                coverer.CoverLocation(baseLocation);
         }
 
 		public bool OnBallThrown(Fielder receiver, eThrowLocation locationType, float catchTime)
