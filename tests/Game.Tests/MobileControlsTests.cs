@@ -91,11 +91,15 @@ namespace Game.Tests
 		// Boots; in the options (SETTINGS, the main menu's fourth tile) picks the controls and steps the fielding from
 		// manual toward automatic; picks an exhibition (the user on the home side pitches first, on the away side bats
 		// first), takes the proposed starting pitcher and plays until the game has started.
-		void StartExhibition(bool userPitchesFirst, string controls, int fieldingSteps = 0)
+		void StartExhibition(bool userPitchesFirst, string controls, int fieldingSteps = 0, int seed = 7)
 		{
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
-			TestSetup.SeedSimulation();
+			TestSetup.SeedSimulation(seed);
+			if (seed != 7)
+			{
+				UnityEngine.Random.InitState(seed);
+			}
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
 			for (int i = 0; i < 3; i++)
@@ -206,6 +210,35 @@ namespace Game.Tests
 			});
 
 			Assert.True(hit);
+		}
+
+		// The user's batters swing at every pitch and the computer fields: a play ends when its runners are safe or out.
+		// Seeded, a throw goes to the fielder covering the base to which the user's runner is forced and who stays put:
+		// the fielder catching it where he covers the base (Base.FieldingPosition) touches the base and puts him out.
+		[Fact]
+		public void EveryPlayOfTheUsersBattingEndsWithTheComputerFielding()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, kClassicControls, 2, 12);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			Func<bool> inPlay = () => model.WasBallHit && model.State == eBallGameState.Play;
+			int plays = 0;
+			model.OnBallHit += hitType => ++plays;
+
+			// A tap on the swing button, then the button held as the next pitch comes, at timings that vary.
+			for (int step = 0; step < 30 && plays < 3; step++)
+			{
+				EngineInput.Tap(0, new Vector2(1140f, 130f));
+				EngineLoop.RunFor(0.4f + 0.02f * (step % 7), kFrame);
+				EngineInput.BeginTouch(0, new Vector2(1140f, 130f));
+				EngineLoop.RunFor(0.3f, kFrame);
+				EngineInput.EndTouch(0, new Vector2(1140f, 130f));
+				EngineLoop.RunFor(1f, kFrame);
+				RunUntil(() => !inPlay());
+				Assert.False(inPlay(), "a play still open after a minute");
+			}
+
+			Assert.Equal(3, plays);
 		}
 
 		[Fact]

@@ -28,8 +28,8 @@ namespace Game.Tests
 		}
 
 		// Boots a fresh start of the game to the main menu, with the saves in a folder of their own; the log hears of the
-		// contexts entered and of the transitions asked for.
-		public static void BootToMainMenu(string savesName, ContextLog log)
+		// contexts entered and of the transitions asked for; the simulation takes the seed given.
+		public static void BootToMainMenu(string savesName, ContextLog log, int seed = 7)
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-" + savesName + "-tests-" + Guid.NewGuid().ToString("N")));
 			FreshStart();
@@ -37,16 +37,16 @@ namespace Game.Tests
 			GFContextMgr.ClassEventHandler = log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
-			SeedSimulation();
+			SeedSimulation(seed);
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
 			Assert.Equal("MainMenuContext", log.Last.Name);
 		}
 
 		// The simulation's seed is taken from the clock at boot: a fixed one plays the same game each run.
-		public static void SeedSimulation()
+		public static void SeedSimulation(int seed = 7)
 		{
-			typeof(SimulationManager).GetProperty("RandomGenerator").SetValue(ManagerSingleton<SimulationManager>.Instance, new SimulationRandom(7));
+			typeof(SimulationManager).GetProperty("RandomGenerator").SetValue(ManagerSingleton<SimulationManager>.Instance, new SimulationRandom(seed));
 		}
 
 		// Asks the manager of the last context entered for the context, and lets it come.
