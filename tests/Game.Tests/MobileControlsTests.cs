@@ -322,6 +322,58 @@ namespace Game.Tests
 			return fielder;
 		}
 
+		// Pushes the stick toward a place on the field as the screen shows it.
+		static void Steer(Fielder fielder, Vector3 place)
+		{
+			Camera camera = ManagerSingleton<CameraManager>.Instance.GetCamera(CameraManager.CameraInstance.Main);
+			Vector3 toPlace = camera.WorldToScreenPoint(place) - camera.WorldToScreenPoint(fielder.GetPosition());
+			Vector2 stick = new Vector2(toPlace.x, toPlace.y).normalized;
+			EngineInput.SetAxis("AnalogHorizontal_C0", stick.x);
+			EngineInput.SetAxis("AnalogVertical_C0", stick.y);
+		}
+
+		// Fielding by hand with the pad: the stick runs the user's fielder to the ball; holding it, a pad direction and
+		// Fielding_Throw_C0 throw it to that base (right is first, up second), where the fielder covering it catches it.
+		[Fact]
+		public void TheUsersFielderRunsToTheBallAndThrowsItByPadToTheBaseCoverer()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, kClassicControls);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			Fielder fielder = null;
+			for (int play = 0; play < 10 && (fielder == null || !fielder.HasBall); play++)
+			{
+				PitchUntilTheUserFields(() => EngineInput.TapButton("Pitching_Pitch_C0"));
+				RunUntil(() =>
+				{
+					fielder = model.FielderDispatcher.FocusedFielder;
+					if (fielder != null)
+					{
+						Steer(fielder, model.Baseball.GetPosition());
+					}
+					return !model.FieldingMode || fielder != null && fielder.HasBall;
+				});
+			}
+			Assert.True(fielder.HasBall);
+			EngineInput.SetAxis("AnalogHorizontal_C0", 0f);
+			EngineInput.SetAxis("AnalogVertical_C0", 0f);
+			RunUntil(() => fielder.CurrentAction.Interruptable);
+
+			Fielder receiver = null;
+			model.OnBallThrownAttempt += (thrower, coverer, type, willBeReceived, catchTime) => receiver = coverer;
+			bool toFirst = fielder.LocationTypeToCover != eThrowLocation.ke_FirstBase;
+			string direction = toFirst ? "DPad_Horizontal_C0" : "DPad_Vertical_C0";
+			EngineInput.SetAxis(direction, 1f);
+			EngineInput.TapButton("Fielding_Throw_C0");
+			EngineLoop.RunFor(0.2f, kFrame);
+			EngineInput.SetAxis(direction, 0f);
+			RunUntil(() => model.Baseball.Owner != null && model.Baseball.Owner != fielder);
+
+			Assert.NotNull(receiver);
+			Assert.Equal(toFirst ? eThrowLocation.ke_FirstBase : eThrowLocation.ke_SecondBase, receiver.LocationTypeToCover);
+			Assert.Equal(receiver, model.Baseball.Owner);
+		}
+
 		// The user swings and pitches (the computer fields for him); on each ball in play a runner of his who stands on a
 		// base is sent on to the next one: not only on the first play.
 		[Fact]
@@ -369,6 +421,30 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(2, sent);
+		}
+
+		// The batter is no runner before he hits: an advance toward first typed as the computer pitches sends nobody, and
+		// he is still at the plate when the pitch is caught.
+		[Fact]
+		public void AnAdvanceTypedAsTheComputerPitchesLeavesTheBatterAtThePlate()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(false, kClassicControls);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			int sent = 0;
+			model.OnRunToNextBase += (runner, inputDriven, steal) => ++sent;
+			Fielder pitcher = model.FielderCollection.Get(eDefensePosition.ke_Pitcher);
+
+			RunUntil(() => pitcher.PitchStarted);
+			EngineInput.SetAxis("DPad_Horizontal_C0", 1f);
+			EngineLoop.RunFrame(kFrame);
+			EngineInput.TapButton("Running_Advance_C0");
+			EngineLoop.RunFor(0.3f, kFrame);
+			EngineInput.SetAxis("DPad_Horizontal_C0", 0f);
+			RunUntil(() => model.WasPitchCaught);
+
+			Assert.Equal(0, sent);
+			Assert.True(model.CurrentBatter.IsBatting);
 		}
 
 		// The running diamond at the bottom left of the HUD, by base: first, second, third, home.

@@ -74,8 +74,11 @@ namespace Game {
 						{
 							eThrowType throwType = eThrowType.OutAttempt;
 							eThrowLocation throwLocation = GetThrowLocationTypeFromInput(throwType);
+							Fielder.eThrowDistance throwDistance;
 
-							if (Fielder.LocationTypeToCover != throwLocation)
+							// a fielder standing at the base has no throw there (its distance is infinite): he runs onto it
+							if (Fielder.LocationTypeToCover != throwLocation
+								&& !float.IsPositiveInfinity(Fielder.GetThrowDistance(Fielder.GetXZPosition(), throwLocation, out throwDistance)))
 							{
 								// if flick was made while throwing, make it a fast throw
 								if (IsFastThrowPossible(throwLocation))

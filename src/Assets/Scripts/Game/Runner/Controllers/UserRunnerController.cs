@@ -133,7 +133,7 @@ namespace Game
 
 		public void HandleBaseStealingInputs()
 		{
-			if (!Runner.IsRunning)
+			if (!Runner.IsRunning && !Runner.IsBatting)
 			{
 				eThrowLocation targetBase;
 				RunnerInput input = RunningInput(out targetBase);

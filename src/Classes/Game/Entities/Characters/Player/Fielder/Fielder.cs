@@ -779,6 +779,8 @@ namespace Game
                 if (value != null && (CurrentAction == null || CurrentAction.Interruptable))
                 {
                     CurrentAction = value;
+                    // an action queued before this one would replace it at the next update
+                    __nextAction = null;
                 }
                 else
                 {
