@@ -862,7 +862,8 @@ namespace Game
 			Fielder winningCatcher = null;
 			CatchInfo catchInfo = null;
 
-			if (FielderDispatchTypeExt.AllowActiveFielderChange(dispatchType, userTeam))
+			// a throw's receiver who misses it is not the focused fielder (the throw cleared him): the best catcher goes
+			if (FielderDispatchTypeExt.AllowActiveFielderChange(dispatchType, userTeam) || FocusedFielder == null)
 			{
 				List<CatchInfo> availableCatches = CatchCalculator.GenerateCatches(available, Baseball, false, false, lookAheadTime);
 				int index = CatchCalculator.FindBestCatcher(available, availableCatches, Baseball);
