@@ -149,6 +149,25 @@ namespace Game.Tests
 			return (side == TeamSide.Home ? _model.HomeLineupCard : _model.AwayLineupCard).GetCurrentPitcherEntry().PitchingResults;
 		}
 
+		// A fly dropped in foul ground, a runner on first: the foul is a dead ball, and the missed catch (the runner half
+		// of BallGameModel.DispatchCatchFailed) sends nobody on. A batter sent on would stand on first at the reset and
+		// leave nobody at the plate.
+		[Fact]
+		public void ADroppedFoulFlySendsNobodyOn()
+		{
+			PlaceRunner(0, eBaseType.ke_FirstBase);
+			StepIn();
+			int sent = 0;
+			_model.OnRunToNextBase += (runner, inputDriven, steal) => ++sent;
+			Set(_model.Baseball, "Trajectory", new BaseballTrajectory(Vector3.up, new Vector3(20f, 25f, -3f), ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime, Physics.gravity.y, _model.Baseball.Constants, true, false));
+			Set(_model, "HitType", eHitType.FlyBall);
+			_model.DispatchFoulBall();
+
+			_model.RunnerDispatcher.OnCatchFailed();
+
+			Assert.Equal(0, sent);
+		}
+
 		[Fact]
 		public void ThreeStrikesWithAFoulAtTwoStrikesAreAStrikeout()
 		{

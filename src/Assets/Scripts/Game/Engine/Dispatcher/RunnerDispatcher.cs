@@ -98,6 +98,11 @@ namespace Game
 
         public void OnCatchFailed()
         {
+            // a dropped foul is a dead ball: nobody runs on it (the batter sent back to the plate would run to first)
+            if (Model.IsBallDead)
+            {
+                return;
+            }
             foreach (Runner runner in _runners.ActiveRunners.List())
             {
                 runner.RunnerController.OnCatchFailed();
