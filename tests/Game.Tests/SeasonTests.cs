@@ -84,20 +84,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASeasonOf52GamesStartedFromTheTeamSelectionOpensItsCalendar()
+		public void ASeasonOf52GamesPickedByTapsOpensItsCalendar()
 		{
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eSeasonModeContext, _log);
-			Press("UI_Select_C0");
-			// The season-length popup's third choice, then the second part of the team selection goes on.
-			EngineInput.Tap(0, new Vector2(640f, 220f));
-			EngineLoop.RunFor(1f, kFrame);
+			// The SEASON tile, a tap on Cleveland, the season-length popup's third choice; BACK from the second part of
+			// the team selection, a tap on Detroit instead, 52 games again, then NEXT.
+			TestSetup.Touch(480f, 360f);
+			TestSetup.Touch(415f, 500f);
+			TestSetup.Touch(640f, 220f);
 			Assert.Equal("52 GAMES", UIScreenFactory.MobileTeamSelectionPart2ViewInstance.MenuVariables.GameLength.text);
-			Press("UI_Select_C0");
+			TestSetup.Touch(80f, 680f);
+			TestSetup.Touch(415f, 260f);
+			TestSetup.Touch(640f, 220f);
+			TestSetup.Touch(1140f, 60f);
 
 			Assert.Equal("CalendarContext", _log.Last.Name);
 			Assert.Equal("APRIL", UIScreenFactory.CalendarViewInstance.MenuVariables.MonthLabel.text);
 			Assert.Equal(eSeasonType.Short, MainUser.GameProgress.Season.SeasonType);
-			Assert.Equal(eTeam.Boston, MainUser.GameProgress.Season.UserTeam);
+			Assert.Equal(eTeam.Detroit, MainUser.GameProgress.Season.UserTeam);
 		}
 
 		[Fact]

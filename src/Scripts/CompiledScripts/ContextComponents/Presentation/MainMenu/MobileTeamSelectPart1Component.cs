@@ -64,6 +64,7 @@ namespace Game
         {
             if (transitionId == PopupTransitionMap.ePopupTransition.SeasonLength)
             {
+                UIScreenFactory.MobileTeamSelectionPart1ViewInstance.EnableColliders(true);
                 switch (popupData.Type)
                 {
                     case PopupButtonData.eButtonType.Choice1:
@@ -76,7 +77,6 @@ namespace Game
                         _seasonLengthIndex = 2;
                         break;
                     case PopupButtonData.eButtonType.Cancel:
-                        UIScreenFactory.MobileTeamSelectionPart1ViewInstance.EnableColliders(true);
                         return;
                 }
 

@@ -437,6 +437,10 @@ namespace Game
         {
             _screenState = state;
             _soloNavigation = !(state == GameFlowContextMgr.ContextUid.eExhibitionModeContext);
+            foreach (GameObject button in _teamInfos.Keys)
+            {
+                button.GetComponent<SetInFocusAndActivate>().InputsToFake = _soloNavigation ? new UIFocusController.GenericInputs[] { UIFocusController.GenericInputs.Select } : new UIFocusController.GenericInputs[0];
+            }
 
             SetPlayingUserDevice(PlayingUser.Player1, PrimaryDevice);
             switch (state)
