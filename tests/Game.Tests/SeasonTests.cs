@@ -107,11 +107,15 @@ namespace Game.Tests
 		public void AStandalonePostseasonStartedFromTheTeamSelectionShowsItsBracketOfTenTeams()
 		{
 			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
+			// Right on the pad, from Boston to the next column's team
+			EngineInput.SetAxis("DPad_Horizontal_C0", 1f);
+			EngineLoop.RunFor(0.3f, kFrame);
+			EngineInput.SetAxis("DPad_Horizontal_C0", 0f);
 			Press("UI_Select_C0");
 			Press("UI_Select_C0");
 
 			Assert.Equal("PostSeasonContext", _log.Last.Name);
-			Assert.Equal(eTeam.Boston, MainUser.GameProgress.StandalonePostseason.UserTeam);
+			Assert.Equal(eTeam.Chicago_W, MainUser.GameProgress.StandalonePostseason.UserTeam);
 			HashSet<string> abbreviations = new HashSet<string>();
 			for (eTeam team = eTeam.Arizona; team < eTeam.NormalTeamCount; ++team)
 			{

@@ -143,7 +143,8 @@ namespace Game
 			FocusData data = _focusData[(int)device];
 			GameObject previousFocus = data.Focus;
 
-			if (data.NavGroup != null)
+			// Nothing focused (as a touch screen wants), the group keeps its item for a pad direction to start from.
+			if (data.NavGroup != null && focus != null)
 			{
 				data.NavGroup.SetCurrentFocusItem(focus);
 			}
