@@ -68,14 +68,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ExhibitionTeamSelectionSetsBothTeamsAndSidesThenAsksForTheGame()
+		public void ExhibitionTeamSelectionAfterAPostseasonsSetsBothTeamsAndSidesThenAsksForTheGame()
 		{
-			Press("UI_Select_C0");
+			// The screens the exhibition shares with the postseason: its team picked by a tap (Pittsburgh), its second
+			// part, BACK twice to the main menu, then the EXHIBITION tile.
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Postseason);
+			Touch(865f, 500f);
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last.Name);
+			Touch(80f, 680f);
+			Touch(80f, 680f);
+			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Exhibition);
 			Assert.Equal("MobileTeamSelectPart1Context", _log.Last.Name);
 			Assert.Contains("National League All-Stars", VisibleLabels());
 
 			// The user (Boston, away) swaps sides with the computer (St. Louis), then picks the teams.
 			Press("UI_Action1_C0");
+			Assert.Contains(UILocalization.kHomeUniformLabel, VisibleLabels());
+			Assert.Contains(UILocalization.kAwayUniformLabel, VisibleLabels());
 			Press("UI_Select_C0");
 			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
 			Assert.Equal("MobileTeamSelectPart2Context", _log.Last.Name);

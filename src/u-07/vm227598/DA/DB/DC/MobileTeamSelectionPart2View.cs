@@ -202,7 +202,7 @@ namespace Game
                     _uniformMap.Add(uniformObj, playerTeam.UniformsData[i]);
                     _rendererMap.Add(uniformObj, uniformRenderer);
 
-                    uniformRenderer.GetComponentInChildren<MeshRenderer>().gameObject.layer =
+                    uniformRenderer.GetComponentInChildren<MeshRenderer>(true).gameObject.layer =
                         LayerMask.NameToLayer("UI");
 
                     SetInFocusAndActivate setInFocus = uniformRenderer.gameObject.AddComponent<SetInFocusAndActivate>();

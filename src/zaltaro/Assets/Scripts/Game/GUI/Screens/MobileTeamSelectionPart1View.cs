@@ -497,6 +497,7 @@ namespace Game
             if (_screenState == GameFlowContextMgr.ContextUid.eExhibitionModeContext)
             {
                 playerSideUIText.text = choosenSide == TeamSide.Home ? UILocalization.kHomeUniformLabel : UILocalization.kAwayUniformLabel;
+                playerSideUIText.gameObject.SetActive(true);
             }
             else
             {
