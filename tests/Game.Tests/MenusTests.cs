@@ -114,6 +114,13 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.1f, kFrame);
 			Assert.Same(picked, UIScreenFactory.MobileTeamSelectionPart2ViewInstance.GetSelectedUniform());
 			Assert.Contains(AudioController.GetPlayingAudioObjects(), audio => audio.audioID == "sfx_ui_error");
+
+			// Its note says how to unlock it; Select on the pad closes it, as a tap does, and no more.
+			string note = "Complete the season challenge with Boston to unlock this uniform.";
+			Assert.Contains(note, VisibleLabels());
+			Press("UI_Select_C0");
+			Assert.DoesNotContain(note, VisibleLabels());
+			Assert.Equal("MobileTeamSelectPart2Context", _log.Last.Name);
 		}
 
 		[Fact]

@@ -306,6 +306,10 @@ namespace Game
             {
                 OnContinueSelected();
             }
+            else if (!isDown)
+            {
+                _lockedInfoMenuInstance.Close();
+            }
         }
 
         private void OnGenericInput(UIFocusController.GenericInputs input, bool isDown, Device device)
