@@ -151,6 +151,10 @@ namespace Game.Tests
 
 			EngineInput.TapButton("UI_Select_C0");
 			EngineLoop.RunFor(10f, kFrame);
+			// From the SEASON tile
+			EngineInput.SetAxis("DPad_Horizontal_C0", 1f);
+			EngineLoop.RunFor(0.3f, kFrame);
+			EngineInput.SetAxis("DPad_Horizontal_C0", 0f);
 			EngineInput.TapButton("UI_Start_C0");
 			EngineLoop.RunFor(2f, kFrame);
 			Assert.Equal("LeaderboardContext", log.Last.Name);
@@ -169,6 +173,13 @@ namespace Game.Tests
 			Assert.Equal(UILocalization.kLeaderboardStatPctFull, Label(screen, "SortingStat"));
 			Assert.Equal(UILocalization.kLeaderboardFilterType2, Label(screen, "FilterType"));
 			Assert.Equal(1, screen.Find("Menu").childCount);
+
+			// Back, the SEASON tile is focused again: Select opens the season's team selection.
+			EngineInput.TapButton("UI_Back_C0");
+			EngineLoop.RunFor(2f, kFrame);
+			EngineInput.TapButton("UI_Select_C0");
+			EngineLoop.RunFor(2f, kFrame);
+			Assert.Equal((uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, log.GameFlowRequests.Last());
 		}
 
 		static string Label(Transform screen, string name)

@@ -179,6 +179,10 @@ namespace Game.Tests
 
 			Touch(80f, 680f);
 			Assert.Equal("OptionsContext", _log.Last.Name);
+			// CREDITS is focused again: Select reopens them.
+			Press("UI_Select_C0");
+			Assert.Equal("CreditsContext", _log.Last.Name);
+			Touch(80f, 680f);
 			Touch(80f, 680f);
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}

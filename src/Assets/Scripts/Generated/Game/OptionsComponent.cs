@@ -249,6 +249,10 @@ namespace Game
             InitOptionSteppers();
             InitOptionSliders();
             InitOptionButtons();
+            if( ContextMgr.PreviousContextUid == (uint)GameFlowContextMgr.ContextUid.eCreditsContext )
+            {
+                UIScreenViewMgr.Instance.FocusController.SetFocus( UIScreenFactory.OptionsViewInstance.MenuVariables.CreditsButton, _currentDevice, true );
+            }
         }
 
         private void InitOptionButtons()

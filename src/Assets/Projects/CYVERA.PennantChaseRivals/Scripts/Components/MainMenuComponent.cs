@@ -22,6 +22,9 @@ namespace Game
             Options
         }
 
+        // The section focused when the leaderboard was opened, to focus it again when it is left.
+        private eMainMenuSection _leaderboardSection;
+
         public MainMenuComponent()
             : base( new ActionTaskCount( 0, 0, 1, 1, 0, 0 ) )
         {
@@ -68,6 +71,8 @@ namespace Game
                 }
                 case UIEventID.eMobileShowLeaderboards:
                 {
+                    FocusData focusData = UIScreenViewMgr.Instance.FocusController.GetCurrentFocusData( (Device)obj );
+                    _leaderboardSection = (eMainMenuSection)focusData.NavGroup.GetItemCoordinates( focusData.Focus ).Col;
                     ContextMgr.RequestContextTransition( (uint)GameFlowContextMgr.ContextUid.eLeaderboardContext, 0, (Device)obj, true );
                     break;
                 }
@@ -114,6 +119,8 @@ namespace Game
                     return eMainMenuSection.Postseason;
                 case GameFlowContextMgr.ContextUid.eOptionsContext:
                     return eMainMenuSection.Options;
+                case GameFlowContextMgr.ContextUid.eLeaderboardContext:
+                    return _leaderboardSection;
                 default:
                     return eMainMenuSection.Exhibition;
             }
