@@ -47,9 +47,9 @@ namespace Game.Tests
 			RunUntil(() => _log.EnteredNames.Contains("StartMenuContext") && Session.IsReady);
 		}
 
-		static void RunUntil(Func<bool> done)
+		static void RunUntil(Func<bool> done, int seconds = 20)
 		{
-			DateTime end = DateTime.Now.AddSeconds(20);
+			DateTime end = DateTime.Now.AddSeconds(seconds);
 			while (!done())
 			{
 				Assert.True(DateTime.Now < end, "took too long");
@@ -93,6 +93,21 @@ namespace Game.Tests
 			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Home).Device);
 			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Away).Device);
 			Assert.Contains((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, _log.GameFlowRequests);
+		}
+
+		// A key during the demo's play leaves the idle context and loads the game again through the in-game transition:
+		// a new game of the same two computer teams plays.
+		[Fact]
+		public void AKeyDuringTheDemoLoadsAFreshGameOfItsTwoTeams()
+		{
+			Boot();
+			RunUntil(() => _log.EnteredNames.Contains("InGameContext") && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
+			eTeam home = ManagerSingleton<GlobalData>.Instance.GameSetup.GetTeam(TeamSide.Home);
+			EngineInput.TapKey(KeyCode.Return);
+			RunUntil(() => _log.EnteredNames.FindAll(name => name == "InGameContext").Count == 2 && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
+			Assert.Equal(0, ManagerSingleton<BallGameModel>.Instance.Score.GetTotalTeamRuns(TeamSide.Away));
+			Assert.Equal(home, ManagerSingleton<GlobalData>.Instance.GameSetup.GetTeam(TeamSide.Home));
+			Assert.Equal(1, _log.EnteredNames.FindAll(name => name == "IdleContext").Count);
 		}
 	}
 }

@@ -964,7 +964,6 @@ namespace Game
             
             BatterBoxes = null;
 
-            ManagerSingleton<GlobalData>.Instance.GameSetup.ClearLineUp();
 
             StartCoroutine(UnsetupCoroutine());
         }
