@@ -163,6 +163,11 @@ namespace Game.Tests
 			Assert.Equal(GFContextFocusStatus.eFocused, _log.Find("InGameContext").FocusStatus);
 			Assert.False(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
 
+			// Back closes it too, and it opens again.
+			Press("UI_Start_C0");
+			Press("UI_Back_C0");
+			Assert.False(IsActive("PauseMenuContext"));
+
 			// Quit asks first; a tap on "Yes" leaves the game.
 			Press("UI_Start_C0");
 			Press("UI_RightBumper_C0");

@@ -107,6 +107,7 @@ namespace Game
 					break;
 				case UIEventID.eNavBack:
 					UIScreenFactory.PauseMenuViewInstance.OnUIScreenViewEvent -= OnUICallback;	// We don't want to process user input while the transition is happening
+					ManagerSingleton<BallGameModel>.Instance.IsPauseButtonPressAllowed = true;
 					ContextMgr.RequestContextEnd();
 					break;
 
