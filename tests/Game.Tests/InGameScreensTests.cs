@@ -137,6 +137,9 @@ namespace Game.Tests
 			Assert.Equal("0", hud.AwayTeam.score.text);
 			Assert.Equal("1", hud.InningNum.text);
 			Assert.Equal("st", hud.InningSuperText.text);
+			// The first batter's and the starting pitcher's panels show.
+			Assert.Contains(Model.GetCurrentBatter().FirstName + ". " + Model.GetCurrentBatter().LastName, labels);
+			Assert.Contains(Model.GetCurrentPitcher().FirstName + ". " + Model.GetCurrentPitcher().LastName, labels);
 
 			// The computer pitches to the user: the count follows the pitches, the out dots the outs.
 			RunUntil(() => Model.CurrentAtBat != null && Model.CurrentAtBat.Balls + Model.CurrentAtBat.Strikes > 0

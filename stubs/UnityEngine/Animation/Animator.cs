@@ -52,10 +52,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Unity sends an Animator back to its default state when its object is switched off and on again.
-		internal override void OnEngineDisable()
+		// Unity sends an Animator back to its default state when its object is switched off and on again (what was set
+		// while it was off is lost).
+		internal override void OnEngineEnable()
 		{
-			base.OnEngineDisable();
+			base.OnEngineEnable();
 			_initialized = false;
 		}
 
@@ -340,6 +341,9 @@ namespace UnityEngine
 			EnsureInitialized();
 			if (!_current.Valid)
 				return;
+			// A parameter set since the last update takes its transition before the state plays on, as in Unity.
+			if (!_next.Valid)
+				CheckTransitions();
 			float dt = deltaTime * speed;
 			if (_next.Valid)
 			{
