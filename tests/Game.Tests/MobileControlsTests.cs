@@ -372,6 +372,11 @@ namespace Game.Tests
 			Assert.NotNull(receiver);
 			Assert.Equal(toFirst ? eThrowLocation.ke_FirstBase : eThrowLocation.ke_SecondBase, receiver.LocationTypeToCover);
 			Assert.Equal(receiver, model.Baseball.Owner);
+
+			// The play over, the user pitches again without the fielding stick.
+			RunUntil(() => ManagerSingleton<CameraManager>.Instance.CurrentMode == CameraMode.Bat);
+			Assert.NotNull(ActiveHudControl<MobilePitchButton>());
+			Assert.Null(ActiveHudControl<InGameFakeAnalogue>());
 		}
 
 		// The user swings and pitches (the computer fields for him); on each ball in play a runner of his who stands on a
