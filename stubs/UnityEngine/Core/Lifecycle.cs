@@ -270,8 +270,7 @@ namespace UnityEngine
 		static void Forget(Component c)
 		{
 			c.m_Destroyed = true;
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null)
+			if (c is MonoBehaviour mb)
 			{
 				CoroutineScheduler.StopAll(mb);
 				InvokeScheduler.Cancel(mb, null);
