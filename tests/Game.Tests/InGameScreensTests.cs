@@ -137,6 +137,9 @@ namespace Game.Tests
 			Assert.Equal("0", hud.AwayTeam.score.text);
 			Assert.Equal("1", hud.InningNum.text);
 			Assert.Equal("st", hud.InningSuperText.text);
+			// The first batter's and the starting pitcher's panels show.
+			Assert.Contains(Model.GetCurrentBatter().FirstName + ". " + Model.GetCurrentBatter().LastName, labels);
+			Assert.Contains(Model.GetCurrentPitcher().FirstName + ". " + Model.GetCurrentPitcher().LastName, labels);
 
 			// The computer pitches to the user: the count follows the pitches, the out dots the outs.
 			RunUntil(() => Model.CurrentAtBat != null && Model.CurrentAtBat.Balls + Model.CurrentAtBat.Strikes > 0
@@ -162,6 +165,11 @@ namespace Game.Tests
 			Assert.False(IsActive("PauseMenuContext"));
 			Assert.Equal(GFContextFocusStatus.eFocused, _log.Find("InGameContext").FocusStatus);
 			Assert.False(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
+
+			// Back closes it too, and it opens again.
+			Press("UI_Start_C0");
+			Press("UI_Back_C0");
+			Assert.False(IsActive("PauseMenuContext"));
 
 			// Quit asks first; a tap on "Yes" leaves the game.
 			Press("UI_Start_C0");
