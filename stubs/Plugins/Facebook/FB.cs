@@ -1,5 +1,5 @@
-// Stands in for the Facebook SDK's FB: a login logs in the local user (the machine's user), and a post (Feed) is
-// written to the log and answers success.
+// Stands in for the Facebook SDK's FB: a login logs in the local user (the machine's user), and a post (Feed) of a
+// logged-in user is written to the log and answers success; without a login it answers an error.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
@@ -40,6 +40,11 @@ public static class FB
 		Dictionary<string, string[]> properties = null,
 		FacebookDelegate callback = null)
 	{
+		if (!_loggedIn)
+		{
+			if (callback != null) callback(new FBResult("", "not logged in"));
+			return;
+		}
 		Debug.Log("Facebook: posted \"" + linkName + "\" / \"" + linkCaption + "\" / \"" + linkDescription + "\" / " + link);
 		if (callback != null) callback(new FBResult("{\"id\":\"" + UserId + "_post\"}"));
 	}
