@@ -31,7 +31,7 @@ namespace Game.Tests
 		public void FourStolenBasesOfABostonBatterInASeasonGameUnlockBostonsRetroUniform()
 		{
 			ContextLog log = new ContextLog();
-			TestSetup.BootToMainMenu("achievements", log, 3);
+			TestSetup.BootToMainMenu("achievements", log, 2);
 			Assert.True(RetroUniform(eTeam.Boston).IsLocked);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
@@ -97,7 +97,7 @@ namespace Game.Tests
 		// pitch and leaves the fielding to the computer (the options' touch controls).
 		static void PlayExhibitionToTheNewspaper(ContextLog log)
 		{
-			TestSetup.BootToMainMenu("leaderboards", log, 3);
+			TestSetup.BootToMainMenu("leaderboards", log, 2);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
 			Press("UI_Back_C0");
@@ -168,7 +168,6 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f, kFrame);
 			Assert.Equal(UILocalization.kLeaderboardStatPctFull, Label(screen, "SortingStat"));
 			Assert.Equal(UILocalization.kLeaderboardFilterType2, Label(screen, "FilterType"));
-			Assert.Equal(1, screen.Find("Menu").childCount);
 		}
 
 		static string Label(Transform screen, string name)

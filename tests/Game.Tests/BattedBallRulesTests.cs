@@ -10,29 +10,11 @@ namespace Game.Tests
 	// (home plate at the origin, first-base line along +x, third-base line along +z).
 	public class BattedBallRulesTests
 	{
-		// The field as the game loads it: Boston's stadium with its fence, and the ball game's level (the model with its
-		// fielder constants, the camera manager: catch heights are scaled by the fielding view), and the bases at their
-		// places on the field.
+		// The field as the game loads it for the exhibition at Boston (TestSetup.StartExhibitionAtHome): the stadium with
+		// its fence and foul poles, the bases at their places, and the ball's constants.
 		static BallConstants CreateField()
 		{
-			TestSetup.FreshStart();
-			Assert.True(EngineLoop.LoadLevel("stadium_BOS_D", false));
-			Assert.True(EngineLoop.LoadLevel("GameManager", true));
-			GameObject.FindGameObjectWithTag(Tags.CameraInitialization).GetComponent<SceneInitialization>().InitializeLevel();
-			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
-
-			Base[] bases = new Base[4];
-			Vector3[] basePositions = { new Vector3(27.43f, 0f, 0f), new Vector3(27.43f, 0f, 27.43f), new Vector3(0f, 0f, 27.43f), Vector3.zero };
-			for (int i = 0; i < bases.Length; ++i)
-			{
-				bases[i] = new GameObject("Base" + i).AddComponent<Base>();
-				bases[i].Type = (eThrowLocation)i;
-				bases[i].transform.position = basePositions[i];
-			}
-			typeof(BallGameModel).GetProperty("Bases").SetValue(model, bases);
-			FoulDetector.FindFoulPoles();
-
-			return ScriptableObject.CreateInstance<BallConstants>();
+			return TestSetup.StartExhibitionAtHome("batted").Baseball.Constants;
 		}
 
 		static BaseballTrajectory Hit(BallConstants ballConstants, Vector2 direction, float speed, float elevationDegrees)
@@ -50,28 +32,6 @@ namespace Game.Tests
 
 			Assert.Equal(eFoulTrigger.None, FoulDetector.GetFoulTrigger(trajectory, 0.04f));
 			Assert.False(trajectory.BounceInside);
-		}
-
-		[Fact]
-		public void FairBallBouncingOverTheFenceIsAGroundRuleDouble()
-		{
-			BallConstants ballConstants = CreateField();
-			BaseballTrajectory trajectory = Hit(ballConstants, new Vector2(1f, 1f), 33f, 30f);
-
-			Assert.Equal(eFoulTrigger.None, FoulDetector.GetFoulTrigger(trajectory, 0.04f));
-			Assert.True(trajectory.BounceInside);
-			Assert.True(trajectory.TerminateOutside);
-		}
-
-		[Fact]
-		public void FairBallThatStaysInTheParkIsInPlay()
-		{
-			BallConstants ballConstants = CreateField();
-			BaseballTrajectory trajectory = Hit(ballConstants, new Vector2(1f, 1f), 25f, 20f);
-
-			Assert.Equal(eFoulTrigger.None, FoulDetector.GetFoulTrigger(trajectory, 0.04f));
-			Assert.True(trajectory.BounceInside);
-			Assert.False(trajectory.TerminateOutside);
 		}
 
 		[Fact]

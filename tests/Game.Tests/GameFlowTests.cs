@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Collections.Generic;
+using System.Linq;
 using GameFramework;
 using GFContextLib;
 using UnityEngine;
@@ -16,50 +16,29 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 
-		// The contexts the game flow enters, in order.
-		class ContextRecorder : GFContext.IClassEventHandler
-		{
-			public readonly List<string> Entered = new List<string>();
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter && aContext.ContextMgr is GameFlowContextMgr)
-				{
-					Entered.Add(aContext.Name);
-				}
-			}
-
-			public string Current
-			{
-				get { return Entered.Count > 0 ? Entered[Entered.Count - 1] : null; }
-			}
-		}
-
 		[Fact]
 		public void ComputerGamePlaysToTheFinalOutAndGoesBackToTheMenus()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rbi-gameflow-tests-" + Guid.NewGuid().ToString("N")));
 			TestSetup.FreshStart();
-			ContextRecorder contexts = new ContextRecorder();
+			ContextLog contexts = new ContextLog();
 			GFContext.ClassEventHandler = contexts;
 			try
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
 				EngineLoop.RunFor(8f, kFrame);
 				TestSetup.SeedSimulation();
-				Assert.Equal("StartMenuContext", contexts.Current);
+				Assert.Equal("StartMenuContext", contexts.GameFlowNames.Last());
+				Assert.True(AudioController.IsPlaying(ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID));
 
 				// Left idle at the start menu, the attract demo plays a game of two computer teams to its end
-				for (int frame = 0; frame < 60000 && contexts.Current != "NewsPaperContext"; ++frame)
+				for (int frame = 0; frame < 60000 && contexts.Last.Name != "NewsPaperContext"; ++frame)
 				{
 					EngineLoop.RunFrame(kFrame);
 				}
 				Assert.Equal(new[] { "StartMenuContext", "InGameTransitionContext", "InGameSetupContext", "InGameContext", "NewsPaperContext" },
-					contexts.Entered.GetRange(contexts.Entered.IndexOf("StartMenuContext"), 5));
+					contexts.GameFlowNames.GetRange(contexts.GameFlowNames.IndexOf("StartMenuContext"), 5));
+				Assert.Equal(eGameMode.Demo, GlobalData.Instance.GameSetup.GameMode);
 
 				// The winners' pitchers got the three outs of each inning; the newspaper names the winners and gives the runs
 				GameStatistic stats = GlobalData.Instance.LastGameStatistics;
@@ -91,7 +70,7 @@ namespace Game.Tests
 				// After a while the newspaper leaves by itself: the game is unloaded and the start menu comes back
 				EngineLoop.RunFor(10f, kFrame);
 				Assert.Equal(new[] { "StartMenuTransitionContext", "StartMenuContext" },
-					contexts.Entered.GetRange(contexts.Entered.Count - 2, 2));
+					contexts.GameFlowNames.GetRange(contexts.GameFlowNames.Count - 2, 2));
 				Assert.False(ManagerSingleton<BallGameModel>.IsValid());
 			}
 			finally

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using GameFramework;
 using UnityEngine;
 using Xunit;
@@ -23,38 +22,9 @@ namespace Game.Tests
 		readonly GameScore _score;
 		readonly Base[] _bases;
 
-		// Sets what only the flight of a ball sets (a pitch through the strike zone, a batted ball's type and first
-		// bounce: BallGameModel.DispatchBallHit sends the fielders after the ball's flight), or what only the coroutine of
-		// BallGameModel.ResetPlay clears, which would also bring on the next batter before the runners the tests place.
-		static void Set(object target, string name, object value)
-		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			PropertyInfo property = target.GetType().GetProperty(name, flags);
-			if (property != null)
-			{
-				property.SetValue(target, value);
-				return;
-			}
-			target.GetType().GetField(name, flags).SetValue(target, value);
-		}
-
-		static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 30 * 60 && !done(); i++)
-			{
-				EngineLoop.RunFrame(1f / 30f);
-			}
-			Assert.True(done());
-		}
-
 		public HalfInningRulesTests()
 		{
-			TestSetup.BootToMainMenu("rules", new ContextLog());
-			TestSetup.PickExhibition(true);
-			RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy);
-			EngineInput.TapButton("UI_Select_C0");
-			RunUntil(() => ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play && ManagerSingleton<BallGameModel>.Instance.IsPauseButtonPressAllowed);
-			_model = ManagerSingleton<BallGameModel>.Instance;
+			_model = TestSetup.StartExhibitionAtHome("rules");
 			_score = _model.Score;
 			_bases = _model.Bases;
 			// The tests bring on their runners, then the batter: the game's first batter leaves, as at a new half-inning.
@@ -69,14 +39,14 @@ namespace Game.Tests
 			Runner runner = null;
 			Dictionary<Type, CreationInfo> creation = new Dictionary<Type, CreationInfo> { { typeof(Runner), new CreationInfo(typeof(Runner), 1, true) } };
 			ManagerSingleton<PlayerFactory>.Instance.CreateInstances(_model.transform, creation, created => runner = created[typeof(Runner)].GetCreatedObjects<Runner>()[0]);
-			RunUntil(() => runner != null);
+			TestSetup.RunUntil(() => runner != null);
 
 			LineupCard.BatterEntry entry = _model.GetOffenseLineup().GetCurrentBatterEntry(battingSlot);
 			runner.SetPlayerData(entry, _model.OffenseUniform, _model.GetOffenseSide());
 			_model.RunnerCollection.AddRunner(runner);
 			runner.ResponsiblePitcher = _model.GetCurrentPitcherEntry();
 			runner.ActivateNewRunner(entry, _model.OffenseUniform, baseType);
-			RunUntil(() => runner.RunnerController != null);
+			TestSetup.RunUntil(() => runner.RunnerController != null);
 			return runner;
 		}
 
@@ -87,18 +57,19 @@ namespace Game.Tests
 			return PlaceRunner(_model.GetTeamBatterIndex(_model.GetOffenseSide()), eBaseType.ke_HomePlate);
 		}
 
-		// The catcher catches a pitch the batter took: a strike in the zone, a ball out of it.
+		// The catcher catches a pitch the batter took: a strike in the zone, a ball out of it. The zone is set as only a
+		// pitch's flight (BaseballStatePitched) finds it: a pitch thrown would let the computer's batter swing at his rates.
 		void Pitch(bool inStrikeZone)
 		{
-			Set(_model.Baseball, "EnteredStrikeZone", inStrikeZone);
+			typeof(Baseball).GetProperty("EnteredStrikeZone").SetValue(_model.Baseball, inStrikeZone);
 			_model.DispatchPitchCaught(null, 0f);
 		}
 
-		// The batter hits a fair ball and runs to first base.
+		// The batter hits a fair ball (the bat's contact: Baseball.Hit, here a drive to the left-center gap) and runs to
+		// first base.
 		void BallInPlay(Runner batter, eHitType hitType)
 		{
-			Set(_model, "HitType", hitType);
-			_model.CurrentAtBat.ApplyPlayResult(PlayResult.BallInPlay);
+			_model.Baseball.Hit(new Vector3(9f, 7f, 22f), hitType);
 			RunToNextBase(batter);
 		}
 
@@ -126,8 +97,6 @@ namespace Game.Tests
 			{
 				runner.Reset();
 			}
-			Set(_model, "HitType", eHitType.None);
-			Set(_model, "_deadBallType", eDeadBallType.None);
 		}
 
 		void StrikeOut()
@@ -149,21 +118,20 @@ namespace Game.Tests
 			return (side == TeamSide.Home ? _model.HomeLineupCard : _model.AwayLineupCard).GetCurrentPitcherEntry().PitchingResults;
 		}
 
-		// A fly dropped in foul ground, a runner on first: the foul is a dead ball, and the missed catch (the runner half
-		// of BallGameModel.DispatchCatchFailed) sends nobody on. A batter sent on would stand on first at the reset and
+		// A fly dropped in foul ground, a runner on first: the foul is a dead ball, and the first baseman's missed catch
+		// (BallGameModel.DispatchCatchFailed) sends nobody on. A batter sent on would stand on first at the reset and
 		// leave nobody at the plate.
 		[Fact]
 		public void ADroppedFoulFlySendsNobodyOn()
 		{
 			PlaceRunner(0, eBaseType.ke_FirstBase);
 			StepIn();
+			_model.Baseball.Hit(new Vector3(8f, 25f, -8f), eHitType.FlyBall);
+			_model.DispatchFoulBall();
 			int sent = 0;
 			_model.OnRunToNextBase += (runner, inputDriven, steal) => ++sent;
-			Set(_model.Baseball, "Trajectory", new BaseballTrajectory(Vector3.up, new Vector3(20f, 25f, -3f), ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime, Physics.gravity.y, _model.Baseball.Constants, true, false));
-			Set(_model, "HitType", eHitType.FlyBall);
-			_model.DispatchFoulBall();
 
-			_model.RunnerDispatcher.OnCatchFailed();
+			_model.DispatchCatchFailed(_model.FielderCollection.Get(eDefensePosition.ke_FirstBase), true, false);
 
 			Assert.Equal(0, sent);
 		}
@@ -470,10 +438,8 @@ namespace Game.Tests
 
 			BallInPlay(batter, eHitType.LineDrive);
 			onFirst.WaitForCatch();
-			// The ball touches the ground in fair territory, as the bounce detector finds it, before anyone catches it
-			Set(_model.Baseball.BounceDetector, "FellInPlay", true);
-			Set(_model.Baseball.BounceDetector, "_fellInPlayTime", 0f);
-			_model.DispatchBallFellInPlay();
+			// The ball's flight reaches its first bounce, in the gap: the bounce detector finds it before anyone catches it
+			_model.Baseball.BounceDetector.Execute(ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime, _model.Baseball.Trajectory.FirstBounceTime);
 
 			Assert.Equal(_bases[(int)eBaseType.ke_SecondBase], onFirst.TargetBase);
 		}

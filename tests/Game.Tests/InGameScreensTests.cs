@@ -15,33 +15,6 @@ namespace Game.Tests
 	{
 		const float kFrame = 1f / 30f;
 
-		// The contexts being played, of every context manager.
-		class ContextLog : GFContext.IClassEventHandler
-		{
-			public readonly List<GFContext> Active = new List<GFContext>();
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter)
-				{
-					Active.Add(aContext);
-				}
-				else if (aAction == GFContextAction.eLeave)
-				{
-					Active.Remove(aContext);
-				}
-			}
-
-			public GFContext Find(string name)
-			{
-				return Active.FirstOrDefault(c => c.Name == name);
-			}
-		}
-
 		readonly ContextLog _log = new ContextLog();
 
 		// Boots to the main menu, with the saves in a folder of their own.

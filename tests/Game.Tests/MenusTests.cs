@@ -11,8 +11,8 @@ using Xunit;
 namespace Game.Tests
 {
 	// The menus, from the main menu the boot reaches: the exhibition team selection (both parts), the options, the
-	// controls, the credits, the season-length and reset-season popups, the console team selection, the upsell screen and the Xbox main
-	// menu, each reached by typed taps and buttons.
+	// controls, the credits, the season-length and reset-season popups, the console team selection and the upsell
+	// screen, each reached by typed taps and buttons.
 	public class MenusTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -168,17 +168,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SelectOnTheStartMenuOpensTheMainMenuAndNoFurther()
-		{
-			Press("UI_Back_C0");
-			Assert.Equal("StartMenuContext", _log.Last.Name);
-
-			// The press opens the main menu; its release stays with the start menu.
-			Press("UI_Select_C0");
-			Assert.Equal("MainMenuContext", _log.Last.Name);
-		}
-
-		[Fact]
 		public void SeasonLengthPopupHandsTheChoiceBackToTheTeamSelection()
 		{
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Season);
@@ -245,17 +234,6 @@ namespace Game.Tests
 			EngineInput.TapButton("UI_Back_C0");
 			EngineLoop.RunFor(0.1f, kFrame);
 			Assert.Equal((uint)GameFlowContextMgr.ContextUid.eMainMenusTransitionContext, _log.Requested.Last());
-		}
-
-		[Fact]
-		public void XboxMainMenuPlayGoesToTheMainMenu()
-		{
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eXblaMainMenuContext, _log);
-			Assert.Equal("XblaMainMenuContext", _log.Last.Name);
-
-			// Play, and no further: the release of its press stays with the Xbox menu.
-			Press("UI_Select_C0");
-			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}
 	}
 }

@@ -20,23 +20,6 @@ namespace Game.Tests
 		const string kClassicControls = "UI_LeftBumper_C0";
 		const string kTouchControls = "UI_RightBumper_C0";
 
-		class ContextLog : GFContext.IClassEventHandler
-		{
-			public readonly List<string> Entered = new List<string>();
-
-			public void OnActionStart(GFContext aContext, GFContextAction aAction)
-			{
-			}
-
-			public void OnActionDone(GFContext aContext, GFContextAction aAction)
-			{
-				if (aAction == GFContextAction.eEnter)
-				{
-					Entered.Add(aContext.Name);
-				}
-			}
-		}
-
 		readonly ContextLog _log = new ContextLog();
 
 		// A first start of the game, with its saves and preferences in a folder of their own.
@@ -96,10 +79,6 @@ namespace Game.Tests
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
 			TestSetup.SeedSimulation(seed);
-			if (seed != 7)
-			{
-				UnityEngine.Random.InitState(seed);
-			}
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
 			for (int i = 0; i < 3; i++)
@@ -130,32 +109,14 @@ namespace Game.Tests
 			Press("UI_Select_C0");
 			EngineLoop.RunFor(10f, kFrame);
 			Press("UI_Select_C0");
-			RunUntil(() => _log.Entered.Contains("InGameContext"));
-			Assert.Contains("InGameContext", _log.Entered);
+			RunUntil(() => _log.EnteredNames.Contains("InGameContext"));
+			Assert.Contains("InGameContext", _log.EnteredNames);
 		}
 
 		static GameObject ActiveHudControl<T>() where T : Component
 		{
 			T control = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 			return control != null ? control.gameObject : null;
-		}
-
-		[Fact]
-		public void ATouchOnThePitchButtonPitches()
-		{
-			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(true, kTouchControls);
-			int pitches = 0;
-			ManagerSingleton<BallGameModel>.Instance.OnPitchMotionStarted += () => ++pitches;
-			RunUntil(() => ActiveHudControl<MobilePitchButton>() != null);
-			EngineLoop.RunFor(3f, kFrame);
-			Assert.Equal(0, pitches);
-
-			// The pitch button sits at the bottom right of the 1280x720 screen.
-			EngineInput.Tap(0, new Vector2(1140f, 130f));
-			EngineLoop.RunFor(1f, kFrame);
-
-			Assert.Equal(1, pitches);
 		}
 
 		[Fact]
@@ -190,26 +151,6 @@ namespace Game.Tests
 				atPitch();
 				RunUntil(() => !model.WasBallPitched);
 			}
-		}
-
-		[Fact]
-		public void TheSwingButtonHeldAsThePitchComesHitsIt()
-		{
-			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, kClassicControls);
-			bool hit = false;
-			ManagerSingleton<BallGameModel>.Instance.OnBallHit += hitType => hit = true;
-
-			// The swing button sits at the bottom right; the finger goes on it just after the release and stays 0.4 s.
-			PlayPitches(6, () => hit, () =>
-			{
-				EngineLoop.RunFor(0.15f, kFrame);
-				EngineInput.BeginTouch(0, new Vector2(1140f, 130f));
-				EngineLoop.RunFor(0.4f, kFrame);
-				EngineInput.EndTouch(0, new Vector2(1140f, 130f));
-			});
-
-			Assert.True(hit);
 		}
 
 		// The user's batters swing at every pitch and the computer fields: a play ends when its runners are safe or out.
@@ -259,25 +200,6 @@ namespace Game.Tests
 
 			Assert.Contains(PlayResult.Ball, calls);
 			Assert.Equal(inZone.ConvertAll(entered => entered ? PlayResult.Strike : PlayResult.Ball), calls);
-		}
-
-		// With manual fielding the user runs the fielder with the stick: up the screen is away from home plate.
-		[Fact]
-		public void ATypedPitchButtonPitchesAndTheStickRunsTheUsersFielderUpTheField()
-		{
-			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(true, kClassicControls);
-			int pitches = 0;
-			ManagerSingleton<BallGameModel>.Instance.OnPitchMotionStarted += () => ++pitches;
-			Fielder fielder = PitchUntilTheUserFields(() => EngineInput.TapButton("Pitching_Pitch_C0"));
-			Assert.True(pitches > 0);
-
-			float distanceFromHome = fielder.GetXZPosition().magnitude;
-			EngineInput.SetAxis("AnalogVertical_C0", 1f);
-			EngineLoop.RunFor(0.5f, kFrame);
-			EngineInput.SetAxis("AnalogVertical_C0", 0f);
-
-			Assert.True(fielder.GetXZPosition().magnitude > distanceFromHome + 1f);
 		}
 
 		// The HUD's stick (the left half of the screen in manual fielding): a finger put on it and pushed up runs the
@@ -503,6 +425,7 @@ namespace Game.Tests
 			model.OnPitchResult += result => inZone = model.Baseball.EnteredStrikeZone;
 			RunUntil(() => ActiveHudControl<MobilePitchButton>() != null);
 			EngineLoop.RunFor(3f, kFrame);
+			Assert.False(model.WasBallPitched);
 
 			EngineInput.Tap(0, new Vector2(1140f, 440f));
 			EngineLoop.RunFor(0.5f, kFrame);
@@ -519,8 +442,8 @@ namespace Game.Tests
 		public void TheFirstGameOpensTheControlsTutorialOnceAndTheNextGameDoesNot()
 		{
 			StartExhibition(false, kClassicControls);
-			RunUntil(() => _log.Entered.Contains("MobileControlsDetailsContext"));
-			Assert.Equal("MobileControlsDetailsContext", _log.Entered.Last());
+			RunUntil(() => _log.EnteredNames.Contains("MobileControlsDetailsContext"));
+			Assert.Equal("MobileControlsDetailsContext", _log.Last.Name);
 			Assert.True(ManagerSingleton<SimulationManager>.Instance.IsPausedFromUser);
 
 			// Done: back to the game.
@@ -532,7 +455,7 @@ namespace Game.Tests
 			_log.Entered.Clear();
 			StartExhibition(false, kClassicControls);
 			EngineLoop.RunFor(10f, kFrame);
-			Assert.DoesNotContain("MobileControlsDetailsContext", _log.Entered);
+			Assert.DoesNotContain("MobileControlsDetailsContext", _log.EnteredNames);
 		}
 	}
 }

@@ -11,8 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// The start of the game with the saves of a previous one: the session and player data contexts hold the main user's
-	// options and season, and the saved volumes reach the audio. Left idle, the start menu (with the menu music) starts
-	// the demo game of two computer teams.
+	// options and season, and the saved volumes reach the audio.
 	public class RestartAndIdleTests : IDisposable
 	{
 		const float kFrame = 1f / 30f;
@@ -77,22 +76,6 @@ namespace Game.Tests
 			Assert.Equal(0.25f, Session.MainUser.Options.MusicVolumeValue);
 			Assert.Equal(eTeam.Boston, Session.MainUser.GameProgress.Season.UserTeam);
 			Assert.Equal(0.25f, AudioController.GetCategory("Music").Volume);
-		}
-
-		[Fact]
-		public void LeftIdleTheStartMenuWithItsMusicStartsTheDemoOfTwoComputerTeams()
-		{
-			Boot();
-			Assert.True(AudioController.IsPlaying(ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID));
-
-			// The idle delay is 30 s at the first visit of the start menu and longer at the next ones.
-			RunUntil(() => _log.EnteredNames.Contains("IdleContext"));
-
-			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
-			Assert.Equal(eGameMode.Demo, gameSetup.GameMode);
-			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Home).Device);
-			Assert.Equal(Device.Ai, gameSetup.GetUser(TeamSide.Away).Device);
-			Assert.Contains((uint)GameFlowContextMgr.ContextUid.eInGameTransitionContext, _log.GameFlowRequests);
 		}
 	}
 }

@@ -63,7 +63,8 @@ namespace Game.Tests
 			Assert.Equal(53, schedule.Count);
 			Assert.Single(schedule, game => game.IsAllStarGame);
 
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
+			// The SEASON tile: a season under way goes on from its calendar
+			TestSetup.Touch(480f, 360f);
 			CalendarVariables calendar = UIScreenFactory.CalendarViewInstance.MenuVariables;
 			Assert.Equal("APRIL", calendar.MonthLabel.text);
 			Assert.Equal("PLAY", calendar.MobileNextGameLabel.text);
@@ -153,7 +154,7 @@ namespace Game.Tests
 					Assert.Equal(WinLossRecord.GetGamesBehind(division[0].Record, entry.Record), entry.GamesBehindDivision);
 				}
 			}
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
+			TestSetup.Touch(480f, 360f);
 			Press("UI_Action1_C0");
 			Assert.Equal("SeasonStandingContext", _log.Last.Name);
 			Transform bostonRow = UIScreenFactory.SeasonStandingViewInstance.MenuVariables.TeamRows[0].transform;
@@ -255,7 +256,7 @@ namespace Game.Tests
 			}
 			UnityEngine.Object.Destroy(modelObject);
 
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eCalendarContext, _log);
+			TestSetup.Touch(480f, 360f);
 			Press("UI_Select_C0");
 			Press("UI_Select_C0");
 			// The pre-game pitcher pick, then the game (past the controls shown at the first game)

@@ -43,9 +43,11 @@ namespace Game.Tests
 			Assert.Equal("MainMenuContext", log.Last.Name);
 		}
 
-		// The simulation's seed is taken from the clock at boot: a fixed one plays the same game each run.
+		// The simulation's seed is taken from the clock at boot: a fixed one, for it and the engine's random numbers,
+		// plays the same game each run.
 		public static void SeedSimulation(int seed = 7)
 		{
+			UnityEngine.Random.InitState(seed);
 			typeof(SimulationManager).GetProperty("RandomGenerator").SetValue(ManagerSingleton<SimulationManager>.Instance, new SimulationRandom(seed));
 		}
 
@@ -70,6 +72,27 @@ namespace Game.Tests
 			Touch(1140f, 60f);
 		}
 
+		// Boots to the main menu and plays the exhibition of PickExhibition, the user at home, with the proposed starting
+		// pitcher, up to its first pitch: the user's pitcher waits. Its model.
+		public static BallGameModel StartExhibitionAtHome(string savesName)
+		{
+			BootToMainMenu(savesName, new ContextLog());
+			PickExhibition(true);
+			RunUntil(() => UIScreenFactory.PlayerSubstitutionViewInstance != null && UIScreenFactory.PlayerSubstitutionViewInstance.uiObject.activeInHierarchy);
+			EngineInput.TapButton("UI_Select_C0");
+			RunUntil(() => ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play && ManagerSingleton<BallGameModel>.Instance.IsPauseButtonPressAllowed);
+			return ManagerSingleton<BallGameModel>.Instance;
+		}
+
+		public static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 30 * 60 && !done(); i++)
+			{
+				EngineLoop.RunFrame(kFrame);
+			}
+			Assert.True(done());
+		}
+
 		public static void Touch(float x, float y)
 		{
 			EngineInput.Tap(0, new Vector2(x, y));
@@ -84,7 +107,6 @@ namespace Game.Tests
 	{
 		public readonly List<GFContext> Entered = new List<GFContext>();
 		public readonly List<uint> Requested = new List<uint>();
-		public readonly List<uint> GameFlowRequests = new List<uint>();
 
 		public void OnActionStart(GFContext aContext, GFContextAction aAction)
 		{
@@ -101,10 +123,6 @@ namespace Game.Tests
 		public void OnRequestContextTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId, bool aShouldSaveToHistory)
 		{
 			Requested.Add(aContextUid);
-			if (aContextMgr is GameFlowContextMgr)
-			{
-				GameFlowRequests.Add(aContextUid);
-			}
 		}
 
 		public void OnRequestContextBackTransition(GFContextMgr aContextMgr, uint aContextUid, uint aTransitionId)
@@ -123,6 +141,18 @@ namespace Game.Tests
 		public List<string> EnteredNames
 		{
 			get { return Entered.ConvertAll(context => context.Name); }
+		}
+
+		// The context of the name being played, if one is.
+		public GFContext Find(string name)
+		{
+			return Entered.FindLast(context => context.Name == name && context.IsActive);
+		}
+
+		// The contexts of the game flow (the screens) entered, by name.
+		public List<string> GameFlowNames
+		{
+			get { return Entered.FindAll(context => context.ContextMgr is GameFlowContextMgr).ConvertAll(context => context.Name); }
 		}
 	}
 }
