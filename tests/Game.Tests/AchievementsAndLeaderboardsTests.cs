@@ -92,21 +92,28 @@ namespace Game.Tests
 			Assert.True(RetroUniform(eTeam.KansasCity).IsLocked);
 		}
 
-		// An exhibition of three innings picked in the menus (the main user's Boston away at St. Louis, the starting
+		// An exhibition of three innings (or those given) picked in the menus (the main user's Boston away at St. Louis, the starting
 		// pitcher offered) and played to the newspaper by typed buttons: the user pitches, swings a moment after each
 		// pitch and leaves the fielding to the computer (the options' touch controls).
-		static void PlayExhibitionToTheNewspaper(ContextLog log)
+		static void PlayExhibitionToTheNewspaper(ContextLog log, int innings = 3)
 		{
 			TestSetup.BootToMainMenu("leaderboards", log, 1);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
 			Press("UI_Back_C0");
+			PlayExhibition(log, innings);
+		}
+
+		// From the main menu: the EXHIBITION tile, the teams, the innings (a left bumper takes three off nine), NEXT.
+		static void PlayExhibition(ContextLog log, int innings)
+		{
 			TestSetup.Touch(160f, 360f);
-			foreach (string button in new[] { "UI_Select_C0", "UI_LeftBumper_C0", "UI_LeftBumper_C0", "UI_Select_C0" })
+			Press("UI_Select_C0");
+			for (int shorter = innings; shorter < 9; shorter += 3)
 			{
-				EngineInput.TapButton(button);
-				EngineLoop.RunFor(1f, kFrame);
+				Press("UI_LeftBumper_C0");
 			}
+			Press("UI_Select_C0");
 			EngineLoop.RunFor(10f, kFrame);
 			EngineInput.TapButton("UI_Select_C0");
 
@@ -197,7 +204,7 @@ namespace Game.Tests
 		public void SharingTheNewspaperOfAWonGamePostsItAndHidesTheShareButton()
 		{
 			ContextLog log = new ContextLog();
-			PlayExhibitionToTheNewspaper(log);
+			PlayExhibitionToTheNewspaper(log, 6);
 			GameObject share = GameObject.Find("FacebookButton");
 			Assert.True(share.activeSelf);
 
@@ -216,6 +223,14 @@ namespace Game.Tests
 
 			Assert.Contains("Post to facebook succeed", output.ToString());
 			Assert.False(share.activeSelf);
+
+			// The paper of a shorter game next leaves the innings it did not play blank
+			Press("UI_Select_C0");
+			EngineLoop.RunFor(10f, kFrame);
+			PlayExhibition(log, 3);
+			NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
+			Assert.Equal(new[] { "1", "2", "3", "", "" }, paper.InningNumbers.Take(5).Select(label => label.text));
+			Assert.Equal("", paper.TeamInformationRows[1].Scores[3].text);
 		}
 	}
 }

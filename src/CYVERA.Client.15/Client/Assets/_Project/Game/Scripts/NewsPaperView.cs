@@ -369,10 +369,10 @@ namespace Game
 
                 int count = start - 1;
 
-                for (int i = start, j = 0; i < sideRuns.Count + 1; i++, j++)
+                for (int i = start, j = 0; j < 9; i++, j++)
                 {
-                    _menuVariables.TeamInformationRows[(int)side].Scores[i - start].text = sideRuns[i - start + count].ToString();
-                    _menuVariables.InningNumbers[j].text = i.ToString();
+                    _menuVariables.TeamInformationRows[(int)side].Scores[i - start].text = i <= sideRuns.Count ? sideRuns[i - start + count].ToString() : string.Empty;
+                    _menuVariables.InningNumbers[j].text = i <= sideRuns.Count ? i.ToString() : string.Empty;
                 }
                 _menuVariables.TeamInformationRows[(int)side].Scores[(int)NewsPaperStats.Count].text = lastStats.Score.GetTotalTeamRuns(side).ToString();
                 _menuVariables.TeamInformationRows[(int)side].Scores[10].text = lastStats.Score.GetTotalHits(side).ToString();
