@@ -192,21 +192,17 @@ namespace Game.Tests
 			Assert.Equal("4", UIScreenFactory.PostSeasonViewInstance.MenuVariables.WSTeamScore1.text);
 		}
 
-		[Fact]
-		public void LosingTheSeriesEndsThePostseason()
+		// The user's next game, played from the bracket, in one inning left to the computer on both sides, to its
+		// end; the winner (the user's Boston or the opponent drawn at random) is given a ten-run lead.
+		void PlayTheNextGameFromTheBracket(bool userWins)
 		{
-			// Boston's standalone postseason starts with its wild card game: played from the bracket, in one inning left
-			// to the computer on both sides, to its end; the opponent (drawn at random) is given a ten-run lead.
-			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
-			Press("UI_Select_C0");
-			Press("UI_Select_C0");
 			Press("UI_Select_C0");
 			GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
 			User computer = ManagerSingleton<GlobalData>.Instance.Session.FindUser(Device.Ai);
 			gameSetup.SetUser(TeamSide.Home, PlayingUser.Player1, computer);
 			gameSetup.SetUser(TeamSide.Away, PlayingUser.Player2, computer);
 			gameSetup.NbInnings = 1;
-			TeamSide opponentSide = gameSetup.GetTeam(TeamSide.Home) == eTeam.Boston ? TeamSide.Away : TeamSide.Home;
+			TeamSide winnerSide = (gameSetup.GetTeam(TeamSide.Home) == eTeam.Boston) == userWins ? TeamSide.Home : TeamSide.Away;
 			bool lead = false;
 			bool controlsClosed = false;
 			for (int frame = 0; frame < 60000 && _log.Last.Name != "NewsPaperContext"; ++frame)
@@ -214,7 +210,7 @@ namespace Game.Tests
 				EngineLoop.RunFrame(kFrame);
 				if (!lead && ManagerSingleton<BallGameModel>.IsValid() && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play)
 				{
-					ManagerSingleton<BallGameModel>.Instance.Score.AddRunsToInning(10, ManagerSingleton<BallGameModel>.Instance.Inning, opponentSide);
+					ManagerSingleton<BallGameModel>.Instance.Score.AddRunsToInning(10, ManagerSingleton<BallGameModel>.Instance.Inning, winnerSide);
 					lead = true;
 				}
 				if (_log.Last.Name == "MobileControlsDetailsContext" && !controlsClosed)
@@ -224,6 +220,16 @@ namespace Game.Tests
 					controlsClosed = true;
 				}
 			}
+		}
+
+		[Fact]
+		public void LosingTheSeriesEndsThePostseason()
+		{
+			// Boston's standalone postseason starts with its wild card game, lost
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			PlayTheNextGameFromTheBracket(false);
 			Postseason postseason = MainUser.GameProgress.StandalonePostseason;
 			Assert.True(ManagerSingleton<GlobalData>.Instance.LastGameStatistics.UserEliminatedFromPostseason);
 
@@ -247,6 +253,25 @@ namespace Game.Tests
 			Press("UI_Select_C0");
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.False(postseason.Initialized);
+		}
+
+		[Fact]
+		public void APostseasonPaperTellsTheSeriesAsItStands()
+		{
+			// Boston wins its wild card game, then loses the first game of its ALDS
+			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			PlayTheNextGameFromTheBracket(true);
+			EngineLoop.RunFor(2f, kFrame);
+			Press("UI_Select_C0");
+			EngineLoop.RunFor(10f, kFrame);
+			PlayTheNextGameFromTheBracket(false);
+
+			PostseasonSeries series = MainUser.GameProgress.StandalonePostseason.GetUserSeries();
+			eTeam opponent = series.HomeFieldAdvantageTeam == eTeam.Boston ? series.OtherTeam : series.HomeFieldAdvantageTeam;
+			string name = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(opponent).NewsPaperName.ToUpper();
+			Assert.Equal(name + " lead the series 1-0 in the ALDS", UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>().NewsSubTitle.text);
 		}
 
 		[Fact]

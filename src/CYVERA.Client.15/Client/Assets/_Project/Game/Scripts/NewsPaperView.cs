@@ -247,7 +247,7 @@ namespace Game
                                         }
                                         else if(winesesTeanWins > loveseTeamWins)
                                         {
-                                            _menuVariables.NewsSubTitle.text = string.Format(UILocalization.kNewsPaperSeriesLeadFormat, winningTitle, loveseTeamWins, winesesTeanWins, vsTeamName);
+                                            _menuVariables.NewsSubTitle.text = string.Format(UILocalization.kNewsPaperSeriesLeadFormat, winningTitle, winesesTeanWins, loveseTeamWins, vsTeamName);
                                         }
                                         else
                                         {
@@ -289,7 +289,7 @@ namespace Game
                                         }
                                         else if(winesesTeanWins > loveseTeamWins)
                                         {
-                                            _menuVariables.NewsSubTitle.text = string.Format(UILocalization.kNewsPaperSeriesLeadFormat, winningTitle, loveseTeamWins, winesesTeanWins, vsTeamName);
+                                            _menuVariables.NewsSubTitle.text = string.Format(UILocalization.kNewsPaperSeriesLeadFormat, winningTitle, winesesTeanWins, loveseTeamWins, vsTeamName);
                                         }
                                         else
                                         {
