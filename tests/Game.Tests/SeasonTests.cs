@@ -225,11 +225,12 @@ namespace Game.Tests
 		[Fact]
 		public void LosingTheSeriesEndsThePostseason()
 		{
-			// Boston's standalone postseason starts with its wild card game, lost
+			// Boston's standalone postseason starts with its wild card game, lost: its paper has the loser's headline
 			TestSetup.GoTo(GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext, _log);
 			Press("UI_Select_C0");
 			Press("UI_Select_C0");
 			PlayTheNextGameFromTheBracket(false);
+			Assert.Equal("BOSTON LOSE!", UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>().NewsTitle.text);
 			Postseason postseason = MainUser.GameProgress.StandalonePostseason;
 			Assert.True(ManagerSingleton<GlobalData>.Instance.LastGameStatistics.UserEliminatedFromPostseason);
 

@@ -128,7 +128,7 @@ namespace Game
 
                     if ((!currSeason.Completed && currGameMode == Game.eGameMode.Season) || currPostSeason.GetUserSeries() == null 
                         || (currPostSeason.GetUserSeries().Level == ePostseasonLevel.DivisionSeries && currPostSeason.GetUserSeries().GamesPlayed == 0) 
-                        || (currPostSeason.GetUserSeries().Level == ePostseasonLevel.None && currPostSeason.GetUserSeries().GamesPlayed <= 1) 
+                        || (currPostSeason.GetUserSeries().Level == ePostseasonLevel.WildCardSeries && currPostSeason.GetUserSeries().GamesPlayed <= 1) 
                         || !currPostSeason.IsUserQualified)
                     {
 
