@@ -158,7 +158,7 @@ namespace Game
 				case ContextUid.eCreditsContext:
 					return new CreditsContext (AsyncTaskMgr, UILayerName, UIScreenID.eCredits, ContextUid.eOptionsContext);
 				case ContextUid.eWorldSeriesCreditsContext:
-					return new CreditsContext (AsyncTaskMgr, UILayerName, UIScreenID.eCredits, ContextUid.eNewsPaperContext);
+					return new CreditsContext (AsyncTaskMgr, UILayerName, UIScreenID.eCredits, ContextUid.eMainMenusTransitionContext);
 				case ContextUid.eControlsContext:
 					return new ControlsContext (AsyncTaskMgr, UILayerName, UIScreenID.eControls);	
 				case ContextUid.eMobileControlsContext:

@@ -50,8 +50,8 @@ namespace Game
 					break;
 				case UIEventID.eNavBack :
 					Device device = ( ( UIScreenView )obj ).PrimaryDevice;
-					// Back to the screen the credits were opened from, else to the one they belong to.
-					if( ContextMgr.BackTransitionContextUid != 0 )
+					// Back to the screen the credits were opened from if they belong to it, else on to the one they lead to.
+					if( ContextMgr.BackTransitionContextUid == ( uint )_prevContext )
 					{
 						ContextMgr.RequestContextBackTransition( 0, 0, device );
 					}

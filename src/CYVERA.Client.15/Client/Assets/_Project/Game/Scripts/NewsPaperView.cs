@@ -64,7 +64,7 @@ namespace Game
             if (currGameMode != Game.eGameMode.Demo)
             {
                 var currSeasonInfo = ManagerSingleton<GlobalData>.Instance.Session.MainUser.GameProgress.Season;
-                if (currGameMode == Game.eGameMode.Season && (!currSeasonInfo.Completed || currSeasonInfo.Postseason.GetUserSeries().Level == 0 || (currSeasonInfo.Postseason.GetUserSeries().Level == ePostseasonLevel.DivisionSeries && currSeasonInfo.Postseason.GetUserSeries().GamesPlayed == 0 && !currSeasonInfo.Postseason.IsWildCardTeam(currSeasonInfo.UserTeam))))
+                if (currGameMode == Game.eGameMode.Season && (!currSeasonInfo.Completed || currSeasonInfo.Postseason.GetUserSeries() == null || currSeasonInfo.Postseason.GetUserSeries().Level == 0 || (currSeasonInfo.Postseason.GetUserSeries().Level == ePostseasonLevel.DivisionSeries && currSeasonInfo.Postseason.GetUserSeries().GamesPlayed == 0 && !currSeasonInfo.Postseason.IsWildCardTeam(currSeasonInfo.UserTeam))))
                 {
                     List<GameSchedule> schedule = ManagerSingleton<SimulationDataManager>.Instance.CYVERASchedule.GenerateGameSchedule(currSeasonInfo.UserTeam, currSeasonInfo.SeasonType, true);
                     var currGameDay = schedule[currSeasonInfo.GamesPlayed - 1];
