@@ -964,7 +964,6 @@ namespace Game
             
             BatterBoxes = null;
 
-
             StartCoroutine(UnsetupCoroutine());
         }
 
