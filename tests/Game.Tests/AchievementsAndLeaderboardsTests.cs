@@ -188,6 +188,29 @@ namespace Game.Tests
 			Assert.Equal((uint)GameFlowContextMgr.ContextUid.eSeasonModeContext, log.GameFlowRequests.Last());
 		}
 
+		// By taps alone: the main menu's LEADERBOARDS, the sorting stat's and the filter's arrows, BACK.
+		[Fact]
+		public void TheLeaderboardOpensSortsFiltersAndClosesByTaps()
+		{
+			ContextLog log = new ContextLog();
+			TestSetup.BootToMainMenu("leaderboard-taps", log);
+			TestSetup.Touch(1120f, 680f);
+			Assert.Equal("LeaderboardContext", log.Last.Name);
+
+			Transform screen = UIScreenFactory.LeaderboardViewInstance.uiObject.transform;
+			TestSetup.Touch(1100f, 620f);
+			TestSetup.Touch(500f, 620f);
+			Assert.Equal(UILocalization.kLeaderboardStatPctFull, Label(screen, "SortingStat"));
+			Assert.Equal(UILocalization.kLeaderboardFilterType2, Label(screen, "FilterType"));
+			TestSetup.Touch(180f, 620f);
+			TestSetup.Touch(780f, 620f);
+			Assert.Equal(UILocalization.kLeaderboardStatWFull, Label(screen, "SortingStat"));
+			Assert.Equal(UILocalization.kLeaderboardFilterType1, Label(screen, "FilterType"));
+
+			TestSetup.Touch(80f, 680f);
+			Assert.Equal("MainMenuContext", log.Last.Name);
+		}
+
 		static string Label(Transform screen, string name)
 		{
 			return screen.Find(name).GetComponent<UILabel>().text;
