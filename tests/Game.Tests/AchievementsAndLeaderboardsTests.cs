@@ -202,6 +202,9 @@ namespace Game.Tests
 			TestSetup.Touch(500f, 620f);
 			Assert.Equal(UILocalization.kLeaderboardStatPctFull, Label(screen, "SortingStat"));
 			Assert.Equal(UILocalization.kLeaderboardFilterType2, Label(screen, "FilterType"));
+			TestSetup.Touch(500f, 620f);
+			Assert.Equal(UILocalization.kLeaderboardFilterType3, Label(screen, "FilterType"));
+			TestSetup.Touch(180f, 620f);
 			TestSetup.Touch(180f, 620f);
 			TestSetup.Touch(780f, 620f);
 			Assert.Equal(UILocalization.kLeaderboardStatWFull, Label(screen, "SortingStat"));

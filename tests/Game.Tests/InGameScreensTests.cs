@@ -169,17 +169,28 @@ namespace Game.Tests
 			WaitForTheGame();
 			Assert.Same(starters[0], Model.GetCurrentPitcher());
 
-			// The user pitches in the top of the first: the pause menu's substitution lists his pitchers.
+			// The user pitches in the top of the first: the pause menu's substitution lists his pitchers, five at a time;
+			// down past the other starters scrolls to his first reliever, who comes in.
 			Press("UI_Start_C0");
 			Press("UI_Action2_C0");
 			Assert.Contains(UILocalization.kPitcherSubstitution, VisibleLabels(UIScreenFactory.PlayerSubstitutionViewInstance.uiObject));
+			PlayerData reliever = GlobalData.GameSetup.GetLineupCard(TeamSide.Home).AllPitchers[starters.Count];
+			Assert.DoesNotContain(reliever.FirstName + ". " + reliever.LastName, VisibleLabels(UIScreenFactory.PlayerSubstitutionViewInstance.uiObject));
+			for (int row = 1; row < starters.Count; row++)
+			{
+				EngineInput.SetAxis("DPad_Vertical_C0", -1f);
+				EngineLoop.RunFor(0.3f, kFrame);
+				EngineInput.SetAxis("DPad_Vertical_C0", 0f);
+				EngineLoop.RunFor(0.3f, kFrame);
+			}
 			Press("UI_Select_C0");
 			Assert.True(IsActive("PauseMenuContext"));
 			Press("UI_Action1_C0");
 
-			Assert.Same(starters[1], Model.GetCurrentPitcher());
+			Assert.Same(reliever, Model.GetCurrentPitcher());
+			Assert.DoesNotContain(reliever, starters);
 			HUDVariables hud = UIScreenFactory.HUDMenuViewInstance.uiObject.GetComponent<HUDVariables>();
-			Assert.Equal(starters[1].FirstName + ". " + starters[1].LastName, hud.PitcherInfos.name.text);
+			Assert.Equal(reliever.FirstName + ". " + reliever.LastName, hud.PitcherInfos.name.text);
 		}
 	}
 }

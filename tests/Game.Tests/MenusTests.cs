@@ -211,12 +211,15 @@ namespace Game.Tests
 			season.GameHasStarted = true;
 			SelectMainMenuSection(MainMenuComponent.eMainMenuSection.Options);
 
-			// A tap on the options' RESET SEASON button: its popup stays up until a tap on "Yes".
+			// A tap on the options' RESET SEASON button: its popup stays up until "Yes", above the focused "No", is picked by the pad.
 			Touch(640f, 200f);
 			Assert.Equal("GenericPopupContext", _log.Last.Name);
 			Assert.Contains(UILocalization.kResetSeasonDescription, VisibleLabels());
 
-			Touch(640f, 360f);
+			EngineInput.SetAxis("DPad_Vertical_C0", 1f);
+			EngineLoop.RunFor(0.3f, 1f / 30f);
+			EngineInput.SetAxis("DPad_Vertical_C0", 0f);
+			Press("UI_Select_C0");
 			Assert.False(MainUser.GameProgress.Season.Initialized);
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 		}

@@ -254,6 +254,13 @@ namespace Game.Tests
 			Press("UI_Select_C0");
 			Assert.Equal("MainMenuContext", _log.Last.Name);
 			Assert.False(postseason.Initialized);
+
+			// A new one's bracket shows no series score before its first game.
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			Press("UI_Select_C0");
+			Assert.Equal("PostSeasonContext", _log.Last.Name);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.name == "TeamScore" && label.text != string.Empty);
 		}
 
 		[Fact]

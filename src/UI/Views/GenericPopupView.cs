@@ -45,13 +45,9 @@ namespace Game
             _menuVariables.Title.text = popupData.Title;
             _menuVariables.Description.text = popupData.Description;
 
-            // The choices of a list go down, the answers of a question or a message go across.
-            _loopType = popupData.Popup == GenericPopupConfig.ePopup.Choice ? UINavigation.eLoopType.Vertical : UINavigation.eLoopType.Horizontal;
+            // The buttons stand one above the other: the pad goes down and up through them.
+            _loopType = UINavigation.eLoopType.Vertical;
             _buttonNav = new List<List<GameObject>>();
-            if (_loopType == UINavigation.eLoopType.Horizontal)
-            {
-                _buttonNav.Add(new List<GameObject>());
-            }
 
             for (int i = 0; i < _menuVariables.Buttons.Length; ++i)
             {
@@ -72,14 +68,7 @@ namespace Game
                     label.text = popupData.Buttons[i].Label;
                 }
 
-                if (_loopType == UINavigation.eLoopType.Horizontal)
-                {
-                    _buttonNav[0].Add(button);
-                }
-                else
-                {
-                    _buttonNav.Add(new List<GameObject> { button });
-                }
+                _buttonNav.Add(new List<GameObject> { button });
             }
         }
 

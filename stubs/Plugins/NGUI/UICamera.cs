@@ -92,6 +92,7 @@ public class UICamera : MonoBehaviour
 			int topDepth = int.MinValue;
 			foreach (RaycastHit hit in Physics.RaycastAll(ray, dist, mask))
 			{
+				if (IsHidden(hit.collider.gameObject)) continue;
 				int depth = CalculateRaycastDepth(hit.collider.gameObject);
 				if (depth > topDepth)
 				{
@@ -102,6 +103,13 @@ public class UICamera : MonoBehaviour
 			if (top != null) return top;
 		}
 		return null;
+	}
+
+	/// <summary>A collider whose widgets are all switched off is not drawn and takes no touch.</summary>
+	static bool IsHidden(GameObject go)
+	{
+		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
+		return widgets.Length > 0 && System.Array.TrueForAll(widgets, w => !w.enabled);
 	}
 
 	/// <summary>As NGUITools.CalculateRaycastDepth: the depth of the object's widget, else the lowest of its children's.</summary>

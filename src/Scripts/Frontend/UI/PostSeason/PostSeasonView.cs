@@ -491,8 +491,8 @@ namespace Game{
 			{
 				if (teamNameLabel != null)
 					teamNameLabel.text = teamInfo.Abbreviation;
-				if (gameIsPlayed && teamScoreLabel != null)
-					teamScoreLabel.text = score.ToString();
+				if (teamScoreLabel != null)
+					teamScoreLabel.text = gameIsPlayed ? score.ToString() : string.Empty;
 				if (square != null)
 				{
 					square.color = teamInfo.Color;
@@ -506,8 +506,8 @@ namespace Game{
 			{
 				if (teamNameLabel != null)
 					teamNameLabel.text = "-";
-				if (gameIsPlayed && teamScoreLabel != null)
-					teamScoreLabel.text = "-";
+				if (teamScoreLabel != null)
+					teamScoreLabel.text = gameIsPlayed ? "-" : string.Empty;
 				if (square != null)
 				{
 					square.color = Color.white;

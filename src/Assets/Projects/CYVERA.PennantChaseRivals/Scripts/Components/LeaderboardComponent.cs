@@ -176,7 +176,7 @@ namespace Game
                 break;
             case UIEventID.eLeaderboardFilterTypeIncreased:
                 UISound.Play( UISound.SoundType.eSelect, UISound.SoundEvent.eIncrease );
-                FilterType = FilterType == LeaderboardView.eFilterType.AroundYou ? LeaderboardView.eFilterType.TopPerformers : FilterType + 1;
+                FilterType = FilterType == LeaderboardView.eFilterType.Friends ? LeaderboardView.eFilterType.TopPerformers : FilterType + 1;
                 RetrieveStats();
                 break;
             case UIEventID.eLeaderboardSortingStats:

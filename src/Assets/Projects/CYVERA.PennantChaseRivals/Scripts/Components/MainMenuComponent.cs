@@ -103,6 +103,10 @@ namespace Game
             {
                 return string.Format( UILocalization.kFullSeasonExistingDataDescriptionFormat, season.GamesPlayed, season.SeasonType.GetLength( true ) );
             }
+            if( season.Completed && season.Postseason.IsUserQualified )
+            {
+                return UILocalization.kFullSeasonFinished;
+            }
             return UILocalization.kFullSeasonNoDataDescription;
         }
 

@@ -179,6 +179,7 @@ namespace Game {
 			_menuVariables.MobileSeasonLabel.text = UILocalization.kSeasonLabel;
 			_menuVariables.MobilePostseasonLabel.text = UILocalization.kFullPostSeasonLabel;
 			_menuVariables.MobileOptionLabel.text = UILocalization.kSettingsLabel;
+			_menuVariables.MobileLeaderboardsLabel.text = UILocalization.kLeaderboardsLabel;
 
 			_menuVariables.OnAnimationFinished += OnAnimationFinished;
 

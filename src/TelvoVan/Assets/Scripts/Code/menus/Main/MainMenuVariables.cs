@@ -56,6 +56,9 @@ namespace Game
 
 		[SerializeField]
 		private UILabel _mobileOptionLabel;
+
+		[SerializeField]
+		private UILabel _mobileLeaderboardsLabel;
 		
 		[SerializeField]
 		private GameObject _promptsPrefab;
@@ -116,6 +119,11 @@ namespace Game
 		public UILabel MobileOptionLabel
 		{
 			get { return _mobileOptionLabel; }
+		}
+
+		public UILabel MobileLeaderboardsLabel
+		{
+			get { return _mobileLeaderboardsLabel; }
 		}
 		
 		public GameObject PromptsPrefab

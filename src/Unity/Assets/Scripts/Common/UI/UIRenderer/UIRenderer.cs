@@ -9,6 +9,19 @@ namespace Game
 public abstract class UIRenderer<T> : MonoBehaviour
 {
 	public abstract void SetData( T obj );
+
+	/// <summary>
+	/// Told of each move of a finger dragged from the renderer.
+	/// </summary>
+	public System.Action<Vector2> onDrag;
+
+	private void OnDrag( Vector2 delta )
+	{
+		if( onDrag != null )
+		{
+			onDrag( delta );
+		}
+	}
 }
 
 } // namespace Game

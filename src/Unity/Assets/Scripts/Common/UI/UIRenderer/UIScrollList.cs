@@ -7,7 +7,9 @@ namespace Game
 
 /// <summary>
 /// A list of items shown by renderers made from a prefab under a parent, one below the other by a fixed offset.
-/// At most a number of them show at once: the window scrolls to keep the selected or focused item in view.
+/// At most a number of them show at once: the window scrolls to keep the selected or focused item in view, and a
+/// finger dragged along the list scrolls it by a row for each row's length it moves.
+/// The items out of the window stay active, so that the pad's navigation reaches them, with their widgets hidden.
 /// The list tells its listener when an item is focused, unfocused or selected (with the item index), and when it scrolls.
 /// </summary>
 public class UIScrollList<T>
@@ -22,6 +24,7 @@ public class UIScrollList<T>
 	private Vector3 _delta;
 	private int _firstVisibleIndex;
 	private Vector3 _parentStartPosition;
+	private float _draggedRows;
 
 	public UIScrollList( GameObject parent, GameObject rendererPrefab, int visibleCount, Vector3 delta )
 	{
@@ -64,6 +67,7 @@ public class UIScrollList<T>
 
 			UIRenderer<T> itemRenderer = rendererObject.GetComponent<UIRenderer<T>>();
 			itemRenderer.SetData( Data[i] );
+			itemRenderer.onDrag = OnItemDragged;
 			Renderers.Add( itemRenderer );
 
 			UIEventDeviceListener listener = UIEventDeviceListener.Get( rendererObject );
@@ -73,6 +77,7 @@ public class UIScrollList<T>
 		}
 
 		_firstVisibleIndex = 0;
+		_draggedRows = 0f;
 		SelectedIndex = 0;
 		UpdateWindow();
 	}
@@ -173,6 +178,11 @@ public class UIScrollList<T>
 			first = index - _visibleCount + 1;
 		}
 
+		ScrollWindow( first, device, index );
+	}
+
+	private void ScrollWindow( int first, Device device, int index )
+	{
 		if( first != _firstVisibleIndex )
 		{
 			eScrollListEvents scrollEvent = first > _firstVisibleIndex ? eScrollListEvents.ScrollingNext : eScrollListEvents.ScrollingPrev;
@@ -182,13 +192,29 @@ public class UIScrollList<T>
 		}
 	}
 
+	// A finger moved up the list brings the next items into view, as the list follows it.
+	private void OnItemDragged( Vector2 delta )
+	{
+		_draggedRows -= Vector2.Dot( delta, _delta ) / _delta.sqrMagnitude;
+		int rows = (int)_draggedRows;
+		if( rows != 0 )
+		{
+			_draggedRows -= rows;
+			int first = Mathf.Clamp( _firstVisibleIndex + rows, 0, Mathf.Max( Data.Count - _visibleCount, 0 ) );
+			ScrollWindow( first, Device.Invalid, first );
+		}
+	}
+
 	private void UpdateWindow()
 	{
 		_parent.transform.localPosition = _parentStartPosition - _delta * _firstVisibleIndex;
 		for( int i = 0; i < Renderers.Count; ++i )
 		{
 			bool isVisible = i >= _firstVisibleIndex && i < _firstVisibleIndex + _visibleCount;
-			Renderers[i].gameObject.SetActive( isVisible );
+			foreach( UIWidget widget in Renderers[i].GetComponentsInChildren<UIWidget>( true ) )
+			{
+				widget.enabled = isVisible;
+			}
 		}
 	}
 }
