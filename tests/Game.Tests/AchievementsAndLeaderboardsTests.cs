@@ -31,7 +31,7 @@ namespace Game.Tests
 		public void FourStolenBasesOfABostonBatterInASeasonGameUnlockBostonsRetroUniform()
 		{
 			ContextLog log = new ContextLog();
-			TestSetup.BootToMainMenu("achievements", log, 2);
+			TestSetup.BootToMainMenu("achievements", log, 3);
 			Assert.True(RetroUniform(eTeam.Boston).IsLocked);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
@@ -97,7 +97,7 @@ namespace Game.Tests
 		// pitch and leaves the fielding to the computer (the options' touch controls).
 		static void PlayExhibitionToTheNewspaper(ContextLog log, int innings = 3)
 		{
-			TestSetup.BootToMainMenu("leaderboards", log, 1);
+			TestSetup.BootToMainMenu("leaderboards", log, 2);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
 			Press("UI_Back_C0");

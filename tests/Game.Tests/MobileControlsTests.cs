@@ -301,6 +301,35 @@ namespace Game.Tests
 			Assert.Null(ActiveHudControl<InGameFakeAnalogue>());
 		}
 
+		// A loose ball lying still: the stick held toward it runs the user's fielder onto it, and he picks it up there (he
+		// made dives at it from far off, each missed and followed by a second's stop short of it).
+		[Fact]
+		public void TheStickHeldTowardALooseBallRunsTheUsersFielderOntoItAndHePicksItUp()
+		{
+			PlayerPrefs.SetString(kTutorialSeenKey, "done");
+			StartExhibition(true, kClassicControls);
+			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
+			Fielder fielder = PitchUntilTheUserFields(() => EngineInput.TapButton("Pitching_Pitch_C0"));
+			Vector3 ballPosition = Vector3.zero;
+			RunUntil(() =>
+			{
+				bool still = model.Baseball.Owner == null && model.Baseball.GetPosition() == ballPosition;
+				ballPosition = model.Baseball.GetPosition();
+				return still;
+			});
+			int missed = 0;
+			model.OnCatchFailed += catcher => ++missed;
+
+			RunUntil(() =>
+			{
+				Steer(fielder, model.Baseball.GetPosition());
+				return fielder.HasBall || missed > 0;
+			});
+
+			Assert.Equal(0, missed);
+			Assert.True(fielder.HasBall);
+		}
+
 		// The user swings and pitches (the computer fields for him); on each ball in play a runner of his who stands on a
 		// base is sent on to the next one: not only on the first play.
 		[Fact]
@@ -383,7 +412,7 @@ namespace Game.Tests
 		public void ADragFromARunnersBaseToTheNextOneSendsHimThereAndADragBackReturnsHim()
 		{
 			PlayerPrefs.SetString(kTutorialSeenKey, "done");
-			StartExhibition(false, kClassicControls);
+			StartExhibition(false, kClassicControls, 0, 1);
 			BallGameModel model = ManagerSingleton<BallGameModel>.Instance;
 			Vector2 swingButton = new Vector2(1140f, 130f);
 			Runner runner = null;
