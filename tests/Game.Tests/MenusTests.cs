@@ -217,7 +217,7 @@ namespace Game.Tests
 			Assert.Contains(UILocalization.kResetSeasonDescription, VisibleLabels());
 
 			EngineInput.SetAxis("DPad_Vertical_C0", 1f);
-			EngineLoop.RunFor(0.3f, 1f / 30f);
+			EngineLoop.RunFor(0.3f, kFrame);
 			EngineInput.SetAxis("DPad_Vertical_C0", 0f);
 			Press("UI_Select_C0");
 			Assert.False(MainUser.GameProgress.Season.Initialized);
