@@ -283,6 +283,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BackFromAFinishedSeasonsBracketLeavesTheSeasonTileFocused()
+		{
+			// Boston wins each of its 52 games: its season is done and it is in the postseason
+			Season season = MainUser.GameProgress.Season;
+			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			GameObject modelObject = new GameObject("BallGameModel");
+			modelObject.AddComponent<NetworkView>();
+			modelObject.AddComponent<BallGameModel>();
+			while (!season.Completed)
+			{
+				bool bostonAtHome = BostonShortSchedule()[season.GamesPlayed].HomeTeam == eTeam.Boston;
+				season.ApplyUserGameResult(bostonAtHome ? new LWGameScore(5, 2) : new LWGameScore(2, 5), eUniform.BOS_home);
+			}
+			UnityEngine.Object.Destroy(modelObject);
+
+			TestSetup.Touch(480f, 360f);
+			Assert.Equal("PostSeasonContext", _log.Last.Name);
+			Press("UI_Back_C0");
+			Assert.Equal("MainMenuContext", _log.Last.Name);
+			Press("UI_Select_C0");
+			Assert.Equal("PostSeasonContext", _log.Last.Name);
+		}
+
+		[Fact]
 		public void TheAllStarGameOfAnAmericanLeagueTeamsSeasonPlaysWithItsChallenge()
 		{
 			Season season = MainUser.GameProgress.Season;

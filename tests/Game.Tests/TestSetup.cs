@@ -25,6 +25,7 @@ namespace Game.Tests
 			typeof(UIScreenViewMgr).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			typeof(UnityService<LevelLoader>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			UICamera.list.Clear();
+			typeof(IdleDetector).GetField("_cheatDelay", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
 		}
 
 		// Boots a fresh start of the game to the main menu, with the saves in a folder of their own; the log hears of the

@@ -117,6 +117,7 @@ namespace Game
             {
                 case GameFlowContextMgr.ContextUid.eSeasonModeContext:
                 case GameFlowContextMgr.ContextUid.eCalendarContext:
+                case GameFlowContextMgr.ContextUid.ePostSeasonBracketsContext:
                     return eMainMenuSection.Season;
                 case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonModeContext:
                 case GameFlowContextMgr.ContextUid.eStandAlonePostSeasonBracketsContext:
