@@ -69,7 +69,7 @@ namespace Game.Tests
 		// first base.
 		void BallInPlay(Runner batter, eHitType hitType)
 		{
-			_model.Baseball.Hit(new Vector3(9f, 7f, 22f), hitType);
+			_model.Baseball.Hit(new Vector3(20f, 9f, 20f), hitType);
 			RunToNextBase(batter);
 		}
 
