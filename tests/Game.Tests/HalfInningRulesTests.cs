@@ -445,6 +445,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARunnerStandingOnHisBaseAfterAHitGoesOnOnlyWhenHeIsToReachTheNextBaseBeforeTheBall()
+		{
+			Runner batter = StepIn();
+			BallInPlay(batter, eHitType.LineDrive);
+			TouchBase(batter);
+			Base secondBase = _bases[(int)eBaseType.ke_SecondBase];
+			float now = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
+
+			// the ball is to come to second base before him: he stays on first
+			secondBase.MinAnticipatedBallArrivalTime = now;
+			batter.DispatchStandingAtCurrentBase();
+			Assert.Null(batter.TargetBase);
+
+			// the ball is still far from second base: he goes on to it
+			secondBase.MinAnticipatedBallArrivalTime = now + 10f;
+			batter.DispatchStandingAtCurrentBase();
+			Assert.Equal(secondBase, batter.TargetBase);
+		}
+
+		[Fact]
 		public void TheHomePlateUmpireCallsTheStrikeoutAndTheFirstBaseUmpireCallsTheRunnerSafe()
 		{
 			List<Umpire> umpires = _model.UmpireCollection.Cast<Umpire>().ToList();

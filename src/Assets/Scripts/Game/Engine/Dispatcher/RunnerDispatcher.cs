@@ -174,7 +174,8 @@ namespace Game
         }
 
         /// <summary>
-        /// Sends back the runners heading to a base that another runner keeps, unless they are forced to it.
+        /// Sends back the runners heading to a base that another runner keeps, unless they are forced to it; on a ball hit,
+        /// sends on the runners standing on a base who are to reach the next one before the ball.
         /// </summary>
         public void UpdateRunnersTargetBase(bool onlyDispatchableRunners)
         {
@@ -199,6 +200,12 @@ namespace Game
                     !runner.IsForcedToNextBase() && !IsNextBaseOpen(runner))
                 {
                     Model.DispatchReturnToPreviousBase(runner, runner.CurrentBase.Type, false);
+                }
+                // a runner standing on his base goes on when he is to reach the next one before the ball
+                else if (Model.WasBallHit && runner.TargetBase == null && IsNextBaseOpen(runner) &&
+                    runner.RunnerController.ShouldRun(runner.GetRunnerLeadAtBase(runner.NextBase, runner.IsForcedToNextBase(), runner.NextBase.MinAnticipatedBallArrivalTime), true))
+                {
+                    Model.DispatchRunToNextBase(runner, false);
                 }
             }
         }
