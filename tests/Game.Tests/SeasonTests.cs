@@ -46,6 +46,22 @@ namespace Game.Tests
 			return ManagerSingleton<SimulationDataManager>.Instance.CYVERASchedule.GenerateGameSchedule(eTeam.Boston, eSeasonType.Short, true);
 		}
 
+		// Boston's new short season, its games won one by one, applied with a ball game's model as after a game, until done.
+		static void PlayBostonShortSeasonUntil(Func<Season, bool> done)
+		{
+			Season season = MainUser.GameProgress.Season;
+			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			GameObject modelObject = new GameObject("BallGameModel");
+			modelObject.AddComponent<NetworkView>();
+			modelObject.AddComponent<BallGameModel>();
+			while (!done(season))
+			{
+				bool bostonAtHome = BostonShortSchedule()[season.GamesPlayed].HomeTeam == eTeam.Boston;
+				season.ApplyUserGameResult(bostonAtHome ? new LWGameScore(5, 2) : new LWGameScore(2, 5), eUniform.BOS_home);
+			}
+			UnityEngine.Object.Destroy(modelObject);
+		}
+
 		// The result of the user's next game of the series, won or lost.
 		static GameResult UserResult(Postseason postseason, bool userWins)
 		{
@@ -286,17 +302,7 @@ namespace Game.Tests
 		public void BackFromAFinishedSeasonsBracketLeavesTheSeasonTileFocused()
 		{
 			// Boston wins each of its 52 games: its season is done and it is in the postseason
-			Season season = MainUser.GameProgress.Season;
-			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
-			GameObject modelObject = new GameObject("BallGameModel");
-			modelObject.AddComponent<NetworkView>();
-			modelObject.AddComponent<BallGameModel>();
-			while (!season.Completed)
-			{
-				bool bostonAtHome = BostonShortSchedule()[season.GamesPlayed].HomeTeam == eTeam.Boston;
-				season.ApplyUserGameResult(bostonAtHome ? new LWGameScore(5, 2) : new LWGameScore(2, 5), eUniform.BOS_home);
-			}
-			UnityEngine.Object.Destroy(modelObject);
+			PlayBostonShortSeasonUntil(season => season.Completed);
 
 			TestSetup.Touch(480f, 360f);
 			Assert.Equal("PostSeasonContext", _log.Last.Name);
@@ -309,16 +315,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheAllStarGameOfAnAmericanLeagueTeamsSeasonPlaysWithItsChallenge()
 		{
-			Season season = MainUser.GameProgress.Season;
-			season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
-			GameObject modelObject = new GameObject("BallGameModel");
-			modelObject.AddComponent<NetworkView>();
-			modelObject.AddComponent<BallGameModel>();
-			while (!season.NextIsAllStarGame)
-			{
-				season.ApplyUserGameResult(new LWGameScore(5, 2), eUniform.BOS_home);
-			}
-			UnityEngine.Object.Destroy(modelObject);
+			PlayBostonShortSeasonUntil(season => season.NextIsAllStarGame);
 
 			TestSetup.Touch(480f, 360f);
 			Press("UI_Select_C0");
