@@ -97,7 +97,7 @@ namespace Game.Tests
 		// pitch and leaves the fielding to the computer (the options' touch controls).
 		static void PlayExhibitionToTheNewspaper(ContextLog log, int innings = 3)
 		{
-			TestSetup.BootToMainMenu("leaderboards", log, 2);
+			TestSetup.BootToMainMenu("leaderboards", log, 3);
 			TestSetup.Touch(1120f, 360f);
 			Press("UI_RightBumper_C0");
 			Press("UI_Back_C0");
