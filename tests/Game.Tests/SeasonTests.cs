@@ -54,9 +54,10 @@ namespace Game.Tests
 			GameObject modelObject = new GameObject("BallGameModel");
 			modelObject.AddComponent<NetworkView>();
 			modelObject.AddComponent<BallGameModel>();
+			List<GameSchedule> schedule = BostonShortSchedule();
 			while (!done(season))
 			{
-				bool bostonAtHome = BostonShortSchedule()[season.GamesPlayed].HomeTeam == eTeam.Boston;
+				bool bostonAtHome = schedule[season.GamesPlayed].HomeTeam == eTeam.Boston;
 				season.ApplyUserGameResult(bostonAtHome ? new LWGameScore(5, 2) : new LWGameScore(2, 5), eUniform.BOS_home);
 			}
 			UnityEngine.Object.Destroy(modelObject);
