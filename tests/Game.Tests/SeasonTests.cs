@@ -102,6 +102,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCalendarsUniformMenuPicksAUniformByTapsAndItsLockNoteClosesBySelect()
+		{
+			// The calendar's UNIFORM, a tap on RETRO (locked: its note), the pad's Select that closes the note, a tap on
+			// ALTERNATE, then the menu's select button.
+			MainUser.GameProgress.Season.Setup(eSeasonType.Short, eTeam.Boston, eRosterType.Current);
+			TestSetup.Touch(480f, 360f);
+			TestSetup.Touch(1160f, 220f);
+			TestSetup.Touch(640f, 224f);
+			string lockNote = Localization.instance.Get(UIConfig.kLockableUniformPrefix + eUniform.BOS_retro);
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.isVisible && label.text == lockNote);
+			Press("UI_Select_C0");
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.isVisible && label.text == lockNote);
+			TestSetup.Touch(640f, 357f);
+			TestSetup.Touch(640f, 80f);
+			Assert.Equal(eUniformType.Alternate, MainUser.GameProgress.Season.LastUniformType);
+		}
+
+		[Fact]
 		public void ASeasonOf52GamesPickedByTapsOpensItsCalendar()
 		{
 			// The SEASON tile, a tap on Cleveland, the season-length popup's third choice; BACK from the second part of

@@ -62,7 +62,7 @@ namespace Game
                 uniformRenderer.transform.localScale = Vector3.one;
                 
                 SetInFocusAndActivate setInFocus = uniformRenderer.gameObject.AddComponent<SetInFocusAndActivate>();
-                setInFocus.InputsToFake[0] = UIFocusController.GenericInputs.LeftBumper + 4 + i;
+                setInFocus.InputsToFake[0] = UIFocusController.GenericInputs.LeftBumper + i;
 
                 _uniformRenderers[i] = uniformRenderer;
                 uniformRenderer.transform.FindChild( "TeamWindow" ).gameObject.layer = LayerMask.NameToLayer( "UI" );
@@ -229,6 +229,10 @@ namespace Game
             if ( !isDown && !_choosenUniform.IsLocked && !_lockedInfoPopupInstance.IsOpen )
             {
                 Hide();
+            }
+            else if (!isDown)
+            {
+                _lockedInfoPopupInstance.Close();
             }
         }
         
