@@ -28,6 +28,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { "LogosContext", "LegalScreenContext", "InitialLoadingContext", "StartMenuContext" }, log.GameFlowNames);
 
 				// Select opens the main menu; its release stays with the start menu
+				TestSetup.WaitForPlayerData(log);
 				EngineInput.TapButton("UI_Select_C0");
 				EngineLoop.RunFor(1f, 1f / 30f);
 				Assert.Equal("MainMenuContext", log.Last.Name);

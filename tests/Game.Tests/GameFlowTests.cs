@@ -27,6 +27,7 @@ namespace Game.Tests
 			{
 				Assert.True(EngineLoop.LoadLevel("Boot", false));
 				EngineLoop.RunFor(8f, kFrame);
+				TestSetup.WaitForPlayerData(contexts);
 				TestSetup.SeedSimulation(1);
 				Assert.Equal("StartMenuContext", contexts.GameFlowNames.Last());
 				Assert.True(AudioController.IsPlaying(ManagerSingleton<AudioScripts>.Instance.MusicMenus.AudioID));

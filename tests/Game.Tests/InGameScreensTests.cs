@@ -27,6 +27,7 @@ namespace Game.Tests
 			GFContext.ClassEventHandler = _log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
+			TestSetup.WaitForPlayerData(_log);
 			TestSetup.SeedSimulation();
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);

@@ -78,6 +78,7 @@ namespace Game.Tests
 		{
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
+			TestSetup.WaitForPlayerData(_log);
 			TestSetup.SeedSimulation(seed);
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);

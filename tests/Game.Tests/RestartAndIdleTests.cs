@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using Game.SaveGame;
 using GameFramework;
 using GFContextLib;
@@ -43,18 +42,7 @@ namespace Game.Tests
 			_log.Entered.Clear();
 			TestSetup.FreshStart();
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
-			RunUntil(() => _log.EnteredNames.Contains("StartMenuContext") && Session.IsReady);
-		}
-
-		static void RunUntil(Func<bool> done, int seconds = 20)
-		{
-			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (!done())
-			{
-				Assert.True(DateTime.Now < end, "took too long");
-				EngineLoop.RunFrame(kFrame);
-				Thread.Sleep(1);
-			}
+			TestSetup.RunUntilInRealTime(() => _log.EnteredNames.Contains("StartMenuContext") && Session.IsReady);
 		}
 
 		[Fact]
@@ -69,7 +57,7 @@ namespace Game.Tests
 			user.SaveFileGameProgress.OnSaveDone += (result, userData) => savesDone++;
 			user.SaveOptionsData();
 			user.SaveGameProgressData();
-			RunUntil(() => savesDone == 2);
+			TestSetup.RunUntilInRealTime(() => savesDone == 2);
 
 			Boot();
 			Assert.Equal(new[] { "SessionContext", "PlayerDataContext" }, _log.EnteredNames.FindAll(name => name == "SessionContext" || name == "PlayerDataContext"));
@@ -84,10 +72,10 @@ namespace Game.Tests
 		public void AKeyDuringTheDemoLoadsAFreshGameOfItsTwoTeams()
 		{
 			Boot();
-			RunUntil(() => _log.EnteredNames.Contains("InGameContext") && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
+			TestSetup.RunUntilInRealTime(() => _log.EnteredNames.Contains("InGameContext") && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
 			eTeam home = ManagerSingleton<GlobalData>.Instance.GameSetup.GetTeam(TeamSide.Home);
 			EngineInput.TapKey(KeyCode.Return);
-			RunUntil(() => _log.EnteredNames.FindAll(name => name == "InGameContext").Count == 2 && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
+			TestSetup.RunUntilInRealTime(() => _log.EnteredNames.FindAll(name => name == "InGameContext").Count == 2 && ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play, 60);
 			Assert.Equal(0, ManagerSingleton<BallGameModel>.Instance.Score.GetTotalTeamRuns(TeamSide.Away));
 			Assert.Equal(home, ManagerSingleton<GlobalData>.Instance.GameSetup.GetTeam(TeamSide.Home));
 			Assert.Equal(1, _log.EnteredNames.FindAll(name => name == "IdleContext").Count);

@@ -38,6 +38,7 @@ namespace Game.Tests
 			GFContextMgr.ClassEventHandler = log;
 			Assert.True(EngineLoop.LoadLevel("Boot", false));
 			EngineLoop.RunFor(8f, kFrame);
+			WaitForPlayerData(log);
 			SeedSimulation(seed);
 			EngineInput.TapKey(KeyCode.Return);
 			EngineLoop.RunFor(1f, kFrame);
@@ -83,6 +84,24 @@ namespace Game.Tests
 			EngineInput.TapButton("UI_Select_C0");
 			RunUntil(() => ManagerSingleton<BallGameModel>.Instance.State == eBallGameState.Play && ManagerSingleton<BallGameModel>.Instance.IsPauseButtonPressAllowed);
 			return ManagerSingleton<BallGameModel>.Instance;
+		}
+
+		// Runs frames, giving real time too (the save files are read in the background), until done.
+		public static void RunUntilInRealTime(Func<bool> done, int seconds = 20)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (!done())
+			{
+				Assert.True(DateTime.Now < end, "took too long");
+				EngineLoop.RunFrame(kFrame);
+				System.Threading.Thread.Sleep(1);
+			}
+		}
+
+		// The boot's frames run faster here than the saves are read: they go on until the player's data has come.
+		public static void WaitForPlayerData(ContextLog log)
+		{
+			RunUntilInRealTime(() => log.EnteredNames.Contains("PlayerDataContext"));
 		}
 
 		public static void RunUntil(Func<bool> done)
