@@ -74,6 +74,11 @@ namespace Host
 			{
 				return true;
 			}
+			if (words.Length < 2 && Array.IndexOf(new[] { "button", "hold", "release", "axis" }, words[0]) >= 0)
+			{
+				output.WriteLine("unknown: " + line);
+				return true;
+			}
 			switch (words[0])
 			{
 				case "quit":
@@ -85,7 +90,13 @@ namespace Host
 					Show(printer, output);
 					break;
 				case "key":
-					EngineInput.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+					KeyCode key;
+					if (words.Length < 2 || !Enum.TryParse(words[1], true, out key))
+					{
+						output.WriteLine("unknown: " + line);
+						break;
+					}
+					EngineInput.TapKey(key);
 					Frames(2);
 					break;
 				case "button":
