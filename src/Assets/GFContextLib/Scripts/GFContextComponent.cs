@@ -461,7 +461,7 @@ namespace GFContextLib
             {
                 ++mRunnableRefCount;
             }
-            if ((mRunScope & aActionRunScopeParams.decrementCondition) != 0)
+            if ((mRunScope & aActionRunScopeParams.decrementCondition) != 0 && mRunnableRefCount > 0)
             {
                 --mRunnableRefCount;
             }
