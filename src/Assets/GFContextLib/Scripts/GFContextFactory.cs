@@ -56,7 +56,7 @@ namespace GFContextLib
         {
             foreach (UInt32 lContextUid in mContextUidList)
             {
-                AddContext(lContextUid, CreateContext(lContextUid));
+                CreateContextIfNecessary(lContextUid);
             }
             return mContextMgr.AsyncTaskMgr.DoneInstance;
         }
