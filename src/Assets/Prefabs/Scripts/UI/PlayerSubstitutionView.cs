@@ -290,7 +290,7 @@ namespace Game
                         wantedPlayerId = i;
                     }
                 }
-                _selectedPlayerIndexForAI = wantedPlayerId == 0 ? 1 : 0;
+                _selectedPlayerIndexForAI = (wantedPlayerId == 0 && data.Count > 1) ? 1 : 0;
             }
 
             ResetPlayerSelectionMenu(device);
@@ -328,7 +328,7 @@ namespace Game
 
                 if (device == Device.Ai)
                 {
-                    UIScreenViewMgr.Instance.FocusController.SetFocus(selectionFrame[_selectedPlayerIndexForAI][0], device);
+                    UIScreenViewMgr.Instance.FocusController.SetFocus(collection.Renderers[_selectedPlayerIndexForAI % collection.Renderers.Count].gameObject, device);
                 }
                 else
                 {
