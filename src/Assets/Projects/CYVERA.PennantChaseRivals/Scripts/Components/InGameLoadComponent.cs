@@ -87,10 +87,13 @@ namespace Game
 
         protected override GFAsyncTask Enter( uint aActionTask )
         {
-			_showVSScreen = Game.GlobalData.Instance.GameSetup.GameMode != Game.eGameMode.Demo;
-			_initialSceneColor = RenderSettings.ambientLight;
-			_lightIsSaved = false;
-			_lightIsRestored = false;
+			if( (EnterTasks)aActionTask == EnterTasks.eLoadScenes )
+			{
+				_showVSScreen = Game.GlobalData.Instance.GameSetup.GameMode != Game.eGameMode.Demo;
+				_initialSceneColor = RenderSettings.ambientLight;
+				_lightIsSaved = false;
+				_lightIsRestored = false;
+			}
 
             GFAsyncTask retVal = AsyncTaskMgr.FailedInstance;
 
