@@ -21,7 +21,7 @@ public class GamePlatformScore
 	public bool IsFriend;
 #endif
 
-#if ENABLE_GPGS || ENABLE_AGC
+#if ENABLE_GC || ENABLE_GPGS || ENABLE_AGC
 	public long Context;
 #endif
 
