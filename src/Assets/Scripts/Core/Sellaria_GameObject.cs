@@ -177,7 +177,7 @@ public class Sellaria_GameObject : MonoBehaviour
         Vector3 lv3_NewDirection = Transform.up;
         lv3_NewDirection.x = lv3_TargetDirection.x;
         lv3_NewDirection.z = lv3_TargetDirection.z;
-        Transform.forward = lv3_NewDirection;
+        Transform.up = lv3_NewDirection;
     }
 
 
@@ -229,7 +229,7 @@ public class Sellaria_GameObject : MonoBehaviour
 
     public float GetOrientation()
     {
-        return Transform.rotation.y;
+        return Transform.rotation.eulerAngles.y;
     }
 
 
