@@ -12,6 +12,7 @@ namespace GameFramework.SaveGame {
         private LoadOperation _loadOperation;
         private SerializeThread _serializeThread;
         private bool _serializeDone;
+        private bool _serializeFailed;
         private delegate void SerializeThread(object obj);
         private DeserializeThread _deserializeThread;
         private object _deserializedObject;
@@ -41,7 +42,10 @@ namespace GameFramework.SaveGame {
         public void Execute() {
             if (_serializeDone) {
                 _serializeDone = false;
-                _saveFile.Save(_saveOperation);
+                if (_serializeFailed)
+                    OnSaveDone(Operation.eResult.InvalidUserBuffer, _userData);
+                else
+                    _saveFile.Save(_saveOperation);
             }
             if (_deserializeDone) {
                 _deserializeDone = false;
@@ -54,6 +58,7 @@ namespace GameFramework.SaveGame {
         public void Save(T obj) {
             OnSaveStart();
             _serializeDone = false;
+            _serializeFailed = false;
             _serializeThread = Serialize;
             System.Threading.Tasks.Task.Run(() => _serializeThread(obj)).ContinueWith(OnSerializeDone);
         }
@@ -73,6 +78,7 @@ namespace GameFramework.SaveGame {
                 }
             }
             catch (System.NotSupportedException) {
+                _serializeFailed = true;
             }
         }
 
