@@ -326,6 +326,7 @@ public abstract class StateMachine : MonoBehaviour
 		if (_currentState != null)
         {
 			_currentState.Out ();
+			_currentState = null;
 		}
 		
 		ChangeState (mb_startState);
