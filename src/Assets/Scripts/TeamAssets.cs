@@ -51,7 +51,7 @@ namespace Game
 
             if (isPitcher)
             {
-                fullPathBuilder.Append(kAssetFilePitcherSmallPicturePath);
+                fullPathBuilder.Append(smallPicture ? kAssetFilePitcherSmallPicturePath : kAssetFilePitcherBigPicturePath);
             }
             else
             {
