@@ -211,6 +211,7 @@ public class GamePlatformServicesManager : MonoBehaviour
     {
 
         SendAchievements();
+        SendScores();
     }
 
     #region Leaderboards
@@ -813,7 +814,7 @@ public class GamePlatformServicesManager : MonoBehaviour
         // Find the leaderboardmeta corresponding to the required one
         GoogleLeaderboard leaderboard = leaderboards != null && leaderboards.Count > 0 ? leaderboards[0] : null;
 
-        GamePlatformLeaderboard gamePlatformLeaderboard = GetLeaderboardById(leaderboard.GetLeaderboardId());
+        GamePlatformLeaderboard gamePlatformLeaderboard = leaderboard != null ? GetLeaderboardById(leaderboard.GetLeaderboardId()) : GetLeaderboard(_wantedLeaderboardScores[_wantedLeaderboardScores.Count - 1].LeaderboardType);
 
         List<GamePlatformScore> listScore = _wantedLeaderboardScores[_wantedLeaderboardScores.Count - 1].Scope == LeaderboardScopes.Global ? gamePlatformLeaderboard.Scores : gamePlatformLeaderboard.FriendsScore;
 
