@@ -86,6 +86,7 @@ namespace Game
             PlayScreenAnimation(TeamSelectionVariables.eAnimationControllerType.LeftPanel, TeamSelectionVariables.eAnimationList.LeftPanelIntro);
             PlayScreenAnimation(TeamSelectionVariables.eAnimationControllerType.RightPanel, TeamSelectionVariables.eAnimationList.RightPanelIntro);
             _numberOfOutroAnimations = 1;
+            _currentOutroAnimationCount = 0;
 
             OnEntered();
         }
@@ -321,6 +322,8 @@ namespace Game
             if (!isDown)
             {
                 PlayingUser playingUser = GetPlayingUserFromDevice(device);
+                if (!playingUser.IsValid())
+                    return;
                 
 				//deal with changing UI Focus from ready 1P to not Ready 2P
 				TeamSelectionData teamData = _playerState[(int)playingUser] == PlayerState.eReady && GetPlayingUserDevice(PlayingUser.Player2) == Device.Ai ? _teams[(int)PlayingUser.Player2] : _teams[(int)playingUser];
@@ -850,7 +853,7 @@ namespace Game
 		
 		private void CheckAnimationsOutCount()
         {
-            if (_currentOutroAnimationCount >= _numberOfOutroAnimations)
+            if (_currentOutroAnimationCount == _numberOfOutroAnimations)
             {
                 base.Hide();
                 OnLeft();
@@ -988,6 +991,7 @@ namespace Game
 			GlobalData.Instance.Session.OnSessionEnded += OnSessionEnd;
 			
 			_menuVariables = uiObject.GetComponent<TeamSelectionVariables>();
+			_menuVariables.OnAnimationFinished += OnAnimationFinished;
             Transform frontPanel = uiObject.transform.FindChild("TeamSelectionFrontPanel");
             Transform defaultPanel = uiObject.transform.FindChild("TeamSelection3DPanel");
 
