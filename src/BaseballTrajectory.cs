@@ -224,7 +224,7 @@ namespace Game
                         bouncePointTime = ( solution2  - ( inflection - context.FenceTime) ) - ( kFenceHitprecision );
                         bouncePosition = newBounceBallisticTrajectory.GetPosition( bouncePointTime );
                         bouncePosition.y = 0.0f;
-                        Vector3 computedOuterVelocity = BallisticTrajectory.GetLaunchVelocity( context.StartPosition, bouncePosition, context.StartVelocity.ToVector2XZ(), Physics.gravity.y );
+                        Vector3 computedOuterVelocity = BallisticTrajectory.GetLaunchVelocity( context.StartPosition, bouncePosition, context.StartVelocity.ToVector2XZ(), context.Gravity );
                         BallisticTrajectory newBouncePotentialBallisticTrajectory = new BallisticTrajectory( context.StartPosition, computedOuterVelocity, context.Gravity );
                         subTrajectory = new BaseballSubTrajectory( newBouncePotentialBallisticTrajectory );
                         inflection = context.StartTime + bouncePointTime;
@@ -364,7 +364,7 @@ namespace Game
                 context.StartTime = roller.EndTime;
                 context.StartPosition = roller.GetPosition( roller.EndTime );
 
-                if( stopFenceCheck )
+                if( stopFenceCheck && context.FenceEvent != null )
                 {
                     context.FenceEvent.Collide = true;
 
@@ -376,7 +376,7 @@ namespace Game
                 {
                     context.StartVelocity = roller.GetTangentialVelocity( roller.EndTime );
 
-                    if( context.MinRollSpeed > 0.001f )
+                    if( context.MinRollSpeed > 0.001f && stopFenceCheck == false )
                     {
                         CreateRollingTrajectory( context );
                     }
