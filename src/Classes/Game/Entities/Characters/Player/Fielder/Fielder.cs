@@ -1228,7 +1228,7 @@ namespace Game
 
 			Vector2 direction = ballPosition.ToVector2XZ() - playerPosition.ToVector2XZ();
 
-			float angle = Vector2Ext.Cross(direction, ballPosition.ToVector2XZ());
+			float angle = Vector2Ext.Cross(direction, velocity.ToVector2XZ());
 
 			if (Mathf.Abs(angle) > 1.0e-3f)
 			{
