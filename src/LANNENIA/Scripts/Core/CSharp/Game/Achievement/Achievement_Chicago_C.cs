@@ -26,7 +26,7 @@ public Achievement_Chicago_C ()
 	{
 		int index = _season.AchievementStats.GameStatsHistory.Count - i;
 		
-		if ( index > 0 )
+		if ( index >= 0 )
 		{
 			GameStats gameStat = _season.AchievementStats.GameStatsHistory[index];
 			

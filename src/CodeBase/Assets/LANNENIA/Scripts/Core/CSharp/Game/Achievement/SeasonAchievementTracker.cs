@@ -90,7 +90,7 @@ protected T CumulateResults <T> ( int gameHistoryCount , int playerId ) where T 
 	{
 		int index = _season.AchievementStats.GameStatsHistory.Count - i;
 		
-		if ( index > 0 )
+		if ( index >= 0 )
 		{
 			GameStats gameStat = _season.AchievementStats.GameStatsHistory[index];
 			
@@ -132,7 +132,7 @@ protected T CumulateAllResults <T> ( int gameHistoryCount ) where T : Simulation
 	{
 		int index = _season.AchievementStats.GameStatsHistory.Count - i;
 		
-		if ( index > 0 )
+		if ( index >= 0 )
 		{
 			GameStats gameStat = _season.AchievementStats.GameStatsHistory[index];
 			
