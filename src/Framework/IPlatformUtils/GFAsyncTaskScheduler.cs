@@ -258,8 +258,26 @@ namespace GFAsyncLib
             return IsExecutionInProgress() && (mCompletedTaskCount == mTaskInfoList.Count);
         }
 
+        private bool IsCurrentTask(GFAsyncTask aTask)
+        {
+            foreach (TaskInfo taskInfo in mTaskInfoList)
+            {
+                if (ReferenceEquals(taskInfo.GetTask(), aTask))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
         private void OnTaskStatusChanged(GFAsyncTask aTask)
         {
+            if (!IsExecutionInProgress() || !IsCurrentTask(aTask))
+            {
+                return;
+            }
+
             if (aTask.IsDone)
             {
                 ++mCompletedTaskCount;
@@ -283,6 +301,11 @@ namespace GFAsyncLib
             {
                 mClientTask.TerminateTask(false);
                 mClientTask = null;
+
+                foreach (TaskInfo taskInfo in mTaskInfoList)
+                {
+                    taskInfo.ResetTask();
+                }
             }
         }
     }
