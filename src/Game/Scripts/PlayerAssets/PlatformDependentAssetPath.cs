@@ -47,7 +47,7 @@ namespace Game
         {
             string path = obj._console;
 
-            if (obj._android != null)
+            if (!string.IsNullOrEmpty(obj._android))
             {
                 path = obj._android;
             }
