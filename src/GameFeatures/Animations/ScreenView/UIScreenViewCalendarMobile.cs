@@ -52,6 +52,7 @@ namespace Game
         public bool PanelIsAnimating = false;
 
         private MobileUniformMenu _mobileUniformMenu;
+        private float[] _monthDotsBaseX = null;
 
         public CalendarView(UIScreenID uiScreenId, UnityEngine.Object prefab, GameObject destObj)
             : base(uiScreenId, prefab, destObj)
@@ -109,6 +110,14 @@ namespace Game
 
             int lastMonthIndex = currentMonthList[currentMonthList.Count - 1].Date.Month - currentMonthList[0].Date.Month;
             float paddingValue = (6f - lastMonthIndex) / 2;
+            if (_monthDotsBaseX == null)
+            {
+                _monthDotsBaseX = new float[_menuVariables.MonthDots.Length];
+                for (int i = 0; i < _menuVariables.MonthDots.Length; i++)
+                {
+                    _monthDotsBaseX[i] = _menuVariables.MonthDots[i].transform.localPosition.x;
+                }
+            }
             for (int i = 0; i < _menuVariables.MonthDots.Length; i++)
             {
                 if (i > lastMonthIndex)
@@ -118,7 +127,7 @@ namespace Game
                 else
                 {
                     _menuVariables.MonthDots[i].transform.localPosition = new Vector3(
-                        _menuVariables.MonthDots[i].transform.localPosition.x + 30f * paddingValue,
+                        _monthDotsBaseX[i] + 30f * paddingValue,
                         _menuVariables.MonthDots[i].transform.localPosition.y,
                         _menuVariables.MonthDots[i].transform.localPosition.z
                         );
@@ -130,6 +139,7 @@ namespace Game
 
         public override void Hide()
         {
+            _currentOutroAnimationCount = 0;
             foreach (GameObject s in _gameObjectToVariableMapping.Keys)
             {
                 UIEventDeviceListener.Get(s).onItemFocused -= OnDayFocused;
@@ -683,7 +693,7 @@ namespace Game
 
         private void CheckAnimationsOutCount()
         {
-            if (_currentOutroAnimationCount >= _numberOfOutroAnimations)
+            if (_currentOutroAnimationCount == _numberOfOutroAnimations)
             {
                 base.Hide();
                 OnLeft();
