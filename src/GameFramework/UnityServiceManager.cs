@@ -74,10 +74,11 @@ public class UnityServiceManager : MonoBehaviour {
 
 	private void StartServices(){
 		if(_servicesToStart.Count > 0){
-			foreach(IUnityService service in _servicesToStart){
+			List<IUnityService> toStart = new List<IUnityService>(_servicesToStart);
+			_servicesToStart.Clear();
+			foreach(IUnityService service in toStart){
 				service.Start();
 			}
-			_servicesToStart.Clear();
 		}
 	}
 }
