@@ -26,7 +26,7 @@ protected override void OnBattingStatUpdate ( LineupCard.BatterEntry batterEntry
 		{
 			int index = _season.AchievementStats.GameStatsHistory.Count - i;
 			
-			if ( index > 0 )
+			if ( index >= 0 )
 			{
 				GameStats gameStat = _season.AchievementStats.GameStatsHistory[index];
 				
@@ -34,7 +34,7 @@ protected override void OnBattingStatUpdate ( LineupCard.BatterEntry batterEntry
 				{
 					if ( keyValuePair.Key == batterEntry.PlayerData.Id )
 					{
-						if ( keyValuePair.Value.Hits > -1 )
+						if ( keyValuePair.Value.Hits > 0 )
 						{
 							++hitConsecutiveGames;
 						}
