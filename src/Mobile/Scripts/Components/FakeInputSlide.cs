@@ -137,7 +137,7 @@ public class FakeInputSlide : MobileInputListener
     InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), num3 / num);
     if (!this.XAxisOnly)
     {
-      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num4);
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num4 / num2);
     }
   }
 
