@@ -66,6 +66,7 @@ namespace Game {
 			UIScreenViewMgr.Instance.FocusController.ResetDevicesMapping();
 			UIScreenViewMgr.Instance.FocusController.ResetFocusGroup(GameFramework.Device.UnityInputDevice1);
 
+			_currentOutroAnimationCount = 0;
 			PlayScreenAnimation(MainMenuVariables.eAnimationControllerType.Mobile, MainMenuVariables.eAnimationList.Outro);
 			PlayScreenAnimation(MainMenuVariables.eAnimationControllerType.MainMenu3DPanel, MainMenuVariables.eAnimationList.Outro);
 			PlayScreenAnimation(MainMenuVariables.eAnimationControllerType.MobileTop, MainMenuVariables.eAnimationList.Outro);
@@ -121,7 +122,7 @@ namespace Game {
 		}
 
 		private void CheckAnimationsOutCount() {
-			if(_currentOutroAnimationCount >= _numberOfOutroAnimations) {
+			if(_currentOutroAnimationCount == _numberOfOutroAnimations) {
 				PlayScreenAnimation(MainMenuVariables.eAnimationControllerType.MainMenu3DPanel, MainMenuVariables.eAnimationList.Initial);
 
 				if(_stadium3dScene != null && _resetLogoCameraRequested) {
