@@ -169,7 +169,7 @@ namespace Game
 
         private bool ShouldDropBall()
         {
-            return SimulationManager.Instance.RandomGenerator.NextFloat() <= CatchErrorConstants.GetDroppedProbability(BallGameModel.Instance.HitType);
+            return SimulationManager.Instance.RandomGenerator.NextFloat() * 100f <= CatchErrorConstants.GetDroppedProbability(BallGameModel.Instance.HitType);
         }
 
         private bool ShouldFailCatch(int subdivisionIndex)

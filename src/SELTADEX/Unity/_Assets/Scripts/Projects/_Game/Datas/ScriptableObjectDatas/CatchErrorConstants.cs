@@ -65,7 +65,7 @@ namespace Game
 
         public float GetMissedProbability(eHitType type)
         {
-            return 1f - GetDroppedProbability(type);
+            return 100f - GetDroppedProbability(type);
         }
 
         #endregion Functions
