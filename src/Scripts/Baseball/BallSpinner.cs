@@ -82,7 +82,6 @@ namespace Game
             this.SpinAxis = spinAxis;
 
             this.LastCollisionTime = fenceEvent.Time;
-            this.LastFenceEventChecked++;
         }
 
         private void FenceCheck(float time)
