@@ -127,6 +127,7 @@ namespace Game{
 			PlayScreenAnimation(PostSeasonVariables.eAnimationControllerType.MobileGenericSection, PostSeasonVariables.eAnimationList.Intro);
 			
 			_numberOfOutroAnimations = 1;
+			_currentOutroAnimationCount = 0;
 			
 			OnEntered();		// inherited
 		}
@@ -279,7 +280,7 @@ namespace Game{
 		
 		private void CheckAnimationsOutCount()
 		{
-			if (_currentOutroAnimationCount >= _numberOfOutroAnimations)
+			if (_currentOutroAnimationCount == _numberOfOutroAnimations)
 			{
 				base.Hide();
 				OnLeft();
