@@ -138,6 +138,7 @@ namespace Game
                 if(forceFinalOrientation)
                 {
                     GoToFinalOrientation();
+                    Reset();
                 }
             }
         }
