@@ -45,8 +45,8 @@ public class Sellaria_LocalTransform
 
 	public void Apply( Transform ao_Transform )
 	{
-		ao_Transform.position = localPosition;
-		ao_Transform.rotation = localRotation;
+		ao_Transform.localPosition = localPosition;
+		ao_Transform.localRotation = localRotation;
 		ao_Transform.localScale = localScale;
 	}
 
