@@ -89,6 +89,7 @@ namespace Game
             else
             {
                 // we couldn't find the screen wipe that's okay, move on...
+                return;
             }
             
             Vector3 screenwipePos = uiLayer.transform.position;
@@ -111,10 +112,14 @@ namespace Game
             if (aState == eWipeState.Intro)
             {
                 CreateScreenWipeObject();
+                if (screenWipeComp == null)
+                {
+                    return;
+                }
                 screenWipeComp.CurrentState = eWipeState.Intro;
                 screenWipeComp.Animator.SetTrigger(Mecanim.StringToHash(screenWipeComp.IntroAnimToPlay));
             }
-            else if (aState == eWipeState.Outro)
+            else if (aState == eWipeState.Outro && screenWipeComp != null)
             {
                 screenWipeComp.DispatchEndCallbackOnce = true;
                 screenWipeComp.CurrentState = eWipeState.Outro;
