@@ -209,8 +209,11 @@ public class TeamPanel : MonoBehaviour
         Reset3DLogo();
 
         SetDescription(data, null);
-        _logo3DPrefab = ManagerSingleton<TeamAssets>.Instance.Teams[(int)data.Team].Logo3D;
-        AddLogoToContainer(_logo3DPrefab); 
+        if (data != null)
+        {
+            _logo3DPrefab = ManagerSingleton<TeamAssets>.Instance.Teams[(int)data.Team].Logo3D;
+            AddLogoToContainer(_logo3DPrefab); 
+        }
     }
 
     public void SetUniformText()
