@@ -59,7 +59,7 @@ namespace Game
                 user.Execute();
             }
 
-            if (!IsReady && MainUser != null && MainUser.IsLoaded)
+            if (!IsReady && MainUser != null && MainUser.IsLoaded && _users.Contains(MainUser))
             {
                 IsReady = true;
                 _volumesApplied = false;
