@@ -22,6 +22,7 @@ namespace Game
 			PlayScreenAnimation( OptionsVariables.eAnimationControllerType.FrontPanel, OptionsVariables.eAnimationList.Intro );
 
 			_numberOfOutroAnimations = 1;
+			_currentOutroAnimationCount = 0;
 			OnEntered();
 		}
 
