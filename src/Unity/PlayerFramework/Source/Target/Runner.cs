@@ -1279,6 +1279,7 @@ namespace Game
             {
                 Base currentBase = ManagerSingleton<BallGameModel>.Instance.Bases[(int)baseType];
                 baseToTime += (currentBase.GetXZPosition() - curPos).magnitude / BaserunningSpeed;
+                curPos = currentBase.GetXZPosition();
             }
 
             // Add direction change time
