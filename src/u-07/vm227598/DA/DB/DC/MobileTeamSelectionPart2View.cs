@@ -258,7 +258,7 @@ namespace Game
 
                     _menuVariables.GameLengthPanel.SetActive(false);
 
-                    GameObject opening3DLogo = _menuVariables.OpeningDay3dLogo;
+                    GameObject opening3DLogo = _menuVariables.PostSeason3dLogo;
                     _panels.TeamPanel[1].Set3DLogo(opening3DLogo);
                     break;
                 case GameFlowContextMgr.ContextUid.eSeasonModeContext:
@@ -266,7 +266,7 @@ namespace Game
                     _menuVariables.UniformSection.SetActive(false);
                     _menuVariables.GameLengthPanel.SetActive(true);
 
-                    GameObject regularSeason3DLogo = _menuVariables.PostSeason3dLogo;
+                    GameObject regularSeason3DLogo = _menuVariables.OpeningDay3dLogo;
 
                     _panels.TeamPanel[1].Set3DLogo(regularSeason3DLogo);
 
