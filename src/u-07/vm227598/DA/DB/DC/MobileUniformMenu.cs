@@ -118,7 +118,7 @@ namespace Game
                     {
                         _indexOfUniformWhenEntered = 0;
                     }
-                    else if (_choosenUniformIndex != 0)
+                    else if (_choosenUniformIndex > 0)
                     {
                         _indexOfUniformWhenEntered = _choosenUniformIndex;
                     }
