@@ -136,6 +136,19 @@ namespace Game.Tests
 			Assert.Equal(0, sent);
 		}
 
+		// A runner's time to a base two bases on (Runner.TimeToBase, which the throws, the tags and the runners' leads weigh)
+		// runs the base paths leg by leg: from first, third is one leg further than second, not the diagonal from first.
+		[Fact]
+		public void ARunnersTimeToABaseTwoOnRunsTheBasePathsLegByLeg()
+		{
+			Runner runner = PlaceRunner(0, eBaseType.ke_FirstBase);
+			float leg = (_bases[(int)eBaseType.ke_ThirdBase].GetXZPosition() - _bases[(int)eBaseType.ke_SecondBase].GetXZPosition()).magnitude;
+
+			float further = runner.TimeToBase(_bases[(int)eBaseType.ke_ThirdBase]) - runner.TimeToBase(_bases[(int)eBaseType.ke_SecondBase]);
+
+			Assert.Equal(leg / runner.BaserunningSpeed, further, 3);
+		}
+
 		[Fact]
 		public void ThreeStrikesWithAFoulAtTwoStrikesAreAStrikeout()
 		{
