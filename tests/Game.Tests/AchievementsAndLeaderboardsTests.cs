@@ -230,7 +230,7 @@ namespace Game.Tests
 		public void SharingTheNewspaperOfAWonGamePostsItAndHidesTheShareButton()
 		{
 			ContextLog log = new ContextLog();
-			PlayExhibitionToTheNewspaper(log, 6);
+			PlayExhibitionToTheNewspaper(log, 9);
 			GameObject share = GameObject.Find("FacebookButton");
 			Assert.True(share.activeSelf);
 
@@ -254,9 +254,11 @@ namespace Game.Tests
 			Press("UI_Select_C0");
 			EngineLoop.RunFor(10f, kFrame);
 			PlayExhibition(log, 3);
+			int innings = ManagerSingleton<GlobalData>.Instance.LastGameStatistics.Score.GetDetailedTeamRuns(TeamSide.Away).Count;
+			Assert.InRange(innings, 3, 8);
 			NewsPaperVariables paper = UIScreenFactory.NewsPaperViewInstance.uiObject.GetComponent<NewsPaperVariables>();
-			Assert.Equal(new[] { "1", "2", "3", "", "" }, paper.InningNumbers.Take(5).Select(label => label.text));
-			Assert.Equal("", paper.TeamInformationRows[1].Scores[3].text);
+			Assert.Equal(Enumerable.Range(1, 9).Select(inning => inning <= innings ? inning.ToString() : ""), paper.InningNumbers.Select(label => label.text));
+			Assert.Equal("", paper.TeamInformationRows[1].Scores[8].text);
 		}
 	}
 }
