@@ -15,37 +15,36 @@ namespace Game
         /// <returns>True if the line segments intersect, false otherwise.</returns>
         public static bool LineIntersect2d(Vector2 l1p1, Vector2 l1p2, Vector2 l2p1, Vector2 l2p2)
         {
-            Vector2 r = l1p2 - l1p1;
-            Vector2 s = l2p1 - l2p2;
+            Vector2 line1Direction = l1p2 - l1p1;
+            Vector2 line2ReversedDirection = l2p1 - l2p2;
 
-            Vector2 qp = l1p1 - l2p1;
-            float num = s.y * qp.x - s.x * qp.y;
-            float num2 = r.y * s.x - r.x * s.y;
-            float num3 = r.x * qp.y - r.y * qp.x;
-            float num4 = num2;
-            if ((num2 == 0) || (num4 == 0))
+            Vector2 startOffset = l1p1 - l2p1;
+            float numerator1 = line2ReversedDirection.y * startOffset.x - line2ReversedDirection.x * startOffset.y;
+            float denominator = line1Direction.y * line2ReversedDirection.x - line1Direction.x * line2ReversedDirection.y;
+            float numerator2 = line1Direction.x * startOffset.y - line1Direction.y * startOffset.x;
+            if (denominator == 0)
             {
                 return false;
             }
-            if (num2 > 0)
+            if (denominator > 0)
             {
-                if ((num < 0) || (num > num2))
+                if ((numerator1 < 0) || (numerator1 > denominator))
                 {
                     return false;
                 }
             }
-            else if ((num > 0) || (num < num2))
+            else if ((numerator1 > 0) || (numerator1 < denominator))
             {
                 return false;
             }
-            if (num4 > 0)
+            if (denominator > 0)
             {
-                if ((num3 < 0) || (num3 > num4))
+                if ((numerator2 < 0) || (numerator2 > denominator))
                 {
                     return false;
                 }
             }
-            else if ((num3 > 0) || (num3 < num4))
+            else if ((numerator2 > 0) || (numerator2 < denominator))
             {
                 return false;
             }

@@ -108,36 +108,36 @@ public class FakeInputSlide : MobileInputListener
       }
 
       this.SendAxisInput();
-      float num = (Time.time - this._timeOfLastRelease) / this.GetShootTime() * this._finalVectorLenght;
-      float num2 = 0f;
-      int num3 = 0;
-      while (num2 < num && (num3 < this._points.Count - 1))
+      float targetDistance = (Time.time - this._timeOfLastRelease) / this.GetShootTime() * this._finalVectorLenght;
+      float coveredDistance = 0f;
+      int pointIndex = 0;
+      while (coveredDistance < targetDistance && (pointIndex < this._points.Count - 1))
       {
-        num2 += Mathf.Abs((this._points[num3 + 1] - this._points[num3]).y);
-        if (num2 < num)
+        coveredDistance += Mathf.Abs((this._points[pointIndex + 1] - this._points[pointIndex]).y);
+        if (coveredDistance < targetDistance)
         {
-          num3++;
+          pointIndex++;
         }
       }
 
-      if (num3 != this._pointIndex)
+      if (pointIndex != this._pointIndex)
       {
-        this.UpdateInputTimeLapseFromPoint(num3, this._points[this._pointIndex]);
-        this._pointIndex = num3;
+        this.UpdateInputTimeLapseFromPoint(pointIndex, this._points[this._pointIndex]);
+        this._pointIndex = pointIndex;
       }
     }
   }
 
   private void SendAxisInput()
   {
-    float num = this._maximumMagnitudeScreenRatio * Screen.width;
-    float num2 = this._maximumMagnitudeScreenRatio * Screen.height;
-    float num3 = Mathf.Abs(this._nextSlideVector.x) > num ? Mathf.Sign(this._nextSlideVector.x) * num : this._nextSlideVector.x;
-    float num4 = Mathf.Abs(this._nextSlideVector.y) > num2 ? Mathf.Sign(this._nextSlideVector.y) * num2 : this._nextSlideVector.y;
-    InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), num3 / num);
+    float maxMagnitudeX = this._maximumMagnitudeScreenRatio * Screen.width;
+    float maxMagnitudeY = this._maximumMagnitudeScreenRatio * Screen.height;
+    float clampedX = Mathf.Abs(this._nextSlideVector.x) > maxMagnitudeX ? Mathf.Sign(this._nextSlideVector.x) * maxMagnitudeX : this._nextSlideVector.x;
+    float clampedY = Mathf.Abs(this._nextSlideVector.y) > maxMagnitudeY ? Mathf.Sign(this._nextSlideVector.y) * maxMagnitudeY : this._nextSlideVector.y;
+    InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), clampedX / maxMagnitudeX);
     if (!this.XAxisOnly)
     {
-      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num4 / num2);
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), clampedY / maxMagnitudeY);
     }
   }
 
@@ -167,9 +167,9 @@ else
       {
         FakeInputSlide.CleanPoints(this._points, this.RemoveThreshold, this.AlignementThreshold, int.MaxValue);
         this._finalVectorLenght = 0f;
-        for (int num = 0; num < this._points.Count - 1; num++)
+        for (int i = 0; i < this._points.Count - 1; i++)
         {
-          this._finalVectorLenght += Mathf.Abs((this._points[num + 1] - this._points[num]).y);
+          this._finalVectorLenght += Mathf.Abs((this._points[i + 1] - this._points[i]).y);
         }
 
         this._pointIndex = 0;
@@ -190,33 +190,33 @@ else
 
   public static void CleanPoints(List<Vector2> points, float removeThreshold, float alignementThreshold, int maximumLineSection = 2147483647)
   {
-    int num = 0;
-    while (num < points.Count - 1)
+    int index = 0;
+    while (index < points.Count - 1)
     {
-      if (Vector2.Distance(points[num], points[num + 1]) < removeThreshold)
+      if (Vector2.Distance(points[index], points[index + 1]) < removeThreshold)
       {
-        points.RemoveAt(num + 1);
+        points.RemoveAt(index + 1);
       }
 else
       {
-        num++;
+        index++;
       }
     }
 
-    int num2 = 0;
-    while (num2 < points.Count - 2)
+    int tripletStart = 0;
+    while (tripletStart < points.Count - 2)
     {
-      List<Vector2> list = new List<Vector2>();
-      list.Add(points[num2]);
-      list.Add(points[num2 + 1]);
-      list.Add(points[num2 + 2]);
-      if (FakeInputSlide.ArePointsAligned(list, alignementThreshold))
+      List<Vector2> triplet = new List<Vector2>();
+      triplet.Add(points[tripletStart]);
+      triplet.Add(points[tripletStart + 1]);
+      triplet.Add(points[tripletStart + 2]);
+      if (FakeInputSlide.ArePointsAligned(triplet, alignementThreshold))
       {
-        points.RemoveAt(num2 + 1);
+        points.RemoveAt(tripletStart + 1);
       }
 else
       {
-        num2++;
+        tripletStart++;
       }
     }
 
@@ -228,13 +228,12 @@ else
 
   public static bool ArePointsAligned(List<Vector2> aPointList, float alignementThreshold)
   {
-    float num = alignementThreshold;
     bool result = true;
-    for (int num2 = 0; num2 < aPointList.Count - 2; num2++)
+    for (int i = 0; i < aPointList.Count - 2; i++)
     {
-      Vector2 vector = aPointList[num2 + 1] - aPointList[num2];
-      Vector2 vector2 = aPointList[num2 + 2] - aPointList[num2];
-      if (Vector2.Angle(vector, vector2) > num)
+      Vector2 toNext = aPointList[i + 1] - aPointList[i];
+      Vector2 toAfterNext = aPointList[i + 2] - aPointList[i];
+      if (Vector2.Angle(toNext, toAfterNext) > alignementThreshold)
       {
         result = false;
         break;
@@ -246,11 +245,11 @@ else
 
   private void UpdateInputTimeLapseFromPoint(int initialPointIndex, Vector2 offset)
   {
-    float num = this._maximumMagnitudeScreenRatio * Screen.width;
-    float num2 = Mathf.Abs(this._points[initialPointIndex].x - offset.x) > num ? Mathf.Sign(this._points[initialPointIndex].x) * num : this._points[initialPointIndex].x;
+    float maxMagnitude = this._maximumMagnitudeScreenRatio * Screen.width;
+    float clampedX = Mathf.Abs(this._points[initialPointIndex].x - offset.x) > maxMagnitude ? Mathf.Sign(this._points[initialPointIndex].x) * maxMagnitude : this._points[initialPointIndex].x;
     this._nextSlideVector = this._points[initialPointIndex] - offset;
     this._timeBetweenInput = this._timeBetweenMinInput;
-    this._timeBetweenInput += Mathf.Abs(num2) / num * (this._timeBetweenMaxInput - this._timeBetweenMinInput);
+    this._timeBetweenInput += Mathf.Abs(clampedX) / maxMagnitude * (this._timeBetweenMaxInput - this._timeBetweenMinInput);
   }
 
   private float GetShootTime()

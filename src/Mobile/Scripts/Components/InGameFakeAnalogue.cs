@@ -21,7 +21,7 @@ public class InGameFakeAnalogue : MonoBehaviour
 
   private Vector3 _analogStartPointInitialPosition;
 
-  private Vector3 _analogPointInitialPosition;
+  private Vector3 _analogImageInitialPosition;
 
   private bool _active;
 
@@ -32,7 +32,7 @@ public class InGameFakeAnalogue : MonoBehaviour
     this._analogInputObject = base.gameObject;
     if (this.AnalogImage != null)
     {
-      this._analogPointInitialPosition = this.AnalogImage.transform.localPosition;
+      this._analogImageInitialPosition = this.AnalogImage.transform.localPosition;
     }
 
     if (this.AnalogStartPoint != null)
@@ -46,10 +46,10 @@ public class InGameFakeAnalogue : MonoBehaviour
     if ((this.AnalogStartPoint != null && !this._active))
     {
       this._active = true;
-      Vector2 nGUICoordinateFromInput = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this._analogInputObject);
-      this._analogBasePosition = nGUICoordinateFromInput;
-      this.AnalogStartPoint.transform.localPosition = new Vector3(nGUICoordinateFromInput.x, nGUICoordinateFromInput.y, this.AnalogStartPoint.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
-      this.AnalogImage.transform.localPosition = new Vector3(nGUICoordinateFromInput.x, nGUICoordinateFromInput.y, this.AnalogImage.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
+      Vector2 touchPosition = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this._analogInputObject);
+      this._analogBasePosition = touchPosition;
+      this.AnalogStartPoint.transform.localPosition = new Vector3(touchPosition.x, touchPosition.y, this.AnalogStartPoint.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
+      this.AnalogImage.transform.localPosition = new Vector3(touchPosition.x, touchPosition.y, this.AnalogImage.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
       this.UpdateAnalogImagePosition();
     }
   }
@@ -58,17 +58,17 @@ public class InGameFakeAnalogue : MonoBehaviour
   {
     if ((this._active && InputManagerAbstractionLayer.Instance.anyKey && ManagerSingleton<SellariaUIManager>.Instance.IsInputOnButton(this.ToleranceArea)))
     {
-      Vector2 nGUICoordinateFromInput = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this.ToleranceArea);
-      Vector2 vector = nGUICoordinateFromInput - this._analogBasePosition;
-      float magnitude = vector.magnitude;
-      float num = vector.x / this.MaximumAnalogRange;
-      float num2 = vector.y / this.MaximumAnalogRange;
-      float num3 = Mathf.Abs(num) > 1f ? Mathf.Sign(num) * 1f : num;
-      float num4 = Mathf.Abs(num2) > 1f ? Mathf.Sign(num2) * 1f : num2;
+      Vector2 touchPosition = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this.ToleranceArea);
+      Vector2 offset = touchPosition - this._analogBasePosition;
+      float magnitude = offset.magnitude;
+      float axisX = offset.x / this.MaximumAnalogRange;
+      float axisY = offset.y / this.MaximumAnalogRange;
+      float clampedX = Mathf.Abs(axisX) > 1f ? Mathf.Sign(axisX) * 1f : axisX;
+      float clampedY = Mathf.Abs(axisY) > 1f ? Mathf.Sign(axisY) * 1f : axisY;
       if (magnitude >= this.MinimumAnalogRange)
       {
-        InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), num3);
-        InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num4);
+        InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), clampedX);
+        InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), clampedY);
       }
 
       this.UpdateAnalogImagePosition();
@@ -78,7 +78,7 @@ else
       this._active = false;
       if (this.AnalogImage != null)
       {
-        this.AnalogImage.transform.localPosition = this._analogPointInitialPosition;
+        this.AnalogImage.transform.localPosition = this._analogImageInitialPosition;
       }
 
       if (this.AnalogStartPoint != null)
@@ -92,13 +92,13 @@ else
   {
     if (this.AnalogImage != null)
     {
-      Vector2 nGUICoordinateFromInput = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this.ToleranceArea);
-      if (Vector2.Distance(nGUICoordinateFromInput, this._analogBasePosition) > this.MaximumAnalogRange)
+      Vector2 touchPosition = ManagerSingleton<SellariaUIManager>.Instance.GetNGUICoordinateFromInput(this.ToleranceArea);
+      if (Vector2.Distance(touchPosition, this._analogBasePosition) > this.MaximumAnalogRange)
       {
-        nGUICoordinateFromInput = this._analogBasePosition + (nGUICoordinateFromInput - this._analogBasePosition).normalized * this.MaximumAnalogRange;
+        touchPosition = this._analogBasePosition + (touchPosition - this._analogBasePosition).normalized * this.MaximumAnalogRange;
       }
 
-      this.AnalogImage.transform.localPosition = new Vector3(nGUICoordinateFromInput.x, nGUICoordinateFromInput.y, this.AnalogImage.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
+      this.AnalogImage.transform.localPosition = new Vector3(touchPosition.x, touchPosition.y, this.AnalogImage.transform.position.z) - ManagerSingleton<SellariaUIManager>.Instance.GetOffsetUntilRoot(base.transform);
     }
   }
 }

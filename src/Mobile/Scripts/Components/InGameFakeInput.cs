@@ -39,17 +39,17 @@ public class InGameFakeInput : MobileInputListener
     }
 else
     {
-      bool flag = false;
+      bool sentByHigherPriority = false;
       foreach (InGameFakeInput inGameFakeInput in this.HigherPriorityInput)
       {
         if (ManagerSingleton<SellariaUIManager>.Instance.IsInputOnButton(inGameFakeInput.gameObject))
         {
-          flag = true;
+          sentByHigherPriority = true;
           inGameFakeInput.SendInput();
         }
       }
 
-      if (!flag)
+      if (!sentByHigherPriority)
       {
         this.SendInput();
       }
@@ -65,9 +65,9 @@ else
     }
 
     this.InputSent();
-    for (int num = 0; num < this.InputsToFake.Length; num++)
+    for (int i = 0; i < this.InputsToFake.Length; i++)
     {
-      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputsToFake[num], 0), this.PowerForEachInput.Length > num ? this.PowerForEachInput[num] : 1f);
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputsToFake[i], 0), this.PowerForEachInput.Length > i ? this.PowerForEachInput[i] : 1f);
     }
   }
 

@@ -19,15 +19,15 @@ public class InGameGyroscope : MonoBehaviour
 
   private void Update()
   {
-    float num = InputManagerAbstractionLayer.Instance.acceleration.x * this.XAxisSensibilityFactor;
-    float num2 = this.YAxisMinValue + (this.YAxisMaxValue - this.YAxisMinValue) / 2f;
-    float num3 = -InputManagerAbstractionLayer.Instance.acceleration.z * this.YAxisSensibilityFactor / ((this.YAxisMaxValue - this.YAxisMinValue) / 2f);
-    num3 -= num2;
-    num3 = Mathf.Clamp(num3, -1f, 1f);
-    InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), num);
+    float axisX = InputManagerAbstractionLayer.Instance.acceleration.x * this.XAxisSensibilityFactor;
+    float yAxisCenter = this.YAxisMinValue + (this.YAxisMaxValue - this.YAxisMinValue) / 2f;
+    float axisY = -InputManagerAbstractionLayer.Instance.acceleration.z * this.YAxisSensibilityFactor / ((this.YAxisMaxValue - this.YAxisMinValue) / 2f);
+    axisY -= yAxisCenter;
+    axisY = Mathf.Clamp(axisY, -1f, 1f);
+    InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputXToFake, 0), axisX);
     if (!this.XAxisOnly)
     {
-      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), num3);
+      InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.InputYToFake, 0), axisY);
     }
   }
 }
