@@ -59,7 +59,7 @@ namespace Game
         {
 	        if(_startWaitTimer) {
 		        _currentWaitTimer += Time.deltaTime;
-				// RBI-5802: Fix to make sure the OutroScreenAnimation doesn't get called too soon.
+				// Make sure the OutroScreenAnimation doesn't get called too soon.
 				if(_currentWaitTimer >= 0.5f) 
 				{
 					_startWaitTimer = false;
