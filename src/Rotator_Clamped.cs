@@ -69,7 +69,7 @@ public class Rotator_Clamped : Rotator
         }
 
         f_NewAngle = VectorTools.ClampAngle_0_360(f_NewAngle);
-        Vector3 v3_NewUp = VectorTools.GetXYVector3(0.0174532924F * f_NewAngle, 1F);
+        Vector3 v3_NewUp = VectorTools.GetXYVector3(Mathf.Deg2Rad * f_NewAngle, 1F);
         GetTransform().up = v3_NewUp.normalized;
 
     }

@@ -354,7 +354,7 @@ namespace Game
             
             CYVERATeamInfo[] teamsToOrder = winningTeamSide == TeamSide.Home ? new CYVERATeamInfo[] { winning, losing } : new CYVERATeamInfo[] { losing, winning};
 
-            for (TeamSide side = TeamSide.Home; (int)side < 2; side++)
+            for (TeamSide side = TeamSide.Home; side < TeamSide.Count; side++)
             {
                 TeamSide otherSide = (side == TeamSide.Home ? TeamSide.Away : TeamSide.Home);
 

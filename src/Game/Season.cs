@@ -47,9 +47,9 @@ namespace Game
 				_gameScores[i] = new LWGameScore(0, 0);
 			}
 		
-			_teamsWinLossRecords = new WinLossRecord[30];
-			_teamsLastGamesResults = new int[30];
-			_teamsCurrentStreaks = new int[30];
+			_teamsWinLossRecords = new WinLossRecord[(int)eTeam.NormalTeamCount];
+			_teamsLastGamesResults = new int[(int)eTeam.NormalTeamCount];
+			_teamsCurrentStreaks = new int[(int)eTeam.NormalTeamCount];
 
             _postseason = new Postseason();
 			
@@ -71,10 +71,10 @@ namespace Game
 				_gameScores[i] = (LWGameScore)info.GetValue(_kGamesScoresKey + i, typeof(LWGameScore));
 			}
 			
-			_teamsWinLossRecords 	= new WinLossRecord[30];
-			_teamsLastGamesResults 	= new int[30];
-			_teamsCurrentStreaks 	= new int[30];
-			for (int i = 0; i < 30; ++i)
+			_teamsWinLossRecords 	= new WinLossRecord[(int)eTeam.NormalTeamCount];
+			_teamsLastGamesResults 	= new int[(int)eTeam.NormalTeamCount];
+			_teamsCurrentStreaks 	= new int[(int)eTeam.NormalTeamCount];
+			for (int i = 0; i < (int)eTeam.NormalTeamCount; ++i)
 			{
 				_teamsWinLossRecords[i] 	= (WinLossRecord)info.GetValue(_kTeamsWinLossRecordsKey + i, typeof(WinLossRecord));
 				_teamsLastGamesResults[i]	= info.GetInt32(_kTeamsLastGamesResultsKey + i);
@@ -159,7 +159,7 @@ namespace Game
 				info.AddValue(_kGamesScoresKey + i, _gameScores[i], typeof(LWGameScore));
 			}
 			
-			for (int i = 0; i < 30; ++i)
+			for (int i = 0; i < (int)eTeam.NormalTeamCount; ++i)
 			{
 				info.AddValue(_kTeamsWinLossRecordsKey + i, _teamsWinLossRecords[i], typeof(WinLossRecord));
 				info.AddValue(_kTeamsLastGamesResultsKey + i, _teamsLastGamesResults[i]);
@@ -186,7 +186,7 @@ namespace Game
             LastUniformType = eUniformType.None;
             AllStarGameWinner = eLeague.None;
             
-            for (int i = 0; i < 30; ++i)
+            for (int i = 0; i < (int)eTeam.NormalTeamCount; ++i)
             {
                 _teamsWinLossRecords[i] = new WinLossRecord();
                 _teamsLastGamesResults[i] = 0;

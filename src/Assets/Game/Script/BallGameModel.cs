@@ -507,7 +507,7 @@ namespace Game
         bool SetupNewBatter { get; set; }
 
         public int Outs { get; private set; }
-        public int OutsRemainingInHalfInning { get { return 3 - Outs; } }
+        public int OutsRemainingInHalfInning { get { return kOutPerInningSide - Outs; } }
 
         public bool FieldingMode { get; private set; }
         public bool StealAttemptOngoing { get; private set; }
@@ -821,7 +821,7 @@ namespace Game
             DuringPickOffPlay = false;
             FieldingMode = true;
             GameOverType = eGameOverType.GameIsNotOver;
-            IsNetworkObserver = GlobalData.GameSetup.GetUserOffense().Device == Device.LocalUserCount;
+            IsNetworkObserver = GlobalData.GameSetup.GetUserOffense().Device == Device.NetworkDevice;
             
             _officialScorer = new OfficialScorer(this, Score);
 			
@@ -1111,7 +1111,7 @@ namespace Game
 				Network.Destroy(ManagerSingleton<MultiplayerManager>.Instance.NetworkInput.gameObject);
 			}
 			
-            IsNetworkObserver = GlobalData.GameSetup.GetUserOffense().Device == Device.LocalUserCount;
+            IsNetworkObserver = GlobalData.GameSetup.GetUserOffense().Device == Device.NetworkDevice;
 			
 			if (data.NewHalfInning)
 			{
@@ -1132,8 +1132,8 @@ namespace Game
         void HandleObjectsCreation(bool newGame, bool newHalfInning, bool newBatter)
         {
             Dictionary<Type, CreationInfo> creationData = new Dictionary<Type, CreationInfo>();
-            bool isOffenseLocal = GlobalData.GameSetup.GetUserOffense().Device != Device.LocalUserCount;
-			bool isDefenseLocal = GlobalData.GameSetup.GetUserDefense().Device != Device.LocalUserCount;
+            bool isOffenseLocal = GlobalData.GameSetup.GetUserOffense().Device != Device.NetworkDevice;
+			bool isDefenseLocal = GlobalData.GameSetup.GetUserDefense().Device != Device.NetworkDevice;
             
             if (newBatter)
             {
@@ -1143,7 +1143,7 @@ namespace Game
         	if (newHalfInning)
             {
                 creationData.Add(typeof(Umpire), new CreationInfo(typeof(Umpire), 4, isOffenseLocal));
-                creationData.Add(typeof(Fielder), new CreationInfo(typeof(Fielder), 9, isOffenseLocal));
+                creationData.Add(typeof(Fielder), new CreationInfo(typeof(Fielder), (int)eDefensePosition.ke_Count, isOffenseLocal));
                 creationData.Add(typeof(Baseball), new CreationInfo(typeof(Baseball), 1, isOffenseLocal));
 
 		        if (MultiplayerManager.IsOnlineGame)
@@ -1232,7 +1232,7 @@ namespace Game
                     yield return new WaitForEndOfFrame();
                 }
 
-                for (int i = 0; i < 9; i++)
+                for (int i = 0; i < (int)eDefensePosition.ke_Count; i++)
                 {
                     yield return 0;
                     
@@ -1908,7 +1908,7 @@ namespace Game
 
         public bool IsHalfInningOver()
         {
-            return Outs >= 3;
+            return Outs >= kOutPerInningSide;
         }
         
         eGameOverType GetGameOverType()
@@ -2133,7 +2133,7 @@ namespace Game
                 {
                     _awayTeamCurrentBatterIndex++;
 
-                    if (_awayTeamCurrentBatterIndex == 9)
+                    if (_awayTeamCurrentBatterIndex == (int)eOffensePosition.Count)
                     {
                         _awayTeamCurrentBatterIndex = 0;
                     }
@@ -2142,7 +2142,7 @@ namespace Game
                 {
                     _homeTeamCurrentBatterIndex++;
 
-                    if (_homeTeamCurrentBatterIndex == 9)
+                    if (_homeTeamCurrentBatterIndex == (int)eOffensePosition.Count)
                     {
                         _homeTeamCurrentBatterIndex = 0;
                     }
@@ -2411,7 +2411,7 @@ namespace Game
         void EndHalfInningCheat()
         {
             // End half inning without recording any run, etc.
-            Outs = 3;
+            Outs = kOutPerInningSide;
 			CurrentAtBat.ApplyPlayResult(PlayResult.BallInPlay);
 			
             OnOut(CurrentBatter, eOutType.StrikeOut, Outs);
@@ -2424,7 +2424,7 @@ namespace Game
             Fielder pitcher = FielderCollection.Get(eDefensePosition.ke_Pitcher);
             pitcher.SetIdle();
             
-            while (CurrentAtBat.Balls < 4)
+            while (CurrentAtBat.Balls < AtBat.kMaxBallCount)
             {
                 CurrentAtBat.ApplyPlayResult(PlayResult.Ball);
             }

@@ -216,7 +216,7 @@ namespace Game
 
 		public void Init()
 		{
-			for (int i = 0; i < 9; ++i)
+			for (int i = 0; i < (int)eDefensePosition.ke_Count; ++i)
 				_fielders[i].Reset();
 		}
 
@@ -596,7 +596,7 @@ namespace Game
 
 		private static bool IsLocationValid(eThrowLocation location)
 		{
-			return ((int)location >= (int)eThrowLocation.ke_FirstBase && (int)location <= (int)eThrowLocation.ke_HomePlate);
+			return (location >= eThrowLocation.ke_FirstBase && location <= eThrowLocation.ke_HomePlate);
 		}
 
 		#endregion
@@ -958,7 +958,7 @@ namespace Game
                     break;
 
                 case eDeadBallType.Foul:
-                    for (int i = 0; i < 9; ++i)
+                    for (int i = 0; i < (int)eDefensePosition.ke_Count; ++i)
                     {
                         Fielder fielder = _fielders[i];
                         if (fielder == _focusedFielder)
@@ -1301,7 +1301,7 @@ namespace Game
 
 		public void SetTeam(LineupCard lineup, UniformInfo uniform)
 		{
-			for (int i = 0; i < 9; ++i)
+			for (int i = 0; i < (int)eDefensePosition.ke_Count; ++i)
 			{
 				Fielder fielder = _fielders[i];
 				fielder.Reset();

@@ -192,7 +192,7 @@ namespace Game
 						};
 						eRosterType roster = GlobalData.Session.MainUser.Options.RosterType;
 						bool usesDh = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(tsdArray[0].TeamData.Team).UsesDH;
-						for(TeamSide side = TeamSide.Home; (int)side < 2; ++side)
+						for(TeamSide side = TeamSide.Home; side < TeamSide.Count; ++side)
 						{
 							TeamSelectionData tsd = tsdArray[(int)side];
 							User user = GlobalData.Session.FindUser(tsd.Device);

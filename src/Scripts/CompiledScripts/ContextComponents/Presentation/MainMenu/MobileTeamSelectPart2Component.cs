@@ -18,7 +18,7 @@ namespace Game
         protected eTeam _aiTeam;
 
         // Screen Variables
-        protected int _inningCount = 9;
+        protected int _inningCount = GameSetup.kDefaultNbInnings;
         protected readonly int[] kMobilePossibleInningCount = new int[3] { 3, 6, 9 };
         protected int _mobileGameLenghtPage;
 
@@ -103,7 +103,7 @@ namespace Game
                         GameSetup gameSetup = ManagerSingleton<GlobalData>.Instance.GameSetup;
                         MobileTeamSelectionPart2View p2View = (MobileTeamSelectionPart2View)obj;
 
-                        int inningCount = 9;
+                        int inningCount = GameSetup.kDefaultNbInnings;
 
                         eRosterType rosterType;
 

@@ -595,8 +595,8 @@ namespace Game
 					if(foul)
 					{
 						message = UILocalization.kFoul;
-						message2 = (strikes == 3)? UILocalization.kStrikeOut : UILocalization.kStrike;
-						if(strikes == 3)
+						message2 = (strikes == AtBat.kMaxStrikeCount)? UILocalization.kStrikeOut : UILocalization.kStrike;
+						if(strikes == AtBat.kMaxStrikeCount)
 						{
 							 _strikeOutWalkTask = new TaskSequence( new TimerTask( kGameEventDelay, true ), new DelegateTask( () => { OnOutTypeTextFinished(); } ) ) ;
 						}
@@ -605,7 +605,7 @@ namespace Game
 					else
 					{
 						DisplayMessage( speedMessage, GameEventLine.eEventLine2 , kGameEventDelay );
-						if(strikes == 3)
+						if(strikes == AtBat.kMaxStrikeCount)
 						{
 							message = UILocalization.kStrikeOut;
 							UIScreenFactory.HUDMenuViewInstance.SetScorePanelKBoxVisibility( true );

@@ -48,7 +48,7 @@ namespace Game
             ContextSystem.GetContextMgr<IdleContextMgr>().RequestContextTransition((uint)IdleContextMgr.ContextUid.eIdleContext, 0u, null, true);
 
             //We randomly select the teams
-            eTeam team = (eTeam)UnityEngine.Random.Range(0, 30);
+            eTeam team = (eTeam)UnityEngine.Random.Range(0, (int)eTeam.NormalTeamCount);
             CYVERATeamInfo teamInfo = ManagerSingleton<SimulationDataManager>.Instance.GetCYVERATeamInfo(team);
 
             //Home game setup
@@ -63,7 +63,7 @@ namespace Game
             eTeam AwayTeam = eTeam.None;
             do
             {
-                AwayTeam = (eTeam)UnityEngine.Random.Range(0, 30);
+                AwayTeam = (eTeam)UnityEngine.Random.Range(0, (int)eTeam.NormalTeamCount);
             }
             while (AwayTeam == team);
 
