@@ -195,7 +195,7 @@ namespace Game
 
             float solution1;
             float solution2;
-            float evtCount = (float)newBounceBallisticTrajectory.Solve( 0, out solution1, out solution2 );
+            newBounceBallisticTrajectory.Solve( 0, out solution1, out solution2 );
             float inflection = context.StartTime + solution2;
             if( inflection >= context.FenceTime )
             {

@@ -166,9 +166,7 @@ namespace GameFramework
 
             Vector3 cullingCenter = new Vector3(cellExtent * key.CellX - Mathf.Sign(key.CellX) * _maxVolumeExtent, cellExtent * key.CellY - Mathf.Sign(key.CellY) * _maxVolumeExtent, cellExtent * key.CellZ - Mathf.Sign(key.CellZ) * _maxVolumeExtent);
             Vector3 cullingSize = new Vector3(cellExtent, cellExtent, cellExtent);
-            CullingVolume volume = new CullingVolume(cullingCenter, cullingSize, _maxIteration, OnVisibilityChanged);
-
-            return volume;
+            return new CullingVolume(cullingCenter, cullingSize, _maxIteration, OnVisibilityChanged);
         }
 
         IEnumerable<CellKey> GetOverlappingCellKeys(Bounds bounds)

@@ -22,8 +22,7 @@ namespace GameFramework.debug.control
 
         IValueCtrl CreateControl()
         {
-            IValueCtrl control = null;
-            return control;
+            return null;
         }
 
         bool IsScalar { get{ return false; } }

@@ -20,8 +20,7 @@ namespace Game
         }
         public static FielderController CreateFielderController(Fielder obj, Device device)
         {
-            FielderController component = new FielderController(obj, device);
-            return component;
+            return new FielderController(obj, device);
         }
         public static PitcherController CreatePitcherController(Fielder obj, Device device)
         {
@@ -55,8 +54,7 @@ namespace Game
 
         public static RunnerController CreateRunnerController(Runner obj, Device device)
         {
-            RunnerController component = new RunnerController(obj, ((device == Device.Ai) ? false : true));
-            return component;
+            return new RunnerController(obj, device != Device.Ai);
         }
 
         public static FielderDispatcherController CreateFielderDispatcherController(FielderDispatcher obj, Device device)

@@ -323,8 +323,7 @@ namespace Game
 		private static string GetTagFromName(string prefabName)
 		{
 
-			string tag = "UI" + prefabName;
-			return tag;
+			return "UI" + prefabName;
 		}
 
 		private static UnityEngine.Object FindPrefab(string prefabName)

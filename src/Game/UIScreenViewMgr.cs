@@ -205,8 +205,7 @@ namespace Game
 			//check if the screen being asked is currently a part of the known screens
 			if (loadedScreens.ContainsKey(screenId))
 			{
-				UIScreenView UIscreen = loadedScreens[screenId];
-				return UIscreen;
+				return loadedScreens[screenId];
 			}
 			return null;
 		}

@@ -18,9 +18,7 @@ namespace Game
         #region Bundle Objects Functions
         public static List<BundlePath> GetMainMenuBundles()
         {
-            var bundleObjList = new List<BundlePath>();
-
-            return bundleObjList;
+            return new List<BundlePath>();
         }
 
 

@@ -195,8 +195,7 @@ namespace Game
 
 		private PlayerData GetPlayerDataFromPlayerID(int playerId, eRosterType rosterType)
 		{
-			PlayerData playerData = ManagerSingleton<SimulationDataManager>.Instance.GetPlayerList(rosterType).GetPlayer(playerId);
-			return playerData;
+			return ManagerSingleton<SimulationDataManager>.Instance.GetPlayerList(rosterType).GetPlayer(playerId);
 		}
 		#endregion
 

@@ -251,7 +251,7 @@ public abstract class StateMachine : MonoBehaviour
         {
             if (Convert.ToBoolean(au32_transitionsToCheck & ((uint)1 << i)))
             {
-                if (CheckAndExecuteTransition((int)1 << i))
+                if (CheckAndExecuteTransition(1 << i))
                 {
                     return true;
                 }

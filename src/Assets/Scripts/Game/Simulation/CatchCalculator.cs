@@ -80,7 +80,7 @@ namespace Game
 			FielderConstants fielderConstants = fielder.FielderConstants;
 			float landingCatchTime = baseball.Trajectory.FirstBounceTime;
 			float minImprovement = fielder.FielderConstants.MinTimeImprovementForHarderCatch;
-			for (eCatchType catchType = eCatchType.Standing; (int)catchType < (int)eCatchType.Count; catchType++)
+			for (eCatchType catchType = eCatchType.Standing; catchType < eCatchType.Count; catchType++)
 			{
 				int catchTypeSubdivisionCount = catchType.GetSubdivisionCount ();
 				for (int catchTypeSubdivisionIndex = 0; catchTypeSubdivisionIndex < catchTypeSubdivisionCount; catchTypeSubdivisionIndex++)

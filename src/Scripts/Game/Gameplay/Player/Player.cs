@@ -389,8 +389,7 @@ namespace Game
 
 		Transform FindJoint(Transform root, string path)
 		{
-			Transform result = root.Find(path);
-			return result;
+			return root.Find(path);
 		}
 
         protected virtual RuntimeAnimatorController GetRuntimeAnimationController()

@@ -103,8 +103,7 @@ public class UINavigation
 		{
 			return null;
 		}
-		GameObject item = Map[row][col];
-		return item;
+		return Map[row][col];
 	}
 	
 	public NavCoordinates GetItemCoordinates( GameObject go )
@@ -143,8 +142,7 @@ public class UINavigation
 			return null;
 		}
 		
-		GameObject item = Map[_currentRowFocus][_currentColFocus];
-		return item;
+		return Map[_currentRowFocus][_currentColFocus];
 	}
 	
 	private int GetNumberOfActiveItemsOnRow( int rowId )

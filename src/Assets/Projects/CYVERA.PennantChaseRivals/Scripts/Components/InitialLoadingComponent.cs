@@ -114,8 +114,7 @@ namespace Game
         {
             get
             {
-                SystemLanguage language = __language.Get();
-                return language;
+                return __language.Get();
             }
         }
 

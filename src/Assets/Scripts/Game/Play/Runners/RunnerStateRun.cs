@@ -242,8 +242,7 @@ namespace Game
         private bool IsBlockedByRunnerInFront()
         {
             Runner runnerInFront = GetRunnerInFront();
-            bool returnValue = runnerInFront != null && (runnerInFront.GetXZPosition() - Runner.GetXZPosition()).sqrMagnitude <= _sqrDistanceForBaseWaiting;
-            return returnValue;
+            return runnerInFront != null && (runnerInFront.GetXZPosition() - Runner.GetXZPosition()).sqrMagnitude <= _sqrDistanceForBaseWaiting;
         }
 
         private Runner GetRunnerInFront()

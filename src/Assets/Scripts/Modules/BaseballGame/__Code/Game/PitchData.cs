@@ -186,11 +186,9 @@ namespace Game
 				penalizedAverageSpeed = minAvgSpeed + 5.0f;
 			}
 			
-			float ret = MathUtils.BoxMuller(ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat(), 
+			return MathUtils.BoxMuller(ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat(), 
 			             ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat(), 
 			             penalizedAverageSpeed, stdDev);
-
-			return ret;
 		}
 	}
 }

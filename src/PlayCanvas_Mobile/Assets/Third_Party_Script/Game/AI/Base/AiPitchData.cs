@@ -73,8 +73,7 @@ namespace Game
 			}
 
 			float distToOrigin = Random.Range(minDistToOrigin, maxDistToOrigin);
-			Vector2 pitchTarget = strikeZoneOrigin + (strikeZoneDirection * sideMultiplier * distToOrigin);
-			return pitchTarget;
+			return strikeZoneOrigin + (strikeZoneDirection * sideMultiplier * distToOrigin);
 		}
 
 		private float ComputePitcherOffset(Vector2 target, eCurveType curveType, eHandedness pitcherHandedness)

@@ -290,8 +290,7 @@ namespace Game
 		{
 			float minSpeed = hitRange.SpeedLowerBound;
 			float maxSpeed = hitRange.SpeedUpperBound;
-			float ret = ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat() * (maxSpeed - minSpeed) + minSpeed;
-			return ret;
+			return ManagerSingleton<SimulationManager>.Instance.RandomGenerator.NextGlobalFloat() * (maxSpeed - minSpeed) + minSpeed;
 		}
 
 		private HitConstants _hitConstants => HitQualityCalculator.Instance.HitConstants;

@@ -201,9 +201,7 @@ namespace Game
             Fielder leader = ManagerSingleton<BallGameModel>.Instance.FielderDispatcher.FocusedFielder;
             if (leader != null && Fielder != leader)
             {
-                bool result = ((leader.GetXZPosition() - pos).sqrMagnitude <= distance * distance);
-
-                return result;
+                return ((leader.GetXZPosition() - pos).sqrMagnitude <= distance * distance);
             }
 
             return false;
