@@ -208,9 +208,9 @@ namespace Game
 
         public void SetActiveGameObjects(GameObject[] gameObjects, bool active)
         {
-            foreach (GameObject gameObject in gameObjects)
+            foreach (GameObject item in gameObjects)
             {
-                gameObject.SetActive(active);
+                item.SetActive(active);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Game
 
         public void RandomizeTeam(GameFramework.Device device)
         {
-            int teams = _screenState == GameFlowContextMgr.ContextUid.eExhibitionModeContext ? 32 : 30;
+            int teams = _screenState == GameFlowContextMgr.ContextUid.eExhibitionModeContext ? (int)eTeam.Count : (int)eTeam.NormalTeamCount;
             eTeam team = (eTeam)UnityEngine.Random.Range(0, teams);
             
             if (_teamInfos[GetButtonFromTeam(team)].IsLocked || _teamInfos[GetButtonFromTeam(team)].IsRandom)
@@ -548,13 +548,13 @@ namespace Game
 
         public  void SetAllStarTeamsEnable(bool isEnable)
         {
-            GameObject NLAllStarTeamBtn = GetButtonFromTeam(eTeam.NormalTeamCount);
-            if (NLAllStarTeamBtn != null)
-                NLAllStarTeamBtn.SetActive(isEnable);
+            GameObject alAllStarButton = GetButtonFromTeam(eTeam.NormalTeamCount);
+            if (alAllStarButton != null)
+                alAllStarButton.SetActive(isEnable);
 
-            GameObject ALAllStarTeamBtn = GetButtonFromTeam(eTeam.NL_AllStar);
-            if (ALAllStarTeamBtn != null)
-                ALAllStarTeamBtn.SetActive(isEnable);
+            GameObject nlAllStarButton = GetButtonFromTeam(eTeam.NL_AllStar);
+            if (nlAllStarButton != null)
+                nlAllStarButton.SetActive(isEnable);
         }
 
         private PlayingUser GetPlayingUserFromDevice(GameFramework.Device device)

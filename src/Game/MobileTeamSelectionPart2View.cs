@@ -258,17 +258,17 @@ namespace Game
 
                     _menuVariables.GameLengthPanel.SetActive(false);
 
-                    GameObject opening3DLogo = _menuVariables.PostSeason3dLogo;
-                    _panels.TeamPanel[1].Set3DLogo(opening3DLogo);
+                    GameObject postSeason3DLogo = _menuVariables.PostSeason3dLogo;
+                    _panels.TeamPanel[1].Set3DLogo(postSeason3DLogo);
                     break;
                 case GameFlowContextMgr.ContextUid.eSeasonModeContext:
                     _menuVariables.GameLengthLabel.text = UILocalization.kSeasonLength;
                     _menuVariables.UniformSection.SetActive(false);
                     _menuVariables.GameLengthPanel.SetActive(true);
 
-                    GameObject regularSeason3DLogo = _menuVariables.OpeningDay3dLogo;
+                    GameObject openingDay3DLogo = _menuVariables.OpeningDay3dLogo;
 
-                    _panels.TeamPanel[1].Set3DLogo(regularSeason3DLogo);
+                    _panels.TeamPanel[1].Set3DLogo(openingDay3DLogo);
 
                     break;
             }

@@ -223,10 +223,10 @@ namespace Game
                     else maxLength = simulationGameCount;    
                        
                     while (!IsComplete && GamesPlayed < maxLength) {
-                        eTeam awayTeam = GetTeam(TeamSide.Home, GamesPlayed);
-                        eTeam homeTeam = GetTeam(TeamSide.Away, GamesPlayed);
+                        eTeam homeTeam = GetTeam(TeamSide.Home, GamesPlayed);
+                        eTeam awayTeam = GetTeam(TeamSide.Away, GamesPlayed);
                         
-                        _gameResults[GamesPlayed] = Season.SimulateAiGame(awayTeam, homeTeam);
+                        _gameResults[GamesPlayed] = Season.SimulateAiGame(homeTeam, awayTeam);
                         _gamesPlayed++;
 					}
                 }

@@ -36,11 +36,10 @@ namespace Game
         /// <returns>rhe actual target.</returns>
         public static Vector2 GetTargetForRubberRatio(float rubberRatio)
         {
-            Transform transform = ManagerSingleton<BallGameModel>.Instance.StrikeZoneCollider.transform;
-            Vector2 center = transform.position.ToVector2XZ();
-            Vector2 right = transform.right.ToVector2XZ();
-            Vector2 target = center + right * rubberRatio * ManagerSingleton<PitchCalculator>.Instance.PitchConstants.PitcherAutoAimWidthInches * 0.5f * ConversionUtils.kInchToMeter;
-            return target;
+            Transform strikeZone = ManagerSingleton<BallGameModel>.Instance.StrikeZoneCollider.transform;
+            Vector2 center = strikeZone.position.ToVector2XZ();
+            Vector2 right = strikeZone.right.ToVector2XZ();
+            return center + right * rubberRatio * ManagerSingleton<PitchCalculator>.Instance.PitchConstants.PitcherAutoAimWidthInches * 0.5f * ConversionUtils.kInchToMeter;
         }
 
         /// <summary>

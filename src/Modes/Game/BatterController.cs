@@ -124,8 +124,8 @@ namespace Game
             switch (this.Batter.BattingState)
             {
                 case BattingState.Swinging:
-                    var deltaTime = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
-                    return deltaTime >= this.StateStartTime + _kNormalSwingDuration;
+                    var currentPlayTime = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
+                    return currentPlayTime >= this.StateStartTime + _kNormalSwingDuration;
             }
             return false;
         }
@@ -139,8 +139,8 @@ namespace Game
             switch (this.Batter.BattingState)
             {
                 case BattingState.Swinging:
-                    var deltaTime = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
-                    return deltaTime < this.StateStartTime + _kNormalSwingAbortLimit;
+                    var currentPlayTime = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
+                    return currentPlayTime < this.StateStartTime + _kNormalSwingAbortLimit;
                 case BattingState.Bunting:
                     Vector3 diff = ManagerSingleton<BallGameModel>.Instance.Baseball.GetPosition() - this.Batter.GetPosition();
                     return Vector3.Dot(diff, ManagerSingleton<BallGameModel>.Instance.BatterBoxes.Forward) > 0f;

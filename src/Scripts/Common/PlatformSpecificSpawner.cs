@@ -11,11 +11,11 @@ namespace Game
 		{
 			if ((GameObject)GameObjectToSpawn != null)
 			{
-				GameObject gameObject = (GameObject)Instantiate((GameObject)GameObjectToSpawn);
-				gameObject.transform.parent = transform;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localRotation = Quaternion.identity;
-				gameObject.transform.localScale = Vector3.one;
+				GameObject spawned = (GameObject)Instantiate((GameObject)GameObjectToSpawn);
+				spawned.transform.parent = transform;
+				spawned.transform.localPosition = Vector3.zero;
+				spawned.transform.localRotation = Quaternion.identity;
+				spawned.transform.localScale = Vector3.one;
 			}
 		}
 	}
@@ -26,11 +26,11 @@ namespace Game
 	
 	void Awake()
 	{
-		GameObject gameObject = (GameObject)Instantiate((GameObject)GameObjectToSpawn);
-		gameObject.transform.parent = transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.transform.localScale = Vector3.one;
+		GameObject spawned = (GameObject)Instantiate((GameObject)GameObjectToSpawn);
+		spawned.transform.parent = transform;
+		spawned.transform.localPosition = Vector3.zero;
+		spawned.transform.localRotation = Quaternion.identity;
+		spawned.transform.localScale = Vector3.one;
 	}
 }
 }

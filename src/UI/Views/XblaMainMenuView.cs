@@ -235,13 +235,13 @@ namespace Game
                 GameObject button = _menuVariables.Buttons[count];
                 MeshRenderer buttonMesh = button.GetComponentInChildren<MeshRenderer>();
 
-                Color buttonAlpha = buttonMesh.material.color;
+                Color buttonColor = buttonMesh.material.color;
 
                 // If this specific item is locked then disable it.
                     button.collider.enabled = !mainMenuData[count].IsLocked;
-                    buttonAlpha.a = mainMenuData[count].IsLocked ? kLockedAlpha : kFullAlpha;
+                    buttonColor.a = mainMenuData[count].IsLocked ? kLockedAlpha : kFullAlpha;
                     
-                buttonMesh.material.color = buttonAlpha;
+                buttonMesh.material.color = buttonColor;
 
                 _mainMenuInfos.Add(button, mainMenuData[count]);
                 UIEventDeviceListener.Get(button).onItemPressed += OnMainMenuSelect;

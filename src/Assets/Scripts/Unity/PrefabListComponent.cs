@@ -13,9 +13,9 @@ namespace Game
 
         void Start()
         {
-            foreach (GameObject gameObject in _prefabs)
+            foreach (GameObject prefab in _prefabs)
             {
-                ManagerSingleton<PrefabCollection>.Instance.Add(gameObject);
+                ManagerSingleton<PrefabCollection>.Instance.Add(prefab);
             }
         }
 
@@ -23,9 +23,9 @@ namespace Game
         {
             if (ManagerSingleton<PrefabCollection>.IsValid())
             {
-                foreach (GameObject gameObject in _prefabs)
+                foreach (GameObject prefab in _prefabs)
                 {
-                    ManagerSingleton<PrefabCollection>.Instance.Remove(gameObject);
+                    ManagerSingleton<PrefabCollection>.Instance.Remove(prefab);
                 }
             }
         }

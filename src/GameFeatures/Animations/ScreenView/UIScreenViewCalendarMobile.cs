@@ -76,10 +76,10 @@ namespace Game
         {
             base.Show();
 
-            foreach (GameObject s in _gameObjectToVariableMapping.Keys)
+            foreach (GameObject dayObject in _gameObjectToVariableMapping.Keys)
             {
-                UIEventDeviceListener.Get(s).onItemFocused += OnDayFocused;
-                UIEventDeviceListener.Get(s).onItemUnfocused += OnDayUnfocused;
+                UIEventDeviceListener.Get(dayObject).onItemFocused += OnDayFocused;
+                UIEventDeviceListener.Get(dayObject).onItemUnfocused += OnDayUnfocused;
             }
 
             _menuVariables.ScreenTitle.text = UILocalization.kCalendarTitle;
@@ -140,10 +140,10 @@ namespace Game
         public override void Hide()
         {
             _currentOutroAnimationCount = 0;
-            foreach (GameObject s in _gameObjectToVariableMapping.Keys)
+            foreach (GameObject dayObject in _gameObjectToVariableMapping.Keys)
             {
-                UIEventDeviceListener.Get(s).onItemFocused -= OnDayFocused;
-                UIEventDeviceListener.Get(s).onItemUnfocused -= OnDayUnfocused;
+                UIEventDeviceListener.Get(dayObject).onItemFocused -= OnDayFocused;
+                UIEventDeviceListener.Get(dayObject).onItemUnfocused -= OnDayUnfocused;
             }
 
             _menuVariables.DaySection.gameObject.SetActive(false);

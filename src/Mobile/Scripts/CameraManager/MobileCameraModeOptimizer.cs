@@ -44,14 +44,14 @@ namespace Game
           monoBehaviour.enabled = true;
         }
 
-        foreach (GameObject gameObject in this.Configurations[(int)cameraMode].GameObjectToDeactivate)
+        foreach (GameObject target in this.Configurations[(int)cameraMode].GameObjectToDeactivate)
         {
-          gameObject.SetActive(false);
+          target.SetActive(false);
         }
 
-        foreach (GameObject gameObject in this.Configurations[(int)cameraMode].GameObjectToActivate)
+        foreach (GameObject target in this.Configurations[(int)cameraMode].GameObjectToActivate)
         {
-          gameObject.SetActive(true);
+          target.SetActive(true);
         }
       }
     }

@@ -58,7 +58,7 @@ public class FakeScroll : MonoBehaviour
       {
         if (this._points.Count > 1 && Vector2.Distance(this._points[this._points.Count - 1], this._points[0]) > this.MinimumLineLenght)
         {
-          InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.GetInputNameFromPoints(), 0), 1f);
+          InputManagerAbstractionLayer.Instance.AddInput(InputUtils.GetInputName(this.GetInputFromPoints(), 0), 1f);
         }
 else
         {
@@ -70,7 +70,7 @@ else
     }
   }
 
-  private InputUtils.eInput GetInputNameFromPoints()
+  private InputUtils.eInput GetInputFromPoints()
   {
     return (this.IsInYAxis ? (this._points[this._points.Count - 1].y - this._points[0].y > 0f ? this.InputPositive : this.InputNegative) : (this._points[this._points.Count - 1].x - this._points[0].x > 0f ? this.InputPositive : this.InputNegative));
   }

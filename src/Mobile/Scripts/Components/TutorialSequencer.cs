@@ -75,9 +75,9 @@ namespace Game
 
       foreach (TutorialSequencer.Sequence sequence in this.Sequences)
       {
-        foreach (GameObject gameObject in sequence.Targets)
+        foreach (GameObject target in sequence.Targets)
         {
-          gameObject.SetActive(false);
+          target.SetActive(false);
         }
       }
     }
@@ -106,15 +106,15 @@ namespace Game
           case TutorialSequencer.SequenceActionType.Wait:
             break;
           case TutorialSequencer.SequenceActionType.Activate:
-            foreach (GameObject gameObject in this.Targets)
+            foreach (GameObject target in this.Targets)
             {
-              gameObject.SetActive(true);
+              target.SetActive(true);
             }
             break;
           case TutorialSequencer.SequenceActionType.Deactivate:
-            foreach (GameObject gameObject in this.Targets)
+            foreach (GameObject target in this.Targets)
             {
-              gameObject.SetActive(false);
+              target.SetActive(false);
             }
             break;
         }

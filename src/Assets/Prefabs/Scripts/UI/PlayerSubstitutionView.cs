@@ -138,8 +138,7 @@ namespace Game
 
         private int GetPanelIdToCenter()
         {
-            int result = ((_substitutionType != PlayerSubtitutionType.DoublePitcher) && _substitutionInitiator == Device.Ai) ? 1 : 0;
-            return result;
+            return ((_substitutionType != PlayerSubtitutionType.DoublePitcher) && _substitutionInitiator == Device.Ai) ? 1 : 0;
         }
 
         protected override void Init()
@@ -154,11 +153,11 @@ namespace Game
         {
             base.Reset();
 
-            for (int a = 0; a < (int)PlayingUser.Count; a++)
+            for (int userIndex = 0; userIndex < (int)PlayingUser.Count; userIndex++)
             {
-                _menuVariables.PlayerSubstitutionPanel[a].Panel.SetActive(false);
-                _menuVariables.PlayerSubstitutionPanel[a].PitcherOfTheDayView.SetActive(false);
-                _menuVariables.PlayerSubstitutionPanel[a].PlayerSelectView.SetActive(false);
+                _menuVariables.PlayerSubstitutionPanel[userIndex].Panel.SetActive(false);
+                _menuVariables.PlayerSubstitutionPanel[userIndex].PitcherOfTheDayView.SetActive(false);
+                _menuVariables.PlayerSubstitutionPanel[userIndex].PlayerSelectView.SetActive(false);
             }
 
             foreach (Device device in _substitutionCollection.Keys)

@@ -26,8 +26,8 @@ namespace Game
 
 		void CreateMaterials(Gender gender, GameObject materialObj, CrowdConstants constants)
 		{
-			var array = new WeightedList<Material>();
-			_materials[(int)gender] = array;
+			var weightedMaterials = new WeightedList<Material>();
+			_materials[(int)gender] = weightedMaterials;
 
 			if (materialObj != null)
 			{
@@ -35,7 +35,7 @@ namespace Game
 				if (materialRef != null)
 				{
 					// Use same material but override textureOffset to get different crowd colors
-					array.Add(materialRef.Material, constants.OtherColorWeight);
+					weightedMaterials.Add(materialRef.Material, constants.OtherColorWeight);
 
 					int divisionCount = constants.MaterialDivision;
 					if (gender == Gender.Female)
@@ -52,7 +52,7 @@ namespace Game
 						Material material = new Material(materialRef.Material);
 						material.mainTextureOffset = new Vector2(xOffset, 0);
 
-						array.Add(material, weight);
+						weightedMaterials.Add(material, weight);
 					}
 				}
 			}

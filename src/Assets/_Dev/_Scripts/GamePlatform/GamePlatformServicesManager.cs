@@ -798,7 +798,7 @@ public class GamePlatformServicesManager : MonoBehaviour
         OnRetrieveLeaderboardsSuccessCallback();
     }
 
-    private void GoogleOnLeaderboardScoresLoaded(int statusCode, List<GoogleLeaderboard> leaderboards, List<GoogleLeaderboardScore> leaderboardsScores, int arg4)
+    private void GoogleOnLeaderboardScoresLoaded(int statusCode, List<GoogleLeaderboard> leaderboards, List<GoogleLeaderboardScore> leaderboardsScores, int page)
     {
         if (statusCode != 0)
         {

@@ -157,14 +157,14 @@ namespace Game{
 		//-------------------------------------------------------
 		private void PlayScreenAnimation(PostSeasonVariables.eAnimationControllerType controllerType, PostSeasonVariables.eAnimationList animationType)
 		{
-			int controllerPosition = (int)controllerType;
-			int animationPosition = (int)animationType;
+			int controllerIndex = (int)controllerType;
+			int animationIndex = (int)animationType;
 			
 			if (_menuVariables.AnimationController != null 
-				&& _menuVariables.AnimationController.Length > controllerPosition
-				&& _menuVariables.AnimationController[controllerPosition] != null)
+				&& _menuVariables.AnimationController.Length > controllerIndex
+				&& _menuVariables.AnimationController[controllerIndex] != null)
 			{
-				PlayAnimation(_menuVariables.AnimationController[controllerPosition], animationPosition);
+				PlayAnimation(_menuVariables.AnimationController[controllerIndex], animationIndex);
 			}
 			else
 			{

@@ -142,30 +142,30 @@ public class SellariaMoviePlayer : MonoBehaviour
     {
         string extractTo = Application.temporaryCachePath + '/';
 
-        List<string> list = new List<string>();
-        list.Add(path);
+        List<string> movies = new List<string>();
+        movies.Add(path);
 
-        foreach (string movie in list)
+        foreach (string movie in movies)
         {
             if (!File.Exists(extractTo + movie))
             {
-                WWW p = new WWW(("jar:file://" + Application.dataPath + "!/assets/" + movie));
-                while (!p.isDone)
+                WWW jarRequest = new WWW(("jar:file://" + Application.dataPath + "!/assets/" + movie));
+                while (!jarRequest.isDone)
                 {
                 }
 
-                if (!string.IsNullOrEmpty(p.error))
+                if (!string.IsNullOrEmpty(jarRequest.error))
                 {
                     Debug.Log(("Error unpacking 'jar:file://" + Application.dataPath + "!/assets/" + movie + "'"));
                     extractTo = string.Empty;
                     break;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName((extractTo + movie)));
-                File.WriteAllBytes((extractTo + movie), p.bytes);
+                File.WriteAllBytes((extractTo + movie), jarRequest.bytes);
             }
         }
 
-        foreach (string movie in list)
+        foreach (string movie in movies)
         {
             Debug.Log("Unpacked :: file " + extractTo + movie + " exist now ? " + File.Exists(extractTo + movie));
         }

@@ -27,7 +27,7 @@ namespace Game
                 return false;
 
             // Only applies with fewer than 2 outs
-            bool isOut = 3 - ManagerSingleton<BallGameModel>.Instance.Outs >= 2;
+            bool isOut = ManagerSingleton<BallGameModel>.Instance.OutsRemainingInHalfInning >= 2;
             if(isOut)
             {
                 Runner runnerAt2nd = model.RunnerDispatcher.GetRunnerAtLocation(eBaseType.ke_SecondBase);
@@ -56,9 +56,9 @@ namespace Game
 				Fielder bestCatcher = model.FielderDispatcher.BestCatcher;
 
 				Vector3 catcherPos = bestCatcher.GetPosition();
-				Vector3 firstBounceTime = trajectory.GetPosition(trajectory.FirstBounceTime);
+				Vector3 firstBouncePosition = trajectory.GetPosition(trajectory.FirstBounceTime);
 				float maxDist = _infieldFlyRuleConstants.MaxCatcherDistance;
-				if(catcherPos.SqrDistanceTo(firstBounceTime) <= maxDist * maxDist)
+				if(catcherPos.SqrDistanceTo(firstBouncePosition) <= maxDist * maxDist)
 				{
 					return eInfieldFlyCall.Now;
 				}

@@ -133,11 +133,11 @@ namespace Game
 		
 		private void PlayScreenAnimation(TeamSelectionVariables.eAnimationControllerType controllerType, TeamSelectionVariables.eAnimationList animationType)
 		{
-			int index = (int)controllerType;
-			int clip = (int)animationType;
+			int controllerIndex = (int)controllerType;
+			int animationIndex = (int)animationType;
 			
-			if(_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > index && _menuVariables.AnimationController[index] != null)
-				PlayAnimation(_menuVariables.AnimationController[index], clip);
+			if(_menuVariables.AnimationController != null && _menuVariables.AnimationController.Length > controllerIndex && _menuVariables.AnimationController[controllerIndex] != null)
+				PlayAnimation(_menuVariables.AnimationController[controllerIndex], animationIndex);
 			else OnAnimationFinished(animationType);
 		}
 		
@@ -630,7 +630,7 @@ namespace Game
 
 		public void RandomizeTeam(Device device)
 		{
-			int length = _screenState == GameFlowContextMgr.ContextUid.eExhibitionModeContext ? 32 : 30;
+			int length = _screenState == GameFlowContextMgr.ContextUid.eExhibitionModeContext ? (int)eTeam.Count : (int)eTeam.NormalTeamCount;
 			
 			eTeam randomTeam = (eTeam)UnityEngine.Random.Range(0, length);
 			UISound.Play(UISound.SoundType.eSelect, UISound.SoundEvent.eRandom);
@@ -923,9 +923,9 @@ namespace Game
             if (_teamInfos != null)
             {
                 SetAllStarTeamsEnable(true);
-                foreach (GameObject b in _teamInfos.Keys)
+                foreach (GameObject teamButton in _teamInfos.Keys)
                 {
-                    UIEventDeviceListener.Get(b).onItemFocused -= OnTeamHover;
+                    UIEventDeviceListener.Get(teamButton).onItemFocused -= OnTeamHover;
                 }
                 _teamInfos.Clear();
             }
@@ -1205,15 +1205,15 @@ namespace Game
 
         public void SetAllStarTeamsEnable(bool isEnable)
         {
-            GameObject t;
+            GameObject allStarButton;
 
-            t = GetButtonFromTeam(eTeam.NormalTeamCount);
-            if (t != null)
-                t.SetActive(isEnable);
+            allStarButton = GetButtonFromTeam(eTeam.NormalTeamCount);
+            if (allStarButton != null)
+                allStarButton.SetActive(isEnable);
 
-            t = GetButtonFromTeam(eTeam.NL_AllStar);
-            if (t != null)
-                t.SetActive(isEnable);
+            allStarButton = GetButtonFromTeam(eTeam.NL_AllStar);
+            if (allStarButton != null)
+                allStarButton.SetActive(isEnable);
         }
 
 		

@@ -1550,10 +1550,10 @@ namespace Game
 
         public void ThrowAtLocation(eThrowLocation locationType, eThrowType type, bool waitForReceiver)
         {
-			float waitForMotionDelay = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
+			float motionStartTime = ManagerSingleton<SimulationManager>.Instance.CurrentPlayTime;
 			if( !CurrentAction.Interruptable )
 			{
-				waitForMotionDelay = CurrentAction.InterruptableTime;
+				motionStartTime = CurrentAction.InterruptableTime;
 			}
 
 			if((type == eThrowType.PickOff) && (locationType == eThrowLocation.ke_HomePlate))
@@ -1602,7 +1602,7 @@ namespace Game
 
 			// What is the minimum time we can leave from here to arrive at the throw location at the desired time ?
 			float travelTime = distance / throwSpeed;
-			float minimumThrow = waitForMotionDelay + preAnimTimes;
+			float minimumThrow = motionStartTime + preAnimTimes;
 
 			float forceThrow = ThrowMinCatchTime - travelTime;
 			ThrowTime = Mathf.Max(forceThrow, minimumThrow);
@@ -1734,9 +1734,7 @@ namespace Game
 
 			distanceType = GetDistanceAnimType(coreDistance);
 
-			float distance = coreDistance - FielderConstants.GetThrowReleaseDistance(distanceType);
-
-			return distance;
+			return coreDistance - FielderConstants.GetThrowReleaseDistance(distanceType);
 		}
 
 		private eThrowDistance GetDistanceAnimType(float distance)
@@ -1796,8 +1794,7 @@ namespace Game
 		{
 			Vector2 fielderPosition = GetXZPosition();
 			float distanceToPosition = (fielderPosition - position).magnitude;
-			float fielderRunTime = distanceToPosition / MaxMovingSpeed;
-			return fielderRunTime;
+			return distanceToPosition / MaxMovingSpeed;
 		}
 
 		public bool HasBall

@@ -56,16 +56,16 @@ namespace Game
 				
 				// We compute the distance of the ball in screen space
 				Vector3 screenCenter = ScreenCenter;
-				float distance = screenCenter.SqrDistanceTo(targetPosInScreenSpace);
+				float sqrDistance = screenCenter.SqrDistanceTo(targetPosInScreenSpace);
 				
 				// We check if the ball is in the dead zone
-    			if(distance <= InnerDeadZoneDiameterRadius*InnerDeadZoneDiameterRadius)
+    			if(sqrDistance <= InnerDeadZoneDiameterRadius*InnerDeadZoneDiameterRadius)
 				{
 					ReachedTarget = true;
 				}
 				else if(ReachedTarget)
 				{
-    				if(distance >= OuterDeadZoneDiameterRadius*OuterDeadZoneDiameterRadius)
+    				if(sqrDistance >= OuterDeadZoneDiameterRadius*OuterDeadZoneDiameterRadius)
 					{
 						ReachedTarget = false;
 					}
