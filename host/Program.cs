@@ -74,7 +74,7 @@ namespace Host
 			{
 				return true;
 			}
-			if (words.Length < 2 && Array.IndexOf(new[] { "button", "hold", "release", "axis" }, words[0]) >= 0)
+			if (words.Length < 2 && Array.IndexOf(new[] { "key", "button", "hold", "release", "axis" }, words[0]) >= 0)
 			{
 				output.WriteLine("unknown: " + line);
 				return true;
@@ -91,7 +91,7 @@ namespace Host
 					break;
 				case "key":
 					KeyCode key;
-					if (words.Length < 2 || !Enum.TryParse(words[1], true, out key))
+					if (!Enum.TryParse(words[1], true, out key))
 					{
 						output.WriteLine("unknown: " + line);
 						break;

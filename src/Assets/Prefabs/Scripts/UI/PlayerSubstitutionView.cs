@@ -327,7 +327,7 @@ namespace Game
 
                 if (device == Device.Ai)
                 {
-                    UIScreenViewMgr.Instance.FocusController.SetFocus(collection.Renderers[_selectedPlayerIndexForAI % collection.Renderers.Count].gameObject, device);
+                    UIScreenViewMgr.Instance.FocusController.SetFocus(collection.Renderers[_selectedPlayerIndexForAI].gameObject, device);
                 }
                 else
                 {
