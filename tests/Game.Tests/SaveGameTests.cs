@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Game;
 using GameFramework;
@@ -62,15 +63,22 @@ namespace Game.Tests
 
 			string gameDir = Path.Combine(UnityEngine.Application.persistentDataPath, _gameIdentifier);
 			string file = Directory.GetFiles(gameDir, "GameProgress.sav", SearchOption.AllDirectories)[0];
-			File.WriteAllBytes(file, new byte[] { 0, 0, 0, 0, 1, 2, 3, 4, 5, 6, 7, 8 });
+			// the file's version, then bytes that are no object, or an object of a type that is not the game's
+			MemoryStream otherType = new MemoryStream();
+			otherType.Write(File.ReadAllBytes(file), 0, sizeof(int));
+			new BinaryFormatter().Serialize(otherType, new System.Collections.Hashtable());
+			foreach (byte[] damaged in new[] { new byte[] { 0, 0, 0, 0, 1, 2, 3, 4, 5, 6, 7, 8 }, otherType.ToArray() })
+			{
+				File.WriteAllBytes(file, damaged);
 
-			User restarted = NewMainUser();
-			Operation.eResult loadResult = Operation.eResult.Succeeded;
-			restarted.SaveFileGameProgress.OnLoadDone += (progress, result, userData) => loadResult = result;
-			restarted.Load();
-			RunUntil(restarted, () => restarted.IsLoaded);
-			Assert.Equal(Operation.eResult.Corrupted, loadResult);
-			Assert.False(restarted.GameProgress.Season.Initialized);
+				User restarted = NewMainUser();
+				Operation.eResult loadResult = Operation.eResult.Succeeded;
+				restarted.SaveFileGameProgress.OnLoadDone += (progress, result, userData) => loadResult = result;
+				restarted.Load();
+				RunUntil(restarted, () => restarted.IsLoaded);
+				Assert.Equal(Operation.eResult.Corrupted, loadResult);
+				Assert.False(restarted.GameProgress.Season.Initialized);
+			}
 		}
 	}
 }

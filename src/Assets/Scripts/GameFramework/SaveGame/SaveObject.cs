@@ -98,6 +98,7 @@ namespace GameFramework.SaveGame {
                 if (Version.IsCompatible(loadedVersion)) {
                     StreamingContext context = new StreamingContext(StreamingContextStates.Other, loadedVersion);
                     BinaryFormatter formatter = new BinaryFormatter(null, context);
+                    formatter.Binder = new SaveTypeBinder();
                     _deserializedObject = formatter.Deserialize(stream);
                 }
                 else {
@@ -156,6 +157,16 @@ namespace GameFramework.SaveGame {
 
         public void DispatchLoadReadyToEnd() {
             OnLoadReadyToEnd();
+        }
+
+        // A save file holds the game's own types alone: a file that names any other type is corrupted.
+        private sealed class SaveTypeBinder : SerializationBinder {
+            public override Type BindToType(string assemblyName, string typeName) {
+                Type type = typeof(T).Assembly.GetType(typeName);
+                if (type == null || type.IsGenericType)
+                    throw new SerializationException("A save file cannot hold " + typeName);
+                return type;
+            }
         }
     }
 }
