@@ -33,6 +33,23 @@ namespace Game.Tests
 			Assert.False(secondTask.IsDone);
 			// then the second runs its own 0.3 s: three frames of 0.1 s
 			Assert.Equal(3, FramesUntilDone(mgr, secondTask));
+
+			// a task that fails fails its request, and the next one still runs
+			GFAsyncTask failed = queue.PushTaskRequest(new FailingTaskExecutor(mgr));
+			GFAsyncTask next = queue.PushTaskRequest(new TimerTaskExecutor(0.3f, mgr));
+			FramesUntilDone(mgr, next);
+			Assert.Equal(GFAsyncTask.Status.eFailed, failed.TaskStatus);
+			Assert.True(next.IsDone);
+		}
+
+		class FailingTaskExecutor : GFAsyncTaskExecutor
+		{
+			public FailingTaskExecutor(GFAsyncTaskMgr mgr) : base(mgr) { }
+
+			protected override GFAsyncTask Execute()
+			{
+				return AsyncTaskMgr.FailedInstance;
+			}
 		}
 
 		[Fact]

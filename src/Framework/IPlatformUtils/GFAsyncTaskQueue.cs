@@ -134,7 +134,7 @@ namespace GFAsyncLib
 
         private void OnTaskStatusChanged(GFAsyncTask aTask)
         {
-            mClientTask.TerminateTask(true);
+            mClientTask.TerminateTask(aTask.IsDone);
             mClientTask = null;
             mCurrentTaskExecutor = null;
 
