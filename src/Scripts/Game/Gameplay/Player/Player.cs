@@ -278,8 +278,8 @@ namespace Game
             {
                 SetBodyType(bodyTypeOnFieldSim);
                 Hat = (GameObject)GameObject.Instantiate(ManagerSingleton<PlayerFactory>.Instance.GetHatModel(bodyTypeOnFieldSim));
-                Hat.transform.CallOnChildren<Renderer>(r=>SetMainTexture(r, kHatMaterialName, UniformInfo.FullBodyTexture));
             }
+            Hat.transform.CallOnChildren<Renderer>(r=>SetMainTexture(r, kHatMaterialName, UniformInfo.FullBodyTexture));
 
             SetAttachedItems();
 
